@@ -1,0 +1,11 @@
+namespace Belnenor.Android.General.CameraApi.Core
+{
+    /// <summary>
+    /// Whether the camera records video or takes photos.
+    /// </summary>
+    public enum CameraMode
+    {
+        Video,
+        Photo
+    }
+}

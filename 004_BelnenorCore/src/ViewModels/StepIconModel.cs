@@ -1,0 +1,11 @@
+using MvvmCross.ViewModels;
+
+namespace Belnenor.Core.ViewModels
+{
+    public class StepIconModel: MvxViewModel
+    {
+        public StepIconModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Threading.Tasks;
+using Belnenor.Common;
+using Belnenor.DataApi.Services;
+using Belnenor.Models;
+using Belnenor.Models.DTO;
+
+namespace Belnenor.DataApi.Server
+{
+    public class ServerRemindersService : IServerRemindersService, IRemindersService
+    {
+        string baseHost;
+
+        IServerRequest serverRequest;
+
+        public ServerRemindersService(IConfigurationProvider configurationProvider, IServerRequest serverRequest)
+        {
+            this.baseHost = configurationProvider.BaseApiUrl;
+            this.serverRequest = serverRequest;
+        }
+
+        public async Task<ResponseSetReminder> SetReminder(
+            string lessonDefinitionId, 
+            int reminderDefinitionId)
+        {
+            RequestSetReminder requestSetReminder = new RequestSetReminder();
+            requestSetReminder.ReminderDefinitionId = reminderDefinitionId;
+            requestSetReminder.LessonDefinitionId = lessonDefinitionId;
+
+            // If RequestPOST returns null, the Error check below throws a NullReferenceException.
+            ResponseSetReminder responseSetReminder = await serverRequest.RequestPOST<RequestSetReminder, ResponseSetReminder>(baseHost + "Reminder/SetReminder", requestSetReminder);
+
+            // Any nonzero Error becomes null, so callers must check for null and cannot see which
+            // error happened.
+            if (responseSetReminder.Error != 0)
+            { 
+                return null;
+            }
+            
+            return responseSetReminder;
+        }
+    }
+}

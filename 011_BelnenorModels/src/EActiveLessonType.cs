@@ -1,0 +1,13 @@
+namespace Belnenor.Models
+{
+    public enum EActiveLessonType
+    {
+        /// <summary>
+        /// Zero value, so a default field reads as None.
+        /// </summary>
+        None,
+        AppIntro,
+        CourseIntro,
+        Lesson
+    }
+}

@@ -1,0 +1,8 @@
+namespace Belnenor.Models
+{
+  public enum EColorMode
+  {
+    Default,
+    Black
+  }
+}

@@ -1,0 +1,11 @@
+namespace Belnenor.Models
+{
+    public enum EMainMenuItemDisplayType
+    {
+        /// <summary>
+        /// Zero value is Short.
+        /// </summary>
+        Short,
+        Long
+    }
+}

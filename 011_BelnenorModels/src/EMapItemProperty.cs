@@ -1,0 +1,11 @@
+namespace Belnenor.Models
+{
+    public enum EMapItemProperty
+    {
+        /// <summary>
+        /// Zero value is LessonDefinition.
+        /// </summary>
+        LessonDefinition,
+        Kit
+    }
+}

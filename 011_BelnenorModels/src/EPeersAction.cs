@@ -1,0 +1,12 @@
+namespace Belnenor.Models
+{
+    public enum EPeersAction
+    {
+        /// <summary>
+        /// Zero value is Replace.
+        /// </summary>
+        Replace,
+        Add,
+        Select
+    }
+}

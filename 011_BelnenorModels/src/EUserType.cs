@@ -1,0 +1,12 @@
+namespace Belnenor.Models
+{
+  public enum EUserType
+  {
+    /// <summary>
+    /// Zero value is Anonymous, so an unset user type reads as anonymous.
+    /// </summary>
+    Anonymous,
+    Adult,
+    Child
+  }
+}

@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using Belnenor.Models;
+
+namespace Belnenor.ServerApi
+{
+    /// <summary>
+    /// Comment operations on learner projects.
+    /// </summary>
+    public interface ICommentsService
+    {
+        Task<ResponseBasic> AddUserProjectComment(string projectId, string commentText);
+    }
+}

@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using Belnenor.Models;
+
+namespace Belnenor.ServerApi
+{
+    /// <summary>
+    /// Peer replacement operations.
+    /// </summary>
+    public interface IPeersService
+    {
+        Task<ResponseReplacePeer> ReplacePeer(string replacePeerUserId, int replaceNumber);
+    }
+}

@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using Belnenor.Models;
+
+namespace Belnenor.ServerApi
+{
+    /// <summary>
+    /// Store receipt verification.
+    /// </summary>
+    public interface IPurchaseService
+    {
+        Task<ResponseBasic> VerifyAppleReceipt(string receipt);
+    }
+}

@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using Belnenor.Models;
+
+namespace Belnenor.ServerApi
+{
+    /// <summary>
+    /// Lesson reminder setup.
+    /// </summary>
+    public interface IRemindersService
+    {
+        Task<ResponseSetReminder> SetReminder(string lessonDefinitionId, int reminderDefinitionId);
+    }
+}
