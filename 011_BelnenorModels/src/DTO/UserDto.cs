@@ -19,6 +19,8 @@ namespace Belnenor.Models.DTO
             var u = new UserDto();
             // Runs before the fields are copied so the copied values win over the defaults.
             u.InitDefault();
+            u.Id = user.Id;
+            u.UserType = user.UserType;
             u.Image = user.Image;
             u.Name = user.Name;
             u.Email = user.Email;
