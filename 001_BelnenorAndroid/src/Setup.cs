@@ -199,13 +199,13 @@ namespace Belnenor.Android
             {
                 // The setting is stored as the string from Convert.ToString(true), and
                 // SaveSettings persists it before the data mode changes.
-                settingsProvider.SaveGlobalSetting(EGlobalSetting.IsOfflineModeEnabled, Convert.ToString(true));
+                settingsProvider.SaveGlobalSetting(EGlobalSetting.OfflineMode, Convert.ToString(true));
                 settingsProvider.SaveSettings();
                 dataModeManager.SetMode(EDataMode.Offline);
             }
             else
             {
-                settingsProvider.SaveGlobalSetting(EGlobalSetting.IsOfflineModeEnabled, Convert.ToString(false));
+                settingsProvider.SaveGlobalSetting(EGlobalSetting.OfflineMode, Convert.ToString(false));
                 settingsProvider.SaveSettings();
                 dataModeManager.SetMode(EDataMode.Online);
             }

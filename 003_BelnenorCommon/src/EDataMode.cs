@@ -6,6 +6,7 @@ namespace Belnenor.Common
 	public enum EDataMode
 	{
 		Online, 
-		Offline
+		Offline,
+		OfflineOnly
 	}
 }

@@ -9,6 +9,8 @@ namespace Belnenor.Common
         UserGroupId,
 		UserGroupName,
 		OfflineMode,
-        IsRealUser
+        IsRealUser,
+        EUserId,
+        UserEmail
     }
 }

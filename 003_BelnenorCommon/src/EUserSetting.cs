@@ -13,6 +13,9 @@ namespace Belnenor.Common
         /// values.
         /// </summary>
         GuideTimes = 7,
-        FirstProjectPhoto
+        FirstProjectPhoto,
+        HandSliderCount,
+        LastViewedCourses,
+        ShowServerAnimation
     }
 }

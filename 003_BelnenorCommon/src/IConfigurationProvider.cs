@@ -37,5 +37,6 @@ namespace Belnenor.Common
         bool IsMultiGroupApp { get; }
         bool IsPushEnabled { get; }
         bool IsUserQuestionEnabled { get; }
+        bool MainImageCanScaleToFill { get; }
     }
 }

@@ -357,7 +357,7 @@ namespace Belnenor.Core
         {
             get
             {
-                var firstLoad = userSettings.LoadSetting(EUserSetting.IsFirstLoad);
+                var firstLoad = userSettings.LoadSetting(EUserSetting.AppFirstLoad);
                 if(string.IsNullOrEmpty(firstLoad) || Convert.ToBoolean(firstLoad))
                 {
                     return true;

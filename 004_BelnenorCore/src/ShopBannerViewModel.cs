@@ -61,7 +61,7 @@ namespace Belnenor.Core
             IAnalyticsServices analyticsServices = Mvx.IoCProvider.Resolve<IAnalyticsServices>();
             analyticsServices.TrackEvent("Shop Click", new Dictionary<object, object>
                 {
-                    {"Type",         EShopClickType.ShopBanner.ToString()}
+                    {"Type",         EShopClickType.Banner.ToString()}
                 });
         }
     }

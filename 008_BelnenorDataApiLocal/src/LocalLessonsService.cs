@@ -209,7 +209,7 @@ namespace Belnenor.DataApi.Local
                         {
                             CourseMap = (T)courseMap,
                             LessonDefinitions = lessonDefinitions,
-                            Error = EGetCourseData.Success
+                            Error = EGetCourseData.NoError
                         };
                     }
                     else
@@ -218,7 +218,7 @@ namespace Belnenor.DataApi.Local
                         {
                             CourseMap = null,
                             LessonDefinitions = null,
-                            Error = EGetCourseData.Fail
+                            Error = EGetCourseData.UnknownError
                         };
                     }
 

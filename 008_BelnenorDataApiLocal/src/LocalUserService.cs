@@ -61,7 +61,7 @@ namespace Belnenor.DataApi.Local
                     response.FirstLesson = null;
                     response.NewProjectsNumber = 0;
                     // Success is reported whether or not any record was found.
-                    response.Error = ELoginError.Success;
+                    response.Error = ELoginError.NoError;
                     return response;
                 }
                 catch (Exception ex)

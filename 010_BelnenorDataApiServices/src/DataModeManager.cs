@@ -50,7 +50,7 @@ namespace Belnenor.DataApi.Services
             if (course != null)
             {
                 // Course-type maps are stored as LessonsCourseMapDto, keyed by course id.
-                if (course.MapType == ECourseMapType.Course)
+                if (course.MapType == ECourseMapType.Lessons)
                 {
                     var lessonMap = localRepository.Get<LessonsCourseMapDto>(p => p.CourseId == courseId);
 

@@ -8,6 +8,9 @@ namespace Belnenor.Models
         None,
         AppIntro,
         CourseIntro,
-        Lesson
+        Lesson,
+        PracticeFirstProject,
+        PracticeOtherProject,
+        Tutorial
     }
 }

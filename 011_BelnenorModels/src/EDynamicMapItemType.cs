@@ -9,6 +9,7 @@ namespace Belnenor.Models
     Intro,
     Kit = 1,
     Lesson = 1,
-    Final
+    Final,
+    Daisy
   }
 }

@@ -8,6 +8,15 @@ namespace Belnenor.Models
     Intro = 1,
     Default,
     Creative,
-      Challenge
+      Challenge,
+    Tutorial,
+    Practice,
+    Project,
+    NextProject,
+    Empty,
+    Video,
+    Document,
+    American_sign_language,
+    American_sign_language_original
   }
 }

@@ -9,6 +9,7 @@ namespace Belnenor.Models
         Course,
         Project,
         Url,
-        AAQ
+        AAQ,
+        Shop
     }
 }

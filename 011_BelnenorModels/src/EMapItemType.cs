@@ -7,6 +7,10 @@ namespace Belnenor.Models
     /// </summary>
     Middle = 1,
     Left = 2,
-    Right = 3
+    Right = 3,
+    Intro = 4,
+    Kit = 5,
+    Video = 6,
+    MapBonus = 7
   }
 }

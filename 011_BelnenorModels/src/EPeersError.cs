@@ -9,6 +9,7 @@ namespace Belnenor.Models
         UnknownError = -1,
         UserNotFound = -2,
         PeerNotFound = -3,
-        NoPeersWereFound = -4
+        NoPeersWereFound = -4,
+        ReplaceWasRepeatedException = -5
     }
 }

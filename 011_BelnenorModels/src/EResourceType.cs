@@ -9,6 +9,9 @@ namespace Belnenor.Models
     Animation,
     AutomaticVideo,
     Video,
-    WebPage
+    WebPage,
+    YouTube,
+    VimeoVideo,
+    GoogleDriveImage
   }
 }

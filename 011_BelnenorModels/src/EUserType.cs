@@ -7,6 +7,7 @@ namespace Belnenor.Models
     /// </summary>
     Anonymous,
     Adult,
-    Child
+    Child,
+    Administrator
   }
 }

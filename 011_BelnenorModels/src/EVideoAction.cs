@@ -10,6 +10,7 @@ namespace Belnenor.Models
     Pause,
     MoveForwardCommand,
     MoveBackwardsCommand,
-    Finish
+    Finish,
+    Continue
   }
 }

@@ -10,7 +10,8 @@ namespace Belnenor.Models
         Lesson,
         LessonSuggestion,
         AppSuggestion,
-        CourseSuggestion
+        CourseSuggestion,
+        BoughtKit
     }
 
     /// <summary>
@@ -19,6 +20,7 @@ namespace Belnenor.Models
     public enum EShopClickType
     {
         Topbar,
-        Banner
+        Banner,
+        Kit
     }
 }

@@ -57,7 +57,7 @@ namespace Belnenor.ServerApi
             try
             {
                 request.LessonDefinitionId = lessonDefinitionId;
-                request.VideoFormat = EVideoFormat.Mp4;
+                request.VideoFormat = EVideoFormat.mp4;
                 request.LessonVersionId = lessonVersionId;
                 request.Description = description;
                 return await serverRequest .RequestMultipartPOST<RequestPublishUserProject, ResponsePublishUserProject>(

@@ -104,7 +104,7 @@ namespace Belnenor.Core.ViewModels
                 {
                     return GetText("congratsDefaultText");
                 }
-                else if (CurrentLessonType == ELessonType.CreativeMode || CurrentLessonType == ELessonType.Empty)
+                else if (CurrentLessonType == ELessonType.Creative || CurrentLessonType == ELessonType.Empty)
                 {
                     return GetText("congratsCreativeText");
                 }

@@ -80,7 +80,7 @@ namespace Belnenor.Core.ViewModels
         
         public string LessonSubTitle => userState.GetCurrentLesson().SubTitle;
 
-        public EColorMode ColorMode => userState.GetCurrentLesson().LessonSettings?.InfoColorMode ?? EColorMode.Colored;
+        public EColorMode ColorMode => userState.GetCurrentLesson().LessonSettings?.InfoColorMode ?? EColorMode.Default;
 
         /// <summary>
         /// The alternative title wins when it is set; a null or empty value falls back to the

@@ -26,8 +26,8 @@ namespace Belnenor.Core.ViewModels
             var currentLesson = userState.GetCurrentLesson();
             if (currentLesson != null)
             {
-                materials = currentLesson.Ingredients.Where(p => p.Type == EMaterialType.Ingredient).ToList();
-                tools = currentLesson.Ingredients.Where(p => p.Type == EMaterialType.Tool).ToList();
+                materials = currentLesson.Ingredients.Where(p => p.Type == EMaterialType.Ingredients).ToList();
+                tools = currentLesson.Ingredients.Where(p => p.Type == EMaterialType.Tools).ToList();
                 // Without positioned items, markers are numbered in one sequence, tools after
                 // materials. For example, 3 materials and 2 tools give 1–3 and 4–5. The markers
                 // are written onto the shared LessonMaterial objects.

@@ -32,8 +32,8 @@ namespace Belnenor.Core.ViewModels
         public LessonStepMaterialsViewModel(IAppConfigurationData configurationData, List<LessonMaterial> materials)
         {
             DisableTitles = configurationData.ApplicationConfiguration.DisableMaterialsTitles;
-            Materials = materials?.Where(p => p.Type == EMaterialType.Ingredient).ToList();
-            Tools = materials?.Where(p => p.Type == EMaterialType.Tool).ToList();
+            Materials = materials?.Where(p => p.Type == EMaterialType.Ingredients).ToList();
+            Tools = materials?.Where(p => p.Type == EMaterialType.Tools).ToList();
         }
     }
 }

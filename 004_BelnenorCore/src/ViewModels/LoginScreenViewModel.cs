@@ -110,7 +110,7 @@ namespace Belnenor.Core.ViewModels
             if (resultToken)
             {
                 var resultLogin = await userService.Login(userState.UserGroupId, countryCode, clientType, userState.Language);
-                if (resultLogin.Error == ELoginError.Success)
+                if (resultLogin.Error == ELoginError.NoError)
                 {
                     SetLoginData(resultLogin);
                     return true;
@@ -137,7 +137,7 @@ namespace Belnenor.Core.ViewModels
                 // A null login result, or a failed token step, is reported as UnknownError.
                 if(loginResult != null)
                 {
-                    if (loginResult.Error == ELoginError.Success)
+                    if (loginResult.Error == ELoginError.NoError)
                     {
                         SetLoginData(loginResult);
                     }
@@ -158,7 +158,7 @@ namespace Belnenor.Core.ViewModels
             username = username.ToLower();
             var resultRegister = await userService.Register(configProvider.ApplicationId, name, username, password, userType);
 
-            if (resultRegister.Error == ELoginError.Success)
+            if (resultRegister.Error == ELoginError.NoError)
             {
                 return await LoginWithUserCredentials(username, password, countryCode, clientType);
             }
@@ -180,7 +180,7 @@ namespace Belnenor.Core.ViewModels
                 userService = DefaultIoCWrapper.Resolve<ILocalUserService>();
                 // The local login ignores group, country and language, so empty values are passed.
                 var result = await userService.Login(string.Empty, string.Empty, EClientType.Regular, string.Empty);
-                if (result.Error == ELoginError.Success)
+                if (result.Error == ELoginError.NoError)
                 {
                     // Passes true so data that has just been read from the offline store is not
                     // written back into it.

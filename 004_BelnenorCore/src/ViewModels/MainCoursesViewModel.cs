@@ -263,7 +263,7 @@ namespace Belnenor.Core.ViewModels
             {
                 // Assumes the course exists once LoadCourse has succeeded; a null course would
                 // throw here.
-                if (coursesData.GetCourseById(courseId).MapType == ECourseMapType.Default)
+                if (coursesData.GetCourseById(courseId).MapType == ECourseMapType.Lessons)
                 {
                     await navigationService.Navigate<DefaultCourseMapCollectionViewModel>(null);
                 }

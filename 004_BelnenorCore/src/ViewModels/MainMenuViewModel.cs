@@ -148,7 +148,7 @@ namespace Belnenor.Core.ViewModels
                 {
                     // A course that LoadCourse has accepted is expected to exist; if it does not,
                     // the null is caught below and reported as false.
-                    if (coursesData.GetCourseById(courseId).MapType == ECourseMapType.Default)
+                    if (coursesData.GetCourseById(courseId).MapType == ECourseMapType.Lessons)
                     {
                         await navigationService.Navigate<DefaultCourseMapCollectionViewModel>(null);
                     }

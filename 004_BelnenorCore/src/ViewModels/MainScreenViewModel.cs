@@ -350,7 +350,7 @@ namespace Belnenor.Core.ViewModels
             {
                 // Relies on the course existing after a successful load; a null course throws
                 // here.
-                if (coursesData.GetCourseById(courseId).MapType == ECourseMapType.Default)
+                if (coursesData.GetCourseById(courseId).MapType == ECourseMapType.Lessons)
                 {
                     await navigationService.Navigate<DefaultCourseMapCollectionViewModel>(null);
                 }

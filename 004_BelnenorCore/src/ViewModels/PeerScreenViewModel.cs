@@ -74,7 +74,7 @@ namespace Belnenor.Core.ViewModels {
             replaceNumber++;
 
             var result = await peersService.ReplacePeer(peerId, replaceNumber);
-            if (result.Peer != null && result.Error == EPeersError.Ok)
+            if (result.Peer != null && result.Error == EPeersError.NoError)
 			{
                 var userBasicData = Mapper.Map<Models.DTO.UserBasicDataDto, Models.UserBasicData>(result.Peer);
                 userData.ReplacePeer(peerId, userBasicData);
@@ -86,7 +86,7 @@ namespace Belnenor.Core.ViewModels {
                     peerCellModel.IsLoading = false;
                 }
 
-                return EPeersError.Ok;
+                return EPeersError.NoError;
 			} 
             else if (result.Error == EPeersError.ReplaceWasRepeatedException)
             {

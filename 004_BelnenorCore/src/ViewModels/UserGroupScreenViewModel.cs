@@ -31,7 +31,7 @@ namespace Belnenor.Core.ViewModels
         {
             var resp = await userService.GetUserGroup(configurationProvider.ApplicationId , userGroupCode);
 
-            if (resp != null && resp.Error == EUserGroupError.Success)
+            if (resp != null && resp.Error == EUserGroupError.NoError)
             {
                 UserGroupData data = new UserGroupData();
                 data.UserGroupId = resp.UserGroupId;

@@ -209,7 +209,7 @@ namespace Belnenor.Core.ViewModels
         {
             get
             {
-                return this.userData.GetUser().UserType != EUserType.GuestUser;
+                return this.userData.GetUser().UserType != EUserType.Anonymous;
             }
         }
 

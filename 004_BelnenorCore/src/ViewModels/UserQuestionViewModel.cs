@@ -41,7 +41,7 @@ namespace Belnenor.Core.ViewModels
             {
                 // Every user type other than RegisteredUser gets an empty address, not only
                 // guests.
-                if (this.userData.GetUser().UserType != EUserType.RegisteredUser)
+                if (this.userData.GetUser().UserType != EUserType.Adult)
                 {
                     return string.Empty; //for guest user we ask to reply with the user's email
                 }

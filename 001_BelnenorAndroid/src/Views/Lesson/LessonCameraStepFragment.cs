@@ -201,7 +201,7 @@ namespace Belnenor.Android.Views.Lesson
         private void OnPhotoEvent(object sender, PhotoArgs args)
         {
             if(args.State == PhotoState.TookPhoto)
-                ViewModel.Approve(camera.CameraParameters.PhotoPath, camera.CameraParameters.VideoPath, EResourceType.Photo);
+                ViewModel.Approve(camera.CameraParameters.PhotoPath, camera.CameraParameters.VideoPath, EResourceType.Image);
         }
         
         public void OnCameraEvent(object sender, CameraArgs args)

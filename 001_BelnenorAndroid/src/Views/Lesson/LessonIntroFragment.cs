@@ -313,7 +313,7 @@ namespace Belnenor.Android.Views.Lesson
             if (this.lessonSubTitle.Width > maxWidth)
                 SetWidth(this.lessonSubTitle, maxWidth);
 
-            if (this.ViewModel.ColorMode == EColorMode.Dark)
+            if (this.ViewModel.ColorMode == EColorMode.Black)
             {
                 var backgroundColor = Color.ParseColor($"#64000000");
                 this.timeLayout.SetBackgroundColor(backgroundColor);

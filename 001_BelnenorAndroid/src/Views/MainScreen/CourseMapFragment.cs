@@ -141,7 +141,7 @@ namespace Belnenor.Android.Views.MainScreen
         }
 
         protected void SuggestCurrentLessonKit(KitSuggestion kitSuggestion) {
-            Activity.SuggestKit(kitSuggestion, 1000, EShopKitOpenType.Suggestion);
+            Activity.SuggestKit(kitSuggestion, 1000, EShopKitOpenType.LessonSuggestion);
         }
 
 

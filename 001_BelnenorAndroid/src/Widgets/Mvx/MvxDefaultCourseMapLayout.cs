@@ -122,7 +122,7 @@ namespace Belnenor.Android.Widgets.Mvx
         {
             // Only middle items stretch the item area to the full width; the others keep the
             // template width.
-            if (item.MapItemType == EMapItemType.MiddleCase)
+            if (item.MapItemType == EMapItemType.Middle)
             {
                 var baseContainer = view.FindViewById(Resource.Id.itemArea);
                 var layoutParams = (RelativeLayout.LayoutParams)baseContainer.LayoutParameters;
@@ -136,7 +136,7 @@ namespace Belnenor.Android.Widgets.Mvx
             var stampContainer = view.FindViewById(Resource.Id.stamp);
             // The stamp sits on the right only for End items; Start and MiddleCase put it on the
             // left.
-            var alignRule = item.MapItemType == EMapItemType.End ? LayoutRules.AlignParentRight : LayoutRules.AlignParentLeft;
+            var alignRule = item.MapItemType == EMapItemType.Right ? LayoutRules.AlignParentRight : LayoutRules.AlignParentLeft;
             (stampContainer.LayoutParameters as RelativeLayout.LayoutParams).AddRule(alignRule);
         }
 
@@ -146,11 +146,11 @@ namespace Belnenor.Android.Widgets.Mvx
 
             // Banner is the default, so MiddleCase and any other type get it.
             int holderResId = Resource.Drawable.banner;
-            if (item.MapItemType == EMapItemType.End)
+            if (item.MapItemType == EMapItemType.Right)
             {
                 holderResId = Resource.Drawable.banner_reverse;
             }
-            else if (item.MapItemType == EMapItemType.Start)
+            else if (item.MapItemType == EMapItemType.Left)
             {
                 holderResId = Resource.Drawable.bubble;
             }
@@ -162,11 +162,11 @@ namespace Belnenor.Android.Widgets.Mvx
 
             // Right mask is the default, so MiddleCase and any other type get it.
             int holderResId = Resource.Drawable.right_mask;
-            if (item.MapItemType == EMapItemType.End)
+            if (item.MapItemType == EMapItemType.Right)
             {
                 holderResId = Resource.Drawable.left_mask;
             }
-            else if (item.MapItemType == EMapItemType.Start)
+            else if (item.MapItemType == EMapItemType.Left)
             {
                 holderResId = Resource.Drawable.bubble_mask;
             }
@@ -187,11 +187,11 @@ namespace Belnenor.Android.Widgets.Mvx
         {
             var alignRule = LayoutRules.AlignParentLeft;
 
-            if (itemType == EMapItemType.End)
+            if (itemType == EMapItemType.Right)
             {
                 alignRule = LayoutRules.AlignParentRight;
             }
-            else if (itemType == EMapItemType.MiddleCase)
+            else if (itemType == EMapItemType.Middle)
             {
                 alignRule = LayoutRules.CenterInParent;
             }

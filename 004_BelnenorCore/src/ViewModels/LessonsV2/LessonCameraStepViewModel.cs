@@ -36,7 +36,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
             this.videoMaxSeconds = (int)appConfigurationData.ApplicationConfiguration.VideoMaxLength.TotalSeconds;
             this.isSoundEnabled = true;
             // Guests record with sound off.
-            if (userData.GetUser().UserType == EUserType.GuestUser)
+            if (userData.GetUser().UserType == EUserType.Anonymous)
             {
                 this.isSoundEnabled = false;
             }

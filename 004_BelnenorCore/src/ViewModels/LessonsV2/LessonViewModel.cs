@@ -249,7 +249,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                     {
                         // For Lesson-type definitions, and in offline mode, the resource-less step
                         // is dropped and no camera page is built.
-                        if (userState.GetCurrentLessonDefinition().Type == ELessonType.Lesson || IsOfflineMode)
+                        if (userState.GetCurrentLessonDefinition().Type == ELessonType.Default || IsOfflineMode)
                             continue;
                         int groupId = 0;
                         // Group 0 is added with an empty name so that GetSectionName can still
@@ -276,7 +276,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 // The loader appends an empty step at the end of the list, so the last content
                 // step sits at Count - 2. For example, with 4 content steps plus the appended one,
                 // index 3 is last. This flag is set only for non-Lesson types.
-                bool isLastStep = (i == lessonSteps.Count - 2) && (lessonDefinition.Type != ELessonType.Lesson) ? true : false;
+                bool isLastStep = (i == lessonSteps.Count - 2) && (lessonDefinition.Type != ELessonType.Default) ? true : false;
                 // Index 0 counts as the first screen only when no materials page and no intro page
                 // come before it.
                 bool isFirstScreenStep = (i == 0 && !lesson.IsMaterialsStepExists && !lessonDefinition.IsIntroExists) ? true : false;
@@ -310,7 +310,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
 
         private void InitCongratulationsListViewModel()
         {
-            if (userState.GetCurrentLessonDefinition().Type == ELessonType.Lesson || IsOfflineMode)
+            if (userState.GetCurrentLessonDefinition().Type == ELessonType.Default || IsOfflineMode)
                 this.CongratulationsViewModel = new CongratulationScreenViewModel(navigationService, logger, userState, userProjectService, userData, lessonService, statisticsService, userProjectsData, appConfigurationData, userProgressData, dataModeManager);
         }
 
@@ -333,7 +333,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 var lessonDefinition = userState.GetCurrentLessonDefinition();
                 // The intro and materials are built for non-Lesson types, or for a lesson whose
                 // definition has exactly two images. Otherwise both stay null.
-                if (lessonDefinition.Type != ELessonType.Lesson || lessonDefinition.GetImages().Count == 2)
+                if (lessonDefinition.Type != ELessonType.Default || lessonDefinition.GetImages().Count == 2)
                 {
                     InitIntroViewModel();
                     InitMaterialsViewModel();

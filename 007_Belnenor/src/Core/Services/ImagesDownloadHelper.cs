@@ -154,7 +154,7 @@ namespace Belnenor.Core.Services
                 {
                     // On mobile, images are downsampled to screen width and cached in memory only;
                     // other environments keep full size at highest priority.
-                    if(this.environment.EnvironmentType == EEnvironmentType.Mobile)
+                    if(this.environment.EnvironmentType == EEnvironmentType.Android)
                     {
                         var task = ImageService.Instance.LoadUrl(url)
                          .DownSample(this.environment.ScreenWidth)

@@ -68,7 +68,7 @@ namespace Belnenor.Services.Managers
                 if (courseBasicData.MapType == ECourseMapType.Lessons)
                 {
                     var result = await this.lessonService.GetCourseData<LessonsCourseMapDto>(courseId, this.userState.Language);
-                    if (result.Error != EGetCourseData.Ok)
+                    if (result.Error != EGetCourseData.NoError)
                     {
                         this.logger.Error(string.Format("GetCourseData failed - Course: {0}, Error: {1}", courseId, result.Error), nameof(this.LoadCourse));
                         return false;
@@ -107,7 +107,7 @@ namespace Belnenor.Services.Managers
                 else if (courseBasicData.MapType == ECourseMapType.Dynamic)
                 {
                     var result = await this.lessonService.GetCourseData<DynamicCourseMapDto>(courseId, this.userState.Language);
-                    if (result.Error != EGetCourseData.Ok)
+                    if (result.Error != EGetCourseData.NoError)
                     {
                         this.logger.Error(string.Format("GetCourseData failed - Course: {0}, Error: {1}", courseId, result.Error), nameof(this.LoadCourse));
                         return false;

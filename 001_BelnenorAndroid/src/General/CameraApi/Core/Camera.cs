@@ -177,14 +177,14 @@ namespace Belnenor.Android.General.CameraApi.Core
 
             switch (Parameters.VideoRecordQuality)
             {
-                case EVideoQuality.Low:
+                case EVideoQuality.Quality480p:
                     index = CameraSizeHelper.SelectSizeIndex(sizes, 480);
                     break;
-                case EVideoQuality.Medium:
+                case EVideoQuality.Quality720p:
                     index = CameraSizeHelper.SelectSizeIndex(sizes, 720);
                     break;
 
-                case EVideoQuality.High:
+                case EVideoQuality.Quality1080p:
                     index = CameraSizeHelper.SelectSizeIndex(sizes, 1080);
                     break;
 

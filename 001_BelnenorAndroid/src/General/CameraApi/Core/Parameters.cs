@@ -30,7 +30,7 @@ namespace Belnenor.Android.General.CameraApi.Core
             IsOppen = false;
             IsSoundEnabled = true;
             VideoMaxMilliseconds = 5000;
-            VideoRecordQuality = EVideoQuality.Low;
+            VideoRecordQuality = EVideoQuality.Quality480p;
             CameraMode = CameraMode.Photo;
             CameraFacing = CameraFacing.Back;
         }

@@ -185,7 +185,7 @@ namespace Belnenor.Android.Views.Menu.UserProfile
         {
             // The new language key is saved whatever the user answers. The restart only decides
             // whether the app closes now.
-            userSettingsProvider.SaveGlobalSetting(EGlobalSetting.CurrentLanguageKey, languageKey);
+            userSettingsProvider.SaveGlobalSetting(EGlobalSetting.Language, languageKey);
 
             // Button roles are swapped: the negative button is labelled "yes" and restarts, while
             // the positive one, labelled "no", only dismisses. The logout and delete dialogs
