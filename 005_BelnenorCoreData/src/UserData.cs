@@ -50,6 +50,7 @@ namespace Belnenor.Core.Data
                 peers[index1].Id = peer.Id;
                 peers[index1].Name = peer.Name;
                 peers[index1].Image = peer.Image;
+                peers[index1].UserType = peer.UserType;
             }
         }
 

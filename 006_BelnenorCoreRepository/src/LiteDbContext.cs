@@ -39,6 +39,9 @@ namespace Belnenor.Core.Repository
             BsonMapper.Global.Entity<User>().Id(x => x.Id);
             BsonMapper.Global.Entity<CourseDto>().Id(x => x.Id);
             BsonMapper.Global.Entity<CourseMapDto>().Id(x => x.CourseId);
+            // The stored maps are the two subtypes, which get mappers of their own.
+            BsonMapper.Global.Entity<LessonsCourseMapDto>().Id(x => x.CourseId);
+            BsonMapper.Global.Entity<DynamicCourseMapDto>().Id(x => x.CourseId);
             BsonMapper.Global.Entity<LessonDefinitionDto>().Id(x => x.Id);
             BsonMapper.Global.Entity<LessonVersionDto>().Id(x => x.Id);
         }

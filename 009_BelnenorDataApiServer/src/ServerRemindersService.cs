@@ -30,13 +30,7 @@ namespace Belnenor.DataApi.Server
             // If RequestPOST returns null, the Error check below throws a NullReferenceException.
             ResponseSetReminder responseSetReminder = await serverRequest.RequestPOST<RequestSetReminder, ResponseSetReminder>(baseHost + "Reminder/SetReminder", requestSetReminder);
 
-            // Any nonzero Error becomes null, so callers must check for null and cannot see which
-            // error happened.
-            if (responseSetReminder.Error != 0)
-            { 
-                return null;
-            }
-            
+            // A nonzero Error is handed back with the response, so the caller can tell the failure.
             return responseSetReminder;
         }
     }

@@ -58,12 +58,11 @@ namespace Belnenor.DataApi.Server
                     byte[] videoData,
                     string description)
         {
-            // Unlike the image upload, UserGroupId is never set here, so it is sent as its
-            // default.
             RequestPublishUserProject request = new RequestPublishUserProject();
  
             try
             { 
+                request.UserGroupId = userGroupId;
                 request.LessonDefinitionId = lessonDefinitionId;
                 // The format is always mp4, whatever videoData actually holds.
                 request.VideoFormat = EVideoFormat.mp4;

@@ -41,7 +41,7 @@ namespace Belnenor.DataApi.Services
 
         /// <summary>
         /// A course is usable offline only when the course record and the map matching its MapType
-        /// are both stored. An unknown or unstored course, or a MapType other than Course or
+        /// are both stored. An unknown or unstored course, or a MapType other than Lessons or
         /// Dynamic, gives false.
         /// </summary>
         public bool IsOfflineCourseAvailable(string courseId)

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using Belnenor.Models;
 
-namespace Belnenor.ServerApi
+namespace Belnenor.DataApi.Services
 {
     /// <summary>
     /// Comment operations on learner projects.

@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using Belnenor.Models;
 using Belnenor.Models.DTO;
 
-namespace Belnenor.ServerApi
+namespace Belnenor.DataApi.Services
 {
     /// <summary>
     /// Lesson and course operations; GetCourseData is generic over the course map DTO.

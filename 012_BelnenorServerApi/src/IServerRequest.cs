@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 
-namespace Belnenor.ServerApi
+namespace Belnenor.DataApi.Services
 {
     /// <summary>
     /// Transport abstraction; the token set here applies to every following request.

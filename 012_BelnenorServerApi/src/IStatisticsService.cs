@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using Belnenor.Models;
 using System.Collections.Generic;
 
-namespace Belnenor.ServerApi
+namespace Belnenor.DataApi.Services
 {
     /// <summary>
     /// Returns the server error code rather than a response object.

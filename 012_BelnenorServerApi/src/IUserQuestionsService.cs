@@ -1,7 +1,7 @@
 using Belnenor.Models;
 using System.Threading.Tasks;
 
-namespace Belnenor.ServerApi
+namespace Belnenor.DataApi.Services
 {
     /// <summary>
     /// Question posting with a required image buffer.

@@ -1,14 +1,14 @@
 using Belnenor.Models;
 using System.Threading.Tasks;
 
-namespace Belnenor.ServerApi
+namespace Belnenor.DataApi.Services
 {
     /// <summary>
     /// Sign-in methods return bool and store the token; the others return raw responses.
     /// </summary>
     public interface IUserService
     {
-        Task<bool> LoginExternalToken(string applicationId, string token);
+        Task<bool> LoginExternalToken(string applicationId, string token, string provider);
 
         /// <summary>
         /// hashedPassword must already be hashed.

@@ -4,6 +4,8 @@ using Belnenor.Models;
 using System.Threading.Tasks;
 using Belnenor.Models.DTO;
 
+using Belnenor.DataApi.Services;
+
 namespace Belnenor.ServerApi
 {
     /// <summary>

@@ -3,6 +3,8 @@ using Belnenor.Common;
 using Belnenor.Models;
 using System.Threading.Tasks;
 
+using Belnenor.DataApi.Services;
+
 namespace Belnenor.ServerApi
 {
     /// <summary>

@@ -8,7 +8,7 @@ using System.IO;
 using System.Text;
 using System.Net.Http.Headers;
 
-namespace Belnenor.ServerApi
+namespace Belnenor.DataApi.Services
 {
     /// <summary>
     /// Performs all HTTP calls with a bearer token held in memory and shared by every service using

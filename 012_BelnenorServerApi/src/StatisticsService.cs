@@ -4,6 +4,8 @@ using Belnenor.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
+using Belnenor.DataApi.Services;
+
 namespace Belnenor.ServerApi
 {
     /// <summary>

@@ -3,6 +3,8 @@ using Belnenor.Common;
 using Belnenor.Models;
 using System.Threading.Tasks;
 
+using Belnenor.DataApi.Services;
+
 namespace Belnenor.ServerApi
 {
     /// <summary>
@@ -25,7 +27,7 @@ namespace Belnenor.ServerApi
         /// On success, stores the returned token so all later requests carry it; returns false
         /// without throwing on a server error code.
         /// </summary>
-        public async Task<bool> LoginExternalToken(string applicationId, string token)
+        public async Task<bool> LoginExternalToken(string applicationId, string token, string provider)
         {
             // Anonymous object; its property names define the JSON keys.
             var request = new { applicationId = applicationId, token = token };

@@ -25,9 +25,6 @@ namespace Belnenor.Models.DTO
 
         public string RelatedKitId { get; set; }
 
-        /// <summary>
-        /// This is a public field, not a property, and some serializers treat fields differently.
-        /// </summary>
-        public KitSuggestionDto KitSuggestion;
+        public KitSuggestionDto KitSuggestion { get; set; }
     }
 }
