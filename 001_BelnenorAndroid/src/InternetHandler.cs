@@ -14,12 +14,12 @@ namespace Belnenor.Android
         }
 
         /// <summary>
-        /// In OfflineOnly mode this always reports connected, so callers don't block on
+        /// In Offline mode this always reports connected, so callers don't block on
         /// connectivity. IsOffline still checks the network.
         /// </summary>
         public bool IsInternetConnected()
         {
-            if (dataManager.Mode == EDataMode.OfflineOnly)
+            if (dataManager.Mode == EDataMode.Offline)
             {
                 return true;
             }

@@ -6,7 +6,6 @@ namespace Belnenor.Common
 	public enum EDataMode
 	{
 		Online, 
-		Offline,
-		OfflineOnly
+		Offline
 	}
 }

@@ -14,8 +14,6 @@ namespace Belnenor.Common
         /// </summary>
         GuideTimes = 7,
         FirstProjectPhoto,
-        HandSliderCount,
-        LastViewedCourses,
         ShowServerAnimation
     }
 }

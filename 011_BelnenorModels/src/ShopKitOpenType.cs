@@ -10,8 +10,7 @@ namespace Belnenor.Models
         Lesson,
         LessonSuggestion,
         AppSuggestion,
-        CourseSuggestion,
-        BoughtKit
+        CourseSuggestion
     }
 
     /// <summary>

@@ -168,7 +168,7 @@ namespace Belnenor.Android.Views.Lesson
         private void InitHand()
         {
             var countDown = 0;
-            var saveValue = userSettingsProvider.LoadSetting(EUserSetting.HandSliderCount);
+            var saveValue = userSettingsProvider.LoadSetting(EUserSetting.GuideTimes);
             // A missing setting means the guide has never run, so it starts from the view model's
             // count. For example, with GuideTimes 3 the hand appears on three visits with counts
             // 2, 1 and 0, then stays hidden.
@@ -192,7 +192,7 @@ namespace Belnenor.Android.Views.Lesson
 
                 if (this.ViewModel.GuideTimes != -1)
                 {
-                    userSettingsProvider.SaveSetting(EUserSetting.HandSliderCount, Convert.ToString(countDown));
+                    userSettingsProvider.SaveSetting(EUserSetting.GuideTimes, Convert.ToString(countDown));
                     userSettingsProvider.SaveSettings();
                 }
             }

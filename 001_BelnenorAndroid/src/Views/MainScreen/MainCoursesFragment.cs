@@ -310,16 +310,16 @@ namespace Belnenor.Android.Views.MainScreen
 
 			if (suggestedKit != null)
 			{
-				var suggestedCourses = userSettingsProvider!.LoadSetting(EUserSetting.LastViewedCourses).ToStringDictionary();
+				var suggestedCourses = userSettingsProvider!.LoadSetting(EUserSetting.CourseKitSuggested).ToStringDictionary();
 
-				// LastViewedCourses records each course once, so a kit is suggested at most once
+				// CourseKitSuggested records each course once, so a kit is suggested at most once
 				// per course.
 				if (!suggestedCourses.ContainsKey(selectedCourseViewModel.CourseId))
 				{
 					suggestedCourses[selectedCourseViewModel.CourseId] = Convert.ToString(true);
-					userSettingsProvider!.SaveSetting(EUserSetting.LastViewedCourses, suggestedCourses.ToStringDictionary());
+					userSettingsProvider!.SaveSetting(EUserSetting.CourseKitSuggested, suggestedCourses.ToStringDictionary());
 					userSettingsProvider!.SaveSettings();
-					Activity!.SuggestKit(suggestedKit, 2000, EShopKitOpenType.BoughtKit);
+					Activity!.SuggestKit(suggestedKit, 2000, EShopKitOpenType.CourseSuggestion);
 				}
 			}
 		}
