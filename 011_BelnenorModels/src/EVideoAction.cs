@@ -10,7 +10,6 @@ namespace Belnenor.Models
     Pause,
     MoveForwardCommand,
     MoveBackwardsCommand,
-    Finish,
-    Continue
+    Finish
   }
 }

@@ -99,9 +99,9 @@ namespace Belnenor.Services.Managers
                 }
 
                 // Prevent double continue 
-                if (videoAction == EVideoAction.Continue &&
+                if (videoAction == EVideoAction.Play &&
                     this.videoStepsStatistics[stepId].Actions.Count > 0 &&
-                    this.videoStepsStatistics[stepId].Actions[this.videoStepsStatistics[stepId].Actions.Count - 1].Action == EVideoAction.Continue)
+                    this.videoStepsStatistics[stepId].Actions[this.videoStepsStatistics[stepId].Actions.Count - 1].Action == EVideoAction.Play)
                 {
                     return;
                 }
