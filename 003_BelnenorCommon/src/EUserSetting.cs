@@ -13,6 +13,7 @@ namespace Belnenor.Common
         /// values.
         /// </summary>
         GuideTimes = 7,
-        FirstProjectPhoto
+        FirstProjectPhoto,
+        ShowServerAnimation
     }
 }

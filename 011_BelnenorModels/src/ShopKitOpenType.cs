@@ -19,6 +19,7 @@ namespace Belnenor.Models
     public enum EShopClickType
     {
         Topbar,
-        Banner
+        Banner,
+        Kit
     }
 }
