@@ -1,28 +1,21 @@
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using Belnenor.Common;
 using Belnenor.DataApi.Server;
 using Belnenor.DataApi.Services;
 using Belnenor.Models;
+using Moq;
 using Xunit;
 
 namespace Belnenor.Tests
 {
     public class ServerApiTests
     {
-        public class Config : DispatchProxy
-        {
-            public string Url;
-            protected override object Invoke(MethodInfo method, object[] args) => method.Name == "get_BaseApiUrl" ? Url : null;
-        }
-
         [Fact]
         public async Task SignsUpLogsInAndPublishesAProjectThroughServerRequest()
         {
             await using var app = ServerStub.Program.Start("http://127.0.0.1:0");
-            var config = DispatchProxy.Create<IConfigurationProvider, Config>();
-            ((Config)(object)config).Url = app.Urls.First() + "/";
+            var config = Mock.Of<IConfigurationProvider>(c => c.BaseApiUrl == app.Urls.First() + "/");
             var request = new ServerRequest();
             var users = new ServerUserService(config, request);
             var projects = new ServerUserProjectsService(config, request);
