@@ -22,8 +22,6 @@ namespace Belnenor.Core
             CreateMap<CourseMapDto, CourseMap>()
                     .Include<DynamicCourseMapDto, DynamicCourseMap>()
                     .Include<LessonsCourseMapDto, LessonsCourseMap>();
-            CreateMap<LessonsCourseMapItemDto, LessonsCourseMapItem>();
-            CreateMap<DynamicCourseMapItemDto, DynamicCourseMapItem>();
 
             CreateMap<DefaultCourseNavigationDto, DefaultCourseNavigation>();
             CreateMap<DefaultCourseNavigationItemDto, DefaultCourseNavigationItem>();
@@ -33,7 +31,6 @@ namespace Belnenor.Core
             CreateMap<LessonDefinitionDto, LessonDefinition>().ReverseMap();
             CreateMap<LessonsCourseMapItemDto, LessonsCourseMapItem>().ReverseMap();
             CreateMap<DynamicCourseMapItemDto, DynamicCourseMapItem>().ReverseMap();
-            CreateMap<LessonStepDto, LessonStep>().ReverseMap();
             CreateMap<LessonStepDto, LessonStep>().ReverseMap();
             CreateMap<LessonVersionDto, LessonVersion>().ReverseMap();
             CreateMap<LessonSettingsDto, LessonSettings>().ReverseMap();
@@ -67,7 +64,8 @@ namespace Belnenor.Core
 
             CreateMap<ApplicationConfigurationDto, ApplicationConfiguration>();
 
-            CreateMap<MainMenuDto, MainMenuItem>();
+            CreateMap<MainMenuDto, MainMenu>();
+            CreateMap<MainMenuItemDto, MainMenuItem>();
         }
     }
 }

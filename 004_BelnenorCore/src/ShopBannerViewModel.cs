@@ -3,7 +3,6 @@ using Belnenor.Core.Data;
 using Belnenor.Core.ViewModels;
 using Belnenor.Models;
 using Belnenor.Models.DTO;
-using Belnenor.Resources;
 using System.Collections.Generic;
 using MvvmCross;
 

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 
 using Belnenor.Models;
 using System;
-using Belnenor.Resources;
 using Belnenor.Models.DTO;
 using AutoMapper;
 using Belnenor.DataApi.Services;

@@ -17,6 +17,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Belnenor.Core.Repository;
+using IConfigurationProvider = Belnenor.Common.IConfigurationProvider;
 
 namespace Belnenor.Core.ViewModels
 {

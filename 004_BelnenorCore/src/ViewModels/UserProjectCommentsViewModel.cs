@@ -7,7 +7,6 @@ using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using Belnenor.Common;
 using Belnenor.Core.Data;
-using Belnenor.DataApi.Common;
 using Belnenor.DataApi.Services;
 using Belnenor.Models;
 using Belnenor.Core.Repository;

@@ -14,6 +14,7 @@ namespace Belnenor.Core.Services
         Section,
         Map,
         Lesson,
-        ProgressbarThumbnail
+        ProgressbarThumbnail,
+        MainMenuIcon
     }
 }

@@ -183,7 +183,7 @@ namespace Belnenor.Services.Managers
 
             foreach (var step in lessonVersion.LessonSteps)
             {
-                if (step.Resources != null && step.Resources.Count > 0 && step.Resources[0].Type == EResourceType.WEB)
+                if (step.Resources != null && step.Resources.Count > 0 && step.Resources[0].Type == EResourceType.WebPage)
                 {
                     step.Resources[0].Url = this.PrepareWebUrl(step.Resources[0].Url);
                 }
@@ -207,7 +207,7 @@ namespace Belnenor.Services.Managers
             {
                 // Thumbnails are made only for steps whose first resource is an image. The image
                 // Url is left unchanged here, so the thumbnail is built from the source URL.
-                var stepsWithImages = lessonVersion.LessonSteps.Where(step => step.Resources != null && step.Resources.Count > 0 && step.Resources[0].Type == EResourceType.IMAGE);
+                var stepsWithImages = lessonVersion.LessonSteps.Where(step => step.Resources != null && step.Resources.Count > 0 && step.Resources[0].Type == EResourceType.Image);
                 foreach (LessonStep step in stepsWithImages)
                 {
                     step.Resources[0].ThumbUrl = this.resourcesManager.GetResizeImageUrl(step.Resources[0].Url, EResizeResourceType.ProgressbarThumbnail);
@@ -241,7 +241,7 @@ namespace Belnenor.Services.Managers
                     // a step without resources keep their original URLs.
                     if (step.Resources != null && step.Resources.Count > 0)
                     {
-                        if (step.Resources[0].Type == EResourceType.IMAGE)
+                        if (step.Resources[0].Type == EResourceType.Image)
                         {
                             step.Resources[0].Url = this.resourcesManager.GetResizeImageUrl(step.Resources[0].Url, EResizeResourceType.Lesson);
                         }
@@ -255,7 +255,7 @@ namespace Belnenor.Services.Managers
                                 {
                                     foreach (TipData tipData in tip.TipData)
                                     {
-                                        if(tipData.TipResource != null && tipData.TipResource.Type == EResourceType.IMAGE && !string.IsNullOrEmpty(tipData.TipResource.Url))
+                                        if(tipData.TipResource != null && tipData.TipResource.Type == EResourceType.Image && !string.IsNullOrEmpty(tipData.TipResource.Url))
                                         {
                                             tipData.TipResource.Url = this.resourcesManager.GetResizeImageUrl(tipData.TipResource.Url, EResizeResourceType.Lesson);
                                         }

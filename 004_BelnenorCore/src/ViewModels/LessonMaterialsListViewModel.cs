@@ -11,7 +11,7 @@ namespace Belnenor.Core.ViewModels
     /// View model for a lesson's materials. When the current lesson is null, both lists stay null
     /// and every count property throws.
     /// </summary>
-    public class LessonMaterialsViewModel : TranslatableViewModel
+    public class LessonMaterialsListViewModel : TranslatableViewModel
     {
         private readonly IAppConfigurationData configurationData;
         private EMaterialType selectedSectionIndex;
@@ -20,7 +20,7 @@ namespace Belnenor.Core.ViewModels
         private string materialsImageUrl;
         private int selectedRowIndex;
 
-        public LessonMaterialsViewModel(IUserState userState, IAppConfigurationData configurationData)
+        public LessonMaterialsListViewModel(IUserState userState, IAppConfigurationData configurationData)
         {
             this.configurationData = configurationData;
             var currentLesson = userState.GetCurrentLesson();
@@ -51,6 +51,15 @@ namespace Belnenor.Core.ViewModels
                     materialsImageUrl = currentLesson.IngredientsImage.Url;
                 }
             }
+        }
+
+        /// <summary>
+        /// A step's own materials, split the same way; no markers, image or configuration.
+        /// </summary>
+        public LessonMaterialsListViewModel(List<LessonMaterial> stepMaterials)
+        {
+            materials = stepMaterials.Where(p => p.Type == EMaterialType.Ingredient).ToList();
+            tools = stepMaterials.Where(p => p.Type == EMaterialType.Tool).ToList();
         }
 
         public bool IsMaterialsListAvailable => materials.Count() + tools.Count() > 0;

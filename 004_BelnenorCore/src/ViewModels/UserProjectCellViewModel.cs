@@ -1,0 +1,24 @@
+using Belnenor.Models;
+using MvvmCross.ViewModels;
+
+namespace Belnenor.Core.ViewModels
+{
+    /// <summary>
+    /// One project in the user's or the peers' gallery.
+    /// </summary>
+    public class UserProjectCellViewModel : MvxViewModel
+    {
+        public string Id { get; }
+
+        public string UserId { get; }
+
+        public string MainThumbImage { get; }
+
+        public UserProjectCellViewModel(UserProject userProject)
+        {
+            Id = userProject.Id;
+            UserId = userProject.UserId;
+            MainThumbImage = userProject.MainThumbImage;
+        }
+    }
+}
