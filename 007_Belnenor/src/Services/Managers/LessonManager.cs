@@ -121,7 +121,7 @@ namespace Belnenor.Services.Managers
                         return false;
 
                     string lessonVersionId = currentLessonDefinition.MainLessonVersionId;
-                    ResponseGetLessonVersion lessonVersionResponse = await this.lessonService.GetLessonVersion(lessonVersionId, this.userState.Language, ELessonType.Normal);
+                    ResponseGetLessonVersion lessonVersionResponse = await this.lessonService.GetLessonVersion(lessonVersionId, this.userState.Language, ELessonType.Default);
 
                     if (lessonVersionResponse.LessonVersion != null)
                     {
