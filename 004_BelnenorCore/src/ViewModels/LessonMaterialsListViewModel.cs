@@ -58,8 +58,8 @@ namespace Belnenor.Core.ViewModels
         /// </summary>
         public LessonMaterialsListViewModel(List<LessonMaterial> stepMaterials)
         {
-            materials = stepMaterials.Where(p => p.Type == EMaterialType.Ingredient).ToList();
-            tools = stepMaterials.Where(p => p.Type == EMaterialType.Tool).ToList();
+            materials = stepMaterials.Where(p => p.Type == EMaterialType.Ingredients).ToList();
+            tools = stepMaterials.Where(p => p.Type == EMaterialType.Tools).ToList();
         }
 
         public bool IsMaterialsListAvailable => materials.Count() + tools.Count() > 0;
