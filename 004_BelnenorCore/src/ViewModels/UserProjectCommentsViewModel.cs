@@ -7,6 +7,7 @@ using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using Belnenor.Common;
 using Belnenor.Core.Data;
+using Belnenor.DataApi.Common;
 using Belnenor.DataApi.Services;
 using Belnenor.Models;
 using Belnenor.Core.Repository;

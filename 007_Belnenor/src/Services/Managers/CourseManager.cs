@@ -232,7 +232,7 @@ namespace Belnenor.Services.Managers
         public async Task<bool> OpenCourseWithAccessCode(string courseId, string code)
         {
             var result = await this.lessonService.OpenCourseWithAccessCode(courseId, code);
-            if (result.Error != 0)
+            if (result.Error != (int)DataApi.Common.EOpenCourseWithAccessCode.Ok)
             {
                 return false;
             }
