@@ -1,7 +1,6 @@
 using MvvmCross;
 using System;
 using AutoMapper;
-using Belnenor.Common.Extensions;
 using Belnenor.Core.Data;
 using Belnenor.Core.Services;
 using Belnenor.DataApi.Services;
