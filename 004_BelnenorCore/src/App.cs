@@ -124,7 +124,8 @@ namespace Belnenor.Core
         {
             // Mapper.Initialize sets up the static mapper. All maps must be declared in the
             // profile given here, because calling Initialize again replaces the earlier
-            // configuration.
+            // configuration. AutoMapper 8 refuses a second Initialize, so the earlier one is reset.
+            AutoMapper.Mapper.Reset();
             AutoMapper.Mapper.Initialize(cfg => {
                 cfg.AddProfile<DtoMappingProfile>();
             });
