@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Belnenor.Tests
 {
-    [Collection("Mvx IoC")]
+    [Collection("Mvx")]
     public class AppTests
     {
         [Fact]
