@@ -86,6 +86,7 @@ namespace Belnenor.Core
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<ILocalStatisticsService, LocalStatisticsService>();
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<ILocalUserQuestionsService, LocalUserQuestionsService>();
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<ILocalPurchaseService, LocalPurchaseService>();
+            Mvx.IoCProvider.LazyConstructAndRegisterSingleton<ILocalRemindersService, LocalRemindersService>();
 
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IUserState, UserState>();
 
