@@ -3,10 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Belnenor.Common;
 using Belnenor.Core;
+using Belnenor.Core.ViewModels;
+using Belnenor.Models;
 using Belnenor.ServerStub;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -39,6 +43,17 @@ namespace Belnenor.Tests
             new App().Initialize();
             return presenter;
         }
+
+        /// <summary>Starts the app and logs in with e-mail and password as the login screen does.</summary>
+        public static async Task<RecordingPresenter> StartLoggedIn(string email, string password)
+        {
+            var presenter = Start();
+            var login = Construct<LoginScreenViewModel>();
+            Assert.Equal(ELoginError.NoError, await login.LoginWithUserCredentials(email, Md5(password), "US", EClientType.Android));
+            return presenter;
+        }
+
+        public static string Md5(string text) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant();
 
         public static T Resolve<T>() where T : class => Mvx.IoCProvider.Resolve<T>();
 
