@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Belnenor.Core.Data;
+using Belnenor.Core.ViewModels;
+using Belnenor.Core.ViewModels.LessonsV2;
+using Belnenor.Models;
+using Xunit;
+
+namespace Belnenor.Tests
+{
+    [Collection("Mvx")]
+    public class ProfileAndGalleryJobsTests
+    {
+        /// <summary>Starts the app, joins the group and signs up a new user as the first screens do.</summary>
+        static async Task<(RecordingPresenter Presenter, string Email)> StartNewUser(string groupCode = "MAKERS1")
+        {
+            var presenter = AppHarness.Start();
+            Assert.NotNull(await AppHarness.Construct<UserGroupScreenViewModel>().JoinGroup(groupCode));
+            var email = "jobsb-" + Guid.NewGuid().ToString("N") + "@example.com";
+            Assert.Equal(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>()
+                .Register("New", email, AppHarness.Md5("secret12"), "US", EUserType.Adult, EClientType.Android));
+            return (presenter, email);
+        }
+
+        [Fact]
+        public async Task GalleriesShowFeaturedOwnAndPeerProjectsAndOpenOne()
+        {
+            var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+            AppHarness.Construct<MainScreenViewModel>().ShowProject("lesson-boat");
+            var lesson = presenter.Last<LessonViewModel>();
+            Assert.True(await lesson.LoadLesson());
+            Assert.True(await lesson.ProjectsListViewModel.LoadUserProjects());
+            var featured = lesson.ProjectsListViewModel.ProjectListCellViewModels;
+            Assert.Equal(new[] { "project-omer-boat", "project-dana-boat" }, featured.Select(c => c.Id));
+            featured[1].UserProjectClick.Execute(null);
+            var project = presenter.Last<UserProjectViewModel>();
+            Assert.True(await project.LoadUserProject());
+            Assert.Equal("user-dana", project.UserProjectUserId);
+
+            var own = AppHarness.Construct<UserProjectsViewModel>();
+            Assert.True(await own.LoadUserProjects());
+            Assert.Equal("project-dana-boat", Assert.Single(own.Projects).Id);
+            var peers = AppHarness.Construct<PeerProjectsViewModel>();
+            Assert.True(await peers.LoadPeersProjects());
+            Assert.Equal(new[] { "project-noa-boat-creative", "project-omer-boat" }, peers.Projects.Select(p => p.Id));
+            peers.Peers.Single(p => p.Id == "user-omer").Filter.Execute(null);
+            Assert.Equal("project-omer-boat", Assert.Single(peers.Projects).Id);
+        }
+
+        [Fact]
+        public async Task ReplacePeerPutsANewPeerInTheCellAndTheStoreAndDropsTheOldPeersProjects()
+        {
+            await StartNewUser();
+            var gallery = AppHarness.Construct<PeerProjectsViewModel>();
+            Assert.True(await gallery.LoadPeersProjects());
+            Assert.Contains(gallery.Projects, p => p.UserId == "user-omer");
+            var screen = AppHarness.Construct<PeerScreenViewModel>();
+            Assert.Null(screen.Peers.Last().Id);
+
+            Assert.Equal(EPeersError.NoError, await screen.ReplacePeer("user-omer"));
+
+            var cell = screen.Peers.Single(p => p.Id != null && !new[] { "user-dana", "user-noa" }.Contains(p.Id));
+            Assert.NotEqual("user-omer", cell.Id);
+            Assert.False(cell.IsLoading);
+            Assert.Contains(AppHarness.Resolve<IUserData>().GetUserPeers(), p => p.Id == cell.Id);
+            Assert.DoesNotContain(AppHarness.Resolve<IUserProjectsData>().GetPeersProjects(), p => p.UserId == "user-omer");
+            Assert.Equal(EPeersError.PeerNotFound, await screen.ReplacePeer("user-nobody"));
+        }
+    }
+}
