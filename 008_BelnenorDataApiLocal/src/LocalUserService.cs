@@ -103,5 +103,10 @@ namespace Belnenor.DataApi.Local
         {
             return null;
         }
+
+        public Task<ResponseDeleteUserProfile> DeleteUserProfile()
+        {
+            return null;
+        }
     }
 }

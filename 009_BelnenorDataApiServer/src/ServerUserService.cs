@@ -150,6 +150,11 @@ namespace Belnenor.DataApi.Server
             return responseGetUserGroupData;
         }
 
+        public async Task<ResponseDeleteUserProfile> DeleteUserProfile()
+        {
+            return await serverRequest.RequestPOST<object, ResponseDeleteUserProfile>(baseHost + "User/DeleteUserProfile", new { });
+        }
+
         #endregion
     }
 }

@@ -61,5 +61,10 @@ namespace Belnenor.DataApi.Services
         {
             return await proxy.GetUserGroup(applicationId, userGroupCode);
         }
+
+        public async Task<ResponseDeleteUserProfile> DeleteUserProfile()
+        {
+            return await proxy.DeleteUserProfile();
+        }
     }
 }

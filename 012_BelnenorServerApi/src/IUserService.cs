@@ -25,5 +25,7 @@ namespace Belnenor.DataApi.Services
         /// clientType is sent as a number.
         /// </summary>
         Task<ResponseCheckVersionUpdate> CheckVersionUpdate(string applicationId, EClientType clientType);
+
+        Task<ResponseDeleteUserProfile> DeleteUserProfile();
     }
 }

@@ -127,5 +127,10 @@ namespace Belnenor.ServerApi
                 baseHost + "User/GetUserGroupData?applicationId=" + applicationId + "&userGroupCode=" + userGroupCode);
             return response;
         }
+
+        public async Task<ResponseDeleteUserProfile> DeleteUserProfile()
+        {
+            return await serverRequest .RequestPOST<object, ResponseDeleteUserProfile>(baseHost + "User/DeleteUserProfile", new { });
+        }
     }
 }

@@ -52,6 +52,7 @@ namespace Belnenor.ServerStub
 
             // Signed-in user
             Post<RequestLogin>(app, "User/Login", (u, r) => store.Login(u, r));
+            Post<object>(app, "User/DeleteUserProfile", (u, r) => store.DeleteUserProfile(u));
             Get(app, "Content/GetApplicationContent", (u, q) => store.ApplicationContent());
             Get(app, "Lesson/GetLessonDefinition", (u, q) => store.GetLessonDefinition(q["LessonDefinitionId"]));
             Get(app, "Lesson/GetLessonVersion", (u, q) => store.GetLessonVersion(u, q["LessonVersionId"]));

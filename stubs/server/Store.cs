@@ -136,6 +136,16 @@ namespace Belnenor.ServerStub
             return new ResponseRegister { Error = ELoginError.NoError };
         }
 
+        /// <summary>Removes the user, the user's sign-ins and projects, and the user from others' peers.</summary>
+        public ResponseDeleteUserProfile DeleteUserProfile(Account user)
+        {
+            Users.Remove(user);
+            foreach (var token in tokens.Where(t => t.Value.UserId == user.Id).Select(t => t.Key).ToList()) tokens.Remove(token);
+            Projects.RemoveAll(p => p.UserId == user.Id);
+            foreach (var other in Users) other.Peers.Remove(user.Id);
+            return new ResponseDeleteUserProfile();
+        }
+
         public ResponseResetPassword ForgotPassword(RequestResetPassword r)
         {
             if (!Users.Any(u => string.Equals(u.Email, r.Email, StringComparison.OrdinalIgnoreCase)))

@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Belnenor.Common;
 using Belnenor.Core.Data;
+using Belnenor.DataApi.Services;
 using Belnenor.Models;
 using MvvmCross.Navigation;
 
@@ -22,11 +24,12 @@ namespace Belnenor.Core.ViewModels
         private readonly ICoursesData coursesData;
         private readonly IUserProjectsData userProjectsData;
         private readonly IFileHelper fileHelper;
+        private readonly IUserService userService;
         private List<UserProfileXpViewModel> skills = new List<UserProfileXpViewModel>();
 
         public UserProfileViewModel(IMvxNavigationService navigationService, ILogger logger, IConfigurationProvider configurationProvider,
             IAppConfigurationData appConfigurationData, IUserProgressData userProgressData, IUserData userData,
-            ICoursesData coursesData, IUserProjectsData userProjectsData, IFileHelper fileHelper)
+            ICoursesData coursesData, IUserProjectsData userProjectsData, IFileHelper fileHelper, IUserService userService)
         {
             this.navigationService = navigationService;
             this.logger = logger;
@@ -37,6 +40,7 @@ namespace Belnenor.Core.ViewModels
             this.coursesData = coursesData;
             this.userProjectsData = userProjectsData;
             this.fileHelper = fileHelper;
+            this.userService = userService;
         }
 
         /// <summary>
@@ -87,13 +91,23 @@ namespace Belnenor.Core.ViewModels
         }
 
         /// <summary>
-        /// The data layer has no call that deletes a profile (ResponseDeleteUserProfile is its only
-        /// trace), so nothing is deleted and the caller shows its error.
+        /// Deletes the profile on the server; false (the caller shows its error) when the server
+        /// refuses or cannot be reached, as offline.
         /// </summary>
-        public Task<bool> DeleteUserProfile()
+        public async Task<bool> DeleteUserProfile()
         {
-            logger.Error("Delete profile is not available", nameof(DeleteUserProfile));
-            return Task.FromResult(false);
+            try
+            {
+                var response = await userService.DeleteUserProfile();
+                if (response.Error == 0)
+                    return true;
+                logger.Error($"DeleteUserProfile failed - error: {response.Error}");
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+            return false;
         }
     }
 }
