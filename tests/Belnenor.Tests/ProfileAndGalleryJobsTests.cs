@@ -113,5 +113,23 @@ namespace Belnenor.Tests
             Assert.NotEqual(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>()
                 .LoginWithUserCredentials(email, AppHarness.Md5("secret12"), "US", EClientType.Android));
         }
+
+        [Fact]
+        public async Task AQuestionWithAnImageIsStoredOnceWithItsLessonAndAnEmptyOneIsRefused()
+        {
+            var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+            AppHarness.Construct<MainScreenViewModel>().ShowProject("lesson-boat");
+            var question = presenter.Last<LessonViewModel>().UserQuestionViewModel;
+            var text = "How wet can the paper get? " + Guid.NewGuid();
+            var image = Guid.NewGuid().ToByteArray();
+
+            Assert.True(await question.PostUserQuestion(2, question.UserEmail, text, image));
+
+            var kept = Assert.Single(AppHarness.Server.Questions, q => q.Text == text);
+            Assert.Equal(("user-dana", "lesson-boat", "lv-boat-1", 2, "dana@example.com"), (kept.UserId, kept.LessonDefinitionId, kept.LessonVersionId, kept.LessonStepId, kept.Email));
+            Assert.Single(AppHarness.Server.Files.Values, f => f.Data.SequenceEqual(image));
+            Assert.EndsWith(AppHarness.Server.Files.Single(f => f.Value.Data.SequenceEqual(image)).Key, kept.ImageUrl);
+            Assert.False(await question.PostUserQuestion(2, question.UserEmail, " ", image));
+        }
     }
 }
