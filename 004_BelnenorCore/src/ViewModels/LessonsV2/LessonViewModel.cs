@@ -330,6 +330,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
             var loadSucceeded = await LoadCurrentLessonVersion();
             if (loadSucceeded)
             {
+                statisticsService.InitLessonStatistics(userState.CurrentLessonDefinitionId);
                 var lessonDefinition = userState.GetCurrentLessonDefinition();
                 // The intro and materials are built for non-Lesson types, or for a lesson whose
                 // definition has exactly two images. Otherwise both stay null.

@@ -138,9 +138,7 @@ namespace Belnenor.Services.Managers
                     this.stepActivities[stepId].Add(activity);
                 }
 
-                // TimeSpan.Seconds and Milliseconds are components, not totals, so minutes and
-                // hours are ignored. For example, 1 min 2.5 s adds 2.5, not 62.5.
-                activity.Time += time.Seconds + (time.Milliseconds / 1000.0);
+                activity.Time += time.TotalSeconds;
             }
             catch (Exception ex)
             {
