@@ -152,5 +152,20 @@ namespace Belnenor.Tests
             var activity = Assert.Single(report.StepsActivities[2]);
             Assert.Equal((EStepActivityType.Tip, 0, 1, 63.5), (activity.Type, activity.Id, activity.SubId, activity.Time));
         }
+
+        [Fact]
+        public async Task SetReminderReportsWhetherTheServerSetIt()
+        {
+            await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+            AppHarness.Construct<MainScreenViewModel>().ShowProject("lesson-boat");
+            var reminder = AppHarness.Construct<ViewWithReminderModel>();
+
+            Assert.True(await reminder.SetReminder(reminder.Reminders[1].ReminderDefinitionId));
+
+            var kept = Assert.Single(AppHarness.Server.Reminders, r => r.UserId == "user-dana" && r.LessonDefinitionId == "lesson-boat");
+            Assert.Equal(2, kept.ReminderDefinitionId);
+            Assert.InRange(kept.Due - DateTime.UtcNow, TimeSpan.FromHours(47), TimeSpan.FromHours(48));
+            Assert.False(await reminder.SetReminder(99));
+        }
     }
 }

@@ -57,7 +57,7 @@ namespace Belnenor.Core.ViewModels
         {
             var response = await this.remindersService.SetReminder(this.userState.CurrentLessonDefinitionId, reminderId);
 
-            return (response.Error != 0); 
+            return (response.Error == 0);
         }
     }
 }
