@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Belnenor.Common;
+using Belnenor.Core;
 using Belnenor.Core.Data;
 using Belnenor.Core.ViewModels;
 using Belnenor.Core.ViewModels.LessonsV2;
@@ -166,6 +167,28 @@ namespace Belnenor.Tests
             Assert.Equal(2, kept.ReminderDefinitionId);
             Assert.InRange(kept.Due - DateTime.UtcNow, TimeSpan.FromHours(47), TimeSpan.FromHours(48));
             Assert.False(await reminder.SetReminder(99));
+        }
+
+        [Fact]
+        public async Task BillingAnswersUnpaidSoTheCourseStaysLockedAndOnlyAKnownProductIsRecorded()
+        {
+            var (_, email) = await StartNewUser();
+            var main = AppHarness.Construct<MainScreenViewModel>();
+            var courses = AppHarness.Construct<MainCoursesViewModel>();
+            courses.Load();
+            courses.Filter("nav-crafts");
+            var robots = courses.Items.OfType<NavigationItemViewModel>().Single(i => i.CourseId == "course-robots");
+            Assert.True(robots.IsAccessRequired);
+
+            Assert.NotEqual(0, (await AppHarness.Resolve<IPurchaseService>().VerifyAppleReceipt(main.GetCourseProductId("course-robots"))).Error);
+
+            Assert.True(robots.IsAccessRequired);
+            Assert.Empty(AppHarness.Server.Users.Single(u => u.Email == email).PurchasedCourses);
+            Assert.Equal(string.Empty, main.PurchaseCourseByProductId("kit.paper"));
+            Assert.True(robots.IsAccessRequired);
+            // What the app records once a store has confirmed the product.
+            Assert.Equal("course-robots", main.PurchaseCourseByProductId("robots.course"));
+            Assert.False(robots.IsAccessRequired);
         }
     }
 }
