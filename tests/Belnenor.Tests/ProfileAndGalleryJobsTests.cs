@@ -8,6 +8,8 @@ using Belnenor.Core.ViewModels;
 using Belnenor.Core.ViewModels.LessonsV2;
 using Belnenor.DataApi.Services;
 using Belnenor.Models;
+using Belnenor.Services.General.DeepLinking;
+using Belnenor.Services.General.DeepLinking.Consumers;
 using Belnenor.Services.Managers;
 using Xunit;
 
@@ -189,6 +191,33 @@ namespace Belnenor.Tests
             // What the app records once a store has confirmed the product.
             Assert.Equal("course-robots", main.PurchaseCourseByProductId("robots.course"));
             Assert.False(robots.IsAccessRequired);
+        }
+
+        [Fact]
+        public async Task AProjectLinkOpensTheLessonAndAUserProjectLinkOpensTheProjectWithItsComment()
+        {
+            var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+            var links = AppHarness.Resolve<IDeepLinkService>();
+            var main = AppHarness.Construct<MainScreenViewModel>();
+
+            links.Handle("projectid=lesson-boat|ignored");
+            Assert.Null(links.GetConsumer<UserProjectDeepLinkConsumer>());
+            main.ShowProject(links.GetConsumer<ProjectDeepLinkConsumer>().ProjectToOpen);
+            links.SetConsumed();
+            Assert.Equal("lesson-boat", presenter.Last<LessonViewModel>().LessonDefinitionId);
+            Assert.Equal("lv-boat-1", AppHarness.Resolve<IUserState>().CurrentLessonId);
+
+            links.Handle("userprojectid=project-omer-boat|Nice boat!");
+            links.Handle("courseid=course-paper");
+            var consumer = links.GetConsumer<UserProjectDeepLinkConsumer>();
+            main.ShowUserProject(consumer.UserProjectToOpen);
+            var project = presenter.Last<UserProjectViewModel>();
+            Assert.True(await project.LoadUserProject());
+            Assert.Equal(("user-omer", "Nice boat!"), (project.UserProjectUserId, consumer.UserProjectDefaultComment));
+            links.SetConsumed();
+            Assert.Null(links.GetConsumer<UserProjectDeepLinkConsumer>());
+            links.Handle("userprojectid=project-dana-boat");
+            Assert.Equal(string.Empty, links.GetConsumer<UserProjectDeepLinkConsumer>().UserProjectDefaultComment);
         }
     }
 }
