@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Belnenor.Core;
 using Belnenor.Core.Data;
 using Belnenor.Core.Repository;
 using Belnenor.Core.ViewModels;
+using Belnenor.Core.ViewModels.LessonsV2;
 using Belnenor.Models;
 using Belnenor.Services.Managers;
 using Xunit;
@@ -14,6 +16,22 @@ namespace Belnenor.Tests
     public class AccountAndLessonJobsTests
     {
         static string NewEmail(string name) => name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+
+        /// <summary>Starts the app with a freshly signed-up user (for tests that change the user's state on the server).</summary>
+        static async Task<RecordingPresenter> StartAsNewUser(string groupCode = "MAKERS1")
+        {
+            var presenter = AppHarness.Start();
+            await AppHarness.Construct<UserGroupScreenViewModel>().JoinGroup(groupCode);
+            Assert.Equal(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>().Register("New", NewEmail("new"), AppHarness.Md5("new12345"), "US", EUserType.Adult, EClientType.Android));
+            return presenter;
+        }
+
+        static async Task<(RecordingPresenter, MainScreenViewModel)> MainScreenOf(string email, string password)
+        {
+            var presenter = await AppHarness.StartLoggedIn(email, password);
+            AppHarness.Construct<LoginScreenViewModel>().OpenMainScreen();
+            return (presenter, presenter.Last<MainScreenViewModel>());
+        }
 
         // Account (issue 7)
 
@@ -104,6 +122,85 @@ namespace Belnenor.Tests
             Assert.Equal(EResetPasswordError.NoError, await signIn.ResetPassword("noa@example.com"));
             Assert.Contains(AppHarness.Server.PasswordResets, r => r.Email == "noa@example.com");
             Assert.Equal(EResetPasswordError.EmailNotFound, await signIn.ResetPassword(NewEmail("nobody")));
+        }
+    
+        // Content (issue 9)
+
+        [Fact]
+        public async Task MainScreenCourseListFiltersAndOpensCourses()
+        {
+            var (presenter, main) = await MainScreenOf("dana@example.com", "dana1234");
+            main.ShowMainCourses();
+            var list = presenter.Last<MainCoursesViewModel>();
+
+            list.Load();
+            var top = list.Items;
+            list.Filter("nav-crafts");
+            var crafts = list.Items.Cast<NavigationItemViewModel>().Select(i => i.CourseId).ToList();
+            var title = list.ApplicationTitle;
+            var atTop = list.FilterByTopLevel();
+
+            Assert.Equal(new[] { "nav-crafts", "nav-garden" }, top.OfType<NavigationItemViewModel>().Select(i => i.Id));
+            var banner = Assert.IsType<ShopBannerViewModel>(top[1]);
+            Assert.Equal("https://www.example.com/shop", banner.ShopUrl);
+            banner.ReportClick();
+            Assert.Equal(new[] { "course-paper", "course-robots" }, crafts);
+            Assert.Equal("Crafts", title);
+            Assert.True(atTop);
+            Assert.Equal("Belnenor", list.ApplicationTitle);
+
+            Assert.True(await list.OpenCourse("course-paper"));
+            Assert.IsType<DefaultCourseMapCollectionViewModel>(presenter.Shown.Last());
+            Assert.Equal("Paper Crafts", main.CurrentCourseName);
+            Assert.Equal("kit-paper", list.GetCourseKitSuggestion().SuggestionKitId);
+            main.SetCurrentLessonDefinitionId("lesson-boat");
+            Assert.Equal("Paper Boat", main.CurrentLessonDefinition.Name);
+            Assert.Equal("kit-paper", main.GetCurrentLessonKitSuggestion().SuggestionKitId);
+
+            Assert.True(await list.OpenCourse("course-garden"));
+            Assert.IsType<DynamicCourseMapCollectionViewModel>(presenter.Shown.Last());
+            Assert.Equal("course-garden", main.CurrentCourseId);
+        }
+
+        [Fact]
+        public async Task CourseWithAccessCodeOpensOnlyWithTheRightCode()
+        {
+            var presenter = await StartAsNewUser();
+            var list = AppHarness.Construct<MainCoursesViewModel>();
+            list.Load();
+            list.Filter("nav-crafts");
+            var robots = list.Items.Cast<NavigationItemViewModel>().Single(i => i.CourseId == "course-robots");
+
+            Assert.True(robots.IsAccessRequired);
+            Assert.False(await list.OpenCourseWithAccessCode("course-robots", "WRONG-1"));
+            Assert.True(robots.IsAccessRequired);
+            Assert.True(await list.OpenCourseWithAccessCode("course-robots", "ROBOT-2024"));
+            Assert.False(robots.IsAccessRequired);
+            Assert.Contains("course-robots", AppHarness.Server.Users.Single(u => u.Id == AppHarness.Resolve<IUserData>().GetUser().Id).PurchasedCourses);
+            list.Filter(string.Empty);
+        }
+    
+        [Fact]
+        public async Task MainMenuItemsOpenCoursesACourseAProjectAndAUrl()
+        {
+            var (presenter, main) = await MainScreenOf("dana@example.com", "dana1234");
+            main.ShowMainMenu();
+            var menu = presenter.Last<MainMenuViewModel>();
+            MainMenuItemViewModel Item(EMainMenuItemType type) => menu.ItemsViewModel.MenuItems.Single(i => i.Type == type);
+
+            Assert.Equal(5, menu.ItemsCount);
+            Assert.True(await menu.OpenItem(Item(EMainMenuItemType.Courses)));
+            Assert.IsType<MainCoursesViewModel>(presenter.Shown.Last());
+            Assert.True(await menu.OpenItem(Item(EMainMenuItemType.Course)));
+            Assert.IsType<DynamicCourseMapCollectionViewModel>(presenter.Shown.Last());
+            Assert.Equal("course-garden", main.CurrentCourseId);
+            Assert.True(await menu.OpenItem(Item(EMainMenuItemType.Project)));
+            Assert.Equal("lesson-boat", Assert.IsType<LessonViewModel>(presenter.Shown.Last()).LessonDefinitionId);
+            Assert.Equal("course-paper", main.CurrentCourseId);
+            var shown = presenter.Shown.Count;
+            Assert.True(await menu.OpenItem(Item(EMainMenuItemType.Url)));
+            Assert.Equal(shown, presenter.Shown.Count);
+            Assert.False(await menu.OpenItem(new MainMenuItemViewModel(new MainMenuItem { Type = EMainMenuItemType.Project, Data = "no-such-lesson" }, true)));
         }
     }
 }
