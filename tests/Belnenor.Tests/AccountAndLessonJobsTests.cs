@@ -202,5 +202,117 @@ namespace Belnenor.Tests
             Assert.Equal(shown, presenter.Shown.Count);
             Assert.False(await menu.OpenItem(new MainMenuItemViewModel(new MainMenuItem { Type = EMainMenuItemType.Project, Data = "no-such-lesson" }, true)));
         }
+    
+        static string States(System.Collections.Generic.IEnumerable<DefaultCourseMapItemViewModel> items) =>
+            string.Join(" ", items.Select(i => i.LessonDefinitionId + ":" + (i.IsOpened ? "open" : "shut") + (i.IsNotLocked ? "" : ",locked") + (i.NotCompleted ? "" : ",done") + (i.IsNotNext ? "" : ",next")));
+
+        [Fact]
+        public async Task DefaultCourseMapShowsProgressOpensALessonAndGoesBack()
+        {
+            var presenter = await StartAsNewUser();
+            var list = AppHarness.Construct<MainCoursesViewModel>();
+            await list.OpenCourse("course-paper");
+            var map = presenter.Last<DefaultCourseMapCollectionViewModel>();
+
+            map.LoadCourseMapItems();
+            var before = States(map.CourseItems);
+            map.CourseItems[1].OpenLesson.Execute(null);
+            var shownAfterLockedTap = presenter.Shown.Count;
+            map.CourseItems[0].OpenLesson.Execute(null);
+            var lesson = Assert.IsType<LessonViewModel>(presenter.Shown.Last());
+            Assert.True(await lesson.LoadLesson());
+            Assert.True(await lesson.SkipLesson());
+            map.UpdateData();
+            map.PurchaseCourseKit.Execute(null);
+            map.Back.Execute(null);
+
+            Assert.Equal("lesson-welcome:open lesson-boat:shut,locked lesson-plane:shut,locked", before);
+            Assert.IsType<DefaultCourseMapCollectionViewModel>(presenter.Shown[shownAfterLockedTap - 1]);
+            Assert.Equal("lesson-welcome", lesson.LessonDefinitionId);
+            Assert.Equal("lesson-welcome:open lesson-boat:open,next lesson-plane:shut,locked", States(map.CourseItems));
+            Assert.Equal("Paper Crafts", map.CourseTitle);
+            Assert.Contains(map, presenter.Closed);
+        }
+
+        [Fact]
+        public async Task DynamicCourseMapPlacesLessonsAndLocksTheSecond()
+        {
+            var presenter = await StartAsNewUser("GARDEN7");
+            AppHarness.Construct<LoginScreenViewModel>().OpenMainScreen();
+            var main = presenter.Last<MainScreenViewModel>();
+            Assert.True(await main.OpenLesson("course-garden"));
+            var map = presenter.Last<DynamicCourseMapCollectionViewModel>();
+
+            map.LoadCourseMapItems();
+            var items = map.CourseItems.Cast<DynamicCourseMapItemViewModel>().ToList();
+            items[0].OpenLesson.Execute(null);
+            map.Back.Execute(null);
+
+            Assert.Equal(new[] { "lesson-seeds", "lesson-sprout" }, items.Select(i => i.LessonDefinitionId));
+            Assert.Equal((120, 200), (items[0].X, items[0].Y));
+            Assert.True(items[0].IsOpened);
+            Assert.False(items[1].IsOpened || items[1].IsNotLocked);
+            Assert.Equal("kit-garden", items[0].KitId);
+            Assert.Equal(1600, map.MapHeight);
+            Assert.Equal("lesson-seeds", Assert.IsType<LessonViewModel>(presenter.Shown[^1]).LessonDefinitionId);
+            Assert.Contains(map, presenter.Closed);
+        }
+    
+        /// <summary>Opens a lesson from the main menu's project item as the menu does, and loads it.</summary>
+        static async Task<LessonViewModel> OpenLesson(RecordingPresenter presenter, string lessonDefinitionId)
+        {
+            AppHarness.Construct<LoginScreenViewModel>().OpenMainScreen();
+            presenter.Last<MainScreenViewModel>().ShowMainMenu();
+            Assert.True(await presenter.Last<MainMenuViewModel>().OpenItem(new MainMenuItemViewModel(new MainMenuItem { Type = EMainMenuItemType.Project, Data = lessonDefinitionId }, true)));
+            var lesson = presenter.Last<LessonViewModel>();
+            Assert.True(await lesson.LoadLesson());
+            return lesson;
+        }
+
+        [Fact]
+        public async Task TakeALessonIntroStepsMaterialsCameraFeaturedProjectsAndSkip()
+        {
+            var presenter = await StartAsNewUser();
+            var lesson = await OpenLesson(presenter, "lesson-boat");
+            var intro = lesson.LessonIntroViewModel;
+            var steps = lesson.LessonStepsViewModels;
+
+            Assert.Equal(new[] { "X10", "X15" }, intro.XP.Select(x => x.Total));
+            Assert.Equal("kit-paper", intro.RelatedKitId);
+            intro.OrderKit.Execute(null);
+            Assert.Equal(("Paper Boat", "It really floats"), (intro.LessonName, intro.LessonSubTitle));
+            Assert.Equal(new[] { "A4 paper" }, lesson.LessonMaterialsViewModel.MaterialsListViewModel.LessonMaterials.Select(m => m.Text));
+            Assert.Equal(new[] { "Ruler" }, lesson.LessonMaterialsViewModel.MaterialsListViewModel.Tools.Select(m => m.Text));
+            Assert.Equal(4, steps.Count);
+            var first = Assert.IsType<LessonStepViewModel>(steps[0]);
+            Assert.Equal("Fold the paper in half from top to bottom", first.Title);
+            Assert.Equal(2, first.Tips.Single().TipData.Count);
+            Assert.Equal(1, first.MaterialsViewModel.LessonToolsCount);
+            Assert.Equal(EResourceType.Video, ((LessonStepViewModel)steps[1]).ResourceType);
+            Assert.Equal(("Folding", "Finishing"), (lesson.GetSectionName(0), lesson.GetSectionName(2)));
+            var camera = Assert.IsType<LessonCameraStepViewModel>(steps[3]);
+            Assert.Equal(("Paper Boat", 60), (camera.LessonName, camera.VideoMaxSeconds));
+            Assert.True(await lesson.ProjectsListViewModel.LoadUserProjects());
+            Assert.Equal(new[] { "Omer", "Dana" }, lesson.ProjectsListViewModel.ProjectListCellViewModels.Select(c => c.UserName));
+            Assert.Null(lesson.CongratulationsViewModel);
+
+            Assert.True(await lesson.SkipLesson());
+            var progress = AppHarness.Resolve<IUserProgressData>();
+            Assert.True(progress.IsLessonSkipped("lesson-boat") && progress.IsLessonNext("course-paper", "lesson-plane"));
+            Assert.Contains("lesson-boat", AppHarness.Server.Users.Single(u => u.Id == AppHarness.Resolve<IUserData>().GetUser().Id).UserStats.SkippedLessonDefinitions);
+        }
+
+        [Fact]
+        public async Task PlainLessonEndsInCongratulationsWithoutACameraAndAnUnknownLessonIsNotSkipped()
+        {
+            var presenter = await StartAsNewUser();
+            var lesson = await OpenLesson(presenter, "lesson-plane");
+
+            Assert.All(lesson.LessonStepsViewModels, s => Assert.IsType<LessonStepViewModel>(s));
+            Assert.NotNull(lesson.CongratulationsViewModel);
+            Assert.Null(lesson.ProjectsListViewModel);
+            AppHarness.Resolve<IUserState>().CurrentLessonDefinitionId = "no-such-lesson";
+            Assert.False(await lesson.SkipLesson());
+        }
     }
 }

@@ -126,6 +126,7 @@ namespace Belnenor.Services.Managers
                     if (lessonVersionResponse.LessonVersion != null)
                     {
                         currentLessonVersion = Mapper.Map<LessonVersionDto, LessonVersion>(lessonVersionResponse.LessonVersion);
+                        currentLessonVersion.ShowGallery = lessonVersionResponse.ShowGallery;
 
                         // Remove steps without resources (unsupported types)
                         currentLessonVersion.LessonSteps = currentLessonVersion.LessonSteps.Where(p => p.Resources != null && p.Resources.Count > 0).ToList();
