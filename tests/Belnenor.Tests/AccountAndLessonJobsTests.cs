@@ -314,5 +314,79 @@ namespace Belnenor.Tests
             AppHarness.Resolve<IUserState>().CurrentLessonDefinitionId = "no-such-lesson";
             Assert.False(await lesson.SkipLesson());
         }
+    
+        [Fact]
+        public async Task CaptureApproveAndSkipLeadToCongratulations()
+        {
+            var presenter = await StartAsNewUser();
+            var lesson = await OpenLesson(presenter, "lesson-boat");
+            var camera = (LessonCameraStepViewModel)lesson.LessonStepsViewModels.Last();
+
+            camera.Approve("/photos/boat.jpg", null, EResourceType.Image);
+            var approve = presenter.Last<TakePictureApproveScreenViewModel>();
+            approve.Description = "It floats";
+            approve.CongratulationsCommand();
+            var congrats = Assert.IsType<CongratulationViewModel>(presenter.Shown.Last()).CongratulationsViewModel;
+            approve.CloseApprove();
+            camera.Skip.Execute(null);
+            var skipped = Assert.IsType<CongratulationViewModel>(presenter.Shown.Last()).CongratulationsViewModel;
+
+            Assert.Equal(("/photos/boat.jpg", EResourceType.Image, "Paper Boat", "Paper Crafts"), (approve.PhotoPath, approve.ResourceType, approve.LessonName, approve.CourseName));
+            Assert.Equal(("/photos/boat.jpg", "It floats"), (congrats.PhotoPath, congrats.Description));
+            Assert.Contains(approve, presenter.Closed);
+            Assert.Equal((string.Empty, string.Empty), (skipped.PhotoPath, skipped.VideoPath));
+            Assert.Equal("paper boat!", skipped.ShareText);
+        }
+
+        [Fact]
+        public async Task PublishImageAndVideoThenCompleteTheLessonAndContinue()
+        {
+            var presenter = await StartAsNewUser();
+            var lesson = await OpenLesson(presenter, "lesson-boat");
+            ((LessonCameraStepViewModel)lesson.LessonStepsViewModels.Last()).Approve("/photos/boat.jpg", null, EResourceType.Image);
+            presenter.Last<TakePictureApproveScreenViewModel>().CongratulationsCommand();
+            var congrats = presenter.Last<CongratulationViewModel>().CongratulationsViewModel;
+            var userId = AppHarness.Resolve<IUserData>().GetUser().Id;
+
+            var image = await congrats.PublishUserProject(new byte[] { 1, 2, 3 }, "It floats");
+            var video = await congrats.PublishUserProjectVideo(new byte[] { 4, 5 }, new byte[] { 6, 7, 8, 9 }, "Sailing");
+            congrats.LoadSkills();
+            Assert.True(await congrats.CompleteLesson());
+            congrats.CloseCongratulationsScreen.Execute(null);
+
+            var kept = AppHarness.Server.Projects.Single(p => p.UserId == userId);
+            Assert.Equal(image.Id, video.Id);
+            Assert.Equal(new[] { EResourceType.Image, EResourceType.Video }, video.Resources.Select(r => r.Type));
+            Assert.Equal(new[] { "Sailing" }, kept.ProjectData);
+            using (var http = new System.Net.Http.HttpClient())
+            {
+                Assert.Equal(new byte[] { 1, 2, 3 }, await http.GetByteArrayAsync(video.Resources[0].Url));
+                Assert.Equal(new byte[] { 6, 7, 8, 9 }, await http.GetByteArrayAsync(video.Resources[1].Url));
+                Assert.Equal(new byte[] { 4, 5 }, await http.GetByteArrayAsync(video.Resources[1].ThumbUrl));
+            }
+            var listed = await AppHarness.Resolve<Belnenor.DataApi.Services.IUserProjectsService>().GetUserProjects();
+            Assert.Equal(2, listed.UserProjects.Single().Resources.Count);
+            Assert.Contains(AppHarness.Resolve<IUserProjectsData>().GetUserProjects(), p => p.Id == image.Id);
+            Assert.Equal(new[] { "X10", "X15" }, congrats.CongratulationsXPViewModelList.Select(x => x.Total));
+            var progress = AppHarness.Resolve<IUserProgressData>();
+            Assert.Equal((10, 15), (progress.GetXpPoints()["xp-creativity"].LevelScore, progress.GetXpPoints()["xp-engineering"].LevelScore));
+            Assert.True(progress.IsLessonCompleted("lesson-boat") && progress.IsLessonNext("course-paper", "lesson-plane"));
+            Assert.IsType<MainScreenViewModel>(presenter.Shown.Last());
+            Assert.True(AppHarness.Resolve<IUserState>().HasCompletedLesson);
+        }
+
+        [Fact]
+        public async Task PublishingForAnUnknownLessonFailsAndCompletingTwiceEarnsXpOnce()
+        {
+            var presenter = await StartAsNewUser();
+            var lesson = await OpenLesson(presenter, "lesson-plane");
+            var congrats = lesson.CongratulationsViewModel;
+
+            Assert.True(await congrats.CompleteLesson());
+            Assert.True(await congrats.CompleteLesson());
+            Assert.Equal(10, AppHarness.Resolve<IUserProgressData>().GetXpPoints()["xp-engineering"].LevelScore);
+            AppHarness.Resolve<IUserState>().CurrentLessonDefinitionId = "no-such-lesson";
+            Assert.Null(await congrats.PublishUserProject(new byte[] { 1 }, "x"));
+        }
     }
 }
