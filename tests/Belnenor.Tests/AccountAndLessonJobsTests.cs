@@ -157,6 +157,11 @@ namespace Belnenor.Tests
             Assert.Equal("Paper Boat", main.CurrentLessonDefinition.Name);
             Assert.Equal("kit-paper", main.GetCurrentLessonKitSuggestion().SuggestionKitId);
 
+            Assert.False(main.IsIntroLessonCompleted());
+            await main.OpenIntroLesson();
+            Assert.Equal("lesson-welcome", Assert.IsType<LessonViewModel>(presenter.Shown.Last()).LessonDefinitionId);
+            Assert.Equal(EActiveLessonType.Tutorial, main.GetActiveLessonType());
+
             Assert.True(await list.OpenCourse("course-garden"));
             Assert.IsType<DynamicCourseMapCollectionViewModel>(presenter.Shown.Last());
             Assert.Equal("course-garden", main.CurrentCourseId);
@@ -281,6 +286,9 @@ namespace Belnenor.Tests
             Assert.Equal("kit-paper", intro.RelatedKitId);
             intro.OrderKit.Execute(null);
             Assert.Equal(("Paper Boat", "It really floats"), (intro.LessonName, intro.LessonSubTitle));
+            var kit = intro.CourseKitViewModel;
+            kit.SetKitData(intro.RelatedKitId, intro.CurrentCourseName);
+            Assert.Equal(("Paper kit", "kit_paper.jpg", 12.5m), (kit.Name, kit.Images.Single().ImageUrl, kit.Price));
             Assert.Equal(new[] { "A4 paper" }, lesson.LessonMaterialsViewModel.MaterialsListViewModel.LessonMaterials.Select(m => m.Text));
             Assert.Equal(new[] { "Ruler" }, lesson.LessonMaterialsViewModel.MaterialsListViewModel.Tools.Select(m => m.Text));
             Assert.Equal(4, steps.Count);
@@ -387,6 +395,44 @@ namespace Belnenor.Tests
             Assert.Equal(10, AppHarness.Resolve<IUserProgressData>().GetXpPoints()["xp-engineering"].LevelScore);
             AppHarness.Resolve<IUserState>().CurrentLessonDefinitionId = "no-such-lesson";
             Assert.Null(await congrats.PublishUserProject(new byte[] { 1 }, "x"));
+        }
+    
+        [Fact]
+        public async Task UserProjectLoadsWithCommentsTakesACommentAndSharesAndRemovesResources()
+        {
+            var presenter = await StartAsNewUser();
+            var congrats = (await OpenLesson(presenter, "lesson-plane")).CongratulationsViewModel;
+            var own = await congrats.PublishUserProject(new byte[] { 1 }, "Far");
+            await congrats.PublishUserProject(new byte[] { 2 }, "Farther");
+            var main = presenter.Last<MainScreenViewModel>();
+
+            main.ShowUserProject("project-dana-boat");
+            var dana = presenter.Last<UserProjectViewModel>();
+            Assert.True(await dana.LoadUserProject(""));
+            var omer = dana.CommentsViewModel.Comments.Single();
+            Assert.True(await dana.CommentsViewModel.AddComment("Lovely boat"));
+
+            Assert.Equal(("Paper Boat", "It floated for an hour!", "user-dana"), (dana.UserProjectName, dana.UserProjectDescription, dana.UserProjectUserId));
+            Assert.Equal(("So cool!", "Omer"), (omer.CommentText, omer.UserBasicData.Name));
+            Assert.Equal("project_dana_boat.jpg", dana.Resources.Single().Url);
+            Assert.Equal(("paper boat!", "https://www.example.com/app"), (dana.ShareText, dana.ShareUrl));
+            Assert.False(dana.IsProjectFromUser());
+            Assert.Equal("2", dana.CommentsViewModel.CommentsNumber);
+            Assert.Contains(AppHarness.Server.Projects.Single(p => p.Id == "project-dana-boat").Comments, c => c.CommentText == "Lovely boat");
+
+            main.ShowUserProject(own.Id);
+            var mine = presenter.Last<UserProjectViewModel>();
+            Assert.True(await mine.LoadUserProject(""));
+            Assert.True(mine.IsProjectFromUser());
+            Assert.Equal(2, mine.Resources.Count);
+            Assert.True(await mine.RemoveUserProjectResource(mine.Resources[0].Id, mine.UserProjectId));
+            Assert.Single(mine.Resources);
+            Assert.Single(AppHarness.Server.Projects.Single(p => p.Id == own.Id).Resources);
+            Assert.False(await mine.RemoveUserProjectResource("no-such-resource", mine.UserProjectId));
+            Assert.True(await mine.RemoveUserProjectResource(mine.Resources[0].Id, mine.UserProjectId));
+            Assert.True(mine.IsProjectDeleted);
+            Assert.DoesNotContain(AppHarness.Server.Projects, p => p.Id == own.Id);
+            Assert.False(await mine.LoadUserProject(""));
         }
     }
 }
