@@ -1,0 +1,262 @@
+// Stands in for Mono.Android's Android.App: Activity (lifecycle run by AndroidHost.StartActivity), Application,
+// [Activity], Dialog and AlertDialog (shown dialogs are recorded in AndroidHost.Dialogs; their buttons click through
+// GetButton(...).PerformClick()).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+
+namespace Android.App
+{
+    public enum TrimMemory { Complete = 80, Moderate = 60, Background = 40, UiHidden = 20, RunningCritical = 15, RunningLow = 10, RunningModerate = 5 }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public bool MainLauncher { get; set; }
+        public string Icon { get; set; }
+        public string Theme { get; set; }
+        public string Name { get; set; }
+        public ScreenOrientation ScreenOrientation { get; set; }
+        public bool NoHistory { get; set; }
+        public ConfigChanges ConfigurationChanges { get; set; }
+        public LaunchMode LaunchMode { get; set; }
+        public bool Exported { get; set; }
+    }
+
+    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+
+    public class Activity : ContextThemeWrapper
+    {
+        private FrameLayout contentRoot;
+        private LayoutInflater layoutInflater;
+
+        public Activity() : base(null) { }
+        protected Activity(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public Intent Intent { get; set; }
+        public bool IsFinishing { get; private set; }
+        public bool IsDestroyed { get; private set; }
+        /// Where the host has taken it: Created, Started, Resumed, Paused, Stopped, Destroyed.
+        public string LifecycleState { get; private set; } = "Initialized";
+        public Window Window { get; } = new Window();
+        public virtual IWindowManager WindowManager => AndroidHost.WindowManager;
+        public virtual LayoutInflater LayoutInflater => layoutInflater ??= LayoutInflater.From(this);
+        public virtual MenuInflater MenuInflater => new MenuInflater(this);
+        public Application Application => (Application)Application.Context;
+        public Activity Parent { get; set; }
+        public string Title { get; set; }
+        public int ContentLayoutId { get; private set; }
+
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnStart() { }
+        protected virtual void OnRestart() { }
+        protected virtual void OnResume() { }
+        protected virtual void OnPostResume() { }
+        protected virtual void OnPause() { }
+        protected virtual void OnStop() { }
+        protected virtual void OnDestroy() { }
+        protected virtual void OnSaveInstanceState(Bundle outState) { }
+        protected virtual void OnNewIntent(Intent intent) { }
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
+        public virtual void OnBackPressed() => Finish();
+        public virtual void OnTrimMemory([GeneratedEnum] TrimMemory level) { }
+        public virtual void OnLowMemory() { }
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
+
+        /// Runs the creation lifecycle as Android does when the activity starts: OnCreate, OnStart, OnResume.
+        public void PerformStart(Bundle savedInstanceState = null)
+        {
+            OnCreate(savedInstanceState); LifecycleState = "Created";
+            Application.DispatchActivityCreated(this, savedInstanceState);
+            OnStart(); LifecycleState = "Started";
+            OnResume(); OnPostResume(); LifecycleState = "Resumed";
+        }
+
+        /// Pauses, stops and destroys the activity as Android does once it has finished.
+        public void PerformDestroy()
+        {
+            if (IsDestroyed) return;
+            if (LifecycleState == "Resumed") { OnPause(); LifecycleState = "Paused"; }
+            if (LifecycleState != "Stopped") { OnStop(); LifecycleState = "Stopped"; }
+            OnDestroy(); LifecycleState = "Destroyed"; IsDestroyed = true;
+        }
+
+        public void PerformPause() { if (LifecycleState == "Resumed") { OnPause(); LifecycleState = "Paused"; } }
+        public void PerformResume() { if (LifecycleState == "Paused") { OnResume(); LifecycleState = "Resumed"; } }
+
+        public virtual void SetContentView(int layoutResID)
+        {
+            ContentLayoutId = layoutResID;
+            SetContentView(LayoutInflater.Inflate(layoutResID, null, false));
+        }
+        public virtual void SetContentView(View view)
+        {
+            contentRoot = new FrameLayout(this);
+            contentRoot.AddView(view);
+            Window.DecorView = contentRoot;
+        }
+        private ViewGroup ContentRoot => contentRoot ??= new FrameLayout(this);
+        public View FindViewById(int id) => ContentRoot.FindViewById(id);
+        public T FindViewById<T>(int id) where T : View => ContentRoot.FindViewById<T>(id);
+
+        public void RunOnUiThread(Action action) => action();
+        public void RunOnUiThread(Java.Lang.IRunnable action) => action.Run();
+        public virtual void Finish()
+        {
+            IsFinishing = true;
+            AndroidHost.Finished(this);
+        }
+        public void FinishAffinity() => AndroidHost.FinishAll();
+        public void SetResult(Result resultCode) { }
+        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
+        public void RequestPermissions(string[] permissions, int requestCode) =>
+            OnRequestPermissionsResult(requestCode, permissions, permissions.Select(AndroidHost.CheckPermission).ToArray());
+        public Permission CheckSelfPermission(string permission) => AndroidHost.CheckPermission(permission);
+        public void StartActivityForResult(Intent intent, int requestCode) => StartActivity(intent);
+        public override Java.Lang.Object GetSystemService(string name) => name == WindowService ? (Java.Lang.Object)WindowManager : base.GetSystemService(name);
+    }
+
+    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+
+    public class Application : ContextWrapper
+    {
+        public interface IActivityLifecycleCallbacks : Java.Lang.IJavaObject
+        {
+            void OnActivityCreated(Activity activity, Bundle savedInstanceState);
+        }
+
+        private static Application current;
+        private readonly List<IActivityLifecycleCallbacks> callbacks = new List<IActivityLifecycleCallbacks>();
+
+        public Application() : base(null) { }
+        protected Application(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        /// The application context; a plain Application unless the host is given another one.
+        public static Context Context
+        {
+            get => current ??= new Application();
+            set => current = (Application)value;
+        }
+        public override Context ApplicationContext => this;
+        public override Context BaseContext => this;
+        public ApplicationInfo ApplicationInfo { get; } = new ApplicationInfo();
+        public PackageManager PackageManager { get; } = new PackageManager();
+        public virtual void OnCreate() { }
+        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Add(callback);
+        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Remove(callback);
+        internal static void DispatchActivityCreated(Activity activity, Bundle state)
+        {
+            if (current == null) return;
+            foreach (var c in current.callbacks.ToList()) c.OnActivityCreated(activity, state);
+        }
+    }
+
+    public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
+
+    public class Dialog : Java.Lang.Object, IDialogInterface
+    {
+        private IDialogInterfaceOnDismissListener dismissListener;
+        private FrameLayout content;
+
+        public Dialog(Context context) : this(context, 0) { }
+        public Dialog(Context context, int themeResId) { Context = context; ThemeResId = themeResId; }
+        protected Dialog(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public event EventHandler DismissEvent;
+        public Context Context { get; }
+        public int ThemeResId { get; }
+        public Window Window { get; } = new Window();
+        public bool IsShowing { get; private set; }
+        public bool Cancelable { get; private set; } = true;
+        public int ContentLayoutId { get; private set; }
+        private FrameLayout Content => content ??= new FrameLayout(Context);
+
+        public virtual void SetContentView(int layoutResID) { ContentLayoutId = layoutResID; SetContentView(LayoutInflater.From(Context).Inflate(layoutResID, null, false)); }
+        public virtual void SetContentView(View view) { content = new FrameLayout(Context); content.AddView(view); }
+        public View FindViewById(int id) => Content.FindViewById(id);
+        public T FindViewById<T>(int id) where T : View => Content.FindViewById<T>(id);
+        public void SetCancelable(bool flag) => Cancelable = flag;
+        public void SetCanceledOnTouchOutside(bool cancel) { }
+        public void SetTitle(string title) => Title = title;
+        public string Title { get; private set; }
+        public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) => dismissListener = listener;
+        public virtual void Show()
+        {
+            IsShowing = true;
+            AndroidHost.Shown(this);
+        }
+        public virtual void Hide() => IsShowing = false;
+        public virtual void Dismiss()
+        {
+            if (!IsShowing && dismissListener == null && DismissEvent == null) return;
+            IsShowing = false;
+            dismissListener?.OnDismiss(this);
+            DismissEvent?.Invoke(this, EventArgs.Empty);
+        }
+        public void Cancel() => Dismiss();
+    }
+
+    public class AlertDialog : Dialog
+    {
+        private readonly Dictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)> buttons =
+            new Dictionary<int, (string, EventHandler<DialogClickEventArgs>)>();
+        private readonly Dictionary<int, Button> buttonViews = new Dictionary<int, Button>();
+
+        protected AlertDialog(Context context) : base(context) { }
+
+        public string Message { get; set; }
+        public View View { get; set; }
+
+        public void SetMessage(string message) => Message = message;
+        public void SetView(View view) => View = view;
+        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = (text, handler);
+        public string GetButtonText(DialogButtonType which) => buttons.TryGetValue((int)which, out var b) ? b.Text : null;
+
+        /// The button of a shown dialog: PerformClick runs its handler and dismisses the dialog, as a tap does.
+        public Button GetButton(int whichButton)
+        {
+            if (!buttons.TryGetValue(whichButton, out var b)) return null;
+            if (buttonViews.TryGetValue(whichButton, out var view)) return view;
+            view = new Button(Context) { Text = b.Text };
+            view.Click += (s, e) => { b.Handler?.Invoke(this, new DialogClickEventArgs(whichButton)); Dismiss(); };
+            return buttonViews[whichButton] = view;
+        }
+        public Button GetButton(DialogButtonType which) => GetButton((int)which);
+
+        public class Builder : Java.Lang.Object
+        {
+            private readonly AlertDialog dialog;
+            private IDialogInterfaceOnDismissListener dismissListener;
+            public Builder(Context context) { Context = context; dialog = new AlertDialog(context); }
+            public Builder(Context context, int themeResId) : this(context) { }
+            public Context Context { get; }
+            public Builder SetMessage(string message) { dialog.Message = message; return this; }
+            public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
+            public Builder SetView(View view) { dialog.View = view; return this; }
+            public Builder SetView(int layoutResId) { dialog.View = LayoutInflater.From(Context).Inflate(layoutResId, null); return this; }
+            public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton((int)DialogButtonType.Positive, text, handler); return this; }
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton((int)DialogButtonType.Negative, text, handler); return this; }
+            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton((int)DialogButtonType.Neutral, text, handler); return this; }
+            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dismissListener = listener; return this; }
+            public AlertDialog Create()
+            {
+                if (dismissListener != null) dialog.SetOnDismissListener(dismissListener);
+                return dialog;
+            }
+            public AlertDialog Show()
+            {
+                var created = Create();
+                created.Show();
+                return created;
+            }
+        }
+    }
+}

@@ -1,0 +1,175 @@
+// Stands in for Mono.Android's Android.OS (Bundle, Build, Handler/Looper threads), Android.Net.Uri and
+// Android.Util (metrics, sizes, Log). Bundles keep what is put; handlers run posted work at once.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Android.OS
+{
+    public interface IParcelable : Java.Lang.IJavaObject { }
+    public interface IBinder : Java.Lang.IJavaObject { }
+
+    public sealed class Bundle : Java.Lang.Object
+    {
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public Bundle() { }
+        public Bundle(Bundle other) { if (other != null) foreach (var kv in other.values) values[kv.Key] = kv.Value; }
+        public ICollection<string> KeySet() => values.Keys;
+        public bool ContainsKey(string key) => values.ContainsKey(key);
+        public void Remove(string key) => values.Remove(key);
+        public void Clear() => values.Clear();
+        public int Size() => values.Count;
+        public bool IsEmpty => values.Count == 0;
+        public void PutString(string key, string value) => values[key] = value;
+        public string GetString(string key) => values.TryGetValue(key, out var v) ? v as string : null;
+        public string GetString(string key, string defaultValue) => GetString(key) ?? defaultValue;
+        public void PutBoolean(string key, bool value) => values[key] = value;
+        public bool GetBoolean(string key) => GetBoolean(key, false);
+        public bool GetBoolean(string key, bool defaultValue) => values.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
+        public void PutInt(string key, int value) => values[key] = value;
+        public int GetInt(string key) => GetInt(key, 0);
+        public int GetInt(string key, int defaultValue) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        public void PutLong(string key, long value) => values[key] = value;
+        public long GetLong(string key) => values.TryGetValue(key, out var v) && v is long l ? l : 0;
+        public void PutBundle(string key, Bundle value) => values[key] = value;
+        public Bundle GetBundle(string key) => values.TryGetValue(key, out var v) ? v as Bundle : null;
+        public void PutParcelable(string key, IParcelable value) => values[key] = value;
+        public void PutParcelableArray(string key, IParcelable[] value) => values[key] = value;
+        public object Get(string key) => values.TryGetValue(key, out var v) ? v : null;
+        public void PutAll(Bundle other) { foreach (var kv in other.values) values[kv.Key] = kv.Value; }
+    }
+
+    public enum BuildVersionCodes
+    {
+        Base = 1, Honeycomb = 11, IceCreamSandwich = 14, JellyBean = 16, Kitkat = 19, Lollipop = 21, M = 23, N = 24,
+        O = 26, P = 28, Q = 29, R = 30, S = 31, Tiramisu = 33
+    }
+
+    public static class Build
+    {
+        public static string Manufacturer { get; set; } = "stand-in";
+        public static string Model { get; set; } = "stand-in";
+
+        public static class VERSION
+        {
+            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.Q;
+            public static string Release { get; set; } = "10";
+        }
+    }
+
+    public sealed class Looper : Java.Lang.Object
+    {
+        public static Looper MainLooper { get; } = new Looper();
+        public static Looper MyLooper() => MainLooper;
+    }
+
+    public class Handler : Java.Lang.Object
+    {
+        public Handler() : this(Looper.MainLooper) { }
+        public Handler(Looper looper) { Looper = looper; }
+        public Handler(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
+        public Looper Looper { get; }
+        public bool Post(Action action) { action(); return true; }
+        public bool Post(Java.Lang.IRunnable runnable) { runnable.Run(); return true; }
+        public bool PostDelayed(Action action, long delayMillis) { action(); return true; }
+    }
+
+    public class HandlerThread : Java.Lang.Object
+    {
+        private bool started;
+        public HandlerThread(string name) { Name = name; }
+        public string Name { get; }
+        public Looper Looper => started ? new Looper() : null;
+        public void Start() => started = true;
+        public bool QuitSafely() { started = false; return true; }
+        public bool Quit() => QuitSafely();
+        public void Join() { }
+    }
+
+    public sealed class CancellationSignal : Java.Lang.Object
+    {
+        public bool IsCanceled { get; private set; }
+        public void Cancel() => IsCanceled = true;
+    }
+}
+
+namespace Android.Net
+{
+    public class Uri : Java.Lang.Object, Android.OS.IParcelable
+    {
+        private readonly string text;
+        protected Uri(string text) { this.text = text ?? string.Empty; }
+        public static Uri Empty { get; } = new Uri(string.Empty);
+        public static Uri Parse(string uriString) => new Uri(uriString);
+        public static Uri FromFile(Java.IO.File file) => new Uri(new System.Uri(file.AbsolutePath).AbsoluteUri);
+        public string Scheme => text.Contains(":") ? text.Substring(0, text.IndexOf(':')) : null;
+        public string Path => System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u.AbsolutePath : text;
+        public override string ToString() => text;
+        public override bool Equals(object obj) => obj is Uri u && u.text == text;
+        public override int GetHashCode() => text.GetHashCode();
+    }
+}
+
+namespace Android.Util
+{
+    public interface IAttributeSet : Java.Lang.IJavaObject
+    {
+        int AttributeCount { get; }
+        string GetAttributeName(int index);
+        string GetAttributeValue(int index);
+    }
+
+    public enum DisplayMetricsDensity { Low = 120, Medium = 160, Default = 160, High = 240, Xhigh = 320, Xxhigh = 480 }
+
+    public class DisplayMetrics : Java.Lang.Object
+    {
+        public int WidthPixels { get; set; }
+        public int HeightPixels { get; set; }
+        public float Xdpi { get; set; }
+        public float Ydpi { get; set; }
+        public DisplayMetricsDensity DensityDpi { get; set; }
+        public float Density { get; set; }
+        public float ScaledDensity { get; set; }
+        public void SetTo(DisplayMetrics o)
+        {
+            WidthPixels = o.WidthPixels; HeightPixels = o.HeightPixels; Xdpi = o.Xdpi; Ydpi = o.Ydpi;
+            DensityDpi = o.DensityDpi; Density = o.Density; ScaledDensity = o.ScaledDensity;
+        }
+    }
+
+    public class Size : Java.Lang.Object
+    {
+        public Size(int width, int height) { Width = width; Height = height; }
+        public int Width { get; }
+        public int Height { get; }
+        public override string ToString() => $"{Width}x{Height}";
+    }
+
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+
+    public class TypedValue : Java.Lang.Object
+    {
+        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics) => unit switch
+        {
+            ComplexUnitType.Dip => value * metrics.Density,
+            ComplexUnitType.Sp => value * metrics.ScaledDensity,
+            ComplexUnitType.Pt => value * metrics.Xdpi / 72f,
+            ComplexUnitType.In => value * metrics.Xdpi,
+            ComplexUnitType.Mm => value * metrics.Xdpi / 25.4f,
+            _ => value,
+        };
+    }
+
+    public static class Log
+    {
+        public static int Info(string tag, string msg) => Write("I", tag, msg);
+        public static int Warn(string tag, string msg) => Write("W", tag, msg);
+        public static int Error(string tag, string msg) => Write("E", tag, msg);
+        public static int Debug(string tag, string msg) => Write("D", tag, msg);
+        private static int Write(string level, string tag, string msg)
+        {
+            System.Diagnostics.Trace.WriteLine($"{level}/{tag}: {msg}");
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,398 @@
+// Stands in for Mono.Android's Android.Widget: the widgets 001 uses and the list/adapter bases MvvmCross's Android
+// part builds on. Widgets keep what is set; video and media play nothing; popup menus show nothing but raise
+// MenuItemClick through PerformItemClick.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Content.Res;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Media;
+using Android.Runtime;
+using Android.Text;
+using Android.Text.Method;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Widget
+{
+    public class TextChangedEventArgs : EventArgs
+    {
+        public TextChangedEventArgs(string text) { Text = text; }
+        public string Text { get; }
+    }
+
+    public class TextView : View
+    {
+        private string text = string.Empty;
+        public TextView(Context context) : base(context) { }
+        public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public TextView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
+        protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public event EventHandler<TextChangedEventArgs> TextChanged;
+        public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
+
+        public virtual string Text
+        {
+            get => text;
+            set
+            {
+                var v = value ?? string.Empty;
+                if (v == text) return;
+                text = v;
+                TextFormattedValue = null;
+                TextChanged?.Invoke(this, new TextChangedEventArgs(text));
+                AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(text));
+            }
+        }
+        private Java.Lang.ICharSequence TextFormattedValue;
+        public Java.Lang.ICharSequence TextFormatted
+        {
+            get => TextFormattedValue ?? new Java.Lang.String(text);
+            set { Text = value?.ToString(); TextFormattedValue = value; }
+        }
+        public float TextSize { get; private set; } = 14f;
+        public Typeface Typeface { get; set; } = Typeface.Default;
+        public IMovementMethod MovementMethod { get; set; }
+        public string Hint { get; set; }
+        public int Gravity { get; set; }
+        public int CurrentTextColor { get; private set; } = Color.Black.ToArgb();
+        public ColorStateList TextColors { get; private set; }
+        public int MaxWidth { get; private set; } = int.MaxValue;
+        public int MaxHeight { get; private set; } = int.MaxValue;
+        public int MaxLines { get; set; } = int.MaxValue;
+        public void SetText(string value, BufferType type) => Text = value;
+        public void SetTextColor(Color color) { CurrentTextColor = color.ToArgb(); TextColors = new ColorStateList(CurrentTextColor); }
+        public void SetTextColor(ColorStateList colors) { TextColors = colors; CurrentTextColor = colors?.DefaultColor ?? CurrentTextColor; }
+        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics);
+        public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
+        public void SetMaxWidth(int maxPixels) => MaxWidth = maxPixels;
+        public void SetMaxHeight(int maxPixels) => MaxHeight = maxPixels;
+        public void SetSingleLine(bool singleLine) { }
+        public void Append(string value) => Text += value;
+    }
+
+    public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
+
+    public class AfterTextChangedEventArgs : EventArgs
+    {
+        public AfterTextChangedEventArgs(string editable) { Editable = editable; }
+        public string Editable { get; }
+    }
+
+    public class EditText : TextView
+    {
+        public EditText(Context context) : base(context) { }
+        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public EditText(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
+        protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        /// The error shown beside the field, null when none.
+        public string Error { get; set; }
+        public void SetSelection(int index) { }
+        public void SelectAll() { }
+    }
+
+    public class Button : TextView
+    {
+        public Button(Context context) : base(context) { Clickable = true; }
+        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
+        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
+        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { Clickable = true; }
+        protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Clickable = true; }
+    }
+
+    public class ImageView : View
+    {
+        public enum ScaleType { Matrix = 0, FitXy = 1, FitStart = 2, FitCenter = 3, FitEnd = 4, Center = 5, CenterCrop = 6, CenterInside = 7 }
+
+        public ImageView(Context context) : base(context) { }
+        public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public ImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public ImageView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
+        protected ImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public Drawable Drawable { get; private set; }
+        public ScaleType CurrentScaleType { get; private set; } = ScaleType.FitCenter;
+        public Android.Net.Uri ImageUri { get; private set; }
+        public int ImageResource { get; private set; }
+        public Color? ColorFilter { get; private set; }
+        public Matrix ImageMatrix { get; set; } = new Matrix();
+        public void SetScaleType(ScaleType scaleType) => CurrentScaleType = scaleType;
+        public virtual void SetImageDrawable(Drawable drawable) => Drawable = drawable;
+        public void SetImageURI(Android.Net.Uri uri) { ImageUri = uri; SetImageDrawable(uri == null ? null : new BitmapDrawable(null)); }
+        public void SetImageBitmap(Bitmap bm) => SetImageDrawable(bm == null ? null : new BitmapDrawable(bm));
+        public void SetImageResource(int resId) { ImageResource = resId; SetImageDrawable(new ColorDrawable(Color.Transparent) { ResourceId = resId }); }
+        public void SetColorFilter(Color color) => ColorFilter = color;
+        public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = color;
+        public void ClearColorFilter() => ColorFilter = null;
+        public void SetAdjustViewBounds(bool adjust) { }
+    }
+
+    public class ImageButton : ImageView
+    {
+        public ImageButton(Context context) : base(context) { Clickable = true; }
+        public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
+        public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
+        public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { Clickable = true; }
+        protected ImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Clickable = true; }
+    }
+
+    public class FrameLayout : ViewGroup
+    {
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public LayoutParams(int width, int height, int gravity) : base(width, height) { Gravity = gravity; }
+            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
+            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
+            public int Gravity { get; set; } = -1;
+        }
+
+        public FrameLayout(Context context) : base(context) { }
+        public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
+        protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public bool MeasureAllChildren { get; set; }
+    }
+
+    public class LinearLayout : ViewGroup
+    {
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
+            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
+            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
+            public float Weight { get; set; }
+            public int Gravity { get; set; } = -1;
+        }
+
+        public LinearLayout(Context context) : base(context) { }
+        public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
+        protected LinearLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public float WeightSum { get; set; } = -1f;
+        public Orientation Orientation { get; set; }
+    }
+
+    public enum Orientation { Horizontal = 0, Vertical = 1 }
+
+    public enum LayoutRules
+    {
+        LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignBaseline = 4, AlignLeft = 5, AlignTop = 6, AlignRight = 7, AlignBottom = 8,
+        AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15,
+    }
+
+    public class RelativeLayout : ViewGroup
+    {
+        public new class LayoutParams : MarginLayoutParams
+        {
+            private readonly Dictionary<LayoutRules, int> rules = new Dictionary<LayoutRules, int>();
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
+            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
+            public void AddRule(LayoutRules verb) => rules[verb] = -1;
+            public void AddRule(LayoutRules verb, int subject) => rules[verb] = subject;
+            public void RemoveRule(LayoutRules verb) => rules.Remove(verb);
+            public int[] GetRules() { var r = new int[16]; foreach (var kv in rules) r[(int)kv.Key] = kv.Value; return r; }
+        }
+
+        public RelativeLayout(Context context) : base(context) { }
+        public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
+        protected RelativeLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public class ScrollView : FrameLayout
+    {
+        public ScrollView(Context context) : base(context) { }
+        public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
+        protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
+    }
+
+    public class HorizontalScrollView : FrameLayout
+    {
+        public HorizontalScrollView(Context context) : base(context) { }
+        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected HorizontalScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
+    }
+
+    public class MediaController : FrameLayout
+    {
+        public MediaController(Context context) : base(context) { }
+        public MediaController(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected MediaController(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public View Anchor { get; private set; }
+        public bool IsShowing { get; private set; }
+        public void SetAnchorView(View view) => Anchor = view;
+        public void Show() => IsShowing = true;
+        public void Show(int timeout) => IsShowing = true;
+        public void Hide() => IsShowing = false;
+    }
+
+    public class VideoView : SurfaceView
+    {
+        private MediaPlayer.IOnPreparedListener preparedListener;
+        public VideoView(Context context) : base(context) { }
+        public VideoView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public VideoView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public VideoView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
+        protected VideoView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public event EventHandler Completion;
+        public Android.Net.Uri VideoUri { get; private set; }
+        public bool IsPlaying { get; private set; }
+        public int CurrentPosition { get; private set; }
+        public MediaController MediaController { get; private set; }
+        public void SetVideoURI(Android.Net.Uri uri) => VideoUri = uri;
+        public void SetVideoPath(string path) => VideoUri = Android.Net.Uri.Parse(path);
+        public void SetMediaController(MediaController controller) => MediaController = controller;
+        public void SetOnPreparedListener(MediaPlayer.IOnPreparedListener listener) => preparedListener = listener;
+        public void Start() => IsPlaying = true;
+        public void Pause() => IsPlaying = false;
+        public void StopPlayback() => IsPlaying = false;
+        public void SeekTo(int msec) => CurrentPosition = msec;
+        public void SetZOrderOnTop(bool onTop) { }
+        public void SetZOrderMediaOverlay(bool isMediaOverlay) { }
+        /// Ends playback as the player does at the end of the video.
+        public void PerformCompletion() { IsPlaying = false; Completion?.Invoke(this, EventArgs.Empty); }
+    }
+
+    public class PopupMenu : Java.Lang.Object
+    {
+        public class MenuItemClickEventArgs : EventArgs
+        {
+            public MenuItemClickEventArgs(bool handled, IMenuItem item) { Handled = handled; Item = item; }
+            public bool Handled { get; set; }
+            public IMenuItem Item { get; }
+        }
+
+        public PopupMenu(Context context, View anchor) { Context = context; Anchor = anchor; MenuInflater = new MenuInflater(context); }
+        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
+        public Context Context { get; }
+        public View Anchor { get; }
+        public IMenu Menu { get; } = new Android.Views.Menu();
+        public MenuInflater MenuInflater { get; }
+        public bool IsShowing { get; private set; }
+        public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
+        public void Show() => IsShowing = true;
+        public void Dismiss() => IsShowing = false;
+        /// Taps a menu item as the user does.
+        public bool PerformItemClick(int index)
+        {
+            var args = new MenuItemClickEventArgs(true, Menu.GetItem(index));
+            MenuItemClick?.Invoke(this, args);
+            IsShowing = false;
+            return args.Handled;
+        }
+    }
+
+    public class Toast : Java.Lang.Object
+    {
+        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast { Text = text };
+        public string Text { get; private set; }
+        public void Show() => Android.App.AndroidHost.Toasts.Add(Text);
+    }
+
+    public enum ToastLength { Short = 0, Long = 1 }
+
+    public interface IAdapter : Java.Lang.IJavaObject
+    {
+        int Count { get; }
+        Java.Lang.Object GetItem(int position);
+        long GetItemId(int position);
+        View GetView(int position, View convertView, ViewGroup parent);
+        int GetItemViewType(int position);
+        int ViewTypeCount { get; }
+    }
+
+    public interface IListAdapter : IAdapter { }
+
+    public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
+    {
+        private readonly List<EventHandler> observers = new List<EventHandler>();
+        protected BaseAdapter() { }
+        protected BaseAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public abstract int Count { get; }
+        public abstract Java.Lang.Object GetItem(int position);
+        public abstract long GetItemId(int position);
+        public abstract View GetView(int position, View convertView, ViewGroup parent);
+        public virtual int GetItemViewType(int position) => 0;
+        public virtual int ViewTypeCount => 1;
+        public virtual bool HasStableIds => false;
+        public virtual bool IsEmpty => Count == 0;
+        public event EventHandler DataSetChanged;
+        public virtual void NotifyDataSetChanged() => DataSetChanged?.Invoke(this, EventArgs.Empty);
+        public virtual void NotifyDataSetInvalidated() => DataSetChanged?.Invoke(this, EventArgs.Empty);
+    }
+
+    public abstract class AdapterView : ViewGroup
+    {
+        public class ItemClickEventArgs : EventArgs
+        {
+            public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
+            public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; }
+        }
+
+        public class ItemLongClickEventArgs : ItemClickEventArgs
+        {
+            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { Handled = handled; }
+            public bool Handled { get; set; }
+        }
+
+        protected AdapterView(Context context) : base(context) { }
+        protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected AdapterView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public event EventHandler<ItemClickEventArgs> ItemClick;
+        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
+        public int FirstVisiblePosition { get; protected set; }
+        public int SelectedItemPosition { get; protected set; } = -1;
+        public virtual void SetSelection(int position) { SelectedItemPosition = position; FirstVisiblePosition = Math.Max(0, position); }
+        /// Taps the item at a position as the user does.
+        public bool PerformItemClick(View view, int position, long id)
+        {
+            if (ItemClick == null) return false;
+            ItemClick(this, new ItemClickEventArgs(this, view, position, id));
+            return true;
+        }
+        public bool PerformItemLongClick(View view, int position, long id)
+        {
+            var args = new ItemLongClickEventArgs(false, this, view, position, id);
+            ItemLongClick?.Invoke(this, args);
+            return args.Handled;
+        }
+    }
+
+    public abstract class AbsListView : AdapterView
+    {
+        protected AbsListView(Context context) : base(context) { }
+        protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public void SmoothScrollToPosition(int position) => SetSelection(position);
+    }
+
+    public class ListView : AbsListView
+    {
+        private IListAdapter adapter;
+        public ListView(Context context) : base(context) { }
+        public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public ListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected ListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public virtual IListAdapter Adapter { get => adapter; set => adapter = value; }
+        public int SelectionTop { get; private set; }
+        public void SetSelectionFromTop(int position, int y) { SetSelection(position); SelectionTop = y; }
+    }
+}
