@@ -3,7 +3,6 @@ using Belnenor.Core.Data;
 using Belnenor.Core.ViewModels;
 using Belnenor.Models;
 using Belnenor.Models.DTO;
-using Belnenor.Resources;
 using System.Collections.Generic;
 using MvvmCross;
 
@@ -61,7 +60,7 @@ namespace Belnenor.Core
             IAnalyticsServices analyticsServices = Mvx.IoCProvider.Resolve<IAnalyticsServices>();
             analyticsServices.TrackEvent("Shop Click", new Dictionary<object, object>
                 {
-                    {"Type",         EShopClickType.ShopBanner.ToString()}
+                    {"Type",         EShopClickType.Banner.ToString()}
                 });
         }
     }

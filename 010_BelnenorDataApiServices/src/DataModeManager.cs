@@ -41,7 +41,7 @@ namespace Belnenor.DataApi.Services
 
         /// <summary>
         /// A course is usable offline only when the course record and the map matching its MapType
-        /// are both stored. An unknown or unstored course, or a MapType other than Course or
+        /// are both stored. An unknown or unstored course, or a MapType other than Lessons or
         /// Dynamic, gives false.
         /// </summary>
         public bool IsOfflineCourseAvailable(string courseId)
@@ -50,7 +50,7 @@ namespace Belnenor.DataApi.Services
             if (course != null)
             {
                 // Course-type maps are stored as LessonsCourseMapDto, keyed by course id.
-                if (course.MapType == ECourseMapType.Course)
+                if (course.MapType == ECourseMapType.Lessons)
                 {
                     var lessonMap = localRepository.Get<LessonsCourseMapDto>(p => p.CourseId == courseId);
 

@@ -3,6 +3,8 @@ using Belnenor.Common;
 using Belnenor.Models;
 using System.Threading.Tasks;
 
+using Belnenor.DataApi.Services;
+
 namespace Belnenor.ServerApi
 {
     /// <summary>
@@ -57,7 +59,7 @@ namespace Belnenor.ServerApi
             try
             {
                 request.LessonDefinitionId = lessonDefinitionId;
-                request.VideoFormat = EVideoFormat.Mp4;
+                request.VideoFormat = EVideoFormat.mp4;
                 request.LessonVersionId = lessonVersionId;
                 request.Description = description;
                 return await serverRequest .RequestMultipartPOST<RequestPublishUserProject, ResponsePublishUserProject>(
