@@ -165,10 +165,11 @@ namespace Android.Content.PM
     public class ApplicationInfo : Java.Lang.Object
     {
         public string PackageName => AndroidHost.PackageName;
-        public Java.Lang.ICharSequence LoadLabel(PackageManager pm)
+        /// The app's label: its ApplicationName string, else the package name.
+        public string LoadLabel(PackageManager pm)
         {
             var id = AndroidHost.Resources.GetIdentifier("ApplicationName", "string", AndroidHost.PackageName);
-            return new Java.Lang.String(id != 0 ? AndroidHost.Resources.GetString(id) : AndroidHost.PackageName);
+            return id != 0 ? AndroidHost.Resources.GetString(id) : AndroidHost.PackageName;
         }
     }
 }
