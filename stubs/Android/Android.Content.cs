@@ -193,6 +193,7 @@ namespace Android.Content.Res
         public Resources(ResourceTable table) { this.table = table; }
 
         public DisplayMetrics DisplayMetrics => AndroidHost.DisplayMetrics;
+        public AssetManager Assets => AndroidHost.Assets;
         public Configuration Configuration { get; } = new Configuration();
 
         public string GetString(int id) => table.Value(id);

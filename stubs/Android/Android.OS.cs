@@ -1,5 +1,6 @@
-// Stands in for Mono.Android's Android.OS (Bundle, Build, Handler/Looper threads), Android.Net.Uri and
-// Android.Util (metrics, sizes, Log). Bundles keep what is put; handlers run posted work at once.
+// Stands in for Mono.Android's Android.OS (Bundle, Build, Handler/Looper threads), Android.Net.Uri,
+// Android.Provider (MediaStore constants) and Android.Util (metrics, sizes, Log). Bundles keep what is put; handlers
+// run posted work at once.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -107,6 +108,16 @@ namespace Android.Net
         public override string ToString() => text;
         public override bool Equals(object obj) => obj is Uri u && u.text == text;
         public override int GetHashCode() => text.GetHashCode();
+    }
+}
+
+namespace Android.Provider
+{
+    public static class MediaStore
+    {
+        public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
+        public const string ActionVideoCapture = "android.media.action.VIDEO_CAPTURE";
+        public const string ExtraOutput = "output";
     }
 }
 

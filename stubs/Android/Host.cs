@@ -52,7 +52,8 @@ namespace Android.App
             set => assetsFolder = value;
         }
 
-        /// Default: the package of AndroidManifest.xml next to the Resources folder, else the Resource namespace.
+        /// Default: the package of AndroidManifest.xml (or Properties/AndroidManifest.xml) beside the Resources folder,
+        /// else the Resource class's namespace in lower case.
         public static string PackageName
         {
             get => packageName ??= ManifestPackage() ?? ResourceType?.Namespace?.ToLowerInvariant() ?? "app";
@@ -210,8 +211,9 @@ namespace Android.App
 
         private static string ManifestPackage()
         {
-            var manifest = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(ResourcesFolder)) ?? ".", "AndroidManifest.xml");
-            return File.Exists(manifest) ? (string)XDocument.Load(manifest).Root?.Attribute("package") : null;
+            var dir = Path.GetDirectoryName(Path.GetFullPath(ResourcesFolder)) ?? ".";
+            var manifest = new[] { Path.Combine(dir, "AndroidManifest.xml"), Path.Combine(dir, "Properties", "AndroidManifest.xml") }.FirstOrDefault(File.Exists);
+            return manifest != null ? (string)XDocument.Load(manifest).Root?.Attribute("package") : null;
         }
 
         private static Type FindResourceType(Assembly preferred)
