@@ -189,8 +189,7 @@ namespace Android.Content.Res
             public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(attrs);
         }
 
-        private readonly ResourceTable table;
-        public Resources(ResourceTable table) { this.table = table; }
+        private static ResourceTable table => AndroidHost.Table;
 
         public DisplayMetrics DisplayMetrics => AndroidHost.DisplayMetrics;
         public AssetManager Assets => AndroidHost.Assets;

@@ -23,9 +23,8 @@ namespace Android.App
         private static readonly List<Intent> intents = new List<Intent>();
         private static readonly List<Dialog> dialogs = new List<Dialog>();
         private static Type resourceType;
-        private static string resourcesFolder, assetsFolder, packageName, dataFolder;
+        private static string resourcesFolder, assetsFolder, packageName, foundPackageName, dataFolder;
         private static ResourceTable table;
-        private static Resources resources;
         private static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
 
         /// The app's generated Resource class (nested String, Color, Id, Layout ... classes of int constants).
@@ -56,7 +55,7 @@ namespace Android.App
         /// else the Resource class's namespace in lower case.
         public static string PackageName
         {
-            get => packageName ??= ManifestPackage() ?? ResourceType?.Namespace?.ToLowerInvariant() ?? "app";
+            get => packageName ?? (ResourceType == null ? "app" : foundPackageName ??= ManifestPackage() ?? ResourceType.Namespace?.ToLowerInvariant());
             set => packageName = value;
         }
 
@@ -78,8 +77,22 @@ namespace Android.App
             Manifest.Permission.Camera, Manifest.Permission.RecordAudio, Manifest.Permission.Internet, Manifest.Permission.WriteExternalStorage,
         };
 
-        public static Resources Resources { get { lock (gate) return resources ??= new Resources(Table); } }
-        public static ResourceTable Table { get { lock (gate) return table ??= new ResourceTable(ResourceType, ResourcesFolder); } }
+        public static Resources Resources { get; } = new Resources();
+
+        /// The id/name map and values, read once the app's Resource class is known (empty until then).
+        public static ResourceTable Table
+        {
+            get
+            {
+                lock (gate)
+                {
+                    if (table != null) return table;
+                    var type = ResourceType;
+                    var read = new ResourceTable(type, ResourcesFolder);
+                    return type == null ? read : table = read;
+                }
+            }
+        }
         public static AssetManager Assets { get; } = new AssetManager(() => AssetsFolder);
         public static IWindowManager WindowManager { get; } = new HostWindowManager();
 
@@ -199,7 +212,7 @@ namespace Android.App
 
         private static void Reload()
         {
-            lock (gate) { table = null; resources = null; }
+            lock (gate) { table = null; foundPackageName = null; }
         }
 
         private static string Beside(string folder)
