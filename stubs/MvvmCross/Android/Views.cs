@@ -197,6 +197,11 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
         }
 
         public virtual void OnViewModelSet() { }
+
+        public View BindingInflate(int resourceId, ViewGroup viewGroup) => BindingInflate(resourceId, viewGroup, viewGroup != null);
+
+        public View BindingInflate(int resourceId, ViewGroup viewGroup, bool attachToRoot)
+            => ((IMvxAndroidBindingContext)BindingContext).BindingInflate(resourceId, viewGroup, attachToRoot);
     }
 
     public class MvxFragment<TViewModel> : MvxFragment where TViewModel : class, IMvxViewModel
