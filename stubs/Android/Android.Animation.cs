@@ -27,7 +27,7 @@ namespace Android.Views.Animations
         public bool FillEnabled { get; set; }
         public int RepeatCount { get; set; }
         public bool HasEnded { get; private set; }
-        /// The anim resource it was loaded from, 0 when built in code.
+        // The anim resource it was loaded from, 0 when built in code.
         public int ResourceId { get; set; }
         internal virtual void Run()
         {
@@ -74,7 +74,7 @@ namespace Android.Views.Animations
 
     public static class AnimationUtils
     {
-        /// The anim resource is not parsed: an empty animation that remembers its id.
+        // The anim resource is not parsed: an empty animation that remembers its id.
         public static Animation LoadAnimation(Context context, int id) => new Animation { ResourceId = id };
     }
 }
@@ -143,7 +143,7 @@ namespace Android.Animation
 
         protected object[] values = new object[0];
         public event EventHandler<AnimatorUpdateEventArgs> Update;
-        /// The current value: an Integer or Float of the values given (the last one once the animation ends).
+        // The current value: an Integer or Float of the values given (the last one once the animation ends).
         public Java.Lang.Object AnimatedValue { get; private set; }
         public static ValueAnimator OfInt(params int[] values) => new ValueAnimator { values = values.Cast<object>().ToArray(), AnimatedValue = new Java.Lang.Integer(values.FirstOrDefault()) };
         public static ValueAnimator OfFloat(params float[] values) => new ValueAnimator { values = values.Cast<object>().ToArray(), AnimatedValue = new Java.Lang.Float(values.FirstOrDefault()) };
@@ -162,7 +162,7 @@ namespace Android.Animation
     {
         private Java.Lang.Object target;
         private string propertyName;
-        /// Sets the target's property (scaleX, translationY ...) to the last value when it ends.
+        // Sets the target's property (scaleX, translationY ...) to the last value when it ends.
         public static ObjectAnimator OfFloat(Java.Lang.Object target, string propertyName, params float[] values)
         {
             return new ObjectAnimator { target = target, propertyName = propertyName, values = values.Cast<object>().ToArray() };

@@ -43,7 +43,7 @@ namespace Android.App
         public Intent Intent { get; set; }
         public bool IsFinishing { get; private set; }
         public bool IsDestroyed { get; private set; }
-        /// Where the host has taken it: Created, Started, Resumed, Paused, Stopped, Destroyed.
+        // Where the host has taken it: Created, Started, Resumed, Paused, Stopped, Destroyed.
         public string LifecycleState { get; private set; } = "Initialized";
         public Window Window { get; } = new Window();
         public virtual IWindowManager WindowManager => AndroidHost.WindowManager;
@@ -70,7 +70,7 @@ namespace Android.App
         public virtual void OnLowMemory() { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
 
-        /// Runs the creation lifecycle as Android does when the activity starts: OnCreate, OnStart, OnResume.
+        // Runs the creation lifecycle as Android does when the activity starts: OnCreate, OnStart, OnResume.
         public void PerformStart(Bundle savedInstanceState = null)
         {
             OnCreate(savedInstanceState); LifecycleState = "Created";
@@ -79,7 +79,7 @@ namespace Android.App
             OnResume(); OnPostResume(); LifecycleState = "Resumed";
         }
 
-        /// Pauses, stops and destroys the activity as Android does once it has finished.
+        // Pauses, stops and destroys the activity as Android does once it has finished.
         public void PerformDestroy()
         {
             if (IsDestroyed) return;
@@ -138,7 +138,7 @@ namespace Android.App
         public Application() : base(null) { }
         protected Application(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
-        /// The application context; a plain Application unless the host is given another one.
+        // The application context; a plain Application unless the host is given another one.
         public static Context Context
         {
             get => current ??= new Application();
@@ -219,7 +219,7 @@ namespace Android.App
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = (text, handler);
         public string GetButtonText(DialogButtonType which) => buttons.TryGetValue((int)which, out var b) ? b.Text : null;
 
-        /// The button of a shown dialog: PerformClick runs its handler and dismisses the dialog, as a tap does.
+        // The button of a shown dialog: PerformClick runs its handler and dismisses the dialog, as a tap does.
         public Button GetButton(int whichButton)
         {
             if (!buttons.TryGetValue(whichButton, out var b)) return null;

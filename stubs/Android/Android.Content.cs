@@ -94,7 +94,7 @@ namespace Android.Content
         public Android.Net.Uri Data { get; set; }
         public string Type { get; set; }
         public ActivityFlags Flags { get; set; }
-        /// The activity type this intent starts (what Android resolves from the component name).
+        // The activity type this intent starts (what Android resolves from the component name).
         public Type ComponentType { get; set; }
         public Bundle Extras { get; private set; } = new Bundle();
 
@@ -165,7 +165,7 @@ namespace Android.Content.PM
     public class ApplicationInfo : Java.Lang.Object
     {
         public string PackageName => AndroidHost.PackageName;
-        /// The app's label: its ApplicationName string, else the package name.
+        // The app's label: its ApplicationName string, else the package name.
         public string LoadLabel(PackageManager pm)
         {
             var id = AndroidHost.Resources.GetIdentifier("ApplicationName", "string", AndroidHost.PackageName);

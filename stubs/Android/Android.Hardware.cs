@@ -47,7 +47,7 @@ namespace Android.Hardware
 
         private Camera() { }
 
-        /// The number of cameras on the host: none.
+        // The number of cameras on the host: none.
         public static int NumberOfCameras => 0;
         public static Camera Open(int cameraId) => throw new Java.Lang.RuntimeException("Fail to connect to camera service");
         public static void GetCameraInfo(int cameraId, CameraInfo cameraInfo) => throw new Java.Lang.RuntimeException("Unknown camera ID");
@@ -78,7 +78,7 @@ namespace Android.Hardware.Camera2
 
     public sealed class CameraManager : Java.Lang.Object
     {
-        /// The host has no camera.
+        // The host has no camera.
         public string[] GetCameraIdList() => new string[0];
         public CameraCharacteristics GetCameraCharacteristics(string cameraId) => throw new Java.Lang.IllegalArgumentException($"No camera with id {cameraId}");
         public void OpenCamera(string cameraId, CameraDevice.StateCallback callback, Handler handler) => throw new Java.Lang.IllegalArgumentException($"No camera with id {cameraId}");

@@ -82,14 +82,14 @@ namespace Android.Media
     {
         public string DataSource { get; private set; }
         public void SetDataSource(string path) => DataSource = path;
-        /// Nothing is decoded: no metadata is known.
+        // Nothing is decoded: no metadata is known.
         public string ExtractMetadata(MetadataKey keyCode) => null;
         public void Release() { }
     }
 
     public static class ThumbnailUtils
     {
-        /// Nothing is decoded: no thumbnail, as for a file the platform cannot read.
+        // Nothing is decoded: no thumbnail, as for a file the platform cannot read.
         public static Bitmap CreateVideoThumbnail(string filePath, ThumbnailKind kind) => null;
         public static Bitmap CreateVideoThumbnail(Java.IO.File file, Size size, CancellationSignal signal) => null;
     }
@@ -191,7 +191,7 @@ namespace Android.Views
         protected TextureView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public ISurfaceTextureListener SurfaceTextureListener { get; set; }
-        /// No window, so no surface texture is ever available.
+        // No window, so no surface texture is ever available.
         public SurfaceTexture SurfaceTexture => null;
         public bool IsAvailable => false;
         public bool IsOpaque { get; private set; } = true;
@@ -221,7 +221,7 @@ namespace Android.Views
         protected IOnScaleGestureListener Listener { get; }
         public float ScaleFactor { get; protected set; } = 1f;
         public bool IsInProgress { get; protected set; }
-        /// One pointer never scales; the event is taken.
+        // One pointer never scales; the event is taken.
         public virtual bool OnTouchEvent(MotionEvent e) => true;
     }
 
@@ -251,7 +251,7 @@ namespace Android.Views
         private long lastTap = long.MinValue;
         public GestureDetector(Context context, IOnGestureListener listener) { this.listener = listener; }
 
-        /// Down and up report OnDown and OnSingleTapUp; a second tap within 300 ms reports OnDoubleTap.
+        // Down and up report OnDown and OnSingleTapUp; a second tap within 300 ms reports OnDoubleTap.
         public bool OnTouchEvent(MotionEvent e)
         {
             if (e.ActionMasked == MotionEventActions.Down) return listener.OnDown(e);

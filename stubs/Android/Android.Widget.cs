@@ -89,7 +89,7 @@ namespace Android.Widget
         public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public EditText(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        /// The error shown beside the field, null when none.
+        // The error shown beside the field, null when none.
         public string Error { get; set; }
         public void SetSelection(int index) { }
         public void SelectAll() { }
@@ -264,7 +264,7 @@ namespace Android.Widget
         public void SeekTo(int msec) => CurrentPosition = msec;
         public void SetZOrderOnTop(bool onTop) { }
         public void SetZOrderMediaOverlay(bool isMediaOverlay) { }
-        /// Ends playback as the player does at the end of the video.
+        // Ends playback as the player does at the end of the video.
         public void PerformCompletion() { IsPlaying = false; Completion?.Invoke(this, EventArgs.Empty); }
     }
 
@@ -287,7 +287,7 @@ namespace Android.Widget
         public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
         public void Show() => IsShowing = true;
         public void Dismiss() => IsShowing = false;
-        /// Taps a menu item as the user does.
+        // Taps a menu item as the user does.
         public bool PerformItemClick(int index)
         {
             var args = new MenuItemClickEventArgs(true, Menu.GetItem(index));
@@ -360,7 +360,7 @@ namespace Android.Widget
         public int FirstVisiblePosition { get; protected set; }
         public int SelectedItemPosition { get; protected set; } = -1;
         public virtual void SetSelection(int position) { SelectedItemPosition = position; FirstVisiblePosition = Math.Max(0, position); }
-        /// Taps the item at a position as the user does.
+        // Taps the item at a position as the user does.
         public bool PerformItemClick(View view, int position, long id)
         {
             if (ItemClick == null) return false;

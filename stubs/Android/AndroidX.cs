@@ -111,7 +111,7 @@ namespace AndroidX.Fragment.App
         public virtual void OnHiddenChanged(bool hidden) { }
         public virtual void OnLowMemory() { }
 
-        /// Moves the fragment through its lifecycle to the given state (0 gone, 1 created with its view, 2 started, 3 resumed).
+        // Moves the fragment through its lifecycle to the given state (0 gone, 1 created with its view, 2 started, 3 resumed).
         internal void MoveTo(int target)
         {
             while (State < target)
@@ -219,8 +219,8 @@ namespace AndroidX.Fragment.App
         public bool ExecutePendingTransactions() => false;
         public Fragment FindFragmentByTag(string tag) => fragments.LastOrDefault(f => f.Tag == tag);
 
-        /// A fragment added with that id, else the one a <fragment> element with that id in the app's layouts names
-        /// (created and added as inflating that layout would).
+        // A fragment added with that id, else the one a <fragment> element with that id in the app's layouts names
+        // (created and added as inflating that layout would).
         public Fragment FindFragmentById(int id)
         {
             var found = fragments.LastOrDefault(f => f.Id == id);
@@ -407,7 +407,7 @@ namespace AndroidX.SwipeRefreshLayout.Widget
         protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public event EventHandler Refresh;
         public bool Refreshing { get; set; }
-        /// Pulls to refresh as the user does.
+        // Pulls to refresh as the user does.
         public void PerformRefresh() { Refreshing = true; Refresh?.Invoke(this, EventArgs.Empty); }
     }
 }
@@ -473,7 +473,7 @@ namespace AndroidX.ViewPager.Widget
         private int currentItem;
         public IPageTransformer PageTransformer { get; private set; }
 
-        /// Setting it instantiates the current page and its neighbours within OffscreenPageLimit, as ViewPager does.
+        // Setting it instantiates the current page and its neighbours within OffscreenPageLimit, as ViewPager does.
         public PagerAdapter Adapter
         {
             get => adapter;

@@ -27,39 +27,39 @@ namespace Android.App
         private static ResourceTable table;
         private static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
 
-        /// The app's generated Resource class (nested String, Color, Id, Layout ... classes of int constants).
-        /// Default: the first loaded type named "Resource" with a nested "String" class, preferring the assembly
-        /// of the first activity started.
+        // The app's generated Resource class (nested String, Color, Id, Layout ... classes of int constants).
+        // Default: the first loaded type named "Resource" with a nested "String" class, preferring the assembly
+        // of the first activity started.
         public static Type ResourceType
         {
             get => resourceType ??= FindResourceType(null);
             set { resourceType = value; Reload(); }
         }
 
-        /// The app's Resources folder (values/, layout/, menu/ ...). Default: "Resources" next to the assembly of
-        /// ResourceType.
+        // The app's Resources folder (values/, layout/, menu/ ...). Default: "Resources" next to the assembly of
+        // ResourceType.
         public static string ResourcesFolder
         {
             get => resourcesFolder ?? Beside("Resources");
             set { resourcesFolder = value; Reload(); }
         }
 
-        /// The app's Assets folder (fonts ...). Default: "Assets" next to the Resources folder.
+        // The app's Assets folder (fonts ...). Default: "Assets" next to the Resources folder.
         public static string AssetsFolder
         {
             get => assetsFolder ?? Path.Combine(Path.GetDirectoryName(Path.GetFullPath(ResourcesFolder)) ?? ".", "Assets");
             set => assetsFolder = value;
         }
 
-        /// Default: the package of AndroidManifest.xml (or Properties/AndroidManifest.xml) beside the Resources folder,
-        /// else the Resource class's namespace in lower case.
+        // Default: the package of AndroidManifest.xml (or Properties/AndroidManifest.xml) beside the Resources folder,
+        // else the Resource class's namespace in lower case.
         public static string PackageName
         {
             get => packageName ?? (ResourceType == null ? "app" : foundPackageName ??= ManifestPackage() ?? ResourceType.Namespace?.ToLowerInvariant());
             set => packageName = value;
         }
 
-        /// Where GetExternalFilesDir and FilesDir point. Default: a folder under the temp path.
+        // Where GetExternalFilesDir and FilesDir point. Default: a folder under the temp path.
         public static string DataFolder
         {
             get => dataFolder ?? Path.Combine(Path.GetTempPath(), "android-host", PackageName);
@@ -71,7 +71,7 @@ namespace Android.App
             WidthPixels = 1920, HeightPixels = 1080, Xdpi = 160, Ydpi = 160, DensityDpi = DisplayMetricsDensity.Default, Density = 1f, ScaledDensity = 1f,
         };
 
-        /// Permissions answered Granted; any other is Denied. Default: all that the app asks for.
+        // Permissions answered Granted; any other is Denied. Default: all that the app asks for.
         public static ISet<string> GrantedPermissions { get; } = new HashSet<string>
         {
             Manifest.Permission.Camera, Manifest.Permission.RecordAudio, Manifest.Permission.Internet, Manifest.Permission.WriteExternalStorage,
@@ -79,7 +79,7 @@ namespace Android.App
 
         public static Resources Resources { get; } = new Resources();
 
-        /// The id/name map and values, read once the app's Resource class is known (empty until then).
+        // The id/name map and values, read once the app's Resource class is known (empty until then).
         public static ResourceTable Table
         {
             get
@@ -96,19 +96,19 @@ namespace Android.App
         public static AssetManager Assets { get; } = new AssetManager(() => AssetsFolder);
         public static IWindowManager WindowManager { get; } = new HostWindowManager();
 
-        /// Every activity started, in order.
+        // Every activity started, in order.
         public static IReadOnlyList<Activity> Started { get { lock (gate) return started.ToList(); } }
-        /// Every intent handed to StartActivity, also those that open no activity here (browser, share chooser).
+        // Every intent handed to StartActivity, also those that open no activity here (browser, share chooser).
         public static IReadOnlyList<Intent> Intents { get { lock (gate) return intents.ToList(); } }
-        /// Every dialog shown, in order.
+        // Every dialog shown, in order.
         public static IReadOnlyList<Dialog> Dialogs { get { lock (gate) return dialogs.ToList(); } }
-        /// Texts of every toast shown.
+        // Texts of every toast shown.
         public static List<string> Toasts { get; } = new List<string>();
-        /// The last started activity that is not finishing.
+        // The last started activity that is not finishing.
         public static Activity Current { get { lock (gate) return started.LastOrDefault(a => !a.IsFinishing); } }
         public static event Action<Activity> ActivityStarted;
 
-        /// Starts an activity as the launcher does.
+        // Starts an activity as the launcher does.
         public static T Launch<T>() where T : Activity => (T)Launch(typeof(T));
         public static Activity Launch(Type activityType)
         {
@@ -116,8 +116,8 @@ namespace Android.App
             return StartActivity(Application.Context, new Intent(Application.Context, activityType) { Action = Intent.ActionMain });
         }
 
-        /// Creates the intent's activity, records it and runs OnCreate(null), OnStart, OnResume. The previous
-        /// activity finishes when its [Activity] has NoHistory.
+        // Creates the intent's activity, records it and runs OnCreate(null), OnStart, OnResume. The previous
+        // activity finishes when its [Activity] has NoHistory.
         public static Activity StartActivity(Context from, Intent intent)
         {
             Activity previous;
@@ -143,7 +143,7 @@ namespace Android.App
 
         internal static void Shown(Dialog dialog) { lock (gate) { dialogs.Remove(dialog); dialogs.Add(dialog); } }
 
-        /// Forgets what opened and the cached resources and services (the settings stay).
+        // Forgets what opened and the cached resources and services (the settings stay).
         public static void Reset()
         {
             lock (gate) { started.Clear(); intents.Clear(); dialogs.Clear(); services.Clear(); Toasts.Clear(); }
@@ -176,8 +176,8 @@ namespace Android.App
             return new Java.IO.File(path);
         }
 
-        /// The view handed out for an id that was not added to the tree: the type the app's layouts give that id
-        /// when it fits the asked type, else the asked type, else View.
+        // The view handed out for an id that was not added to the tree: the type the app's layouts give that id
+        // when it fits the asked type, else the asked type, else View.
         public static View CreateView(Context context, int id, Type asked)
         {
             var type = Table.LayoutViewType(id);
@@ -187,7 +187,7 @@ namespace Android.App
             return view;
         }
 
-        /// The view for a layout: its root element's type (not inflated further), a FrameLayout when unknown.
+        // The view for a layout: its root element's type (not inflated further), a FrameLayout when unknown.
         public static View CreateLayoutView(Context context, int layoutId)
         {
             var (type, id) = Table.LayoutRoot(layoutId);
@@ -255,7 +255,7 @@ namespace Android.App
 
 namespace Android.Content.Res
 {
-    /// Ids of the app's Resource class mapped to (type, name), and the values of Resources/values/*.xml.
+    // Ids of the app's Resource class mapped to (type, name), and the values of Resources/values/*.xml.
     public sealed class ResourceTable
     {
         public sealed record Entry(string Type, string Name);
@@ -302,7 +302,7 @@ namespace Android.Content.Res
 
         public Entry EntryOf(int id) => entries.TryGetValue(id, out var e) ? e : throw new Resources.NotFoundException($"Resource ID #0x{id:x}");
 
-        /// The text of a value resource, with references (@color/x) followed and string escapes undone.
+        // The text of a value resource, with references (@color/x) followed and string escapes undone.
         public string Value(int id)
         {
             var e = EntryOf(id);
@@ -362,7 +362,7 @@ namespace Android.Content.Res
             return TypedValue.ApplyDimension(unit, number, metrics);
         }
 
-        /// The view type that the app's layouts give an id (element name as an Android widget or a type name).
+        // The view type that the app's layouts give an id (element name as an Android widget or a type name).
         public Type LayoutViewType(int id)
         {
             if (!entries.TryGetValue(id, out var e) || e.Type != "id") return null;
@@ -375,7 +375,7 @@ namespace Android.Content.Res
             return idViewTypes.TryGetValue(e.Name, out var el) ? ViewType(el) : null;
         }
 
-        /// The root element's view type and id of a layout.
+        // The root element's view type and id of a layout.
         public (Type, int) LayoutRoot(int layoutId)
         {
             if (!entries.TryGetValue(layoutId, out var e) || e.Type != "layout") return (null, 0);
@@ -387,7 +387,7 @@ namespace Android.Content.Res
             return (ViewType(root.Name.LocalName), idName != null && ids.TryGetValue(("id", idName), out var id) ? id : 0);
         }
 
-        /// The fragment type that a <fragment android:id="@+id/..." android:name|class="..."> in the app's layouts names.
+        // The fragment type that a <fragment android:id="@+id/..." android:name|class="..."> in the app's layouts names.
         public Type LayoutFragmentType(int id)
         {
             if (!entries.TryGetValue(id, out var e) || e.Type != "id") return null;
@@ -441,8 +441,8 @@ namespace Android.Content.Res
 
         private static readonly Dictionary<string, Type> viewTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 
-        /// An element name as a view type: Android.Widget/Android.Views/AndroidX types by simple name, else a
-        /// loaded type by full name (case-insensitive, as Xamarin lower-cases the namespace in layouts).
+        // An element name as a view type: Android.Widget/Android.Views/AndroidX types by simple name, else a
+        // loaded type by full name (case-insensitive, as Xamarin lower-cases the namespace in layouts).
         public static Type ViewType(string element)
         {
             lock (viewTypes)

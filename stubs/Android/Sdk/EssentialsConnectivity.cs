@@ -17,7 +17,7 @@ namespace Xamarin.Essentials
         public static NetworkAccess NetworkAccess { get; private set; } = NetworkAccess.Internet;
         public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
 
-        /// What a change of the device's network does: the new access is kept and listeners are told.
+        // What a change of the device's network does: the new access is kept and listeners are told.
         public static void ChangeNetworkAccess(NetworkAccess access)
         {
             if (access == NetworkAccess) return;

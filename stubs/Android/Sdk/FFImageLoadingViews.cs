@@ -153,7 +153,7 @@ namespace FFImageLoading
             return bytes;
         }
 
-        /// "package:drawable/name" or "name": the file of that name in the app's Resources/drawable* folders.
+        // "package:drawable/name" or "name": the file of that name in the app's Resources/drawable* folders.
         private static string CompiledResourceFile(string name)
         {
             var entry = name.Substring(name.LastIndexOf('/') + 1);
@@ -165,7 +165,7 @@ namespace FFImageLoading
             return file ?? throw new FileNotFoundException($"No compiled resource {name} in {root}");
         }
 
-        /// Width and height from a PNG, GIF or JPEG header; 0 when the format is not known.
+        // Width and height from a PNG, GIF or JPEG header; 0 when the format is not known.
         internal static (int, int) ImageSize(byte[] b)
         {
             if (b.Length > 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G')
@@ -217,7 +217,7 @@ namespace FFImageLoading
 
         public static IReadOnlyList<ITransformation> Transformations(this TaskParameter p) => ImageServiceExtensions.Of(p).Transformations;
 
-        /// Loads the image and sets it on the view as a bitmap drawable (nothing when the parameter was disposed).
+        // Loads the image and sets it on the view as a bitmap drawable (nothing when the parameter was disposed).
         public static async Task IntoAsync(this TaskParameter p, ImageView imageView)
         {
             var drawable = await p.AsBitmapDrawableAsync().ConfigureAwait(false);
