@@ -45,5 +45,52 @@ namespace Belnenor.Tests
             Assert.Equal(3, AppHarness.Resolve<ICoursesData>().GetCoursesList().Count);
             Assert.NotNull(AppHarness.Resolve<ICoursesData>().CoursesNavigation);
         }
+
+        /// <summary>
+        /// Online: opens course-paper and its project lesson-boat (from the menu: the map is closed and lesson-boat is not
+        /// next yet) and keeps the lesson for offline; then logs out and in again offline.
+        /// </summary>
+        static async Task<RecordingPresenter> SaveBoatLessonOnlineAndLogInOffline()
+        {
+            var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+            Assert.True(await AppHarness.Construct<MainCoursesViewModel>().OpenCourse("course-paper"));
+            Assert.True(await OpenBoatFromTheMenu(presenter));
+            var lesson = presenter.Last<LessonViewModel>();
+            Assert.True(await lesson.LoadLesson());
+            Assert.True(await lesson.OfflineManagerViewModel.DownloadLesson());
+            await LogOutAndLogInOffline(presenter);
+            return presenter;
+        }
+
+        static Task<bool> OpenBoatFromTheMenu(RecordingPresenter presenter)
+        {
+            var menu = AppHarness.Construct<MainMenuViewModel>();
+            return menu.OpenItem(menu.ItemsViewModel.MenuItems.Single(i => i.Data == "lesson-boat"));
+        }
+
+        [Fact]
+        public async Task CourseMapAndLessonSavedOnlineOpenOfflineAndWhatWasNeverSavedIsNotAvailable()
+        {
+            var presenter = await SaveBoatLessonOnlineAndLogInOffline();
+
+            // Menu: all courses, course-garden (never opened), project lesson-boat, a URL, the shop.
+            Assert.Equal(new[] { true, false, true, true, false }, AppHarness.Construct<MainMenuViewModel>().ItemsViewModel.MenuItems.Select(i => i.IsAvailable));
+            var courses = AppHarness.Construct<MainCoursesViewModel>();
+            courses.Load();
+            courses.Filter("nav-crafts");
+            Assert.Equal(new[] { true, false }, courses.Items.OfType<NavigationItemViewModel>().Select(i => i.IsAvailable));
+            Assert.False(await courses.OpenCourse("course-garden"));
+
+            Assert.True(await courses.OpenCourse("course-paper"));
+            var map = presenter.Last<DefaultCourseMapCollectionViewModel>();
+            map.LoadCourseMapItems();
+            Assert.Equal(new[] { false, true, false }, map.CourseItems.Select(i => i.IsOpened));
+            map.CourseItems[1].TryOpenLesson();
+            var lesson = presenter.Last<LessonViewModel>();
+            Assert.True(await lesson.LoadLesson());
+            Assert.Equal("lesson-boat", lesson.LessonDefinitionId);
+            Assert.NotEmpty(lesson.LessonStepsViewModels);
+            Assert.Equal(ELessonDownloadStatus.Downloaded, lesson.LessonIntroViewModel.DownloadStatus);
+        }
     }
 }
