@@ -11,9 +11,8 @@ namespace Belnenor.DataApi.Local
     {
         public Task<ResponseBasic> AddUserProjectComment(String projectId, String commentText)
         {
-            // The Task itself is null, so a caller that awaits this gets a NullReferenceException
-            // instead of a failed response.
-            return null;
+            // Comments need the server: offline the answer is a failed response.
+            return Task.FromResult(new ResponseBasic() { Error = (int)EGeneralError.UnknownError });
         }
 
     }

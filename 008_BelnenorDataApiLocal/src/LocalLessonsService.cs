@@ -234,9 +234,8 @@ namespace Belnenor.DataApi.Local
 
         public Task<ResponseBasic> OpenCourseWithAccessCode(string courseId, string accessCode)
         {
-            // Access codes need the server, so this returns a null Task rather than a completed
-            // one.
-            return null;
+            // Access codes need the server, so offline the answer is a failed response.
+            return Task.FromResult(new ResponseBasic() { Error = (int)EGeneralError.UnknownError });
         }
     }
 }

@@ -13,25 +13,24 @@ namespace Belnenor.DataApi.Local
     {
         public Task<ResponsePublishUserProject> PublishUserProject(String userGroupId, String lessonDefinitionId, String lessonVersionId, byte[] ImageData, string description)
         {
-            // Publishing needs the server. Awaiting this null Task throws.
-            return null;
+            // Publishing needs the server: offline the answer is an error response.
+            return Task.FromResult(new ResponsePublishUserProject() { Error = (int)EGeneralError.UnknownError });
         }
             
         public Task<ResponsePublishUserProject> PublishUserProjectVideo(string userGroupId, string lessonDefinitionId, string lessonVersionId, byte[] thumbData, byte[] videoData, string description)
         {
-            return null;
+            return Task.FromResult(new ResponsePublishUserProject() { Error = (int)EGeneralError.UnknownError });
         }
 
         public Task<ResponseRemoveUserProject> RemoveUserProjectResource(String projectId, String resourceId)
         {
-            return null;
+            return Task.FromResult(new ResponseRemoveUserProject() { Error = (int)EGeneralError.UnknownError });
         }
 
         public Task<ResponseGetUserProject> GetUserProject(String projectId)
         {
-            // Single-project fetch has no local answer. Callers must not await this without a null
-            // check.
-            return null;
+            // Single-project fetch has no local answer: an error response.
+            return Task.FromResult(new ResponseGetUserProject() { Error = (int)EGeneralError.UnknownError });
         }
 
         public Task<ResponseGetUserProjects> GetUserProjects()

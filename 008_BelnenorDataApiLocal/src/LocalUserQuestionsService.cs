@@ -11,8 +11,8 @@ namespace Belnenor.DataApi.Local
     {
         public Task<ResponseBasic> PostUserQuestion(String userGroupId, String lessonDefinitionId, String lessonVersionId, int lessonStepId, String email, String text, byte[] imageData)
         {
-            // The image and text are discarded, and a null Task is returned.
-            return null;
+            // The image and text are discarded, and the answer is a failed response.
+            return Task.FromResult(new ResponseBasic() { Error = (int)EGeneralError.UnknownError });
         }
 
     }

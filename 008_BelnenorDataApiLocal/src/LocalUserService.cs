@@ -12,7 +12,7 @@ namespace Belnenor.DataApi.Local
 {
     /// <summary>
     /// Builds the login bundle from the local store. Account features such as registration,
-    /// password reset and token login return null Tasks.
+    /// password reset and token login answer failure.
     /// </summary>
     public class LocalUserService : Belnenor.DataApi.Local.ILocalUserService, Belnenor.DataApi.Services.IUserService
 
@@ -75,33 +75,34 @@ namespace Belnenor.DataApi.Local
         
         public Task<Boolean> LoginExternalToken(String applicationId, String token, String provider)
         {
-            // External and email logins need the server. These return null Tasks, not false.
-            return null;
+            // External and email logins need the server, so offline they answer false.
+            return Task.FromResult(false);
         }
         
         public Task<Boolean> LoginEmail(String applicationId, String email, String hashedPassword)
         {
-            return null;
+            return Task.FromResult(false);
         }
         
         public Task<ResponseCheckVersionUpdate> CheckVersionUpdate(String applicationId, EClientType clientType)
         {
-            return null;
+            // No newer version is known offline.
+            return Task.FromResult(new ResponseCheckVersionUpdate());
         }
         
         public Task<ResponseRegister> Register(String applicationId, String name, String username, String password, EUserType userType)
         {
-            return null;
+            return Task.FromResult(new ResponseRegister() { Error = ELoginError.UnknownError });
         }
         
         public Task<ResponseResetPassword> ResetPassword(String applicationId, String email)
         {
-            return null;
+            return Task.FromResult(new ResponseResetPassword() { Error = EResetPasswordError.UnknownError });
         }
 
         public Task<ResponseGetUserGroupData> GetUserGroup(String applicationId, String userGroupCode)
         {
-            return null;
+            return Task.FromResult(new ResponseGetUserGroupData() { Error = EUserGroupError.UnknownError });
         }
     }
 }

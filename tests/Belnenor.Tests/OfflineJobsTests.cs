@@ -92,5 +92,27 @@ namespace Belnenor.Tests
             Assert.NotEmpty(lesson.LessonStepsViewModels);
             Assert.Equal(ELessonDownloadStatus.Downloaded, lesson.LessonIntroViewModel.DownloadStatus);
         }
+
+        [Fact]
+        public async Task WhatNeedsTheServerAnswersFailureOfflineAsTheScreensExpect()
+        {
+            var presenter = await SaveBoatLessonOnlineAndLogInOffline();
+            var login = presenter.Last<LoginScreenViewModel>();
+            Assert.False((await login.CheckVersionUpdate(EClientType.Android)).IsForceUpdate);
+            Assert.Equal(ELoginError.UnknownError, await login.LoginWithUserCredentials("dana@example.com", AppHarness.Md5("dana1234"), "US", EClientType.Android));
+            Assert.Null(await AppHarness.Construct<UserGroupScreenViewModel>().JoinGroup("MAKERS1"));
+            Assert.False(await AppHarness.Construct<MainCoursesViewModel>().OpenCourseWithAccessCode("course-robots", "ROBOT-2024"));
+
+            Assert.True(await OpenBoatFromTheMenu(presenter));
+            var lesson = presenter.Last<LessonViewModel>();
+            Assert.True(await lesson.LoadLesson());
+
+            Assert.Null(await lesson.CongratulationsViewModel.PublishUserProject(new byte[] { 1 }, "my boat"));
+            Assert.Null(await lesson.CongratulationsViewModel.PublishUserProjectVideo(new byte[] { 1 }, new byte[] { 2 }, "my boat"));
+            Assert.False(await lesson.UserQuestionViewModel.PostUserQuestion(1, "dana@example.com", "how?", new byte[] { 1 }));
+            var project = AppHarness.Construct<UserProjectViewModel>();
+            Assert.False(await project.LoadUserProject("project-dana-boat"));
+            Assert.False(await project.CommentsViewModel.AddComment("nice"));
+        }
     }
 }
