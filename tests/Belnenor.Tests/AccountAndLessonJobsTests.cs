@@ -132,6 +132,7 @@ namespace Belnenor.Tests
             var (presenter, main) = await MainScreenOf("dana@example.com", "dana1234");
             main.ShowMainCourses();
             var list = presenter.Last<MainCoursesViewModel>();
+            list.Filter(string.Empty); // the filter is static: another test may have left it below the top
 
             list.Load();
             var top = list.Items;
