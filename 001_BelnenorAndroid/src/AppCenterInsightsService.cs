@@ -6,7 +6,6 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Belnenor.Common;
 using Belnenor.Services.General;
-using Belnenor.Services.General.Translator;
 
 namespace Belnenor.Android
 {

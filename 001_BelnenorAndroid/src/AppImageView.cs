@@ -28,7 +28,7 @@ namespace Belnenor.Android
         private int placeholderResId = 0;
         private bool resize = false;
         private bool cache = true;
-        private AppImageViewTransform transform = AppImageViewTransform.None;
+        private AppImageViewTransform transform = AppImageViewTransform.Original;
         private TaskParameter imageTaskParameter;
         private bool loadScheduled = false;
         private bool isDisposed = false;
@@ -166,7 +166,7 @@ namespace Belnenor.Android
                 placeholderResId = typedArray.GetResourceId(Resource.Styleable.AppImageView_placeholder, 0);
                 resize = typedArray.GetBoolean(Resource.Styleable.AppImageView_resize, false);
                 cache = typedArray.GetBoolean(Resource.Styleable.AppImageView_cache, true);
-                transform = (AppImageViewTransform)typedArray.GetInt(Resource.Styleable.AppImageView_transform, (int)AppImageViewTransform.None);
+                transform = (AppImageViewTransform)typedArray.GetInt(Resource.Styleable.AppImageView_transform, (int)AppImageViewTransform.Original);
 
                 if (placeholderResId != 0)
                 {

@@ -2,7 +2,6 @@ using System;
 using Android.Views;
 using Belnenor.Common;
 using Belnenor.Core;
-using Belnenor.Core.Navigation;
 using FFImageLoading;
 using FFImageLoading.Config;
 using FFImageLoading.Transformations;
@@ -18,16 +17,12 @@ using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Binding.Bindings.Target.Construction;
 using MvvmCross.Converters;
-using MvvmCross.DroidX.Leanback;
-using MvvmCross.DroidX.Material;
 using MvvmCross.DroidX.RecyclerView;
-using MvvmCross.DroidX.SwipeRefreshLayout;
 using MvvmCross.IoC;
 using MvvmCross.Localization;
 using MvvmCross.Platforms.Android.Core;
 using MvvmCross.Platforms.Android.Presenters;
 using MvvmCross.ViewModels;
-using MvvmCross.WebBrowser.Droid;
 using Plugin.FirebasePushNotification;
 using Serilog;
 using Serilog.Events;
@@ -35,10 +30,6 @@ using Serilog.Extensions.Logging;
 using System.Collections.Generic;
 using System.Reflection;
 using MvvmCross.Platforms.Android.Binding.Views;
-using MvvmCross.WebBrowser.Droid.Bindings;
-using MvvmCross.WebBrowser.Droid.Views;
-using CarouselView = Belnenor.Android.Views.CarouselView;
-using CarouselViewBinding = Belnenor.Android.Extensions.CustomBindings.CarouselViewBinding;
 
 namespace Belnenor.Android
 {
@@ -188,7 +179,7 @@ namespace Belnenor.Android
         private void InitOfflineMode()
         {
             var dataModeManager = IoCWrapper.Resolve<IDataModeManager>();
-            var internetMonitor = IoCWrapper.Resolve<IInternetHandler>();
+            var internetMonitor = IoCWrapper.Resolve<Belnenor.Common.IInternetHandler>();
             var settingsProvider = IoCWrapper.Resolve<IUserSettingsProvider>();
 
 

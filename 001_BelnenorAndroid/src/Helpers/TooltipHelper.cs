@@ -51,7 +51,7 @@ namespace Belnenor.Android.Helpers
             }
             tooltipTextView.Text = text;
             tooltipTextView.SetTextSize(ComplexUnitType.Px, context.Resources.GetDimension(Belnenor.Android.Resource.Dimension.sp20) * fontSizeFactor);
-            tooltipTextView.ApplyFont(ThemeManager.Font.Secondary);
+            ThemeManager.ApplyFont(tooltipTextView, ThemeManager.Font.Secondary);
             // Lets long text scroll inside the view rather than only being clipped.
             tooltipTextView.MovementMethod = new ScrollingMovementMethod();
             return tooltipTextView;

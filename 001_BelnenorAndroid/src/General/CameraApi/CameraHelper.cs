@@ -123,9 +123,9 @@ namespace Belnenor.Android.General.CameraApi
 
         public void SwitchFacing()
         {
-            // Any facing other than Rear becomes Rear.
-            cameraParameters.CameraFacing = (cameraParameters.CameraFacing == Core.CameraFacing.Rear) ? Core.CameraFacing.Front
-                : Core.CameraFacing.Rear;
+            // Any facing other than Back becomes Back.
+            cameraParameters.CameraFacing = (cameraParameters.CameraFacing == Core.CameraFacing.Back) ? Core.CameraFacing.Front
+                : Core.CameraFacing.Back;
             Restart();
         }
 
@@ -166,7 +166,7 @@ namespace Belnenor.Android.General.CameraApi
 
         public void OnCameraRequestPermissionsResult(object sender, CameraArgs args)
         {
-            if (args.CameraPermission == CameraPermission.Approved)
+            if (args.CameraPermission == CameraPermission.Granted)
             {
                 Resume();
             }

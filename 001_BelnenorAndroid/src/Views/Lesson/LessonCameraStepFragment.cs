@@ -200,7 +200,7 @@ namespace Belnenor.Android.Views.Lesson
 
         private void OnPhotoEvent(object sender, PhotoArgs args)
         {
-            if(args.State == PhotoState.TookPhoto)
+            if(args.State == PhotoState.Taked)
                 ViewModel.Approve(camera.CameraParameters.PhotoPath, camera.CameraParameters.VideoPath, EResourceType.Image);
         }
         
@@ -227,7 +227,7 @@ namespace Belnenor.Android.Views.Lesson
         {
             // Any result other than Allow shows the permission text and blocks all camera buttons
             // through noCameraPermissions.
-            if (args.CameraPermission != CameraPermission.Allow)
+            if (args.CameraPermission != CameraPermission.Granted)
             {
                 this.View.FindViewById<ExtendedTextView>(Resource.Id.LessonCameraStepPermissionText).Visibility =
                     ViewStates.Visible;

@@ -3,7 +3,6 @@ using Android.Views;
 using Java.Lang;
 using Belnenor.Android.Extensions;
 using Belnenor.Android.General;
-using Belnenor.Android.Views.Themes.Lesson;
 using Belnenor.Android.Widgets;
 using Belnenor.Android.Widgets.Lesson;
 using Belnenor.Models;

@@ -379,7 +379,7 @@ namespace Belnenor.Android.Views.Lesson
             // The token source is kept so that OnDestroyView can cancel a skip still in flight. A
             // false result counts as a failure, which closes the loading dialog and leaves the
             // screen open.
-            skipCancellationTokenSource = TaskExecutor.TaskBuilder<bool>.From(this.Activity, () =>
+            skipCancellationTokenSource = Belnenor.Android.General.TaskExecutor.TaskBuilder<bool>.From(this.Activity, () =>
                 {
                     return ViewModel.SkipLesson();
                 }).SetChecker((result) =>

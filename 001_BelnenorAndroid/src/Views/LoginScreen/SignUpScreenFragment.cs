@@ -9,7 +9,6 @@ using Belnenor.Android.Extensions;
 using Belnenor.Android.General;
 using Belnenor.Android.Widgets;
 using Belnenor.Common;
-using Belnenor.Common.Extensions;
 using Belnenor.Core.ViewModels;
 
 namespace Belnenor.Android.Views.LoginScreen

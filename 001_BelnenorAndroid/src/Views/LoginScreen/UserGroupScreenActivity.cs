@@ -46,7 +46,7 @@ namespace Belnenor.Android.Views.LoginScreen
             // being joined.
             var code = groupCodeEditText.Text;
             loadingDialog.Start();
-            cancellationToken = TaskExecutor.TaskBuilder<UserGroupData>.From(this, () => ViewModel.JoinGroup(code))
+            cancellationToken = Belnenor.Android.General.TaskExecutor.TaskBuilder<UserGroupData>.From(this, () => ViewModel.JoinGroup(code))
                 .SetChecker(groupData =>
                 {
                     // A null result or one with no group id counts as a failure and routes to

@@ -8,8 +8,6 @@ using Android.Widget;
 using FFImageLoading;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
-using Belnenor.Android.BindingControllers;
-using Belnenor.Android.ExtendedControls;
 using Belnenor.Android.Extensions;
 using Belnenor.Android.General;
 using Belnenor.Android.Widgets.CourseMap;

@@ -204,7 +204,7 @@ namespace Belnenor.Android.Views.MainScreen
 				HideKeyboard(userInput);
 			    // A false result counts as a wrong code and shows an error; exceptions only stop
 			    // the spinner.
-			    cancellationTokenSource = TaskExecutor.TaskBuilder<bool>
+			    cancellationTokenSource = Belnenor.Android.General.TaskExecutor.TaskBuilder<bool>
 					.From(Activity, () => ViewModel.OpenCourseWithAccessCode(selectedCourseViewModel.CourseId, userInput.Text))
 					.SetChecker(result => result)
 					.OnSuccess(() => LoadCourse())
@@ -240,13 +240,13 @@ namespace Belnenor.Android.Views.MainScreen
 		private void OnIncorrectAccessCode()
 		{
 			StopSpinner();
-			ShowErrorAlert(ViewModel.GetText("enteredCodeIsIncorrect"), null);
+			this.ShowErrorAlert(ViewModel.GetText("enteredCodeIsIncorrect"), null);
 		}
 
 		private void LoadCourse()
 		{
 			loadingSpinner.Start();
-		    cancellationTokenSource = TaskExecutor.TaskBuilder<bool>
+		    cancellationTokenSource = Belnenor.Android.General.TaskExecutor.TaskBuilder<bool>
 				.From(Activity, () => ViewModel.OpenCourse(selectedCourseViewModel.CourseId))
 				.SetChecker(result => result)
 				.OnSuccess(OnSuccessOpenLesson)

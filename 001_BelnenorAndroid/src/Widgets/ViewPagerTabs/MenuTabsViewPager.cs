@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Belnenor.Android.Common.Extensions;
 
 namespace Belnenor.Android.Widgets.ViewPagerTabs
 {

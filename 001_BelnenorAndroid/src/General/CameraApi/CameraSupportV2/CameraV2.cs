@@ -403,7 +403,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
 
             return Parameters.CameraFacing switch
             {
-                CameraFacing.Rear => CameraIds.FirstOrDefault(id => id == (int)LensFacing.Back),
+                CameraFacing.Back => CameraIds.FirstOrDefault(id => id == (int)LensFacing.Back),
                 _ => CameraIds.FirstOrDefault(id => id == (int)LensFacing.Front)
             };
         }

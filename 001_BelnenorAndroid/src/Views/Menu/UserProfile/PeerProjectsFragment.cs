@@ -74,7 +74,7 @@ namespace Belnenor.Android.Views.Menu.UserProfile
         {
              // Each call overwrites the token source, so OnStop only ever cancels the most recent
              // load.
-             cancellationTokenSource = TaskExecutor.TaskBuilder<bool>
+             cancellationTokenSource = Belnenor.Android.General.TaskExecutor.TaskBuilder<bool>
                 .From(Activity, () => ViewModel.LoadPeersProjects())
                 .OnFail(null,true)
                 .OnError(null, true)

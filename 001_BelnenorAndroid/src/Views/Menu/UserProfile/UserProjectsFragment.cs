@@ -72,7 +72,7 @@ namespace Belnenor.Android.Views.Menu.UserProfile
         void LoadProjects()
         {
              // Replaces any previous token source. Only this latest load is cancelled by OnStop.
-             cancellationTokenSource = TaskExecutor.TaskBuilder<bool>
+             cancellationTokenSource = Belnenor.Android.General.TaskExecutor.TaskBuilder<bool>
                 .From(Activity, () => ViewModel.LoadUserProjects())
                 .OnFail(null,true)
                 .OnError(null, true)
