@@ -12,7 +12,7 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace Belnenor.Android.Views.Lesson
 {
-    public class LessonMaterialsFragment : BaseFragment<Belnenor.Core.ViewModels.LessonsV2.LessonMaterialsViewModel>, ViewTreeObserver.IOnGlobalLayoutListener, View.IOnTouchListener
+    public class LessonMaterialsFragment : BaseFragment<LessonMaterialsViewModel>, ViewTreeObserver.IOnGlobalLayoutListener, View.IOnTouchListener
     {
         private ZoomScaleDetector zoomScaleDetector;
         private bool isInitialized;

@@ -9,6 +9,7 @@ using Belnenor.Android.General;
 using Belnenor.Android.Helpers;
 using Belnenor.Android.Widgets.Lesson;
 using Belnenor.Android.Widgets.Mvx;
+using Belnenor.Core.ViewModels;
 using Belnenor.Core.ViewModels.LessonsV2;
 using Belnenor.Models;
 using System;
