@@ -179,7 +179,7 @@ namespace Belnenor.Android
         private void InitOfflineMode()
         {
             var dataModeManager = IoCWrapper.Resolve<IDataModeManager>();
-            var internetMonitor = IoCWrapper.Resolve<Belnenor.Common.IInternetHandler>();
+            var internetMonitor = IoCWrapper.Resolve<IInternetHandler>();
             var settingsProvider = IoCWrapper.Resolve<IUserSettingsProvider>();
 
 
