@@ -12,6 +12,7 @@ using Java.IO;
 using Belnenor.Android.General.CameraApi.EventArgs;
 using Belnenor.Models;
 using AndroidX.Core.Content;
+using Point = Android.Graphics.Point;
 
 namespace Belnenor.Android.General.CameraApi.Core
 {
