@@ -262,7 +262,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
         private void SetupPhotoCamera()
         {
             outputSurfaces = new List<Surface>(2);
-            List<Size> jpegSizes = cameraCharacteristics?.Get(CameraCharacteristics.ScalerStreamConfigurationMap)?.GetOutputSizes((int)ImageFormatType.Jpeg).ToList();
+            List<Size> jpegSizes = (cameraCharacteristics?.Get(CameraCharacteristics.ScalerStreamConfigurationMap) as StreamConfigurationMap)?.GetOutputSizes((int)ImageFormatType.Jpeg).ToList();
             if (jpegSizes != null)
             {
                 var sizeIndex = CameraSizeHelper.SelectSizeIndex(jpegSizes.Select(jpegSize => new CameraSize(jpegSize.Width, jpegSize.Height)).ToList());
