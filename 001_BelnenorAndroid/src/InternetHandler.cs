@@ -4,13 +4,16 @@ namespace Belnenor.Android
 {
     public class InternetHandler : IInternetHandler
     {
-        private const string hostname = "google.com";
+        private readonly string hostname;
 
         private readonly IDataModeManager dataManager;
 
-        public InternetHandler(IDataModeManager dataManager)
+        public InternetHandler(IDataModeManager dataManager, IConfigurationProvider configurationProvider)
         {
             this.dataManager = dataManager;
+            // The API server is probed, so the app counts as offline whenever that server does not
+            // answer.
+            hostname = configurationProvider.BaseApiUrl;
         }
 
         /// <summary>
