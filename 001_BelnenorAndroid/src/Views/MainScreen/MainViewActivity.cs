@@ -1,9 +1,14 @@
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
+using Belnenor.Android.General;
+using Belnenor.Android.Views.Menu;
 using Belnenor.Android.Views.Menu.UserProfile;
 using Belnenor.Common;
+using Belnenor.Core.Data;
 using Belnenor.Core.ViewModels;
+using Belnenor.Services.General.DeepLinking.Consumers;
 
 namespace Belnenor.Android.Views.MainScreen
 {
@@ -19,6 +24,9 @@ namespace Belnenor.Android.Views.MainScreen
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.activity_main_screen);
+            // The signed-in user's own settings (guides, kit suggestions) are read here, before
+            // any page reads or saves them.
+            UserSettingsProvider.LoadSettings(IoCWrapper.Resolve<IUserData>().GetUser().Id);
             // Back pops the page stack; on the first page it asks before leaving the app.
             HandleBackPress = true;
             ExitIfNavigationEmptyStack = true;
@@ -27,6 +35,7 @@ namespace Belnenor.Android.Views.MainScreen
             RegisterFragmentViewModel(typeof(DefaultCourseMapCollectionViewModel), typeof(DefaultCourseMapFragment), Resource.Id.fragmentContainer);
             RegisterFragmentViewModel(typeof(DynamicCourseMapCollectionViewModel), typeof(DynamicCourseMapFragment), Resource.Id.fragmentContainer);
             RegisterFragmentViewModel(typeof(UserProfileViewModel), typeof(UserProfileFragment), Resource.Id.fragmentContainer);
+            RegisterFragmentViewModel(typeof(MainMenuViewModel), typeof(MainMenuFragment), Resource.Id.fragmentContainer);
 
             // The main menu, when the app has menu items, is the first page; the course list
             // closes back to it.
@@ -37,6 +46,42 @@ namespace Belnenor.Android.Views.MainScreen
             else
             {
                 ViewModel.ShowMainCourses();
+            }
+
+            OpenDeepLink(Intent);
+        }
+
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            OpenDeepLink(intent);
+        }
+
+        /// <summary>
+        /// A link the screen is opened with (its data, e.g. projectid=&lt;id&gt; or
+        /// userprojectid=&lt;id&gt;|&lt;comment&gt;) goes to the deep link service; a pending project link
+        /// opens that project's lesson, a pending user-project link opens the user project, whose
+        /// comments page takes the comment and marks the link consumed.
+        /// </summary>
+        private void OpenDeepLink(Intent intent)
+        {
+            var link = intent?.Data?.ToString();
+            if (!string.IsNullOrEmpty(link))
+            {
+                DeepLinkService.Handle(link);
+            }
+
+            var project = DeepLinkService.GetConsumer<ProjectDeepLinkConsumer>();
+            if (project != null)
+            {
+                DeepLinkService.SetConsumed();
+                ViewModel.ShowProject(project.ProjectToOpen);
+            }
+
+            var userProject = DeepLinkService.GetConsumer<UserProjectDeepLinkConsumer>();
+            if (userProject != null)
+            {
+                ViewModel.ShowUserProject(userProject.UserProjectToOpen);
             }
         }
 

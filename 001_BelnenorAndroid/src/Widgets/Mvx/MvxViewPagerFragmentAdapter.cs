@@ -52,7 +52,8 @@ namespace MvxViewPager.Droid.Adapters
             if (info.Fragment == null)
             {
                 info.Fragment = (Fragment)Activator.CreateInstance(info.FragmentType);
-                if (info.Fragment is MvxFragment mvxFragment)
+                // A page without a view model gets it from its host later.
+                if (info.Fragment is MvxFragment mvxFragment && info.ViewModel != null)
                 {
                     mvxFragment.ViewModel = info.ViewModel as IMvxViewModel;
                 }

@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Threading;
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using AndroidX.ViewPager.Widget;
+using Belnenor.Android.General.TaskExecutor;
+using Belnenor.Android.Widgets.ViewPagerActiveFragment;
+using Belnenor.Core.ViewModels.LessonsV2;
+using MvxViewPager.Droid.Adapters;
+
+namespace Belnenor.Android.Views.Lesson
+{
+    /// <summary>
+    /// The lesson: once LoadLesson has built its view models, one pager page each for the intro,
+    /// the materials, every step (the camera step included), the featured projects and the
+    /// congratulations, those that the lesson has, in that order. A failed load closes it.
+    /// </summary>
+    [Activity(ScreenOrientation = ScreenOrientation.Landscape, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.KeyboardHidden | ConfigChanges.ScreenSize)]
+    public class LessonActivity : BaseActivity<LessonViewModel>
+    {
+        private ViewPager pager;
+        private MvxViewPagerFragmentAdapter adapter;
+        private ViewPagerActiveFragmentController activeFragmentController;
+        private CancellationTokenSource cancellationTokenSource;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.activity_lesson);
+            pager = FindViewById<ViewPager>(Resource.Id.lessonPager);
+
+            cancellationTokenSource = TaskBuilder<bool>.From(this, ViewModel.LoadLesson)
+                .SetChecker(result => result)
+                .OnSuccess(() => RunOnUiThread(InitPages))
+                .OnFail(ViewModel.Close, true)
+                .OnError(ViewModel.Close, true)
+                .Build().Run();
+        }
+
+        private void InitPages()
+        {
+            var pages = new List<FragmentInfo>();
+            if (ViewModel.LessonIntroViewModel != null)
+                pages.Add(new FragmentInfo(typeof(LessonIntroFragment), ViewModel.LessonIntroViewModel));
+            if (ViewModel.LessonMaterialsViewModel != null)
+                pages.Add(new FragmentInfo(typeof(LessonMaterialsFragment), ViewModel.LessonMaterialsViewModel));
+            foreach (var step in ViewModel.LessonStepsViewModels)
+                pages.Add(new FragmentInfo(step is LessonCameraStepViewModel ? typeof(LessonCameraStepFragment) : typeof(LessonStepFragment), step));
+            if (ViewModel.ProjectsListViewModel != null)
+                pages.Add(new FragmentInfo(typeof(ProjectsListFragment), ViewModel.ProjectsListViewModel));
+            // The congratulations page completes the lesson as soon as it has its view model, so it
+            // gets it when it is shown, not when the pager prepares it beside the last step.
+            if (ViewModel.CongratulationsViewModel != null)
+                pages.Add(new FragmentInfo(typeof(LessonCongratulationsFragment), null));
+
+            adapter = new MvxViewPagerFragmentAdapter(this, SupportFragmentManager, pages);
+            activeFragmentController = new ViewPagerActiveFragmentController(adapter);
+            pager.Adapter = adapter;
+            pager.PageSelected += (sender, e) => OnPageSelected(e.Position);
+            OnPageSelected(0);
+        }
+
+        private void OnPageSelected(int position)
+        {
+            activeFragmentController.OnPageSelected(position);
+            if (adapter.GetItem(position) is LessonCongratulationsFragment congratulations && congratulations.ViewModel == null)
+                congratulations.ViewModel = ViewModel.CongratulationsViewModel;
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            cancellationTokenSource?.Cancel();
+            cancellationTokenSource = null;
+        }
+    }
+}

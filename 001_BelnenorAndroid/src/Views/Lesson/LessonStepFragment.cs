@@ -1,0 +1,63 @@
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Belnenor.Android.General;
+using Belnenor.Android.Widgets;
+using Belnenor.Android.Widgets.Lesson;
+using Belnenor.Core.ViewModels.LessonsV2;
+using Belnenor.Models;
+using MvvmCross.Platforms.Android.Binding.BindingContext;
+
+namespace Belnenor.Android.Views.Lesson
+{
+    /// <summary>
+    /// One step page of the lesson pager: the step's text over its image (a video step shows its
+    /// thumbnail), a button per tip at the tip's place, and the step's materials, when it lists
+    /// any, in the materials list fragment. A link tip opens in the browser; any other tip opens
+    /// its pages in the tip popup, which records the time spent on them.
+    /// </summary>
+    public class LessonStepFragment : BaseFragment<LessonStepViewModel>
+    {
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            base.OnCreateView(inflater, container, savedInstanceState);
+            return this.BindingInflate(Resource.Layout.LessonStepView, null);
+        }
+
+        public override void OnViewCreated(View view, Bundle savedInstanceState)
+        {
+            base.OnViewCreated(view, savedInstanceState);
+            view.FindViewById<ExtendedTextView>(Resource.Id.stepText).Text = ViewModel.Title;
+            view.FindViewById<AppImageView>(Resource.Id.stepImage).ImageUrl = ViewModel.ResourceType == EResourceType.Image ? ViewModel.Url : ViewModel.ThumbUrl;
+
+            var tipsLayout = view.FindViewById<CoordinateLayout>(Resource.Id.stepTips);
+            for (int i = 0; i < ViewModel.Tips.Count; i++)
+            {
+                var tip = ViewModel.Tips[i];
+                var tipIndex = i;
+                var tipButton = new AppImageView(Context) { ImageUrl = tip.ImageUrl };
+                tipButton.Click += (s, e) => OpenTip(tip, tipIndex);
+                tipsLayout.AddView(tipButton, new CoordinateLayout.LayoutParams(UIHelper.ConvertToInt(tip.Width), UIHelper.ConvertToInt(tip.Height), UIHelper.ConvertToInt(tip.X), UIHelper.ConvertToInt(tip.Y)));
+            }
+
+            // The list fragment takes its view model once its view exists, as in the materials page.
+            if (ViewModel.MaterialsViewModel != null)
+            {
+                var materialsFragment = new LessonMaterialsListFragment();
+                ChildFragmentManager.BeginTransaction().Add(Resource.Id.stepMaterials, materialsFragment).CommitNow();
+                materialsFragment.ViewModel = ViewModel.MaterialsViewModel;
+            }
+        }
+
+        private void OpenTip(PositionTip tip, int tipIndex)
+        {
+            if (tip.Type == ETipType.Url)
+            {
+                StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(tip.Url)));
+                return;
+            }
+
+            new ComplexTipSlidingPopup(Activity, Resource.Layout.ComplexTipPopUpView, ViewModel.StepId, tipIndex, tip).Show();
+        }
+    }
+}
