@@ -2,11 +2,9 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Belnenor.Android.General;
 using Belnenor.Android.Views.Menu;
 using Belnenor.Android.Views.Menu.UserProfile;
 using Belnenor.Common;
-using Belnenor.Core.Data;
 using Belnenor.Core.ViewModels;
 using Belnenor.Services.General.DeepLinking.Consumers;
 
@@ -24,9 +22,6 @@ namespace Belnenor.Android.Views.MainScreen
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.activity_main_screen);
-            // The signed-in user's own settings (guides, kit suggestions) are read here, before
-            // any page reads or saves them.
-            UserSettingsProvider.LoadSettings(IoCWrapper.Resolve<IUserData>().GetUser().Id);
             // Back pops the page stack; on the first page it asks before leaving the app.
             HandleBackPress = true;
             ExitIfNavigationEmptyStack = true;
