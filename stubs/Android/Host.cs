@@ -113,6 +113,8 @@ namespace Android.App
         public static Activity Launch(Type activityType)
         {
             resourceType ??= FindResourceType(activityType.Assembly);
+            // On Android Environment.SpecialFolder.Personal is the app's files folder; .NET here reads it from XDG_DOCUMENTS_DIR.
+            System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory("files", null).AbsolutePath);
             return StartActivity(Application.Context, new Intent(Application.Context, activityType) { Action = Intent.ActionMain });
         }
 

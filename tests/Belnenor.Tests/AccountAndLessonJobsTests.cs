@@ -8,6 +8,8 @@ using Belnenor.Core.ViewModels;
 using Belnenor.Core.ViewModels.LessonsV2;
 using Belnenor.Models;
 using Belnenor.Services.Managers;
+using MvvmCross.Plugin.WebBrowser;
+using MvvmCross.Plugin.WebBrowser.Platforms.Android;
 using Xunit;
 
 namespace Belnenor.Tests
@@ -206,6 +208,7 @@ namespace Belnenor.Tests
             var shown = presenter.Shown.Count;
             Assert.True(await menu.OpenItem(Item(EMainMenuItemType.Url)));
             Assert.Equal(shown, presenter.Shown.Count);
+            Assert.Equal("https://www.example.com/blog", ((MvxAndroidWebBrowserTask)AppHarness.Resolve<IMvxWebBrowserTask>()).LastUrl);
             Assert.False(await menu.OpenItem(new MainMenuItemViewModel(new MainMenuItem { Type = EMainMenuItemType.Project, Data = "no-such-lesson" }, true)));
         }
     

@@ -2,19 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using Belnenor.Common;
-using Belnenor.Core;
+using Android.App;
+using Android.OS;
+using Android.Widget;
+using Belnenor.Android;
+using Belnenor.Android.Views.LoginScreen;
 using Belnenor.Core.ViewModels;
-using Belnenor.Models;
 using Belnenor.ServerStub;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using MvvmCross;
+using MvvmCross.IoC;
 using MvvmCross.Presenters;
 using MvvmCross.ViewModels;
 using Xunit;
@@ -25,32 +27,72 @@ namespace Belnenor.Tests
 {
     /// <summary>
     /// Starts the server replacement once on the address the app is configured with (config_base_api_url_2), and the
-    /// app through its own App.Initialize. Until 001 builds, the platform interfaces come from PlatformTestRegistrations.
+    /// app as the launcher does: SplashScreen, whose setup runs 001's Setup and App, and the app start.
     /// </summary>
     static class AppHarness
     {
         static readonly Lazy<WebApplication> server = new Lazy<WebApplication>(() => Program.Start(Setting("config_base_api_url_2").TrimEnd('/')));
+        static readonly Lazy<SetupWatcher> watcher = new Lazy<SetupWatcher>(() =>
+        {
+            var w = new SetupWatcher();
+            ((Application)Application.Context).RegisterActivityLifecycleCallbacks(w);
+            return w;
+        });
 
         public static Store Server => server.Value.Services.GetRequiredService<Store>();
 
-        public static RecordingPresenter Start()
+        /// <summary>A fresh install: a new IoC and a new app data folder (settings, LiteDB store).</summary>
+        public static RecordingPresenter Start() => Launch(Directory.CreateTempSubdirectory("belnenor").FullName);
+
+        /// <summary>Starts the app on the given data folder, with the app's resources or those of resourcesFolder.</summary>
+        public static RecordingPresenter Launch(string dataFolder, string resourcesFolder = null, IMvxIoCProvider ioc = null)
         {
             _ = server.Value;
-            var ioc = PlatformTestRegistrations.Fresh();
-            ioc.RegisterSingleton(DispatchProxy.Create<IConfigurationProvider, Configured>());
-            var presenter = new RecordingPresenter();
-            ioc.RegisterSingleton<IMvxViewPresenter>(presenter);
-            new App().Initialize();
+            Mvx.IoCProvider = ioc ?? new MvxIoCProvider();
+            AndroidHost.Reset();
+            AndroidHost.DataFolder = dataFolder;
+            AndroidHost.ResourcesFolder = resourcesFolder;
+            var presenter = watcher.Value.Presenter = new RecordingPresenter();
+            AndroidHost.Launch<SplashScreen>();
             return presenter;
         }
 
-        /// <summary>Starts the app and logs in with e-mail and password as the login screen does.</summary>
-        public static async Task<RecordingPresenter> StartLoggedIn(string email, string password)
+        /// <summary>
+        /// Starts the app and logs in with e-mail and password as a user does: the group code on the group screen,
+        /// then on the login screen "already a member" and the sign-in dialog.
+        /// </summary>
+        public static async Task<RecordingPresenter> StartLoggedIn(string email, string password, string groupCode = "MAKERS1")
         {
             var presenter = Start();
-            var login = Construct<LoginScreenViewModel>();
-            Assert.Equal(ELoginError.NoError, await login.LoginWithUserCredentials(email, Md5(password), "US", EClientType.Android));
+            var signUp = await JoinGroup(groupCode);
+            signUp.View.FindViewById(Resource.Id.btn_member_login).PerformClick();
+            var signIn = signUp.Activity.SupportFragmentManager.Fragments.OfType<SignInScreenFragment>().Single();
+            signIn.View.FindViewById<EditText>(Resource.Id.edit_txt_email).Text = email;
+            signIn.View.FindViewById<EditText>(Resource.Id.edit_txt_password).Text = password;
+            signIn.View.FindViewById(Resource.Id.btn_login).PerformClick();
+            await Until(() => presenter.Last<MainScreenViewModel>());
             return presenter;
+        }
+
+        /// <summary>Enters the code on the group screen a fresh install opens with; gives the login screen's sign-up dialog.</summary>
+        public static Task<SignUpScreenFragment> JoinGroup(string groupCode)
+        {
+            var groupScreen = (UserGroupScreenActivity)AndroidHost.Current;
+            groupScreen.FindViewById<EditText>(Resource.Id.edit_txt_usergroup).Text = groupCode;
+            groupScreen.FindViewById(Resource.Id.btn_usergroup_enter).PerformClick();
+            return Until(() => (AndroidHost.Current as LoginScreenActivity)?.SupportFragmentManager.Fragments.OfType<SignUpScreenFragment>().SingleOrDefault(f => f.IsResumed));
+        }
+
+        /// <summary>Waits (up to 10 s) for what the app does after a screen's task has run.</summary>
+        public static async Task<T> Until<T>(Func<T> found) where T : class
+        {
+            for (var i = 0; i < 200; i++)
+            {
+                var value = found();
+                if (value != null) return value;
+                await Task.Delay(50);
+            }
+            throw new TimeoutException("The app did not get there");
         }
 
         public static string Md5(string text) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant();
@@ -71,27 +113,39 @@ namespace Belnenor.Tests
                 .Elements("string").ToDictionary(e => (string)e.Attribute("name"), e => e.Value);
         }
 
-        public class Configured : DispatchProxy
+        /// <summary>Once the splash screen has run the setup (before the app start), puts the recorder around its presenter.</summary>
+        class SetupWatcher : Java.Lang.Object, Application.IActivityLifecycleCallbacks
         {
-            protected override object Invoke(MethodInfo method, object[] args) => method.Name switch
+            public RecordingPresenter Presenter { get; set; }
+
+            public void OnActivityCreated(Activity activity, Bundle savedInstanceState)
             {
-                "get_BaseApiUrl" => Setting("config_base_api_url_2"),
-                "get_ApplicationId" => Setting("config_application_id"),
-                _ => method.ReturnType.IsValueType ? Activator.CreateInstance(method.ReturnType) : null,
-            };
+                if (activity is not SplashScreen) return;
+                Presenter.Platform = Mvx.IoCProvider.Resolve<IMvxViewPresenter>();
+                Mvx.IoCProvider.RegisterSingleton<IMvxViewPresenter>(Presenter);
+            }
         }
     }
 
-    /// <summary>Records what the app navigates to.</summary>
+    /// <summary>Records what the app navigates to and hands it on to the platform's presenter.</summary>
     class RecordingPresenter : IMvxViewPresenter
     {
+        public IMvxViewPresenter Platform { get; set; }
         public List<IMvxViewModel> Shown { get; } = new List<IMvxViewModel>();
         public List<IMvxViewModel> Closed { get; } = new List<IMvxViewModel>();
 
-        public T Last<T>() => Shown.OfType<T>().LastOrDefault();
+        public T Last<T>() { lock (Shown) return Shown.OfType<T>().LastOrDefault(); }
 
-        public Task<bool> Show(MvxViewModelRequest request) { Shown.Add(request.ViewModelInstance); return Task.FromResult(true); }
+        public Task<bool> Show(MvxViewModelRequest request)
+        {
+            lock (Shown) Shown.Add(request.ViewModelInstance);
+            return Platform.Show(request);
+        }
 
-        public Task<bool> Close(IMvxViewModel viewModel) { Closed.Add(viewModel); return Task.FromResult(true); }
+        public Task<bool> Close(IMvxViewModel viewModel)
+        {
+            lock (Closed) Closed.Add(viewModel);
+            return Platform.Close(viewModel);
+        }
     }
 }

@@ -1,6 +1,8 @@
 // Stands in for Plugin.Settings (Xam.Plugins.Settings, not served): ISettings and CrossSettings.Current as Belnenor
-// calls them. Values are kept in memory for the life of the process.
+// calls them. Values are kept in memory for the life of the process, one set per app data folder
+// (AndroidHost.DataFolder), as Android keeps them with the app's data.
 using System.Collections.Concurrent;
+using Android.App;
 using Plugin.Settings.Abstractions;
 
 namespace Plugin.Settings.Abstractions
@@ -40,6 +42,8 @@ namespace Plugin.Settings
 
     public static class CrossSettings
     {
-        public static ISettings Current { get; } = new InMemorySettings();
+        static readonly ConcurrentDictionary<string, ISettings> perDataFolder = new ConcurrentDictionary<string, ISettings>();
+
+        public static ISettings Current => perDataFolder.GetOrAdd(AndroidHost.DataFolder, _ => new InMemorySettings());
     }
 }
