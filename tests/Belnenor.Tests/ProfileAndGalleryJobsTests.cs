@@ -11,7 +11,15 @@ using Belnenor.Models;
 using Belnenor.Services.General.DeepLinking;
 using Belnenor.Services.General.DeepLinking.Consumers;
 using Belnenor.Services.Managers;
+using Android.App;
+using Android.Content;
+using Android.Widget;
+using Belnenor.Android;
+using Belnenor.Android.Views;
+using Belnenor.Android.Views.Lesson;
+using Belnenor.Android.Views.MainScreen;
 using Xunit;
+using Resource = Belnenor.Android.Resource;
 
 namespace Belnenor.Tests
 {
@@ -193,31 +201,33 @@ namespace Belnenor.Tests
             Assert.False(robots.IsAccessRequired);
         }
 
+        /// <summary>Opens the main screen with a link as its intent's data, as Android hands a link to the app.</summary>
+        static Activity OpenLink(string link)
+        {
+            AndroidHost.StartActivity(Application.Context, new Intent(Application.Context, typeof(MainViewActivity)) { Data = global::Android.Net.Uri.Parse(link) });
+            return AndroidHost.Current;
+        }
+
+        static Task<string> CommentOf(UserProjectActivity project) => AppHarness.Until(() =>
+            project.SupportFragmentManager.Fragments.OfType<UserProjectCommentsListFragment>().SingleOrDefault()?.View.FindViewById<EditText>(Resource.Id.comment_edittext).Text);
+
         [Fact]
         public async Task AProjectLinkOpensTheLessonAndAUserProjectLinkOpensTheProjectWithItsComment()
         {
-            var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+            await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
             var links = AppHarness.Resolve<IDeepLinkService>();
-            var main = AppHarness.Construct<MainScreenViewModel>();
 
-            links.Handle("projectid=lesson-boat|ignored");
-            Assert.Null(links.GetConsumer<UserProjectDeepLinkConsumer>());
-            main.ShowProject(links.GetConsumer<ProjectDeepLinkConsumer>().ProjectToOpen);
-            links.SetConsumed();
-            Assert.Equal("lesson-boat", presenter.Last<LessonViewModel>().LessonDefinitionId);
+            var lesson = Assert.IsType<LessonActivity>(OpenLink("projectid=lesson-boat|ignored"));
+            Assert.Equal("lesson-boat", lesson.ViewModel.LessonDefinitionId);
             Assert.Equal("lv-boat-1", AppHarness.Resolve<IUserState>().CurrentLessonId);
+            Assert.Null(links.GetConsumer<ProjectDeepLinkConsumer>());
 
-            links.Handle("userprojectid=project-omer-boat|Nice boat!");
-            links.Handle("courseid=course-paper");
-            var consumer = links.GetConsumer<UserProjectDeepLinkConsumer>();
-            main.ShowUserProject(consumer.UserProjectToOpen);
-            var project = presenter.Last<UserProjectViewModel>();
-            Assert.True(await project.LoadUserProject());
-            Assert.Equal(("user-omer", "Nice boat!"), (project.UserProjectUserId, consumer.UserProjectDefaultComment));
-            links.SetConsumed();
+            var project = Assert.IsType<UserProjectActivity>(OpenLink("userprojectid=project-omer-boat|Nice boat!"));
+            Assert.Equal("Nice boat!", await CommentOf(project));
+            Assert.Equal("user-omer", project.ViewModel.UserProjectUserId);
             Assert.Null(links.GetConsumer<UserProjectDeepLinkConsumer>());
-            links.Handle("userprojectid=project-dana-boat");
-            Assert.Equal(string.Empty, links.GetConsumer<UserProjectDeepLinkConsumer>().UserProjectDefaultComment);
+            Assert.IsType<MainViewActivity>(OpenLink("courseid=course-paper"));
+            Assert.Equal(string.Empty, await CommentOf(Assert.IsType<UserProjectActivity>(OpenLink("userprojectid=project-dana-boat"))));
         }
     }
 }
