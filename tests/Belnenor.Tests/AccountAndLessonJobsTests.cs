@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Belnenor.Common;
 using Belnenor.Core;
 using Belnenor.Core.Data;
 using Belnenor.Core.Repository;
@@ -20,18 +21,11 @@ namespace Belnenor.Tests
         static string NewEmail(string name) => name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
 
         /// <summary>Starts the app with a freshly signed-up user (for tests that change the user's state on the server).</summary>
-        static async Task<RecordingPresenter> StartAsNewUser(string groupCode = "MAKERS1")
-        {
-            var presenter = AppHarness.Start();
-            await AppHarness.Construct<UserGroupScreenViewModel>().JoinGroup(groupCode);
-            Assert.Equal(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>().Register("New", NewEmail("new"), AppHarness.Md5("new12345"), "US", EUserType.Adult, EClientType.Android));
-            return presenter;
-        }
+        static async Task<RecordingPresenter> StartAsNewUser(string groupCode = "MAKERS1") => (await AppHarness.StartNewUser(groupCode)).Presenter;
 
         static async Task<(RecordingPresenter, MainScreenViewModel)> MainScreenOf(string email, string password)
         {
             var presenter = await AppHarness.StartLoggedIn(email, password);
-            AppHarness.Construct<LoginScreenViewModel>().OpenMainScreen();
             return (presenter, presenter.Last<MainScreenViewModel>());
         }
 
@@ -41,14 +35,11 @@ namespace Belnenor.Tests
         public async Task JoinGroupByCodeThenShowLogin()
         {
             var presenter = AppHarness.Start();
-            AppHarness.Construct<LoginScreenViewModel>().OpenUserGroupScreen();
-            var groupScreen = presenter.Last<UserGroupScreenViewModel>();
 
-            var group = await groupScreen.JoinGroup("MAKERS1");
-            groupScreen.ShowLogin();
+            await AppHarness.JoinGroup("MAKERS1");
 
-            Assert.Equal("group-makers", group.UserGroupId);
             Assert.Equal("group-makers", AppHarness.Resolve<IUserState>().UserGroupId);
+            Assert.Equal("Makers Club", AppHarness.Resolve<IUserSettingsProvider>().GetGlobalSetting(EGlobalSetting.UserGroupName));
             Assert.IsType<LoginScreenViewModel>(presenter.Shown.Last());
         }
 

@@ -74,6 +74,20 @@ namespace Belnenor.Tests
             return presenter;
         }
 
+        /// <summary>Starts the app and signs up a new user as a user does: the group screen, then the sign-up dialog.</summary>
+        public static async Task<(RecordingPresenter Presenter, string Email)> StartNewUser(string groupCode = "MAKERS1")
+        {
+            var presenter = Start();
+            var signUp = await JoinGroup(groupCode);
+            var email = "new-" + Guid.NewGuid().ToString("N") + "@example.com";
+            signUp.View.FindViewById<EditText>(Resource.Id.edit_txt_fullname).Text = "New";
+            signUp.View.FindViewById<EditText>(Resource.Id.edit_txt_email).Text = email;
+            signUp.View.FindViewById<EditText>(Resource.Id.edit_txt_password).Text = "secret12";
+            signUp.View.FindViewById(Resource.Id.btn_signup).PerformClick();
+            await Until(() => presenter.Last<MainScreenViewModel>());
+            return (presenter, email);
+        }
+
         /// <summary>Enters the code on the group screen a fresh install opens with; gives the login screen's sign-up dialog.</summary>
         public static Task<SignUpScreenFragment> JoinGroup(string groupCode)
         {

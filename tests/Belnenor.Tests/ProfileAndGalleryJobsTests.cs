@@ -18,16 +18,7 @@ namespace Belnenor.Tests
     [Collection("Mvx")]
     public class ProfileAndGalleryJobsTests
     {
-        /// <summary>Starts the app, joins the group and signs up a new user as the first screens do.</summary>
-        static async Task<(RecordingPresenter Presenter, string Email)> StartNewUser(string groupCode = "MAKERS1")
-        {
-            var presenter = AppHarness.Start();
-            Assert.NotNull(await AppHarness.Construct<UserGroupScreenViewModel>().JoinGroup(groupCode));
-            var email = "jobsb-" + Guid.NewGuid().ToString("N") + "@example.com";
-            Assert.Equal(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>()
-                .Register("New", email, AppHarness.Md5("secret12"), "US", EUserType.Adult, EClientType.Android));
-            return (presenter, email);
-        }
+        static Task<(RecordingPresenter Presenter, string Email)> StartNewUser(string groupCode = "MAKERS1") => AppHarness.StartNewUser(groupCode);
 
         [Fact]
         public async Task GalleriesShowFeaturedOwnAndPeerProjectsAndOpenOne()
