@@ -1,6 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Android.App;
+using AndroidX.ViewPager.Widget;
+using Belnenor.Android.Views.Lesson;
+using MvxViewPager.Droid.Adapters;
 using Belnenor.Common;
 using Belnenor.Core;
 using Belnenor.Core.Data;
@@ -314,6 +318,13 @@ namespace Belnenor.Tests
             Assert.All(lesson.LessonStepsViewModels, s => Assert.IsType<LessonStepViewModel>(s));
             Assert.NotNull(lesson.CongratulationsViewModel);
             Assert.Null(lesson.ProjectsListViewModel);
+            // The lesson screen's last page completes the lesson once it is shown, not when the pager prepares it.
+            var pager = ((LessonActivity)AndroidHost.Current).FindViewById<ViewPager>(Belnenor.Android.Resource.Id.lessonPager);
+            var pages = (MvxViewPagerFragmentAdapter)pager.Adapter;
+            pager.SetCurrentItem(pages.Count - 2, false);
+            Assert.Null(((LessonCongratulationsFragment)pages.FragmentsInfo[^1].Fragment).ViewModel);
+            pager.SetCurrentItem(pages.Count - 1, false);
+            await AppHarness.Until(() => AppHarness.Resolve<IUserProgressData>().IsLessonCompleted("lesson-plane") ? pages : null);
             AppHarness.Resolve<IUserState>().CurrentLessonDefinitionId = "no-such-lesson";
             Assert.False(await lesson.SkipLesson());
         }
