@@ -88,6 +88,7 @@ namespace Android.App
             OnDestroy(); LifecycleState = "Destroyed"; IsDestroyed = true;
         }
 
+        public void PerformNewIntent(Intent intent) => OnNewIntent(intent);
         public void PerformPause() { if (LifecycleState == "Resumed") { OnPause(); LifecycleState = "Paused"; } }
         public void PerformResume() { if (LifecycleState == "Paused") { OnResume(); LifecycleState = "Resumed"; } }
 

@@ -119,13 +119,22 @@ namespace Android.App
         }
 
         // Creates the intent's activity, records it and runs OnCreate(null), OnStart, OnResume. The previous
-        // activity finishes when its [Activity] has NoHistory.
+        // activity finishes when its [Activity] has NoHistory. With ClearTop and SingleTop a live activity of that
+        // type gets the intent (OnNewIntent) instead, and those started after it finish.
         public static Activity StartActivity(Context from, Intent intent)
         {
             Activity previous;
-            lock (gate) { intents.Add(intent); previous = started.LastOrDefault(a => !a.IsFinishing); }
+            List<Activity> live;
+            lock (gate) { intents.Add(intent); live = started.Where(a => !a.IsFinishing).ToList(); previous = live.LastOrDefault(); }
             var type = intent.ComponentType;
             if (type == null || !typeof(Activity).IsAssignableFrom(type)) return null;
+            var existing = intent.Flags.HasFlag(ActivityFlags.ClearTop | ActivityFlags.SingleTop) ? live.LastOrDefault(a => a.GetType() == type) : null;
+            if (existing != null)
+            {
+                foreach (var above in live.Skip(live.IndexOf(existing) + 1)) above.Finish();
+                existing.PerformNewIntent(intent);
+                return existing;
+            }
             resourceType ??= FindResourceType(type.Assembly);
             var activity = (Activity)Activator.CreateInstance(type);
             activity.Intent = intent;

@@ -403,7 +403,7 @@ namespace Belnenor.Tests
 
             main.ShowUserProject("project-dana-boat");
             var dana = presenter.Last<UserProjectViewModel>();
-            Assert.True(await dana.LoadUserProject(""));
+            await AppHarness.Loaded(dana);
             var omer = dana.CommentsViewModel.Comments.Single();
             Assert.True(await dana.CommentsViewModel.AddComment("Lovely boat"));
 
@@ -417,7 +417,7 @@ namespace Belnenor.Tests
 
             main.ShowUserProject(own.Id);
             var mine = presenter.Last<UserProjectViewModel>();
-            Assert.True(await mine.LoadUserProject(""));
+            await AppHarness.Loaded(mine);
             Assert.True(mine.IsProjectFromUser());
             Assert.Equal(2, mine.Resources.Count);
             Assert.True(await mine.RemoveUserProjectResource(mine.Resources[0].Id, mine.UserProjectId));

@@ -10,6 +10,7 @@ using Android.App;
 using Android.OS;
 using Android.Widget;
 using Belnenor.Android;
+using Belnenor.Android.Views;
 using Belnenor.Android.Views.LoginScreen;
 using Belnenor.Core.ViewModels;
 using Belnenor.ServerStub;
@@ -17,6 +18,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using MvvmCross;
 using MvvmCross.IoC;
+using MvvmCross.Platforms.Android.Views;
 using MvvmCross.Presenters;
 using MvvmCross.ViewModels;
 using Xunit;
@@ -96,6 +98,11 @@ namespace Belnenor.Tests
             groupScreen.FindViewById(Resource.Id.btn_usergroup_enter).PerformClick();
             return Until(() => (AndroidHost.Current as LoginScreenActivity)?.SupportFragmentManager.Fragments.OfType<SignUpScreenFragment>().SingleOrDefault(f => f.IsResumed));
         }
+
+        /// <summary>Waits until the user project screen has loaded the project (then its comments page has the view model).</summary>
+        public static Task Loaded(UserProjectViewModel project)
+            => Until(() => MvxActivity.Live.OfType<UserProjectActivity>().FirstOrDefault(a => a.ViewModel == project)?
+                .SupportFragmentManager.Fragments.OfType<UserProjectCommentsListFragment>().FirstOrDefault(f => f.ViewModel != null));
 
         /// <summary>Waits (up to 10 s) for what the app does after a screen's task has run.</summary>
         public static async Task<T> Until<T>(Func<T> found) where T : class

@@ -32,7 +32,7 @@ namespace Belnenor.Tests
             Assert.Equal(new[] { "project-omer-boat", "project-dana-boat" }, featured.Select(c => c.Id));
             featured[1].UserProjectClick.Execute(null);
             var project = presenter.Last<UserProjectViewModel>();
-            Assert.True(await project.LoadUserProject());
+            await AppHarness.Loaded(project);
             Assert.Equal("user-dana", project.UserProjectUserId);
 
             var own = AppHarness.Construct<UserProjectsViewModel>();
@@ -203,7 +203,7 @@ namespace Belnenor.Tests
             var consumer = links.GetConsumer<UserProjectDeepLinkConsumer>();
             main.ShowUserProject(consumer.UserProjectToOpen);
             var project = presenter.Last<UserProjectViewModel>();
-            Assert.True(await project.LoadUserProject());
+            await AppHarness.Loaded(project);
             Assert.Equal(("user-omer", "Nice boat!"), (project.UserProjectUserId, consumer.UserProjectDefaultComment));
             links.SetConsumed();
             Assert.Null(links.GetConsumer<UserProjectDeepLinkConsumer>());
