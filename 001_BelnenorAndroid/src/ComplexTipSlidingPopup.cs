@@ -86,9 +86,7 @@ namespace Belnenor.Android
 
         protected override void OnClosePopup()
         {
-            // The Stopwatch ElapsedTicks are passed straight to TimeSpan, which counts 100 ns
-            // ticks; the two are equal only when Stopwatch.Frequency is 10,000,000.
-            statisticsManager.AddActivity(stepId, new TimeSpan(stopwatch.ElapsedTicks), EStepActivityType.Tip, tipIndex, this.currentImageIndex);
+            statisticsManager.AddActivity(stepId, stopwatch.Elapsed, EStepActivityType.Tip, tipIndex, this.currentImageIndex);
             closeButton.Click -= CloseButton_Click;
             viewPager.PageSelected -= ViewPager_PageSelected;
             base.OnClosePopup();
@@ -105,7 +103,7 @@ namespace Belnenor.Android
             stopwatch.Stop();
             // Time is logged under the page being left, before currentImageIndex moves to the new
             // page.
-            statisticsManager.AddActivity(stepId, new TimeSpan(stopwatch.ElapsedTicks), EStepActivityType.Tip, tipIndex, this.currentImageIndex);
+            statisticsManager.AddActivity(stepId, stopwatch.Elapsed, EStepActivityType.Tip, tipIndex, this.currentImageIndex);
             this.currentImageIndex = e.Position;
 
             stopwatch.Reset();

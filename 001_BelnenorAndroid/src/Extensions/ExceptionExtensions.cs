@@ -82,11 +82,10 @@ namespace Belnenor.Android.Extensions
                     Dialog dialog = new AlertDialog.Builder(activity).SetMessage(message).SetNeutralButton("Ok", (senderAlert, args) =>
                     {
                         activity.HasAlert = false;
-                        click?.Invoke();
                     }).Create();
 
-                    // Dismiss also clears HasAlert, so closing the dialog without pressing Ok does
-                    // not block later alerts.
+                    // Pressing Ok dismisses the dialog too, so the callback runs once, here; closing
+                    // the dialog without pressing Ok also clears HasAlert and does not block later alerts.
                     dialog.SetOnDismissListener(new OnDismissListener(() => {
                         activity.HasAlert = false;
                         click?.Invoke();
