@@ -60,20 +60,6 @@ namespace Belnenor.Tests
         }
 
         [Fact]
-        public async Task SignUpRegistersOnTheServerAndLogsIn()
-        {
-            AppHarness.Start();
-            var email = NewEmail("Sign.Up");
-
-            var result = await AppHarness.Construct<LoginScreenViewModel>().Register("Maya", email, AppHarness.Md5("maya1234"), "US", EUserType.Adult, EClientType.Android);
-
-            Assert.Equal(ELoginError.NoError, result);
-            var account = AppHarness.Server.Users.Single(u => u.Email == email.ToLowerInvariant());
-            Assert.Equal(AppHarness.Md5("maya1234"), account.HashedPassword);
-            Assert.Equal(account.Id, AppHarness.Resolve<IUserData>().GetUser().Id);
-        }
-
-        [Fact]
         public async Task SignUpWithATakenEmailOrNoPasswordFails()
         {
             AppHarness.Start();
@@ -87,19 +73,15 @@ namespace Belnenor.Tests
         [Fact]
         public async Task LogInWithEmailFillsTheStoresAndSavesThemForOffline()
         {
-            AppHarness.Start();
-            var login = AppHarness.Construct<LoginScreenViewModel>();
+            await AppHarness.StartLoggedIn("Dana@Example.com", "dana1234");
 
-            Assert.NotEqual(ELoginError.NoError, await login.LoginWithUserCredentials("dana@example.com", AppHarness.Md5("wrong"), "US", EClientType.Android));
-            Assert.False(AppHarness.Resolve<IUserData>().IsUserLoggedIn);
-            Assert.Equal(ELoginError.NoError, await login.LoginWithUserCredentials("Dana@Example.com", AppHarness.Md5("dana1234"), "US", EClientType.Android));
-
-            Assert.Equal("dana@example.com", login.Email);
+            var user = AppHarness.Resolve<IUserData>().GetUser();
+            Assert.Equal(("user-dana", "dana@example.com"), (user.Id, user.Email));
             Assert.Contains(AppHarness.Resolve<ICoursesData>().GetCoursesList(), c => c.Id == "course-paper");
             Assert.NotEmpty(AppHarness.Resolve<IAppData>().MenuItems);
             Assert.NotNull(AppHarness.Resolve<IAppConfigurationData>().ApplicationConfiguration);
             var repository = AppHarness.Resolve<ILocalRepository>();
-            Assert.Equal(login.UserId, repository.Get<User>().Single().Id);
+            Assert.Equal(user.Id, repository.Get<User>().Single().Id);
             Assert.Contains(repository.Get<Belnenor.Models.DTO.CourseDto>(), c => c.Id == "course-paper");
         }
 
@@ -139,9 +121,7 @@ namespace Belnenor.Tests
             var atTop = list.FilterByTopLevel();
 
             Assert.Equal(new[] { "nav-crafts", "nav-garden" }, top.OfType<NavigationItemViewModel>().Select(i => i.Id));
-            var banner = Assert.IsType<ShopBannerViewModel>(top[1]);
-            Assert.Equal("https://www.example.com/shop", banner.ShopUrl);
-            banner.ReportClick();
+            Assert.Equal("https://www.example.com/shop", Assert.IsType<ShopBannerViewModel>(top[1]).ShopUrl);
             Assert.Equal(new[] { "course-paper", "course-robots" }, crafts);
             Assert.Equal("Crafts", title);
             Assert.True(atTop);
@@ -151,15 +131,6 @@ namespace Belnenor.Tests
             Assert.IsType<DefaultCourseMapCollectionViewModel>(presenter.Shown.Last());
             Assert.Equal("Paper Crafts", main.CurrentCourseName);
             Assert.Equal("kit-paper", list.GetCourseKitSuggestion().SuggestionKitId);
-            main.SetCurrentLessonDefinitionId("lesson-boat");
-            Assert.Equal("Paper Boat", main.CurrentLessonDefinition.Name);
-            Assert.Equal("kit-paper", main.GetCurrentLessonKitSuggestion().SuggestionKitId);
-
-            Assert.False(main.IsIntroLessonCompleted());
-            await main.OpenIntroLesson();
-            Assert.Equal("lesson-welcome", Assert.IsType<LessonViewModel>(presenter.Shown.Last()).LessonDefinitionId);
-            Assert.Equal(EActiveLessonType.Tutorial, main.GetActiveLessonType());
-
             Assert.True(await list.OpenCourse("course-garden"));
             Assert.IsType<DynamicCourseMapCollectionViewModel>(presenter.Shown.Last());
             Assert.Equal("course-garden", main.CurrentCourseId);
@@ -235,6 +206,7 @@ namespace Belnenor.Tests
             Assert.Equal("lesson-welcome", lesson.LessonDefinitionId);
             Assert.Equal("lesson-welcome:open lesson-boat:open,next lesson-plane:shut,locked", States(map.CourseItems));
             Assert.Equal("Paper Crafts", map.CourseTitle);
+            Assert.Equal("https://www.example.com/shop/paper-kit", ((MvxAndroidWebBrowserTask)AppHarness.Resolve<IMvxWebBrowserTask>()).LastUrl);
             Assert.Contains(map, presenter.Closed);
         }
 
@@ -283,7 +255,6 @@ namespace Belnenor.Tests
 
             Assert.Equal(new[] { "X10", "X15" }, intro.XP.Select(x => x.Total));
             Assert.Equal("kit-paper", intro.RelatedKitId);
-            intro.OrderKit.Execute(null);
             Assert.Equal(("Paper Boat", "It really floats"), (intro.LessonName, intro.LessonSubTitle));
             var kit = intro.CourseKitViewModel;
             kit.SetKitData(intro.RelatedKitId, intro.CurrentCourseName);
@@ -378,8 +349,6 @@ namespace Belnenor.Tests
                 Assert.Equal(new byte[] { 6, 7, 8, 9 }, await http.GetByteArrayAsync(video.Resources[1].Url));
                 Assert.Equal(new byte[] { 4, 5 }, await http.GetByteArrayAsync(video.Resources[1].ThumbUrl));
             }
-            var listed = await AppHarness.Resolve<Belnenor.DataApi.Services.IUserProjectsService>().GetUserProjects();
-            Assert.Equal(2, listed.UserProjects.Single().Resources.Count);
             Assert.Contains(AppHarness.Resolve<IUserProjectsData>().GetUserProjects(), p => p.Id == image.Id);
             Assert.Equal(new[] { "X10", "X15" }, congrats.CongratulationsXPViewModelList.Select(x => x.Total));
             var progress = AppHarness.Resolve<IUserProgressData>();

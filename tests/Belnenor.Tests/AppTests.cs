@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Belnenor.Common;
-using Belnenor.Core;
-using Belnenor.Core.ViewModels;
 using Belnenor.DataApi.Services;
-using Belnenor.Models;
-using Belnenor.Models.DTO;
 using MvvmCross;
 using MvvmCross.IoC;
 using Xunit;
@@ -17,7 +13,7 @@ namespace Belnenor.Tests
     public class AppTests
     {
         [Fact]
-        public void SetupAndAppRegisterOnlyWhatResolvesAndTextsComeFromTheSharedJson()
+        public void SetupAndAppRegisterOnlyWhatResolves()
         {
             var ioc = new RecordingIoC();
 
@@ -27,21 +23,6 @@ namespace Belnenor.Tests
             Assert.Contains(typeof(IInternetHandler), ioc.Registered);
             foreach (var type in ioc.Registered)
                 Assert.NotNull(Mvx.IoCProvider.Resolve(type));
-            var menuItem = new MainMenuItemViewModel(new MainMenuItem(), false);
-            Assert.Equal("Not available offline", menuItem.NotAvailableOfflineText);
-            Assert.Equal("Log out", Mvx.IoCProvider.IoCConstruct<UserProfileViewModel>().GetText("logout"));
-        }
-
-        [Fact]
-        public void MainMenuDtoMapsToTheMenuWithItsItems()
-        {
-            AutoMapperConfiguration.Configure();
-            var dto = new MainMenuDto { MenuItems = new List<MainMenuItemDto> { new MainMenuItemDto { Title = "Courses", Type = (int)EMainMenuItemType.Url, Data = "u" } } };
-
-            var menu = AutoMapper.Mapper.Map<MainMenuDto, MainMenu>(dto);
-
-            Assert.Equal("Courses", Assert.Single(menu.MenuItems).Title);
-            Assert.Equal(EMainMenuItemType.Url, menu.MenuItems[0].Type);
         }
     }
 

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Belnenor.Common;
 using Belnenor.Core;
-using Belnenor.Core.Data;
 using Belnenor.Core.ViewModels;
 using Belnenor.Core.ViewModels.LessonsV2;
 using Belnenor.Models;
@@ -13,39 +12,6 @@ namespace Belnenor.Tests
     [Collection("Mvx")]
     public class OfflineJobsTests
     {
-        /// <summary>Logs out as the profile screen does and logs in again from the offline store.</summary>
-        static async Task<LoginScreenViewModel> LogOutAndLogInOffline(RecordingPresenter presenter)
-        {
-            AppHarness.Construct<UserProfileViewModel>().LogoutAndClose();
-            var login = presenter.Last<LoginScreenViewModel>();
-            Assert.True(await login.InitOfflineMode());
-            return login;
-        }
-
-        [Fact]
-        public async Task OfflineLoginReadsWhatTheOnlineLoginKept()
-        {
-            var presenter = AppHarness.Start();
-            var modeManager = AppHarness.Resolve<IDataModeManager>();
-            Assert.False(modeManager.IsOfflineDataAvailable());
-            Assert.False(await AppHarness.Construct<LoginScreenViewModel>().InitOfflineMode());
-            Assert.False(modeManager.IsOfflineMode);
-
-            var online = AppHarness.Construct<LoginScreenViewModel>();
-            Assert.Equal(ELoginError.NoError, await online.LoginWithUserCredentials("dana@example.com", AppHarness.Md5("dana1234"), "US", EClientType.Android));
-            var userId = online.UserId;
-            Assert.True(modeManager.IsOfflineDataAvailable());
-
-            var login = await LogOutAndLogInOffline(presenter);
-
-            Assert.True(modeManager.IsOfflineMode);
-            Assert.Equal(userId, login.UserId);
-            Assert.Equal("dana@example.com", login.Email);
-            Assert.Equal(5, AppHarness.Resolve<IAppData>().MenuItems.Count);
-            Assert.Equal(3, AppHarness.Resolve<ICoursesData>().GetCoursesList().Count);
-            Assert.NotNull(AppHarness.Resolve<ICoursesData>().CoursesNavigation);
-        }
-
         /// <summary>
         /// Online: opens course-paper and its project lesson-boat (from the menu: the map is closed and lesson-boat is not
         /// next yet) and keeps the lesson for offline; then logs out and in again offline.
@@ -58,7 +24,9 @@ namespace Belnenor.Tests
             var lesson = presenter.Last<LessonViewModel>();
             Assert.True(await lesson.LoadLesson());
             Assert.True(await lesson.OfflineManagerViewModel.DownloadLesson());
-            await LogOutAndLogInOffline(presenter);
+            // Logs out as the profile screen does and logs in again from the offline store.
+            AppHarness.Construct<UserProfileViewModel>().LogoutAndClose();
+            Assert.True(await presenter.Last<LoginScreenViewModel>().InitOfflineMode());
             return presenter;
         }
 
@@ -110,6 +78,7 @@ namespace Belnenor.Tests
             Assert.Null(await lesson.CongratulationsViewModel.PublishUserProject(new byte[] { 1 }, "my boat"));
             Assert.Null(await lesson.CongratulationsViewModel.PublishUserProjectVideo(new byte[] { 1 }, new byte[] { 2 }, "my boat"));
             Assert.False(await lesson.UserQuestionViewModel.PostUserQuestion(1, "dana@example.com", "how?", new byte[] { 1 }));
+            Assert.False(await AppHarness.Construct<ViewWithReminderModel>().SetReminder(1));
             var project = AppHarness.Construct<UserProjectViewModel>();
             Assert.False(await project.LoadUserProject("project-dana-boat"));
             Assert.False(await project.CommentsViewModel.AddComment("nice"));

@@ -58,6 +58,7 @@ namespace Belnenor.Tests
             var account = AppHarness.Server.Users.Single(u => u.Email == email);
             Assert.Equal((AppHarness.Md5("ari12345"), "group-garden"), (account.HashedPassword, account.UserGroupId));
             Assert.Equal(account.Id, AppHarness.Resolve<IUserData>().GetUser().Id);
+            // Throws unless the login screen has loaded the user's own settings.
             AppHarness.Resolve<IUserSettingsProvider>().SaveSetting(EUserSetting.FirstProjectPhoto, bool.TrueString);
         }
 
@@ -77,7 +78,7 @@ namespace Belnenor.Tests
 
             Assert.False(AppHarness.Resolve<IUserData>().IsUserLoggedIn);
             Assert.False(login.IsFinishing);
-            await AppHarness.Until(() => AppHarness.Server.PasswordResets.LastOrDefault(r => r.Email == "noa@example.com").Email);
+            await AppHarness.Until(() => { lock (AppHarness.Server) return AppHarness.Server.PasswordResets.LastOrDefault(r => r.Email == "noa@example.com").Email; });
         }
 
         [Fact]
@@ -99,6 +100,8 @@ namespace Belnenor.Tests
         {
             AppHarness.Start();
             var kept = AndroidHost.DataFolder;
+            Assert.False(await AppHarness.Construct<LoginScreenViewModel>().InitOfflineMode());
+            Assert.Equal(EDataMode.Online, Mode);
             Assert.Equal(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>().LoginWithUserCredentials("dana@example.com", AppHarness.Md5("dana1234"), "US", EClientType.Android));
             var unreachable = ResourcesWithServer("http://127.0.0.1:1/");
 
@@ -110,7 +113,8 @@ namespace Belnenor.Tests
             Assert.Equal(EDataMode.Offline, Mode);
 
             await AppHarness.Until(() => presenter.Last<MainScreenViewModel>());
-            Assert.Equal("user-dana", AppHarness.Resolve<IUserData>().GetUser().Id);
+            var user = AppHarness.Resolve<IUserData>().GetUser();
+            Assert.Equal(("user-dana", EUserType.Adult), (user.Id, user.UserType));
             Assert.Equal(bool.TrueString, AppHarness.Resolve<IUserSettingsProvider>().GetGlobalSetting(EGlobalSetting.OfflineMode));
         }
 
