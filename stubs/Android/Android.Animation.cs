@@ -1,6 +1,6 @@
 // Stands in for Mono.Android's Android.Views.Animations (view animations: nothing moves; a started animation ends at
-// once, raising AnimationStart/AnimationEnd) and Android.Animation (animators: Start jumps to the end value after the
-// duration, on a worker thread, raising Update and then the end listeners).
+// once, raising AnimationEnd) and Android.Animation (animators: Start jumps to the end value after the
+// duration, on a worker thread, raising Update).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,31 +13,18 @@ namespace Android.Views.Animations
 
     public class Animation : Java.Lang.Object
     {
-        public class AnimationStartEventArgs : EventArgs { public AnimationStartEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
         public class AnimationEndEventArgs : EventArgs { public AnimationEndEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
-        public class AnimationRepeatEventArgs : EventArgs { public AnimationRepeatEventArgs(Animation a) { Animation = a; } public Animation Animation { get; } }
 
-        public event EventHandler<AnimationStartEventArgs> AnimationStart;
         public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-        public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
         public long Duration { get; set; }
-        public long StartOffset { get; set; }
         public bool FillAfter { get; set; }
-        public bool FillBefore { get; set; } = true;
         public bool FillEnabled { get; set; }
-        public int RepeatCount { get; set; }
-        public bool HasEnded { get; private set; }
         // The anim resource it was loaded from, 0 when built in code.
         public int ResourceId { get; set; }
         internal virtual void Run()
         {
-            HasEnded = false;
-            AnimationStart?.Invoke(this, new AnimationStartEventArgs(this));
-            HasEnded = true;
             AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
         }
-        public void Cancel() => HasEnded = true;
-        public void Reset() => HasEnded = false;
     }
 
     public class AnimationSet : Animation
@@ -85,24 +72,16 @@ namespace Android.Animation
     {
         public interface IAnimatorListener : Java.Lang.IJavaObject
         {
-            void OnAnimationStart(Animator animation);
             void OnAnimationEnd(Animator animation);
-            void OnAnimationCancel(Animator animation);
-            void OnAnimationRepeat(Animator animation);
         }
 
-        private readonly List<IAnimatorListener> listeners = new List<IAnimatorListener>();
-        public event EventHandler AnimationEnd;
         public long Duration { get; protected set; } = 300;
         public bool IsRunning { get; private set; }
-        public void AddListener(IAnimatorListener listener) => listeners.Add(listener);
-        public void RemoveAllListeners() => listeners.Clear();
         public virtual Animator SetDuration(long duration) { Duration = duration; return this; }
 
         public virtual void Start()
         {
             IsRunning = true;
-            foreach (var l in listeners.ToList()) l.OnAnimationStart(this);
             Task.Delay(TimeSpan.FromMilliseconds(Math.Max(0, Duration))).ContinueWith(_ => End());
         }
 
@@ -111,15 +90,6 @@ namespace Android.Animation
             if (!IsRunning) return;
             IsRunning = false;
             Finish();
-            foreach (var l in listeners.ToList()) l.OnAnimationEnd(this);
-            AnimationEnd?.Invoke(this, EventArgs.Empty);
-        }
-
-        public void Cancel()
-        {
-            if (!IsRunning) return;
-            foreach (var l in listeners.ToList()) l.OnAnimationCancel(this);
-            End();
         }
 
         protected virtual void Finish() { }
@@ -127,10 +97,7 @@ namespace Android.Animation
 
     public abstract class AnimatorListenerAdapter : Java.Lang.Object, Animator.IAnimatorListener
     {
-        public virtual void OnAnimationStart(Animator animation) { }
         public virtual void OnAnimationEnd(Animator animation) { }
-        public virtual void OnAnimationCancel(Animator animation) { }
-        public virtual void OnAnimationRepeat(Animator animation) { }
     }
 
     public class ValueAnimator : Animator
@@ -183,13 +150,10 @@ namespace Android.Animation
             private readonly AnimatorSet set;
             internal Builder(AnimatorSet set, Animator first) { this.set = set; set.animators.Add(first); }
             public Builder With(Animator anim) { set.animators.Add(anim); return this; }
-            public Builder Before(Animator anim) => With(anim);
-            public Builder After(Animator anim) => With(anim);
         }
 
         private readonly List<Animator> animators = new List<Animator>();
         public Builder Play(Animator anim) => new Builder(this, anim);
-        public void PlayTogether(params Animator[] items) => animators.AddRange(items);
         public new AnimatorSet SetDuration(long duration) { Duration = duration; foreach (var a in animators) a.SetDuration(duration); return this; }
         public override void Start()
         {

@@ -1,6 +1,5 @@
 // Stands in for Mono.Android's Android.App: Activity (lifecycle run by AndroidHost.StartActivity), Application,
-// [Activity], Dialog and AlertDialog (shown dialogs are recorded in AndroidHost.Dialogs; their buttons click through
-// GetButton(...).PerformClick()).
+// [Activity], Dialog and AlertDialog (they keep what is set; shown, they draw nothing).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,11 +25,7 @@ namespace Android.App
         public ScreenOrientation ScreenOrientation { get; set; }
         public bool NoHistory { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
-        public LaunchMode LaunchMode { get; set; }
-        public bool Exported { get; set; }
     }
-
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
 
     public class Activity : ContextThemeWrapper
     {
@@ -42,7 +37,6 @@ namespace Android.App
 
         public Intent Intent { get; set; }
         public bool IsFinishing { get; private set; }
-        public bool IsDestroyed { get; private set; }
         // Where the host has taken it: Created, Started, Resumed, Paused, Stopped, Destroyed.
         public string LifecycleState { get; private set; } = "Initialized";
         public Window Window { get; } = new Window();
@@ -56,7 +50,6 @@ namespace Android.App
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
-        protected virtual void OnRestart() { }
         protected virtual void OnResume() { }
         protected virtual void OnPostResume() { }
         protected virtual void OnPause() { }
@@ -64,7 +57,6 @@ namespace Android.App
         protected virtual void OnDestroy() { }
         protected virtual void OnSaveInstanceState(Bundle outState) { }
         protected virtual void OnNewIntent(Intent intent) { }
-        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public virtual void OnBackPressed() => Finish();
         public virtual void OnTrimMemory([GeneratedEnum] TrimMemory level) { }
         public virtual void OnLowMemory() { }
@@ -79,18 +71,7 @@ namespace Android.App
             OnResume(); OnPostResume(); LifecycleState = "Resumed";
         }
 
-        // Pauses, stops and destroys the activity as Android does once it has finished.
-        public void PerformDestroy()
-        {
-            if (IsDestroyed) return;
-            if (LifecycleState == "Resumed") { OnPause(); LifecycleState = "Paused"; }
-            if (LifecycleState != "Stopped") { OnStop(); LifecycleState = "Stopped"; }
-            OnDestroy(); LifecycleState = "Destroyed"; IsDestroyed = true;
-        }
-
         public void PerformNewIntent(Intent intent) => OnNewIntent(intent);
-        public void PerformPause() { if (LifecycleState == "Resumed") { OnPause(); LifecycleState = "Paused"; } }
-        public void PerformResume() { if (LifecycleState == "Paused") { OnResume(); LifecycleState = "Resumed"; } }
 
         public virtual void SetContentView(int layoutResID)
         {
@@ -112,15 +93,12 @@ namespace Android.App
         public virtual void Finish()
         {
             IsFinishing = true;
-            AndroidHost.Finished(this);
         }
         public void FinishAffinity() => AndroidHost.FinishAll();
         public void SetResult(Result resultCode) { }
-        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
         public void RequestPermissions(string[] permissions, int requestCode) =>
             OnRequestPermissionsResult(requestCode, permissions, permissions.Select(AndroidHost.CheckPermission).ToArray());
         public Permission CheckSelfPermission(string permission) => AndroidHost.CheckPermission(permission);
-        public void StartActivityForResult(Intent intent, int requestCode) => StartActivity(intent);
         public override Java.Lang.Object GetSystemService(string name) => name == WindowService ? (Java.Lang.Object)WindowManager : base.GetSystemService(name);
     }
 
@@ -151,7 +129,6 @@ namespace Android.App
         public PackageManager PackageManager { get; } = new PackageManager();
         public virtual void OnCreate() { }
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Add(callback);
-        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Remove(callback);
         internal static void DispatchActivityCreated(Activity activity, Bundle state)
         {
             if (current == null) return;
@@ -184,14 +161,12 @@ namespace Android.App
         public View FindViewById(int id) => Content.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => Content.FindViewById<T>(id);
         public void SetCancelable(bool flag) => Cancelable = flag;
-        public void SetCanceledOnTouchOutside(bool cancel) { }
         public void SetTitle(string title) => Title = title;
         public string Title { get; private set; }
         public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) => dismissListener = listener;
         public virtual void Show()
         {
             IsShowing = true;
-            AndroidHost.Shown(this);
         }
         public virtual void Hide() => IsShowing = false;
         public virtual void Dismiss()
@@ -208,7 +183,6 @@ namespace Android.App
     {
         private readonly Dictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)> buttons =
             new Dictionary<int, (string, EventHandler<DialogClickEventArgs>)>();
-        private readonly Dictionary<int, Button> buttonViews = new Dictionary<int, Button>();
 
         protected AlertDialog(Context context) : base(context) { }
 
@@ -218,18 +192,6 @@ namespace Android.App
         public void SetMessage(string message) => Message = message;
         public void SetView(View view) => View = view;
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = (text, handler);
-        public string GetButtonText(DialogButtonType which) => buttons.TryGetValue((int)which, out var b) ? b.Text : null;
-
-        // The button of a shown dialog: PerformClick runs its handler and dismisses the dialog, as a tap does.
-        public Button GetButton(int whichButton)
-        {
-            if (!buttons.TryGetValue(whichButton, out var b)) return null;
-            if (buttonViews.TryGetValue(whichButton, out var view)) return view;
-            view = new Button(Context) { Text = b.Text };
-            view.Click += (s, e) => { b.Handler?.Invoke(this, new DialogClickEventArgs(whichButton)); Dismiss(); };
-            return buttonViews[whichButton] = view;
-        }
-        public Button GetButton(DialogButtonType which) => GetButton((int)which);
 
         public class Builder : Java.Lang.Object
         {

@@ -32,7 +32,6 @@ namespace Android.Content
         public const string CameraService = "camera";
         public const string InputMethodService = "input_method";
         public const string WindowService = "window";
-        public const string ConnectivityService = "connectivity";
 
         protected Context() { }
         protected Context(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
@@ -47,7 +46,6 @@ namespace Android.Content
         public virtual Java.Lang.Object GetSystemService(string name) => AndroidHost.GetSystemService(this, name);
         public virtual Java.IO.File GetExternalFilesDir(string type) => AndroidHost.Directory("external", type);
         public virtual Java.IO.File FilesDir => AndroidHost.Directory("files", null);
-        public virtual Java.IO.File CacheDir => AndroidHost.Directory("cache", null);
         public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => Theme.ObtainStyledAttributes(set, attrs, 0, 0);
         public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => Theme.ObtainStyledAttributes(set, attrs, defStyleAttr, defStyleRes);
         public virtual void StartActivity(Intent intent) => AndroidHost.StartActivity(this, intent);
@@ -109,20 +107,14 @@ namespace Android.Content
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetType(string type) { Type = type; return this; }
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
-        public Intent SetClass(Context packageContext, Type type) { ComponentType = type; return this; }
-        public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent PutExtra(string name, string value) { Extras.PutString(name, value); return this; }
         public Intent PutExtra(string name, bool value) { Extras.PutBoolean(name, value); return this; }
         public Intent PutExtra(string name, int value) { Extras.PutInt(name, value); return this; }
         public Intent PutExtra(string name, IParcelable value) { Extras.PutParcelable(name, value); return this; }
         public Intent PutExtra(string name, IParcelable[] value) { Extras.PutParcelableArray(name, value); return this; }
-        public Intent PutExtras(Bundle extras) { Extras.PutAll(extras); return this; }
-        public string GetStringExtra(string name) => Extras.GetString(name);
-        public bool GetBooleanExtra(string name, bool defaultValue) => Extras.GetBoolean(name, defaultValue);
         public int GetIntExtra(string name, int defaultValue) => Extras.GetInt(name, defaultValue);
         public bool HasExtra(string name) => Extras.ContainsKey(name);
-        public object GetExtra(string name) => Extras.Get(name);
     }
 
     public interface IDialogInterface : Java.Lang.IJavaObject
@@ -134,11 +126,6 @@ namespace Android.Content
     public interface IDialogInterfaceOnDismissListener : Java.Lang.IJavaObject
     {
         void OnDismiss(IDialogInterface dialog);
-    }
-
-    public interface IDialogInterfaceOnClickListener : Java.Lang.IJavaObject
-    {
-        void OnClick(IDialogInterface dialog, int which);
     }
 
     public class DialogClickEventArgs : EventArgs
@@ -206,7 +193,6 @@ namespace Android.Content.Res
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
         public int GetIdentifier(string name, string defType, string defPackage) => table.Identifier(name, defType);
         public string GetResourceName(int id) => table.Name(id, AndroidHost.PackageName);
-        public string GetResourceEntryName(int id) => table.EntryOf(id).Name;
         public string GetResourceTypeName(int id) => table.EntryOf(id).Type;
     }
 
@@ -225,7 +211,6 @@ namespace Android.Content.Res
         public bool GetBoolean(int index, bool defValue) => defValue;
         public int GetInt(int index, int defValue) => defValue;
         public int GetInteger(int index, int defValue) => defValue;
-        public float GetFloat(int index, float defValue) => defValue;
         public int GetColor(int index, int defValue) => defValue;
         public float GetDimension(int index, float defValue) => defValue;
         public int GetDimensionPixelSize(int index, int defValue) => defValue;
@@ -256,7 +241,6 @@ namespace Android.Content.Res
     {
         public ColorStateList(int defaultColor) { DefaultColor = defaultColor; }
         public int DefaultColor { get; }
-        public static ColorStateList ValueOf(Android.Graphics.Color color) => new ColorStateList(color.ToArgb());
     }
 }
 

@@ -121,7 +121,6 @@ namespace Android.Hardware.Camera2
             public abstract void OnConfigured(CameraCaptureSession session);
             public abstract void OnConfigureFailed(CameraCaptureSession session);
             public virtual void OnReady(CameraCaptureSession session) { }
-            public virtual void OnActive(CameraCaptureSession session) { }
             public virtual void OnClosed(CameraCaptureSession session) { }
             public virtual void OnSurfacePrepared(CameraCaptureSession session, Surface surface) { }
         }
@@ -133,7 +132,6 @@ namespace Android.Hardware.Camera2
 
         public abstract int SetRepeatingRequest(CaptureRequest request, CaptureCallback listener, Handler handler);
         public abstract int Capture(CaptureRequest request, CaptureCallback listener, Handler handler);
-        public abstract void StopRepeating();
         public abstract void Close();
     }
 
@@ -155,7 +153,6 @@ namespace Android.Hardware.Camera2
         }
 
         public static Key ControlMode { get; } = new Key("android.control.mode");
-        public static Key ControlAfMode { get; } = new Key("android.control.afMode");
     }
 
     public class CaptureResult : Java.Lang.Object { }

@@ -136,7 +136,6 @@ namespace Android.Views
     {
         public Surface(SurfaceTexture surfaceTexture) { SurfaceTexture = surfaceTexture; }
         public SurfaceTexture SurfaceTexture { get; }
-        public bool IsValid => !IsDisposed;
         public void Release() => Dispose();
     }
 
@@ -206,21 +205,16 @@ namespace Android.Views
         public interface IOnScaleGestureListener : Java.Lang.IJavaObject
         {
             bool OnScale(ScaleGestureDetector detector);
-            bool OnScaleBegin(ScaleGestureDetector detector);
-            void OnScaleEnd(ScaleGestureDetector detector);
         }
 
         public class SimpleOnScaleGestureListener : Java.Lang.Object, IOnScaleGestureListener
         {
             public virtual bool OnScale(ScaleGestureDetector detector) => false;
-            public virtual bool OnScaleBegin(ScaleGestureDetector detector) => true;
-            public virtual void OnScaleEnd(ScaleGestureDetector detector) { }
         }
 
         public ScaleGestureDetector(Context context, IOnScaleGestureListener listener) { Listener = listener; }
         protected IOnScaleGestureListener Listener { get; }
         public float ScaleFactor { get; protected set; } = 1f;
-        public bool IsInProgress { get; protected set; }
         // One pointer never scales; the event is taken.
         public virtual bool OnTouchEvent(MotionEvent e) => true;
     }
@@ -236,7 +230,6 @@ namespace Android.Views
         public interface IOnDoubleTapListener : Java.Lang.IJavaObject
         {
             bool OnDoubleTap(MotionEvent e);
-            bool OnSingleTapConfirmed(MotionEvent e);
         }
 
         public class SimpleOnGestureListener : Java.Lang.Object, IOnGestureListener, IOnDoubleTapListener
@@ -244,7 +237,6 @@ namespace Android.Views
             public virtual bool OnDown(MotionEvent e) => false;
             public virtual bool OnSingleTapUp(MotionEvent e) => false;
             public virtual bool OnDoubleTap(MotionEvent e) => false;
-            public virtual bool OnSingleTapConfirmed(MotionEvent e) => false;
         }
 
         private readonly IOnGestureListener listener;

@@ -1,5 +1,5 @@
 // Stands in for Mono.Android's Android.OS (Bundle, Build, Handler/Looper threads), Android.Net.Uri,
-// Android.Provider (MediaStore constants) and Android.Util (metrics, sizes, Log). Bundles keep what is put; handlers
+// Android.Provider (namespace only) and Android.Util (metrics, sizes, Log). Bundles keep what is put; handlers
 // run posted work at once.
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,6 @@ namespace Android.OS
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public Bundle() { }
         public Bundle(Bundle other) { if (other != null) foreach (var kv in other.values) values[kv.Key] = kv.Value; }
-        public ICollection<string> KeySet() => values.Keys;
         public bool ContainsKey(string key) => values.ContainsKey(key);
         public void Remove(string key) => values.Remove(key);
         public void Clear() => values.Clear();
@@ -30,14 +29,8 @@ namespace Android.OS
         public void PutInt(string key, int value) => values[key] = value;
         public int GetInt(string key) => GetInt(key, 0);
         public int GetInt(string key, int defaultValue) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public void PutLong(string key, long value) => values[key] = value;
-        public long GetLong(string key) => values.TryGetValue(key, out var v) && v is long l ? l : 0;
-        public void PutBundle(string key, Bundle value) => values[key] = value;
-        public Bundle GetBundle(string key) => values.TryGetValue(key, out var v) ? v as Bundle : null;
         public void PutParcelable(string key, IParcelable value) => values[key] = value;
         public void PutParcelableArray(string key, IParcelable[] value) => values[key] = value;
-        public object Get(string key) => values.TryGetValue(key, out var v) ? v : null;
-        public void PutAll(Bundle other) { foreach (var kv in other.values) values[kv.Key] = kv.Value; }
     }
 
     public enum BuildVersionCodes
@@ -48,9 +41,6 @@ namespace Android.OS
 
     public static class Build
     {
-        public static string Manufacturer { get; set; } = "stand-in";
-        public static string Model { get; set; } = "stand-in";
-
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.Q;
@@ -61,7 +51,6 @@ namespace Android.OS
     public sealed class Looper : Java.Lang.Object
     {
         public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => MainLooper;
     }
 
     public class Handler : Java.Lang.Object
@@ -83,7 +72,6 @@ namespace Android.OS
         public Looper Looper => started ? new Looper() : null;
         public void Start() => started = true;
         public bool QuitSafely() { started = false; return true; }
-        public bool Quit() => QuitSafely();
         public void Join() { }
     }
 
@@ -113,12 +101,8 @@ namespace Android.Net
 
 namespace Android.Provider
 {
-    public static class MediaStore
-    {
-        public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
-        public const string ActionVideoCapture = "android.media.action.VIDEO_CAPTURE";
-        public const string ExtraOutput = "output";
-    }
+    // Only the namespace is imported.
+    internal static class NamespacePlaceholder { }
 }
 
 namespace Android.Util

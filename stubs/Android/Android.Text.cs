@@ -21,7 +21,6 @@ namespace Android.Text
             if (start < 0 || end > text.Length || start > end) throw new System.IndexOutOfRangeException($"setSpan ({start} ... {end}) ends beyond length {text.Length}");
             Spans.Add((what, start, end, flags));
         }
-        public void RemoveSpan(Java.Lang.Object what) => Spans.RemoveAll(s => s.What == what);
         public override string ToString() => text;
     }
 

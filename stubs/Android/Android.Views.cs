@@ -34,14 +34,12 @@ namespace Android.Views
         protected ContextThemeWrapper(Context baseContext) : base(baseContext) { }
         protected ContextThemeWrapper(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public int ThemeResId { get; private set; }
-        public virtual void SetTheme(int resId) => ThemeResId = resId;
     }
 
     public class View : Java.Lang.Object
     {
         public interface IOnClickListener : Java.Lang.IJavaObject { void OnClick(View v); }
         public interface IOnTouchListener : Java.Lang.IJavaObject { bool OnTouch(View v, MotionEvent e); }
-        public interface IOnLongClickListener : Java.Lang.IJavaObject { bool OnLongClick(View v); }
 
         public class TouchEventArgs : EventArgs
         {
@@ -88,24 +86,15 @@ namespace Android.Views
         public virtual int Id { get; set; } = -1;
         public virtual Java.Lang.Object Tag { get; set; }
         public virtual ViewStates Visibility { get; set; }
-        public virtual bool Enabled { get; set; } = true;
         public virtual bool Clickable { get; set; }
-        public bool Focusable { get; set; }
-        public bool Selected { get; set; }
-        public bool Activated { get; set; }
         public float Alpha { get; set; } = 1f;
         public float ScaleX { get; set; } = 1f;
         public float ScaleY { get; set; } = 1f;
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
         public float Rotation { get; set; }
-        public float PivotX { get; set; }
-        public float PivotY { get; set; }
-        public float Elevation { get; set; }
         public float GetX() => Left + TranslationX;
         public float GetY() => Top + TranslationY;
-        public void SetX(float x) => TranslationX = x - Left;
-        public void SetY(float y) => TranslationY = y - Top;
         public int Left { get; private set; }
         public int Top { get; private set; }
         public int Right { get; private set; }
@@ -127,7 +116,6 @@ namespace Android.Views
         public Animation Animation { get; private set; }
         public IViewParent Parent { get; internal set; }
         public Drawable Background { get; set; }
-        public bool IsShown => Visibility == ViewStates.Visible;
         public View RootView => Parent is View v ? v.RootView : this;
         protected virtual int SuggestedMinimumWidth => 0;
         protected virtual int SuggestedMinimumHeight => 0;
@@ -186,8 +174,6 @@ namespace Android.Views
             animation.Run();
         }
         public void ClearAnimation() => Animation = null;
-        public void SetAnimation(Animation animation) => Animation = animation;
-        public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
 
         public void GetLocationOnScreen(int[] location)
         {
@@ -195,22 +181,18 @@ namespace Android.Views
             for (View v = this; v != null; v = v.Parent as View) { x += (int)v.GetX() - v.ScrollX; y += (int)v.GetY() - v.ScrollY; }
             location[0] = x; location[1] = y;
         }
-        public void GetLocationInWindow(int[] location) => GetLocationOnScreen(location);
 
         public virtual void Invalidate() { }
         public virtual void RequestLayout() { }
         public bool RequestFocus() => true;
-        public void ClearFocus() { }
         public bool Post(Action action) { action(); return true; }
         public bool PostDelayed(Action action, long delayMillis) { action(); return true; }
-        public void BringToFront() { }
 
         public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) =>
             SetMeasuredDimension(GetDefaultSize(SuggestedMinimumWidth, widthMeasureSpec), GetDefaultSize(SuggestedMinimumHeight, heightMeasureSpec));
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
         public static int GetDefaultSize(int size, int measureSpec) => MeasureSpec.GetMode(measureSpec) == MeasureSpecMode.Unspecified ? size : MeasureSpec.GetSize(measureSpec);
-        public static int ResolveSize(int size, int measureSpec) => ResolveSizeAndState(size, measureSpec, 0);
         public static int ResolveSizeAndState(int size, int measureSpec, int childMeasuredState)
         {
             var specSize = MeasureSpec.GetSize(measureSpec);
@@ -236,31 +218,14 @@ namespace Android.Views
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
         protected virtual void OnDraw(Canvas canvas) { }
-        public void Draw(Canvas canvas) => OnDraw(canvas);
         protected virtual void OnAttachedToWindow() { }
         protected virtual void OnDetachedFromWindow() { }
-        protected virtual void OnFinishInflate() { }
 
         public void SetBackgroundResource(int resid) => Background = new ColorDrawable(Color.Transparent) { ResourceId = resid };
         public virtual void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
         public void SetBackgroundDrawable(Drawable background) => Background = background;
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
         public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; ViewTreeObserver.DispatchOnScrollChanged(); }
-        public void ScrollBy(int x, int y) => ScrollTo(ScrollX + x, ScrollY + y);
-    }
-
-    public class ViewPropertyAnimator : Java.Lang.Object
-    {
-        private readonly View view;
-        internal ViewPropertyAnimator(View view) { this.view = view; }
-        public ViewPropertyAnimator Alpha(float value) { view.Alpha = value; return this; }
-        public ViewPropertyAnimator TranslationX(float value) { view.TranslationX = value; return this; }
-        public ViewPropertyAnimator TranslationY(float value) { view.TranslationY = value; return this; }
-        public ViewPropertyAnimator ScaleX(float value) { view.ScaleX = value; return this; }
-        public ViewPropertyAnimator ScaleY(float value) { view.ScaleY = value; return this; }
-        public ViewPropertyAnimator SetDuration(long duration) => this;
-        public ViewPropertyAnimator WithEndAction(Action action) { action(); return this; }
-        public void Start() { }
     }
 
     public class ViewGroup : View, IViewParent
@@ -268,7 +233,6 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
             public LayoutParams(int width, int height) { Width = width; Height = height; }
             public LayoutParams(Context c, IAttributeSet attrs) : this(WrapContent, WrapContent) { }
@@ -291,7 +255,6 @@ namespace Android.Views
             public int TopMargin { get; set; }
             public int RightMargin { get; set; }
             public int BottomMargin { get; set; }
-            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
         }
 
         private readonly List<View> children = new List<View>();
@@ -304,7 +267,6 @@ namespace Android.Views
 
         public int ChildCount => children.Count;
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
-        public int IndexOfChild(View child) => children.IndexOf(child);
 
         public virtual void AddView(View child) => AddView(child, -1, child.LayoutParameters);
         public virtual void AddView(View child, int index) => AddView(child, index, child.LayoutParameters);
@@ -326,7 +288,6 @@ namespace Android.Views
             view.Parent = null;
             OnViewRemoved(view);
         }
-        public virtual void RemoveViewAt(int index) => RemoveView(GetChildAt(index));
         public virtual void RemoveAllViews()
         {
             foreach (var child in children.ToList()) RemoveView(child);
@@ -346,10 +307,6 @@ namespace Android.Views
             var lp = child.LayoutParameters ?? GenerateDefaultLayoutParams();
             child.Measure(GetChildMeasureSpec(parentWidthMeasureSpec, PaddingLeft + PaddingRight, lp.Width),
                 GetChildMeasureSpec(parentHeightMeasureSpec, PaddingTop + PaddingBottom, lp.Height));
-        }
-        protected void MeasureChildren(int widthMeasureSpec, int heightMeasureSpec)
-        {
-            foreach (var child in children.Where(c => c.Visibility != ViewStates.Gone)) MeasureChild(child, widthMeasureSpec, heightMeasureSpec);
         }
         public static int GetChildMeasureSpec(int spec, int padding, int childDimension)
         {
@@ -391,12 +348,10 @@ namespace Android.Views
         private readonly List<IOnScrollChangedListener> scrollChanged = new List<IOnScrollChangedListener>();
 
         public event EventHandler GlobalLayout;
-        public bool IsAlive => true;
         public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => globalLayout.Add(listener);
         public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => globalLayout.Remove(listener);
         public void RemoveGlobalOnLayoutListener(IOnGlobalLayoutListener listener) => globalLayout.Remove(listener);
         public void AddOnScrollChangedListener(IOnScrollChangedListener listener) => scrollChanged.Add(listener);
-        public void RemoveOnScrollChangedListener(IOnScrollChangedListener listener) => scrollChanged.Remove(listener);
         public void DispatchOnGlobalLayout()
         {
             foreach (var l in globalLayout.ToList()) l.OnGlobalLayout();
@@ -433,13 +388,8 @@ namespace Android.Views
         {
             Action = action; this.xs = xs; this.ys = ys; ids = Enumerable.Range(0, xs.Length).ToArray();
         }
-        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new MotionEvent(action, x, y);
         public MotionEventActions Action { get; }
         public MotionEventActions ActionMasked => Action & MotionEventActions.Mask;
-        public int ActionIndex => ((int)Action & (int)MotionEventActions.PointerIndexMask) >> 8;
-        public int PointerCount => xs.Length;
-        public float RawX => xs[0];
-        public float RawY => ys[0];
         public float GetX() => xs[0];
         public float GetY() => ys[0];
         public float GetX(int pointerIndex) => xs[pointerIndex];
@@ -466,21 +416,15 @@ namespace Android.Views
         public Drawable BackgroundDrawable { get; private set; }
         public View DecorView { get; internal set; }
         public void SetBackgroundDrawable(Drawable drawable) => BackgroundDrawable = drawable;
-        public void SetBackgroundDrawableResource(int resId) { }
-        public void SetLayout(int width, int height) { }
-        public void SetSoftInputMode(SoftInput mode) { }
         public void AddFlags(WindowManagerFlags flags) { }
-        public void ClearFlags(WindowManagerFlags flags) { }
     }
 
-    [Flags] public enum SoftInput { StateUnspecified = 0, StateHidden = 2, AdjustResize = 16, AdjustPan = 32 }
     [Flags] public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024 }
 
     public interface IMenu : Java.Lang.IJavaObject
     {
         int Size();
         IMenuItem GetItem(int index);
-        IMenuItem FindItem(int id);
         IMenuItem Add(string title);
     }
 
@@ -501,7 +445,6 @@ namespace Android.Views
         private readonly List<IMenuItem> items = new List<IMenuItem>();
         public int Size() => items.Count;
         public IMenuItem GetItem(int index) => items[index];
-        public IMenuItem FindItem(int id) => items.FirstOrDefault(i => i.ItemId == id);
         public IMenuItem Add(string title) => Add(0, title);
         public IMenuItem Add(int id, string title) { var item = new MenuItem(id, title); items.Add(item); return item; }
     }
@@ -541,6 +484,5 @@ namespace Android.Views.InputMethods
         public bool IsSoftInputShown { get; private set; }
         public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) { IsSoftInputShown = false; return true; }
         public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) => IsSoftInputShown = !IsSoftInputShown;
-        public bool ShowSoftInput(View view, ShowFlags flags) { IsSoftInputShown = true; return true; }
     }
 }

@@ -56,25 +56,18 @@ namespace Android.Widget
         public float TextSize { get; private set; } = 14f;
         public Typeface Typeface { get; set; } = Typeface.Default;
         public IMovementMethod MovementMethod { get; set; }
-        public string Hint { get; set; }
         public int Gravity { get; set; }
         public int CurrentTextColor { get; private set; } = Color.Black.ToArgb();
         public ColorStateList TextColors { get; private set; }
         public int MaxWidth { get; private set; } = int.MaxValue;
         public int MaxHeight { get; private set; } = int.MaxValue;
-        public int MaxLines { get; set; } = int.MaxValue;
-        public void SetText(string value, BufferType type) => Text = value;
         public void SetTextColor(Color color) { CurrentTextColor = color.ToArgb(); TextColors = new ColorStateList(CurrentTextColor); }
         public void SetTextColor(ColorStateList colors) { TextColors = colors; CurrentTextColor = colors?.DefaultColor ?? CurrentTextColor; }
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics);
-        public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
         public void SetMaxWidth(int maxPixels) => MaxWidth = maxPixels;
         public void SetMaxHeight(int maxPixels) => MaxHeight = maxPixels;
-        public void SetSingleLine(bool singleLine) { }
         public void Append(string value) => Text += value;
     }
-
-    public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
 
     public class AfterTextChangedEventArgs : EventArgs
     {
@@ -92,7 +85,6 @@ namespace Android.Widget
         // The error shown beside the field, null when none.
         public string Error { get; set; }
         public void SetSelection(int index) { }
-        public void SelectAll() { }
     }
 
     public class Button : TextView
@@ -119,7 +111,6 @@ namespace Android.Widget
         public Android.Net.Uri ImageUri { get; private set; }
         public int ImageResource { get; private set; }
         public Color? ColorFilter { get; private set; }
-        public Matrix ImageMatrix { get; set; } = new Matrix();
         public void SetScaleType(ScaleType scaleType) => CurrentScaleType = scaleType;
         public virtual void SetImageDrawable(Drawable drawable) => Drawable = drawable;
         public void SetImageURI(Android.Net.Uri uri) { ImageUri = uri; SetImageDrawable(uri == null ? null : new BitmapDrawable(null)); }
@@ -127,8 +118,6 @@ namespace Android.Widget
         public void SetImageResource(int resId) { ImageResource = resId; SetImageDrawable(new ColorDrawable(Color.Transparent) { ResourceId = resId }); }
         public void SetColorFilter(Color color) => ColorFilter = color;
         public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = color;
-        public void ClearColorFilter() => ColorFilter = null;
-        public void SetAdjustViewBounds(bool adjust) { }
     }
 
     public class ImageButton : ImageView
@@ -156,7 +145,6 @@ namespace Android.Widget
         public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public bool MeasureAllChildren { get; set; }
     }
 
     public class LinearLayout : ViewGroup
@@ -198,8 +186,6 @@ namespace Android.Widget
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
             public void AddRule(LayoutRules verb) => rules[verb] = -1;
             public void AddRule(LayoutRules verb, int subject) => rules[verb] = subject;
-            public void RemoveRule(LayoutRules verb) => rules.Remove(verb);
-            public int[] GetRules() { var r = new int[16]; foreach (var kv in rules) r[(int)kv.Key] = kv.Value; return r; }
         }
 
         public RelativeLayout(Context context) : base(context) { }
@@ -255,7 +241,6 @@ namespace Android.Widget
         public int CurrentPosition { get; private set; }
         public MediaController MediaController { get; private set; }
         public void SetVideoURI(Android.Net.Uri uri) => VideoUri = uri;
-        public void SetVideoPath(string path) => VideoUri = Android.Net.Uri.Parse(path);
         public void SetMediaController(MediaController controller) => MediaController = controller;
         public void SetOnPreparedListener(MediaPlayer.IOnPreparedListener listener) => preparedListener = listener;
         public void Start() => IsPlaying = true;
@@ -264,8 +249,6 @@ namespace Android.Widget
         public void SeekTo(int msec) => CurrentPosition = msec;
         public void SetZOrderOnTop(bool onTop) { }
         public void SetZOrderMediaOverlay(bool isMediaOverlay) { }
-        // Ends playback as the player does at the end of the video.
-        public void PerformCompletion() { IsPlaying = false; Completion?.Invoke(this, EventArgs.Empty); }
     }
 
     public class PopupMenu : Java.Lang.Object
@@ -297,15 +280,6 @@ namespace Android.Widget
         }
     }
 
-    public class Toast : Java.Lang.Object
-    {
-        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast { Text = text };
-        public string Text { get; private set; }
-        public void Show() => Android.App.AndroidHost.Toasts.Add(Text);
-    }
-
-    public enum ToastLength { Short = 0, Long = 1 }
-
     public interface IAdapter : Java.Lang.IJavaObject
     {
         int Count { get; }
@@ -329,11 +303,9 @@ namespace Android.Widget
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual int GetItemViewType(int position) => 0;
         public virtual int ViewTypeCount => 1;
-        public virtual bool HasStableIds => false;
         public virtual bool IsEmpty => Count == 0;
         public event EventHandler DataSetChanged;
         public virtual void NotifyDataSetChanged() => DataSetChanged?.Invoke(this, EventArgs.Empty);
-        public virtual void NotifyDataSetInvalidated() => DataSetChanged?.Invoke(this, EventArgs.Empty);
     }
 
     public abstract class AdapterView : ViewGroup
@@ -344,19 +316,12 @@ namespace Android.Widget
             public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; }
         }
 
-        public class ItemLongClickEventArgs : ItemClickEventArgs
-        {
-            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { Handled = handled; }
-            public bool Handled { get; set; }
-        }
-
         protected AdapterView(Context context) : base(context) { }
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected AdapterView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
-        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public int FirstVisiblePosition { get; protected set; }
         public int SelectedItemPosition { get; protected set; } = -1;
         public virtual void SetSelection(int position) { SelectedItemPosition = position; FirstVisiblePosition = Math.Max(0, position); }
@@ -367,12 +332,6 @@ namespace Android.Widget
             ItemClick(this, new ItemClickEventArgs(this, view, position, id));
             return true;
         }
-        public bool PerformItemLongClick(View view, int position, long id)
-        {
-            var args = new ItemLongClickEventArgs(false, this, view, position, id);
-            ItemLongClick?.Invoke(this, args);
-            return args.Handled;
-        }
     }
 
     public abstract class AbsListView : AdapterView
@@ -381,7 +340,6 @@ namespace Android.Widget
         protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public void SmoothScrollToPosition(int position) => SetSelection(position);
     }
 
     public class ListView : AbsListView

@@ -1,6 +1,6 @@
 // Stands in for the AndroidX bindings 001 uses: AppCompat (AppCompatActivity, AlertDialog), Core (ContextCompat,
-// FileProvider), Fragment (Fragment, DialogFragment, FragmentActivity, FragmentManager, FragmentTransaction,
-// FragmentPagerAdapter) and ViewPager (ViewPager, PagerAdapter). Transactions run at once; a fragment is brought to its
+// FileProvider), Fragment (Fragment, DialogFragment, FragmentActivity, FragmentManager, FragmentTransaction)
+// and ViewPager (ViewPager, PagerAdapter). Transactions run at once; a fragment is brought to its
 // host's state (created with its view, started, resumed) and back down when removed, as Android does.
 using System;
 using System.Collections.Generic;
@@ -74,7 +74,6 @@ namespace AndroidX.Fragment.App
         public Context Context => Activity;
         public Resources Resources => (Context ?? Application.Context).Resources;
         public FragmentManager FragmentManager { get; internal set; }
-        public FragmentManager ParentFragmentManager => FragmentManager;
         public FragmentManager ChildFragmentManager => childFragmentManager ??= new FragmentManager(null, this);
         public Fragment ParentFragment => FragmentManager?.ParentFragment;
         public bool IsAdded => FragmentManager != null && State > Initializing;
@@ -82,17 +81,13 @@ namespace AndroidX.Fragment.App
         public bool IsVisible => IsAdded && !IsHidden && View != null && View.Visibility == ViewStates.Visible;
         public bool IsHidden { get; internal set; }
         public bool IsRemoving { get; internal set; }
-        public bool IsDetached => FragmentManager == null;
         public int Id { get; internal set; }
         public string Tag { get; internal set; }
         public Bundle Arguments { get; set; }
-        public bool RetainInstance { get; set; }
         public virtual bool UserVisibleHint { get; set; } = true;
         public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
         public string GetString(int resId) => Resources.GetString(resId);
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
-        public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not attached to an activity.");
-        public Context RequireContext() => RequireActivity();
 
         public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
@@ -163,7 +158,6 @@ namespace AndroidX.Fragment.App
 
     public class DialogFragment : Fragment, IDialogInterfaceOnDismissListener
     {
-        public const int StyleNormal = 0, StyleNoTitle = 1, StyleNoFrame = 2;
         public DialogFragment() { }
         protected DialogFragment(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
@@ -175,7 +169,6 @@ namespace AndroidX.Fragment.App
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Context, Theme);
         public virtual void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
         public virtual void Dismiss() { if (FragmentManager != null) FragmentManager.BeginTransaction().Remove(this).Commit(); }
-        public void DismissAllowingStateLoss() => Dismiss();
         public virtual void OnDismiss(IDialogInterface dialog) { if (FragmentManager != null && !IsRemoving) Dismiss(); }
 
         private protected override void AfterCreate()
@@ -205,7 +198,6 @@ namespace AndroidX.Fragment.App
     {
         private readonly FragmentActivity activity;
         private readonly List<Fragment> fragments = new List<Fragment>();
-        private readonly Stack<List<Action>> backStack = new Stack<List<Action>>();
         private int hostState;
 
         internal FragmentManager(FragmentActivity activity, Fragment parent) { this.activity = activity; ParentFragment = parent; }
@@ -213,11 +205,7 @@ namespace AndroidX.Fragment.App
         internal FragmentActivity HostActivity => activity ?? ParentFragment?.Activity;
         internal Fragment ParentFragment { get; }
         public IList<Fragment> Fragments => fragments.ToList();
-        public int BackStackEntryCount => backStack.Count;
-        public bool IsDestroyed => hostState == Fragment.Initializing && (activity?.IsDestroyed ?? false);
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-        public bool ExecutePendingTransactions() => false;
-        public Fragment FindFragmentByTag(string tag) => fragments.LastOrDefault(f => f.Tag == tag);
 
         // A fragment added with that id, else the one a <fragment> element with that id in the app's layouts names
         // (created and added as inflating that layout would).
@@ -232,14 +220,6 @@ namespace AndroidX.Fragment.App
             fragment.Id = id;
             return fragment;
         }
-
-        public bool PopBackStackImmediate()
-        {
-            if (backStack.Count == 0) return false;
-            foreach (var undo in backStack.Pop()) undo();
-            return true;
-        }
-        public void PopBackStack() => PopBackStackImmediate();
 
         internal void DispatchState(int state)
         {
@@ -268,7 +248,6 @@ namespace AndroidX.Fragment.App
             fragment.Container = null;
         }
 
-        internal void PushBackStack(List<Action> undo) => backStack.Push(undo);
 
         private ViewGroup FindContainer(int id)
         {
@@ -281,8 +260,6 @@ namespace AndroidX.Fragment.App
     {
         private readonly FragmentManager manager;
         private readonly List<Action> ops = new List<Action>();
-        private readonly List<Action> undo = new List<Action>();
-        private bool addToBackStack;
 
         internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
 
@@ -291,7 +268,6 @@ namespace AndroidX.Fragment.App
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
         {
             ops.Add(() => manager.Add(containerViewId, fragment, tag));
-            undo.Insert(0, () => manager.Remove(fragment));
             return this;
         }
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment, null);
@@ -301,7 +277,6 @@ namespace AndroidX.Fragment.App
             {
                 var old = manager.Fragments.Where(f => f.Id == containerViewId && f != fragment).ToList();
                 foreach (var f in old) manager.Remove(f);
-                undo.Insert(0, () => { manager.Remove(fragment); foreach (var f in old) manager.Add(containerViewId, f, f.Tag); });
                 manager.Add(containerViewId, fragment, tag);
             });
             return this;
@@ -310,59 +285,20 @@ namespace AndroidX.Fragment.App
         {
             ops.Add(() =>
             {
-                var (id, tag) = (fragment.Id, fragment.Tag);
                 if (!manager.Fragments.Contains(fragment)) return;
                 manager.Remove(fragment);
-                undo.Insert(0, () => manager.Add(id, fragment, tag));
             });
             return this;
         }
         public FragmentTransaction Show(Fragment fragment) { ops.Add(() => { fragment.IsHidden = false; if (fragment.View != null) fragment.View.Visibility = ViewStates.Visible; fragment.OnHiddenChanged(false); }); return this; }
         public FragmentTransaction Hide(Fragment fragment) { ops.Add(() => { fragment.IsHidden = true; if (fragment.View != null) fragment.View.Visibility = ViewStates.Gone; fragment.OnHiddenChanged(true); }); return this; }
-        public FragmentTransaction Detach(Fragment fragment) => Remove(fragment);
         public FragmentTransaction Attach(Fragment fragment) => this;
-        public FragmentTransaction AddToBackStack(string name) { addToBackStack = true; return this; }
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
-        public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
-        public FragmentTransaction SetTransition(int transit) => this;
-        public FragmentTransaction SetReorderingAllowed(bool allowed) => this;
         public int Commit()
         {
             foreach (var op in ops) op();
-            if (addToBackStack) manager.PushBackStack(undo);
-            return addToBackStack ? manager.BackStackEntryCount : -1;
+            return -1;
         }
-        public int CommitAllowingStateLoss() => Commit();
         public void CommitNow() => Commit();
-        public void CommitNowAllowingStateLoss() => Commit();
-    }
-
-    public abstract class FragmentPagerAdapter : AndroidX.ViewPager.Widget.PagerAdapter
-    {
-        public const int BehaviorSetUserVisibleHint = 0, BehaviorResumeOnlyCurrentFragment = 1;
-        private readonly FragmentManager manager;
-        protected FragmentPagerAdapter(FragmentManager fm) { manager = fm; }
-        protected FragmentPagerAdapter(FragmentManager fm, int behavior) { manager = fm; }
-        public abstract Fragment GetItem(int position);
-        public virtual long GetItemId(int position) => position;
-        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
-        {
-            var tag = $"android:switcher:{container.Id}:{GetItemId(position)}";
-            var fragment = manager.FindFragmentByTag(tag);
-            if (fragment != null) return fragment;
-            fragment = GetItem(position);
-            manager.BeginTransaction().Add(container.Id, fragment, tag).Commit();
-            return fragment;
-        }
-        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) =>
-            manager.BeginTransaction().Remove((Fragment)@object).Commit();
-        public override bool IsViewFromObject(View view, Java.Lang.Object @object) => ((Fragment)@object).View == view;
-    }
-
-    public abstract class FragmentStatePagerAdapter : FragmentPagerAdapter
-    {
-        protected FragmentStatePagerAdapter(FragmentManager fm) : base(fm) { }
-        protected FragmentStatePagerAdapter(FragmentManager fm, int behavior) : base(fm, behavior) { }
     }
 }
 
@@ -400,16 +336,8 @@ namespace AndroidX.AppCompat.App
 
 namespace AndroidX.SwipeRefreshLayout.Widget
 {
-    public class SwipeRefreshLayout : ViewGroup
-    {
-        public SwipeRefreshLayout(Context context) : base(context) { }
-        public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public event EventHandler Refresh;
-        public bool Refreshing { get; set; }
-        // Pulls to refresh as the user does.
-        public void PerformRefresh() { Refreshing = true; Refresh?.Invoke(this, EventArgs.Empty); }
-    }
+    // Only the namespace is imported.
+    internal static class NamespacePlaceholder { }
 }
 
 namespace AndroidX.ViewPager.Widget
@@ -428,8 +356,6 @@ namespace AndroidX.ViewPager.Widget
         public virtual void FinishUpdate(ViewGroup container) { }
         public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
         public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
-        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
-        public virtual float GetPageWidth(int position) => 1f;
         public virtual void NotifyDataSetChanged() { foreach (var o in observers.ToList()) o.DataSetChanged(); }
         internal void Observe(ViewPager pager) => observers.Add(pager);
         internal void Unobserve(ViewPager pager) => observers.Remove(pager);
@@ -450,11 +376,6 @@ namespace AndroidX.ViewPager.Widget
 
         public class PageSelectedEventArgs : EventArgs { public PageSelectedEventArgs(int position) { Position = position; } public int Position { get; } }
         public class PageScrollStateChangedEventArgs : EventArgs { public PageScrollStateChangedEventArgs(int state) { State = state; } public int State { get; } }
-        public class PageScrolledEventArgs : EventArgs
-        {
-            public PageScrolledEventArgs(int position, float offset, int offsetPixels) { Position = position; PositionOffset = offset; PositionOffsetPixels = offsetPixels; }
-            public int Position { get; } public float PositionOffset { get; } public int PositionOffsetPixels { get; }
-        }
 
         private PagerAdapter adapter;
         private readonly Dictionary<int, Java.Lang.Object> items = new Dictionary<int, Java.Lang.Object>();
@@ -466,12 +387,10 @@ namespace AndroidX.ViewPager.Widget
 
         public event EventHandler<PageSelectedEventArgs> PageSelected;
         public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
-        public event EventHandler<PageScrolledEventArgs> PageScrolled;
 
         public int OffscreenPageLimit { get; set; } = 1;
         public int CurrentItem { get => currentItem; set => SetCurrentItem(value, true); }
         private int currentItem;
-        public IPageTransformer PageTransformer { get; private set; }
 
         // Setting it instantiates the current page and its neighbours within OffscreenPageLimit, as ViewPager does.
         public PagerAdapter Adapter
@@ -510,9 +429,6 @@ namespace AndroidX.ViewPager.Widget
         }
 
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
-        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => listeners.Remove(listener);
-        public void ClearOnPageChangeListeners() => listeners.Clear();
-        public void SetPageTransformer(bool reverseDrawingOrder, IPageTransformer transformer) => PageTransformer = transformer;
 
         internal void DataSetChanged()
         {

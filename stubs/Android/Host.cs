@@ -1,4 +1,4 @@
-// The Android host that the stand-in puts in place of the device: which activities and dialogs have opened, the
+// The Android host that the stand-in puts in place of the device: which activities have opened, the
 // app's resources (read from its Resources folder by the names in its Resource class), system services and the
 // views handed out for ids. Not an Android API: tests and examples read and set it.
 using System;
@@ -20,8 +20,6 @@ namespace Android.App
     {
         private static readonly object gate = new object();
         private static readonly List<Activity> started = new List<Activity>();
-        private static readonly List<Intent> intents = new List<Intent>();
-        private static readonly List<Dialog> dialogs = new List<Dialog>();
         private static Type resourceType;
         private static string resourcesFolder, assetsFolder, packageName, foundPackageName, dataFolder;
         private static ResourceTable table;
@@ -98,15 +96,8 @@ namespace Android.App
 
         // Every activity started, in order.
         public static IReadOnlyList<Activity> Started { get { lock (gate) return started.ToList(); } }
-        // Every intent handed to StartActivity, also those that open no activity here (browser, share chooser).
-        public static IReadOnlyList<Intent> Intents { get { lock (gate) return intents.ToList(); } }
-        // Every dialog shown, in order.
-        public static IReadOnlyList<Dialog> Dialogs { get { lock (gate) return dialogs.ToList(); } }
-        // Texts of every toast shown.
-        public static List<string> Toasts { get; } = new List<string>();
         // The last started activity that is not finishing.
         public static Activity Current { get { lock (gate) return started.LastOrDefault(a => !a.IsFinishing); } }
-        public static event Action<Activity> ActivityStarted;
 
         // Starts an activity as the launcher does.
         public static T Launch<T>() where T : Activity => (T)Launch(typeof(T));
@@ -125,7 +116,7 @@ namespace Android.App
         {
             Activity previous;
             List<Activity> live;
-            lock (gate) { intents.Add(intent); live = started.Where(a => !a.IsFinishing).ToList(); previous = live.LastOrDefault(); }
+            lock (gate) { live = started.Where(a => !a.IsFinishing).ToList(); previous = live.LastOrDefault(); }
             var type = intent.ComponentType;
             if (type == null || !typeof(Activity).IsAssignableFrom(type)) return null;
             var existing = intent.Flags.HasFlag(ActivityFlags.ClearTop | ActivityFlags.SingleTop) ? live.LastOrDefault(a => a.GetType() == type) : null;
@@ -140,24 +131,19 @@ namespace Android.App
             activity.Intent = intent;
             lock (gate) started.Add(activity);
             if (previous != null && previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true) previous.Finish();
-            ActivityStarted?.Invoke(activity);
             activity.PerformStart(null);
             return activity;
         }
-
-        internal static void Finished(Activity activity) { }
 
         public static void FinishAll()
         {
             foreach (var a in Started.Where(a => !a.IsFinishing)) a.Finish();
         }
 
-        internal static void Shown(Dialog dialog) { lock (gate) { dialogs.Remove(dialog); dialogs.Add(dialog); } }
-
         // Forgets what opened and the cached resources and services (the settings stay).
         public static void Reset()
         {
-            lock (gate) { started.Clear(); intents.Clear(); dialogs.Clear(); services.Clear(); Toasts.Clear(); }
+            lock (gate) { started.Clear(); services.Clear(); }
             Reload();
         }
 

@@ -168,7 +168,6 @@ namespace Java.IO
         public string AbsolutePath => System.IO.Path.GetFullPath(path);
         public string Name => System.IO.Path.GetFileName(path);
         public bool Exists() => System.IO.File.Exists(path) || System.IO.Directory.Exists(path);
-        public bool Mkdirs() { System.IO.Directory.CreateDirectory(path); return true; }
         public bool Delete() { if (System.IO.File.Exists(path)) { System.IO.File.Delete(path); return true; } return false; }
         public override string ToString() => path;
     }
@@ -224,7 +223,6 @@ namespace Java.Util.Concurrent
         private readonly long ticksPerUnit;
         private TimeUnit(long ticksPerUnit) { this.ticksPerUnit = ticksPerUnit; }
         public static TimeUnit Milliseconds { get; } = new TimeUnit(TimeSpan.TicksPerMillisecond);
-        public static TimeUnit Seconds { get; } = new TimeUnit(TimeSpan.TicksPerSecond);
         public TimeSpan ToTimeSpan(long duration) => TimeSpan.FromTicks(duration * ticksPerUnit);
     }
 
@@ -248,7 +246,6 @@ namespace Java.Nio
         public ByteBuffer(byte[] data) { this.data = data; }
         public static ByteBuffer Wrap(byte[] data) => new ByteBuffer(data);
         public int Capacity() => data.Length;
-        public int Remaining() => data.Length - position;
         public ByteBuffer Get(byte[] dst)
         {
             Array.Copy(data, position, dst, 0, dst.Length);

@@ -1,6 +1,6 @@
 // Stands in for MvvmCross's Android web browser plugin (MvvmCross.Plugin.WebBrowser.Platforms.Android): the platform
 // IMvxWebBrowserTask. It records each URL and hands it to the host as an ACTION_VIEW intent, as the plugin starts the
-// browser; AndroidHost.Intents shows it.
+// browser.
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
@@ -11,7 +11,6 @@ namespace MvvmCross.Plugin.WebBrowser.Platforms.Android
     {
         private readonly List<string> urls = new List<string>();
 
-        public IReadOnlyList<string> Urls { get { lock (urls) return urls.ToArray(); } }
         public string LastUrl { get { lock (urls) return urls.Count == 0 ? null : urls[urls.Count - 1]; } }
 
         public void ShowWebPage(string url)

@@ -26,8 +26,6 @@ namespace MvvmCross.Converters
         readonly Dictionary<string, IMvxValueConverter> converters = new Dictionary<string, IMvxValueConverter>();
 
         public void AddOrOverwrite(string name, IMvxValueConverter converter) => converters[name] = converter;
-
-        public IMvxValueConverter Find(string name) => converters.TryGetValue(name, out var converter) ? converter : null;
     }
 }
 
@@ -82,8 +80,6 @@ namespace MvvmCross.Binding.Bindings.Target.Construction
 {
     public interface IMvxPluginTargetBindingFactory
     {
-        /// <summary>A binding for the named target property of this target, or null when it is not this factory's.</summary>
-        IMvxTargetBinding CreateBinding(object target, string targetName);
     }
 
     public interface IMvxTargetBindingFactoryRegistry
@@ -102,9 +98,6 @@ namespace MvvmCross.Binding.Bindings.Target.Construction
             this.targetName = targetName;
             this.targetBindingCreator = targetBindingCreator;
         }
-
-        public IMvxTargetBinding CreateBinding(object target, string targetName)
-            => target is TTarget typed && targetName == this.targetName ? targetBindingCreator(typed) : null;
     }
 
     public class MvxTargetBindingFactoryRegistry : IMvxTargetBindingFactoryRegistry
@@ -112,16 +105,6 @@ namespace MvvmCross.Binding.Bindings.Target.Construction
         readonly List<IMvxPluginTargetBindingFactory> factories = new List<IMvxPluginTargetBindingFactory>();
 
         public void RegisterFactory(IMvxPluginTargetBindingFactory factory) => factories.Add(factory);
-
-        /// <summary>The binding of the last registered factory that accepts the target and name.</summary>
-        public bool TryCreateBinding(object target, string targetName, out IMvxTargetBinding binding)
-        {
-            for (var i = factories.Count - 1; i >= 0; i--)
-                if ((binding = factories[i].CreateBinding(target, targetName)) != null)
-                    return true;
-            binding = null;
-            return false;
-        }
     }
 }
 

@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Essentials' Connectivity (the served build throws off a device): the connectivity-changed
-// event that 001's screens listen to. The host is online; ChangeNetworkAccess raises the event as the device would.
+// event that 001's screens listen to. The host's network does not change, so the event is not raised.
 using System;
 
 namespace Xamarin.Essentials
@@ -14,15 +14,6 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess { get; private set; } = NetworkAccess.Internet;
         public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
-
-        // What a change of the device's network does: the new access is kept and listeners are told.
-        public static void ChangeNetworkAccess(NetworkAccess access)
-        {
-            if (access == NetworkAccess) return;
-            NetworkAccess = access;
-            ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(access));
-        }
     }
 }
