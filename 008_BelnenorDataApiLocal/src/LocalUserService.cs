@@ -107,7 +107,7 @@ namespace Belnenor.DataApi.Local
 
         public Task<ResponseDeleteUserProfile> DeleteUserProfile()
         {
-            return null;
+            return Task.FromResult(new ResponseDeleteUserProfile() { Error = (int)EGeneralError.UnknownError });
         }
     }
 }

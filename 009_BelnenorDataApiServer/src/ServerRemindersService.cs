@@ -27,7 +27,6 @@ namespace Belnenor.DataApi.Server
             requestSetReminder.ReminderDefinitionId = reminderDefinitionId;
             requestSetReminder.LessonDefinitionId = lessonDefinitionId;
 
-            // If RequestPOST returns null, the Error check below throws a NullReferenceException.
             ResponseSetReminder responseSetReminder = await serverRequest.RequestPOST<RequestSetReminder, ResponseSetReminder>(baseHost + "Reminder/SetReminder", requestSetReminder);
 
             // A nonzero Error is handed back with the response, so the caller can tell the failure.

@@ -2,7 +2,6 @@ using System;
 using Belnenor.Common;
 using Belnenor.Models;
 using System.Threading.Tasks;
-
 using Belnenor.DataApi.Services;
 
 namespace Belnenor.ServerApi

@@ -3,7 +3,6 @@ using Belnenor.Common;
 using Belnenor.Models;
 using System.Threading.Tasks;
 using Belnenor.Models.DTO;
-
 using Belnenor.DataApi.Services;
 
 namespace Belnenor.ServerApi

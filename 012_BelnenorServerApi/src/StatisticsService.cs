@@ -3,7 +3,6 @@ using Belnenor.Common;
 using Belnenor.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-
 using Belnenor.DataApi.Services;
 
 namespace Belnenor.ServerApi
