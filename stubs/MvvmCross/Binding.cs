@@ -34,7 +34,6 @@ namespace MvvmCross.Binding.Bindings.Target
     public interface IMvxTargetBinding : IDisposable
     {
         Type TargetType { get; }
-        void SetValue(object value);
     }
 
     public abstract class MvxTargetBinding : IMvxTargetBinding
@@ -44,8 +43,6 @@ namespace MvvmCross.Binding.Bindings.Target
         public object Target { get; private set; }
 
         public abstract Type TargetType { get; }
-
-        public abstract void SetValue(object value);
 
         public void Dispose()
         {
@@ -60,17 +57,10 @@ namespace MvvmCross.Binding.Bindings.Target
         }
     }
 
-    /// <summary>Target binding that hands each value on to SetValueImpl while its target is alive.</summary>
+    /// <summary>Target binding whose subclasses set each value on the target in SetValueImpl.</summary>
     public abstract class MvxConvertingTargetBinding : MvxTargetBinding
     {
         protected MvxConvertingTargetBinding(object target) : base(target) { }
-
-        public override void SetValue(object value)
-        {
-            var target = Target;
-            if (target != null)
-                SetValueImpl(target, value);
-        }
 
         protected abstract void SetValueImpl(object target, object value);
     }
