@@ -73,25 +73,14 @@ namespace FFImageLoading.Drawables
 
 namespace FFImageLoading.Views
 {
-    public class ImageViewAsync : ImageView
-    {
-        public ImageViewAsync(Android.Content.Context context) : base(context) { }
-        public ImageViewAsync(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
-    }
+    // Only the namespace is imported.
+    internal static class NamespacePlaceholder { }
 }
 
 namespace FFImageLoading.Helpers
 {
-    public interface IMiniLogger
-    {
-        void Debug(string message);
-        void Error(string errorMessage, Exception ex);
-    }
-
-    public static class Logger
-    {
-        public static IMiniLogger Current { get; set; }
-    }
+    // Only named by an alias.
+    public static class Logger { }
 }
 
 namespace FFImageLoading
