@@ -3,8 +3,10 @@ using System.Threading.Tasks;
 using Belnenor.Common;
 using Belnenor.Core;
 using Belnenor.Core.ViewModels;
+using Belnenor.Core.Repository;
 using Belnenor.Core.ViewModels.LessonsV2;
 using Belnenor.Models;
+using Belnenor.Models.DTO;
 using Xunit;
 
 namespace Belnenor.Tests
@@ -21,9 +23,8 @@ namespace Belnenor.Tests
             var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
             Assert.True(await AppHarness.Construct<MainCoursesViewModel>().OpenCourse("course-paper"));
             Assert.True(await OpenBoatFromTheMenu(presenter));
-            var lesson = presenter.Last<LessonViewModel>();
-            Assert.True(await lesson.LoadLesson());
-            Assert.True(await lesson.OfflineManagerViewModel.DownloadLesson());
+            // The lesson screen keeps the lesson it loaded online for offline use.
+            await AppHarness.Until(() => AppHarness.Resolve<ILocalRepository>().Get<LessonVersionDto>(v => v.Id == "lv-boat-1"));
             // Logs out as the profile screen does and logs in again from the offline store.
             AppHarness.Construct<UserProfileViewModel>().LogoutAndClose();
             Assert.True(await presenter.Last<LoginScreenViewModel>().InitOfflineMode());

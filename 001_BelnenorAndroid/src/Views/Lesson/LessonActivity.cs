@@ -14,7 +14,8 @@ namespace Belnenor.Android.Views.Lesson
     /// <summary>
     /// The lesson: once LoadLesson has built its view models, one pager page each for the intro,
     /// the materials, every step (the camera step included), the featured projects and the
-    /// congratulations, those that the lesson has, in that order. A failed load closes it.
+    /// congratulations, those that the lesson has, in that order. A lesson loaded online is kept for
+    /// offline use. A failed load closes it.
     /// </summary>
     [Activity(ScreenOrientation = ScreenOrientation.Landscape, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.KeyboardHidden | ConfigChanges.ScreenSize)]
     public class LessonActivity : BaseActivity<LessonViewModel>
@@ -32,7 +33,7 @@ namespace Belnenor.Android.Views.Lesson
 
             cancellationTokenSource = TaskBuilder<bool>.From(this, ViewModel.LoadLesson)
                 .SetChecker(result => result)
-                .OnSuccess(() => RunOnUiThread(InitPages))
+                .OnSuccess(() => { RunOnUiThread(InitPages); _ = ViewModel.OfflineManagerViewModel.DownloadLesson(); })
                 .OnFail(ViewModel.Close, true)
                 .OnError(ViewModel.Close, true)
                 .Build().Run();
