@@ -11,6 +11,7 @@ using Belnenor.Core.Data;
 using Belnenor.Core.Repository;
 using Belnenor.Core.ViewModels;
 using Belnenor.Core.ViewModels.LessonsV2;
+using Belnenor.Android.Extensions;
 using Belnenor.Models;
 using Belnenor.Services.Managers;
 using MvvmCross.Plugin.WebBrowser;
@@ -65,7 +66,7 @@ namespace Belnenor.Tests
             AppHarness.Start();
             var login = AppHarness.Construct<LoginScreenViewModel>();
 
-            Assert.Equal(ELoginError.EmailAlreadyExists, await login.Register("Dana", "DANA@example.com", AppHarness.Md5("x"), "US", EUserType.Adult, EClientType.Android));
+            Assert.Equal(ELoginError.EmailAlreadyExists, await login.Register("Dana", "DANA@example.com", "x".ToCrypto(), "US", EUserType.Adult, EClientType.Android));
             Assert.Equal(ELoginError.InvalidData, await login.Register("Nobody", NewEmail("nopass"), "", "US", EUserType.Adult, EClientType.Android));
             Assert.False(AppHarness.Resolve<IUserData>().IsUserLoggedIn);
         }

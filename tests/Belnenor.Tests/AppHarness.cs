@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Android.App;
@@ -33,7 +31,7 @@ namespace Belnenor.Tests
     /// </summary>
     static class AppHarness
     {
-        static readonly Lazy<WebApplication> server = new Lazy<WebApplication>(() => Program.Start(Setting("config_base_api_url_2").TrimEnd('/')));
+        static readonly Lazy<WebApplication> server = new Lazy<WebApplication>(() => Program.Start(ConfiguredServerUrl().TrimEnd('/')));
         static readonly Lazy<SetupWatcher> watcher = new Lazy<SetupWatcher>(() =>
         {
             var w = new SetupWatcher();
@@ -116,22 +114,16 @@ namespace Belnenor.Tests
             throw new TimeoutException("The app did not get there");
         }
 
-        public static string Md5(string text) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant();
-
         public static T Resolve<T>() where T : class => Mvx.IoCProvider.Resolve<T>();
 
         public static T Construct<T>() where T : class => Mvx.IoCProvider.IoCConstruct<T>();
 
-        static readonly Dictionary<string, string> settings = LoadSettings();
-
-        static string Setting(string name) => settings[name];
-
-        static Dictionary<string, string> LoadSettings()
+        static string ConfiguredServerUrl()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "001_BelnenorAndroid/Resources/values/strings.xml"))) dir = dir.Parent;
             return XDocument.Load(Path.Combine(dir.FullName, "001_BelnenorAndroid/Resources/values/strings.xml")).Root
-                .Elements("string").ToDictionary(e => (string)e.Attribute("name"), e => e.Value);
+                .Elements("string").Single(e => (string)e.Attribute("name") == "config_base_api_url_2").Value;
         }
 
         /// <summary>Once the splash screen has run the setup (before the app start), puts the recorder around its presenter.</summary>

@@ -5,6 +5,7 @@ using Belnenor.Core;
 using Belnenor.Core.ViewModels;
 using Belnenor.Core.Repository;
 using Belnenor.Core.ViewModels.LessonsV2;
+using Belnenor.Android.Extensions;
 using Belnenor.Models;
 using Belnenor.Models.DTO;
 using Xunit;
@@ -68,7 +69,7 @@ namespace Belnenor.Tests
             var presenter = await SaveBoatLessonOnlineAndLogInOffline();
             var login = presenter.Last<LoginScreenViewModel>();
             Assert.False((await login.CheckVersionUpdate(EClientType.Android)).IsForceUpdate);
-            Assert.Equal(ELoginError.UnknownError, await login.LoginWithUserCredentials("dana@example.com", AppHarness.Md5("dana1234"), "US", EClientType.Android));
+            Assert.Equal(ELoginError.UnknownError, await login.LoginWithUserCredentials("dana@example.com", "dana1234".ToCrypto(), "US", EClientType.Android));
             Assert.Null(await AppHarness.Construct<UserGroupScreenViewModel>().JoinGroup("MAKERS1"));
             Assert.False(await AppHarness.Construct<MainCoursesViewModel>().OpenCourseWithAccessCode("course-robots", "ROBOT-2024"));
 

@@ -7,6 +7,7 @@ using Belnenor.Core.Data;
 using Belnenor.Core.ViewModels;
 using Belnenor.Core.ViewModels.LessonsV2;
 using Belnenor.DataApi.Services;
+using Belnenor.Android.Extensions;
 using Belnenor.Models;
 using Belnenor.Services.General.DeepLinking;
 using Belnenor.Services.General.DeepLinking.Consumers;
@@ -85,7 +86,7 @@ namespace Belnenor.Tests
 
             profile.LogoutAndClose();
             Assert.False(AppHarness.Resolve<IUserData>().IsUserLoggedIn);
-            Assert.Equal(ELoginError.NoError, await presenter.Last<LoginScreenViewModel>().LoginWithUserCredentials(email, AppHarness.Md5("secret12"), "US", EClientType.Android));
+            Assert.Equal(ELoginError.NoError, await presenter.Last<LoginScreenViewModel>().LoginWithUserCredentials(email, "secret12".ToCrypto(), "US", EClientType.Android));
             profile = AppHarness.Construct<UserProfileViewModel>();
             profile.LoadSkills();
             var engineering = profile.Skills.Single(s => s.Id == "xp-engineering");
@@ -113,7 +114,7 @@ namespace Belnenor.Tests
 
             Assert.DoesNotContain(AppHarness.Server.Users, u => u.Email == email);
             Assert.NotEqual(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>()
-                .LoginWithUserCredentials(email, AppHarness.Md5("secret12"), "US", EClientType.Android));
+                .LoginWithUserCredentials(email, "secret12".ToCrypto(), "US", EClientType.Android));
         }
 
         [Fact]

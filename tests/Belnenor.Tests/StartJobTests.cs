@@ -1,10 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Widget;
 using Belnenor.Android;
+using Belnenor.Android.Extensions;
 using Belnenor.Android.Views.LoginScreen;
 using Belnenor.Common;
 using Belnenor.Core.Data;
@@ -56,7 +59,7 @@ namespace Belnenor.Tests
             await AppHarness.Until(() => presenter.Last<MainScreenViewModel>());
 
             var account = AppHarness.Server.Users.Single(u => u.Email == email);
-            Assert.Equal((AppHarness.Md5("ari12345"), "group-garden"), (account.HashedPassword, account.UserGroupId));
+            Assert.Equal((Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("ari12345"))).ToLowerInvariant(), "group-garden"), (account.HashedPassword, account.UserGroupId));
             Assert.Equal(account.Id, AppHarness.Resolve<IUserData>().GetUser().Id);
             // Throws unless the login screen has loaded the user's own settings.
             AppHarness.Resolve<IUserSettingsProvider>().SaveSetting(EUserSetting.FirstProjectPhoto, bool.TrueString);
@@ -102,7 +105,7 @@ namespace Belnenor.Tests
             var kept = AndroidHost.DataFolder;
             Assert.False(await AppHarness.Construct<LoginScreenViewModel>().InitOfflineMode());
             Assert.Equal(EDataMode.Online, Mode);
-            Assert.Equal(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>().LoginWithUserCredentials("dana@example.com", AppHarness.Md5("dana1234"), "US", EClientType.Android));
+            Assert.Equal(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>().LoginWithUserCredentials("dana@example.com", "dana1234".ToCrypto(), "US", EClientType.Android));
             var unreachable = ResourcesWithServer("http://127.0.0.1:1/");
 
             AppHarness.Launch(Directory.CreateTempSubdirectory("belnenor").FullName, unreachable);
