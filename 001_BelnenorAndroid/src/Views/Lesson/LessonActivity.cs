@@ -33,10 +33,17 @@ namespace Belnenor.Android.Views.Lesson
 
             cancellationTokenSource = TaskBuilder<bool>.From(this, ViewModel.LoadLesson)
                 .SetChecker(result => result)
-                .OnSuccess(() => { RunOnUiThread(InitPages); _ = ViewModel.OfflineManagerViewModel.DownloadLesson(); })
+                .OnSuccess(() => { RunOnUiThread(InitPages); KeepForOffline(); })
                 .OnFail(ViewModel.Close, true)
                 .OnError(ViewModel.Close, true)
                 .Build().Run();
+        }
+
+        // Fetches the lesson's content only when the stored copy is missing or older.
+        private void KeepForOffline()
+        {
+            if (ViewModel.LessonIntroViewModel?.DownloadStatus != ELessonDownloadStatus.Downloaded)
+                _ = ViewModel.OfflineManagerViewModel.DownloadLesson();
         }
 
         private void InitPages()
