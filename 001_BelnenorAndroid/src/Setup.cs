@@ -98,6 +98,9 @@ namespace Belnenor.Android
             // have theme values.
             var themesManager = Mvx.IoCProvider.Resolve<IThemesManager>();
             themesManager.LoadDefaultTheme();
+            // The language chosen in the profile is applied over the default theme, before the
+            // first screen's texts.
+            IoCWrapper.Resolve<ILanguageManager>().ChangeLanguage(IoCWrapper.Resolve<IUserSettingsProvider>().GetGlobalSetting(EGlobalSetting.Language));
 
             StartAppServices();
             

@@ -1,23 +1,27 @@
 // Stands in for Xamarin.Essentials (its served build throws off a device): the members Belnenor calls.
-// SecureStorage keeps values in memory; DeviceInfo reports an Android phone.
+// SecureStorage keeps values in memory, one set per app data folder (AndroidHost.DataFolder), as Android keeps them
+// with the app's data; DeviceInfo reports an Android phone.
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
+using Android.App;
 
 namespace Xamarin.Essentials
 {
     public static class SecureStorage
     {
-        static readonly ConcurrentDictionary<string, string> values = new ConcurrentDictionary<string, string>();
+        static readonly ConcurrentDictionary<string, ConcurrentDictionary<string, string>> perDataFolder = new ConcurrentDictionary<string, ConcurrentDictionary<string, string>>();
 
-        public static Task<string> GetAsync(string key) => Task.FromResult(values.TryGetValue(key, out var value) ? value : null);
+        static ConcurrentDictionary<string, string> Values => perDataFolder.GetOrAdd(AndroidHost.DataFolder, _ => new ConcurrentDictionary<string, string>());
+
+        public static Task<string> GetAsync(string key) => Task.FromResult(Values.TryGetValue(key, out var value) ? value : null);
 
         public static Task SetAsync(string key, string value)
         {
-            values[key] = value;
+            Values[key] = value;
             return Task.CompletedTask;
         }
 
-        public static bool Remove(string key) => values.TryRemove(key, out _);
+        public static bool Remove(string key) => Values.TryRemove(key, out _);
     }
 
     public enum DevicePlatform { Unknown, Android, iOS }

@@ -19,8 +19,8 @@ namespace Belnenor.Android.Views.LoginScreen
     /// <summary>
     /// The first screen. Offline (as Setup decided) the user of the offline store logs in at once;
     /// online a multi-group app first asks for the group, then after the version check the sign-up
-    /// dialog offers sign up, sign in for members and the under-13 login. A login loads the user's
-    /// settings and opens the main screen.
+    /// dialog offers sign up, sign in for members and the under-13 login, unless the credentials
+    /// saved by an earlier login sign in. A login loads the user's settings and opens the main screen.
     /// </summary>
     [Activity(ScreenOrientation = ScreenOrientation.Landscape, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.KeyboardHidden | ConfigChanges.ScreenSize)]
     public class LoginScreenActivity : BaseActivity<LoginScreenViewModel>
@@ -61,16 +61,31 @@ namespace Belnenor.Android.Views.LoginScreen
                         this.ShowErrorAlert(version.GeneralMessage, () => StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(version.AppStoreUrl))));
                     return !version.IsForceUpdate;
                 })
-                .OnSuccess(ShowSignUp)
+                .OnSuccess(LoginSavedOrShowSignUp)
                 .OnError(ShowSignUp)
                 .Build()
                 .Run();
         }
 
+        /// <summary>
+        /// The child's credentials sign in while the child is signed in, else the saved e-mail
+        /// ones. Without them, or when that sign-in fails, the sign-up dialog shows.
+        /// </summary>
+        private void LoginSavedOrShowSignUp()
+        {
+            var child = UserSettingsProvider.IsChildAutoLoggedIn();
+            var user = child ? UserSettingsProvider.GetChildCredentialsUser() : UserSettingsProvider.GetCredentialsEmail();
+            var password = child ? UserSettingsProvider.GetChildCredentialsPassword() : UserSettingsProvider.GetCredentialsPassword();
+            if (string.IsNullOrEmpty(user))
+                ShowSignUp();
+            else
+                Login(() => ViewModel.LoginWithUserCredentials(user, password, CountryCode, EClientType.Android), error => error == ELoginError.NoError, ShowSignUp);
+        }
+
         private void ShowSignUp()
         {
             var signUp = new SignUpScreenFragment { ViewModel = (SignUpScreenViewModel)GetViewModel(typeof(SignUpScreenViewModel)) };
-            signUp.SignUpEvent += (sender, args) => Login(() => ViewModel.Register(args.FullName, args.Email, args.Password, CountryCode, EUserType.Adult, EClientType.Android));
+            signUp.SignUpEvent += (sender, args) => Login(async () => SaveCredentials(args, await ViewModel.Register(args.FullName, args.Email, args.Password, CountryCode, EUserType.Adult, EClientType.Android)));
             signUp.AlreadyMemberEvent += (sender, args) => ShowSignIn();
             signUp.Under13Event += (sender, args) => LoginChild();
             signUp.Show(SupportFragmentManager, nameof(SignUpScreenFragment));
@@ -79,8 +94,16 @@ namespace Belnenor.Android.Views.LoginScreen
         private void ShowSignIn()
         {
             var signIn = new SignInScreenFragment { ViewModel = (SignInScreenViewModel)GetViewModel(typeof(SignInScreenViewModel)) };
-            signIn.SignInEvent += (sender, args) => Login(() => ViewModel.LoginWithUserCredentials(args.Email, args.Password, CountryCode, EClientType.Android));
+            signIn.SignInEvent += (sender, args) => Login(async () => SaveCredentials(args, await ViewModel.LoginWithUserCredentials(args.Email, args.Password, CountryCode, EClientType.Android)));
             signIn.Show(SupportFragmentManager, nameof(SignInScreenFragment));
+        }
+
+        // An e-mail sign-up or login that succeeds is kept (the password as its hash) for the next start.
+        private ELoginError SaveCredentials(SignUpEventArgs args, ELoginError error)
+        {
+            if (error == ELoginError.NoError)
+                UserSettingsProvider.SaveCredentials(args.Email, args.Password);
+            return error;
         }
 
         /// <summary>
@@ -113,12 +136,13 @@ namespace Belnenor.Android.Views.LoginScreen
 
         private void Login<T>(Func<Task<T>> login, Predicate<T> succeeded, Action failed)
         {
+            Action stop = () => { loadingDialog.Stop(); failed?.Invoke(); };
             loadingDialog.Start();
             TaskBuilder<T>.From(this, login)
                 .SetChecker(succeeded)
                 .OnSuccess(OnLoggedIn)
-                .OnFail(() => { loadingDialog.Stop(); failed?.Invoke(); }, true)
-                .OnError(loadingDialog.Stop, true)
+                .OnFail(stop, true)
+                .OnError(stop, true)
                 .Build()
                 .Run();
         }
