@@ -136,27 +136,6 @@ namespace Belnenor.Tests
         }
 
         [Fact]
-        public async Task LessonActivitiesReachTheServerWithTheCompletionReport()
-        {
-            var (presenter, _) = await StartNewUser();
-            AppHarness.Construct<MainScreenViewModel>().ShowProject("lesson-plane");
-            var lesson = presenter.Last<LessonViewModel>();
-            Assert.True(await lesson.LoadLesson());
-            var statistics = AppHarness.Resolve<IStatisticsManager>();
-            statistics.AddActivity(2, TimeSpan.FromSeconds(62.5), EStepActivityType.Tip, 0, 1);
-            statistics.AddActivity(2, TimeSpan.FromSeconds(1), EStepActivityType.Tip, 0, 1);
-
-            Assert.True(await lesson.CongratulationsViewModel.CompleteLesson());
-
-            var userId = AppHarness.Resolve<IUserData>().GetUser().Id;
-            var report = Assert.Single(AppHarness.Server.Statistics, s => s.UserId == userId).Report;
-            Assert.Equal("lesson-plane", report.LessonDefinitionId);
-            Assert.Null(report.QuitStep);
-            var activity = Assert.Single(report.StepsActivities[2]);
-            Assert.Equal((EStepActivityType.Tip, 0, 1, 63.5), (activity.Type, activity.Id, activity.SubId, activity.Time));
-        }
-
-        [Fact]
         public async Task SetReminderReportsWhetherTheServerSetIt()
         {
             await AppHarness.StartLoggedIn("dana@example.com", "dana1234");

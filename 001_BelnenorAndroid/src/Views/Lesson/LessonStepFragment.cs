@@ -4,6 +4,7 @@ using Android.Views;
 using Belnenor.Android.General;
 using Belnenor.Android.Widgets;
 using Belnenor.Android.Widgets.Lesson;
+using Belnenor.Android.Widgets.ViewPagerActiveFragment;
 using Belnenor.Core.ViewModels.LessonsV2;
 using Belnenor.Models;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
@@ -14,10 +15,13 @@ namespace Belnenor.Android.Views.Lesson
     /// One step page of the lesson pager: the step's text over its image (a video step shows its
     /// thumbnail), a button per tip at the tip's place, and the step's materials, when it lists
     /// any, in the materials list fragment. A link tip opens in the browser; any other tip opens
-    /// its pages in the tip popup, which records the time spent on them.
+    /// its pages in the tip popup, which records the time spent on them. A video step plays its
+    /// video over the thumbnail while the page is shown.
     /// </summary>
-    public class LessonStepFragment : BaseFragment<LessonStepViewModel>
+    public class LessonStepFragment : BaseFragment<LessonStepViewModel>, IViewPagerSelectedFragment, IViewPagerUnselectedFragment
     {
+        private TextureVideoPlayer videoPlayer;
+
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
@@ -47,6 +51,36 @@ namespace Belnenor.Android.Views.Lesson
                 ChildFragmentManager.BeginTransaction().Add(Resource.Id.stepMaterials, materialsFragment).CommitNow();
                 materialsFragment.ViewModel = ViewModel.MaterialsViewModel;
             }
+        }
+
+        /// <summary>
+        /// The player is made when the page is first shown, once the page has its size: it covers
+        /// the step's picture, which is laid out on the reference size of the CoordinateLayout.
+        /// </summary>
+        public void OnSelected()
+        {
+            if (ViewModel.ResourceType != EResourceType.Video || View == null)
+                return;
+            if (videoPlayer == null)
+            {
+                var videoLayout = View.FindViewById<CoordinateLayout>(Resource.Id.stepVideo);
+                videoPlayer = new TextureVideoPlayer();
+                videoPlayer.Init(ViewModel.Url, 0, 0, videoLayout.SystemWidth, videoLayout.SystemHeight, videoLayout.ScaleRatio);
+                ChildFragmentManager.BeginTransaction().Add(Resource.Id.stepVideo, videoPlayer).CommitNow();
+            }
+            videoPlayer.Resume();
+        }
+
+        public void OnUnselected()
+        {
+            videoPlayer?.Pause();
+        }
+
+        public override void OnDestroyView()
+        {
+            base.OnDestroyView();
+            videoPlayer?.ManualDispose();
+            videoPlayer = null;
         }
 
         private void OpenTip(PositionTip tip, int tipIndex)
