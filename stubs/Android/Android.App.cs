@@ -1,5 +1,6 @@
-// Stands in for Mono.Android's Android.App: Activity (lifecycle run by AndroidHost.StartActivity), Application,
-// [Activity], Dialog and AlertDialog (they keep what is set; shown, they draw nothing).
+// Stands in for Mono.Android's Android.App: Activity (lifecycle run by AndroidHost.StartActivity and Finish),
+// Application, [Activity], Dialog and AlertDialog (they keep what is set; shown, they draw nothing, AndroidHost.Shown
+// keeps them, and an AlertDialog's buttons are pressed through GetButton(which).PerformClick(), as on Android).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,6 +50,7 @@ namespace Android.App
         public int ContentLayoutId { get; private set; }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnRestart() { }
         protected virtual void OnStart() { }
         protected virtual void OnResume() { }
         protected virtual void OnPostResume() { }
@@ -62,16 +64,46 @@ namespace Android.App
         public virtual void OnLowMemory() { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
 
-        // Runs the creation lifecycle as Android does when the activity starts: OnCreate, OnStart, OnResume.
+        // Runs the creation lifecycle as Android does when the activity starts: OnCreate, OnStart, OnResume (only
+        // OnCreate when it finishes there).
         public void PerformStart(Bundle savedInstanceState = null)
         {
             OnCreate(savedInstanceState); LifecycleState = "Created";
             Application.DispatchActivityCreated(this, savedInstanceState);
+            if (IsFinishing) return;
             OnStart(); LifecycleState = "Started";
             OnResume(); OnPostResume(); LifecycleState = "Resumed";
         }
 
         public void PerformNewIntent(Intent intent) => OnNewIntent(intent);
+
+        internal void PerformPause()
+        {
+            if (LifecycleState != "Resumed") return;
+            OnPause(); LifecycleState = "Paused";
+        }
+
+        internal void PerformStop()
+        {
+            if (LifecycleState != "Paused" && LifecycleState != "Started") return;
+            OnStop(); LifecycleState = "Stopped";
+        }
+
+        // Brings it back to the front: OnRestart and OnStart when it was stopped, then OnResume.
+        internal void PerformResume()
+        {
+            if (LifecycleState == "Stopped") { OnRestart(); OnStart(); LifecycleState = "Started"; }
+            if (LifecycleState != "Started" && LifecycleState != "Paused") return;
+            OnResume(); OnPostResume(); LifecycleState = "Resumed";
+        }
+
+        internal void PerformDestroy()
+        {
+            PerformPause();
+            PerformStop();
+            if (LifecycleState == "Destroyed") return;
+            OnDestroy(); LifecycleState = "Destroyed";
+        }
 
         public virtual void SetContentView(int layoutResID)
         {
@@ -88,11 +120,16 @@ namespace Android.App
         public View FindViewById(int id) => ContentRoot.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => ContentRoot.FindViewById<T>(id);
 
-        public void RunOnUiThread(Action action) => action();
-        public void RunOnUiThread(Java.Lang.IRunnable action) => action.Run();
+        // At once on the main thread, else once it is free (the caller waits).
+        public void RunOnUiThread(Action action) => Looper.MainLooper.Run(action);
+        public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
+        // Marks it finishing; after the main-thread work now running the host pauses, stops and destroys it, and the
+        // activity below comes back when this one was in front.
         public virtual void Finish()
         {
+            if (IsFinishing) return;
             IsFinishing = true;
+            AndroidHost.Finished(this);
         }
         public void FinishAffinity() => AndroidHost.FinishAll();
         public void SetResult(Result resultCode) { }
@@ -167,6 +204,7 @@ namespace Android.App
         public virtual void Show()
         {
             IsShowing = true;
+            AndroidHost.Showing(this);
         }
         public virtual void Hide() => IsShowing = false;
         public virtual void Dismiss()
@@ -181,8 +219,7 @@ namespace Android.App
 
     public class AlertDialog : Dialog
     {
-        private readonly Dictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)> buttons =
-            new Dictionary<int, (string, EventHandler<DialogClickEventArgs>)>();
+        private readonly Dictionary<int, Button> buttons = new Dictionary<int, Button>();
 
         protected AlertDialog(Context context) : base(context) { }
 
@@ -191,7 +228,14 @@ namespace Android.App
 
         public void SetMessage(string message) => Message = message;
         public void SetView(View view) => View = view;
-        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = (text, handler);
+        // Pressed, the button runs the handler with its DialogButtonType and dismisses the dialog.
+        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler)
+        {
+            var button = new Button(Context) { Text = text };
+            button.Click += (sender, e) => { handler?.Invoke(this, new DialogClickEventArgs(whichButton)); Dismiss(); };
+            buttons[whichButton] = button;
+        }
+        public Button GetButton(int whichButton) => buttons.TryGetValue(whichButton, out var button) ? button : null;
 
         public class Builder : Java.Lang.Object
         {

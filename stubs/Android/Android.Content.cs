@@ -1,6 +1,7 @@
 // Stands in for Mono.Android's Android.Content (Context, Intent, dialogs' listener types), Android.Content.PM,
 // Android.Content.Res (Resources, TypedArray, AssetManager) and Android.Manifest. Resources reads the app's
-// Resources/values/*.xml by the name each id has in the app's Resource class (see ResourceTable).
+// Resources/values/*.xml by the name each id has in the app's Resource class (see ResourceTable). StartActivity posts
+// the start to the main looper (AndroidHost.StartActivity runs it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,7 +49,8 @@ namespace Android.Content
         public virtual Java.IO.File FilesDir => AndroidHost.Directory("files", null);
         public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => Theme.ObtainStyledAttributes(set, attrs, 0, 0);
         public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => Theme.ObtainStyledAttributes(set, attrs, defStyleAttr, defStyleRes);
-        public virtual void StartActivity(Intent intent) => AndroidHost.StartActivity(this, intent);
+        // Posted, as on Android: the activity starts after the main-thread work now running.
+        public virtual void StartActivity(Intent intent) => Looper.MainLooper.Post(() => AndroidHost.StartActivity(this, intent));
         public virtual void StartActivity(Type activityType) => StartActivity(new Intent(this, activityType));
     }
 

@@ -1,8 +1,11 @@
-// Stands in for Mono.Android's Android.Hardware (legacy Camera) and Android.Hardware.Camera2. The host has no camera:
-// Camera.NumberOfCameras is 0 and CameraManager.GetCameraIdList() is empty; opening or querying a camera fails as it
-// does on a device without one.
+// Stands in for Mono.Android's Android.Hardware (legacy Camera) and Android.Hardware.Camera2. Camera2 lists the host's
+// one camera, "0", facing back: its characteristics give its facing and output sizes, it opens, a session configures
+// and is ready, and a capture delivers to the ImageReaders it targets what the camera sees (AndroidHost.CameraPicture).
+// Callbacks come through the handler given, the main looper's when none. The legacy Camera API (used below Lollipop)
+// finds no camera.
 using System;
 using System.Collections.Generic;
+using Android.App;
 using Android.Graphics;
 using Android.OS;
 using Android.Views;
@@ -78,10 +81,72 @@ namespace Android.Hardware.Camera2
 
     public sealed class CameraManager : Java.Lang.Object
     {
-        // The host has no camera.
-        public string[] GetCameraIdList() => new string[0];
-        public CameraCharacteristics GetCameraCharacteristics(string cameraId) => throw new Java.Lang.IllegalArgumentException($"No camera with id {cameraId}");
-        public void OpenCamera(string cameraId, CameraDevice.StateCallback callback, Handler handler) => throw new Java.Lang.IllegalArgumentException($"No camera with id {cameraId}");
+        private const string BackCamera = "0";
+
+        public string[] GetCameraIdList() => new[] { BackCamera };
+
+        public CameraCharacteristics GetCameraCharacteristics(string cameraId) => cameraId == BackCamera
+            ? new CameraCharacteristics(LensFacing.Back, new[] { new Android.Util.Size(1920, 1080), new Android.Util.Size(1280, 720), new Android.Util.Size(640, 480) })
+            : throw new Java.Lang.IllegalArgumentException($"No camera with id {cameraId}");
+
+        public void OpenCamera(string cameraId, CameraDevice.StateCallback callback, Handler handler)
+        {
+            GetCameraCharacteristics(cameraId);
+            var device = new HostCameraDevice(cameraId, callback, handler);
+            Callbacks.On(handler, () => callback.OnOpened(device));
+        }
+
+        private sealed class HostCameraDevice : CameraDevice
+        {
+            private readonly StateCallback callback;
+            private readonly Handler handler;
+            private HostCaptureSession session;
+
+            public HostCameraDevice(string id, StateCallback callback, Handler handler) { Id = id; this.callback = callback; this.handler = handler; }
+            public override string Id { get; }
+            public override CaptureRequest.Builder CreateCaptureRequest(CameraTemplate templateType) => new CaptureRequest.Builder();
+
+            // A new session closes the one before.
+            public override void CreateCaptureSession(IList<Surface> outputs, CameraCaptureSession.StateCallback callback, Handler handler)
+            {
+                session?.Close();
+                var created = session = new HostCaptureSession();
+                Callbacks.On(handler, () => { callback.OnConfigured(created); callback.OnReady(created); });
+            }
+
+            public override void Close()
+            {
+                session?.Close();
+                session = null;
+                Callbacks.On(handler, () => callback.OnClosed(this));
+            }
+        }
+
+        private sealed class HostCaptureSession : CameraCaptureSession
+        {
+            private int sequence;
+            private bool closed;
+
+            // Frames of a repeating request go to its surfaces, which show nothing here.
+            public override int SetRepeatingRequest(CaptureRequest request, CaptureCallback listener, Handler handler) => Check();
+
+            public override int Capture(CaptureRequest request, CaptureCallback listener, Handler handler)
+            {
+                var id = Check();
+                foreach (var target in request.Targets) target.Reader?.Deliver(AndroidHost.CameraPicture);
+                if (listener != null) Callbacks.On(handler, () => listener.OnCaptureCompleted(this, request, new TotalCaptureResult()));
+                return id;
+            }
+
+            public override void Close() => closed = true;
+
+            private int Check() => closed ? throw new Java.Lang.IllegalStateException("Session has been closed") : ++sequence;
+        }
+    }
+
+    internal static class Callbacks
+    {
+        public static void On(Handler handler, Action callback) => (handler ?? new Handler(Looper.MainLooper)).Post(callback);
     }
 
     public sealed class CameraCharacteristics : Java.Lang.Object
@@ -93,6 +158,13 @@ namespace Android.Hardware.Camera2
         }
 
         private readonly Dictionary<Key, Java.Lang.Object> values = new Dictionary<Key, Java.Lang.Object>();
+
+        internal CameraCharacteristics(LensFacing facing, Android.Util.Size[] outputSizes)
+        {
+            values[LensFacing] = new Java.Lang.Integer((int)facing);
+            values[ScalerStreamConfigurationMap] = new Params.StreamConfigurationMap(outputSizes);
+        }
+
         public static Key ScalerStreamConfigurationMap { get; } = new Key("android.scaler.streamConfigurationMap");
         public static Key LensFacing { get; } = new Key("android.lens.facing");
         public Java.Lang.Object Get(Key key) => values.TryGetValue(key, out var v) ? v : null;
@@ -149,8 +221,11 @@ namespace Android.Hardware.Camera2
             private readonly Dictionary<Key, Java.Lang.Object> values = new Dictionary<Key, Java.Lang.Object>();
             public void AddTarget(Surface outputTarget) => targets.Add(outputTarget);
             public void Set(Key key, Java.Lang.Object value) => values[key] = value;
-            public CaptureRequest Build() => new CaptureRequest();
+            public CaptureRequest Build() => new CaptureRequest(targets.ToArray());
         }
+
+        private CaptureRequest(Surface[] targets) { Targets = targets; }
+        internal IReadOnlyList<Surface> Targets { get; }
 
         public static Key ControlMode { get; } = new Key("android.control.mode");
     }
@@ -163,7 +238,10 @@ namespace Android.Hardware.Camera2.Params
 {
     public sealed class StreamConfigurationMap : Java.Lang.Object
     {
-        public Android.Util.Size[] GetOutputSizes(Java.Lang.Class klass) => new Android.Util.Size[0];
-        public Android.Util.Size[] GetOutputSizes(int format) => new Android.Util.Size[0];
+        private readonly Android.Util.Size[] sizes;
+        internal StreamConfigurationMap(Android.Util.Size[] sizes) { this.sizes = sizes; }
+        // The same sizes for every output class and format.
+        public Android.Util.Size[] GetOutputSizes(Java.Lang.Class klass) => (Android.Util.Size[])sizes.Clone();
+        public Android.Util.Size[] GetOutputSizes(int format) => (Android.Util.Size[])sizes.Clone();
     }
 }

@@ -1,8 +1,14 @@
 // Stands in for Mono.Android's Android.Media (recorder, player, thumbnails, image reader) and the surfaces and
-// gesture detectors of Android.Views. Nothing records or plays: members keep what is set and move through their
-// states; a prepared player reports OnPrepared.
+// gesture detectors of Android.Views. Members keep what is set and move through their states; a prepared player
+// reports OnPrepared and plays nothing. A recording writes what the camera films (AndroidHost.CameraVideo) to the
+// output file when it stops (or is released), and MediaMetadataRetriever answers the width and height that file was
+// recorded with. A video thumbnail is a blank bitmap of the size asked. An ImageReader hands on the images a camera
+// capture delivers to its surface. A TextureView added to a parent gets its surface on the next frame (after the
+// main-thread work now running), sized to the display as nothing is laid out.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
@@ -30,6 +36,10 @@ namespace Android.Media
 
     public class MediaRecorder : Java.Lang.Object
     {
+        // The width and height each file was recorded with, by full path.
+        internal static readonly ConcurrentDictionary<string, (int Width, int Height)> Recorded = new ConcurrentDictionary<string, (int, int)>();
+        private int width, height;
+
         public Surface Surface { get; } = new Surface((SurfaceTexture)null);
         public string OutputFile { get; private set; }
         public bool IsRecording { get; private set; }
@@ -39,7 +49,7 @@ namespace Android.Media
         public void SetOutputFormat(OutputFormat format) { }
         public void SetOutputFile(string path) => OutputFile = path;
         public void SetPreviewDisplay(Surface sv) { }
-        public void SetVideoSize(int width, int height) { }
+        public void SetVideoSize(int width, int height) { this.width = width; this.height = height; }
         public void SetVideoEncoder(VideoEncoder encoder) { }
         public void SetAudioEncoder(AudioEncoder encoder) { }
         public void SetVideoEncodingBitRate(int bitRate) { }
@@ -48,8 +58,14 @@ namespace Android.Media
         public void SetProfile(CamcorderProfile profile) { }
         public void Prepare() { }
         public void Start() => IsRecording = true;
-        public void Stop() => IsRecording = false;
-        public void Reset() { IsRecording = false; OutputFile = null; }
+        public void Stop()
+        {
+            if (!IsRecording) throw new Java.Lang.IllegalStateException("Not recording");
+            IsRecording = false;
+            File.WriteAllBytes(OutputFile, AndroidHost.CameraVideo);
+            Recorded[System.IO.Path.GetFullPath(OutputFile)] = (width, height);
+        }
+        public void Reset() { if (IsRecording) Stop(); OutputFile = null; }
         public void Release() => Reset();
     }
 
@@ -82,8 +98,11 @@ namespace Android.Media
     {
         public string DataSource { get; private set; }
         public void SetDataSource(string path) => DataSource = path;
-        // Nothing is decoded: no metadata is known.
-        public string ExtractMetadata(MetadataKey keyCode) => null;
+        // The width and height of a file MediaRecorder wrote; nothing else is known.
+        public string ExtractMetadata(MetadataKey keyCode) =>
+            DataSource != null && MediaRecorder.Recorded.TryGetValue(System.IO.Path.GetFullPath(DataSource), out var size)
+                ? keyCode switch { MetadataKey.VideoWidth => size.Width.ToString(), MetadataKey.VideoHeight => size.Height.ToString(), _ => null }
+                : null;
         public void Release() { }
     }
 
@@ -91,7 +110,8 @@ namespace Android.Media
     {
         // Nothing is decoded: no thumbnail, as for a file the platform cannot read.
         public static Bitmap CreateVideoThumbnail(string filePath, ThumbnailKind kind) => null;
-        public static Bitmap CreateVideoThumbnail(Java.IO.File file, Size size, CancellationSignal signal) => null;
+        public static Bitmap CreateVideoThumbnail(Java.IO.File file, Size size, CancellationSignal signal) =>
+            File.Exists(file.AbsolutePath) ? Bitmap.CreateBitmap(size.Width, size.Height, Bitmap.Config.Argb8888) : throw new Java.IO.IOException("No such file");
     }
 
     public class Image : Java.Lang.Object
@@ -118,14 +138,20 @@ namespace Android.Media
         public interface IOnImageAvailableListener : Java.Lang.IJavaObject { void OnImageAvailable(ImageReader reader); }
 
         private IOnImageAvailableListener listener;
+        private Handler handler;
         private Image latest;
-        private ImageReader(int width, int height) { Width = width; Height = height; }
+        private ImageReader(int width, int height) { Width = width; Height = height; Surface = new Surface(this); }
         public int Width { get; }
         public int Height { get; }
-        public Surface Surface { get; } = new Surface((SurfaceTexture)null);
+        public Surface Surface { get; }
         public static ImageReader NewInstance(int width, int height, ImageFormatType format, int maxImages) => new ImageReader(width, height);
-        public void SetOnImageAvailableListener(IOnImageAvailableListener listener, Handler handler) => this.listener = listener;
+        public void SetOnImageAvailableListener(IOnImageAvailableListener listener, Handler handler) { this.listener = listener; this.handler = handler; }
         public Image AcquireLatestImage() { var image = latest; latest = null; return image; }
+        internal void Deliver(byte[] data)
+        {
+            latest = new Image(data);
+            (handler ?? new Handler(Looper.MainLooper)).Post(() => listener?.OnImageAvailable(this));
+        }
         public void Close() { }
     }
 }
@@ -135,7 +161,10 @@ namespace Android.Views
     public class Surface : Java.Lang.Object
     {
         public Surface(SurfaceTexture surfaceTexture) { SurfaceTexture = surfaceTexture; }
+        internal Surface(Android.Media.ImageReader reader) { Reader = reader; }
         public SurfaceTexture SurfaceTexture { get; }
+        // The reader whose surface it is.
+        internal Android.Media.ImageReader Reader { get; }
         public void Release() => Dispose();
     }
 
@@ -190,14 +219,20 @@ namespace Android.Views
         protected TextureView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public ISurfaceTextureListener SurfaceTextureListener { get; set; }
-        // No window, so no surface texture is ever available.
-        public SurfaceTexture SurfaceTexture => null;
-        public bool IsAvailable => false;
+        public SurfaceTexture SurfaceTexture { get; private set; }
+        public bool IsAvailable => SurfaceTexture != null;
         public bool IsOpaque { get; private set; } = true;
         public Matrix Transform { get; private set; } = new Matrix();
         public void SetOpaque(bool opaque) => IsOpaque = opaque;
         public void SetTransform(Matrix transform) => Transform = transform;
         public Bitmap Bitmap => null;
+
+        internal override void Attached() => Looper.MainLooper.Post(() =>
+        {
+            if (IsAvailable || Parent == null) return;
+            SurfaceTexture = new SurfaceTexture(0);
+            SurfaceTextureListener?.OnSurfaceTextureAvailable(SurfaceTexture, AndroidHost.DisplayMetrics.WidthPixels, AndroidHost.DisplayMetrics.HeightPixels);
+        });
     }
 
     public class ScaleGestureDetector : Java.Lang.Object

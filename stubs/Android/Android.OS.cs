@@ -1,6 +1,7 @@
 // Stands in for Mono.Android's Android.OS (Bundle, Build, Handler/Looper threads), Android.Net.Uri,
-// Android.Provider (namespace only) and Android.Util (metrics, sizes, Log). Bundles keep what is put; handlers
-// run posted work at once.
+// Android.Provider (namespace only) and Android.Util (metrics, sizes, Log). Bundles keep what is put. The main looper
+// runs main-thread work one piece at a time and what is posted during it afterwards (see Looper); handlers of other
+// loopers run posted work at once.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -48,9 +49,68 @@ namespace Android.OS
         }
     }
 
+    // The main looper has no thread of its own here: main-thread work is what the host runs as such (an activity's
+    // lifecycle, a user's tap or swipe, posted work), one piece at a time on the thread that asks, which waits while
+    // another runs one. Inside it SynchronizationContext.Current is the main thread's, so an await there comes back as
+    // main-thread work, as on Android. Work posted during main-thread work runs after it, in order; posted from
+    // another thread it runs at once as main-thread work. Other loopers (HandlerThread) run posted work at once.
     public sealed class Looper : Java.Lang.Object
     {
-        public static Looper MainLooper { get; } = new Looper();
+        private readonly object running = new object();
+        private readonly Queue<Action> posted = new Queue<Action>();
+        private readonly SynchronizationContext context;
+
+        internal Looper() { }
+        private Looper(bool main) { if (main) context = new MainThreadContext(this); }
+
+        public static Looper MainLooper { get; } = new Looper(true);
+
+        // Runs the work as main-thread work: at once inside main-thread work, else once the main thread is free,
+        // then what it posted.
+        internal void Run(Action work)
+        {
+            if (context == null || Monitor.IsEntered(running)) { work(); return; }
+            Monitor.Enter(running);
+            var outer = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                work();
+                while (posted.Count > 0) posted.Dequeue()();
+            }
+            catch
+            {
+                // A crash drops what was posted.
+                posted.Clear();
+                throw;
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(outer);
+                Monitor.Exit(running);
+            }
+        }
+
+        internal void Post(Action work)
+        {
+            if (context != null && Monitor.IsEntered(running)) posted.Enqueue(work);
+            else Run(work);
+        }
+
+        private sealed class MainThreadContext : SynchronizationContext
+        {
+            private readonly Looper looper;
+            public MainThreadContext(Looper looper) { this.looper = looper; }
+            // An await's continuation. Off the main thread nothing above it could take its exception: it is logged.
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                if (Monitor.IsEntered(looper.running)) { looper.Post(() => d(state)); return; }
+                try { looper.Run(() => d(state)); }
+                catch (Exception e) { Android.Util.Log.Error("AndroidRuntime", e.ToString()); }
+            }
+            public override void Send(SendOrPostCallback d, object state) => looper.Run(() => d(state));
+            public override SynchronizationContext CreateCopy() => this;
+        }
     }
 
     public class Handler : Java.Lang.Object
@@ -59,8 +119,8 @@ namespace Android.OS
         public Handler(Looper looper) { Looper = looper; }
         public Handler(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
         public Looper Looper { get; }
-        public bool Post(Action action) { action(); return true; }
-        public bool Post(Java.Lang.IRunnable runnable) { runnable.Run(); return true; }
+        public bool Post(Action action) { (Looper ?? Looper.MainLooper).Post(action); return true; }
+        public bool Post(Java.Lang.IRunnable runnable) => Post(runnable.Run);
         public bool PostDelayed(Action action, long delayMillis) { action(); return true; }
     }
 

@@ -1,6 +1,7 @@
 // Stands in for Mono.Android's Android.Views (View, ViewGroup, LayoutInflater, touch, window, menus) and
 // Android.Views.InputMethods. Nothing is drawn and layouts are not inflated: views keep what is set, measure and
-// layout run the view's own overrides, FindViewById gives one view per id (AndroidHost.CreateView).
+// layout run the view's own overrides, FindViewById gives one view per id (AndroidHost.CreateView). A tap
+// (PerformClick) is main-thread work (see Android.OS.Looper); Post posts to the main looper.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -142,11 +143,15 @@ namespace Android.Views
 
         public void SetOnClickListener(IOnClickListener listener) { clickListener = listener; Clickable = true; }
         public void SetOnTouchListener(IOnTouchListener listener) => touchListener = listener;
+        // A tap, as main-thread work.
         public virtual bool PerformClick()
         {
             if (clickListener == null && Click == null) return false;
-            clickListener?.OnClick(this);
-            Click?.Invoke(this, EventArgs.Empty);
+            Looper.MainLooper.Run(() =>
+            {
+                clickListener?.OnClick(this);
+                Click?.Invoke(this, EventArgs.Empty);
+            });
             return true;
         }
 
@@ -185,7 +190,7 @@ namespace Android.Views
         public virtual void Invalidate() { }
         public virtual void RequestLayout() { }
         public bool RequestFocus() => true;
-        public bool Post(Action action) { action(); return true; }
+        public bool Post(Action action) { Looper.MainLooper.Post(action); return true; }
         public bool PostDelayed(Action action, long delayMillis) { action(); return true; }
 
         public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
@@ -219,6 +224,8 @@ namespace Android.Views
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
         protected virtual void OnDraw(Canvas canvas) { }
         protected virtual void OnAttachedToWindow() { }
+        // Added to a parent.
+        internal virtual void Attached() { }
         protected virtual void OnDetachedFromWindow() { }
 
         public void SetBackgroundResource(int resid) => Background = new ColorDrawable(Color.Transparent) { ResourceId = resid };
@@ -281,6 +288,7 @@ namespace Android.Views
             if (index < 0 || index > children.Count) children.Add(child); else children.Insert(index, child);
             child.Parent = this;
             OnViewAdded(child);
+            child.Attached();
         }
         public virtual void RemoveView(View view)
         {
@@ -443,6 +451,7 @@ namespace Android.Views
     public class Menu : Java.Lang.Object, ISubMenu
     {
         private readonly List<IMenuItem> items = new List<IMenuItem>();
+        internal IEnumerable<IMenuItem> Items => items;
         public int Size() => items.Count;
         public IMenuItem GetItem(int index) => items[index];
         public IMenuItem Add(string title) => Add(0, title);
@@ -455,6 +464,7 @@ namespace Android.Views
         public MenuItem(int id, string title) { ItemId = id; TitleFormatted = title; }
         public int ItemId { get; }
         public ISubMenu SubMenu => subMenu ??= new Menu();
+        internal bool HasSubMenu => subMenu != null;
         public bool IsVisible { get; private set; } = true;
         public string TitleFormatted { get; private set; }
         public IMenuItem SetTitle(string title) { TitleFormatted = title; return this; }

@@ -1,8 +1,10 @@
 // Stands in for Mono.Android's Android.Widget: the widgets 001 uses and the list/adapter bases MvvmCross's Android
-// part builds on. Widgets keep what is set; video and media play nothing; popup menus show nothing but raise
-// MenuItemClick through PerformItemClick.
+// part builds on. Widgets keep what is set; video and media play nothing; a popup menu shown is kept by
+// AndroidHost.Shown, and picking an item (PerformItemClick) raises MenuItemClick as main-thread work.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Android.App;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
@@ -268,16 +270,24 @@ namespace Android.Widget
         public MenuInflater MenuInflater { get; }
         public bool IsShowing { get; private set; }
         public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
-        public void Show() => IsShowing = true;
+        public void Show() { IsShowing = true; AndroidHost.Showing(this); }
         public void Dismiss() => IsShowing = false;
-        // Taps a menu item as the user does.
-        public bool PerformItemClick(int index)
+        // Picks the visible item with that title, in the menu or an item's submenu, as the user does: the menu closes
+        // and MenuItemClick runs with that item. Not an Android API.
+        public bool PerformItemClick(string title)
         {
-            var args = new MenuItemClickEventArgs(true, Menu.GetItem(index));
-            MenuItemClick?.Invoke(this, args);
-            IsShowing = false;
+            var args = new MenuItemClickEventArgs(true, Find((Android.Views.Menu)Menu, title) ?? throw new ArgumentException($"No menu item {title}"));
+            Android.OS.Looper.MainLooper.Run(() =>
+            {
+                IsShowing = false;
+                MenuItemClick?.Invoke(this, args);
+            });
             return args.Handled;
         }
+
+        private static IMenuItem Find(Android.Views.Menu menu, string title) => menu.Items.Where(i => i.IsVisible)
+            .Select(i => i.TitleFormatted == title ? i : i is MenuItem { HasSubMenu: true } m ? Find((Android.Views.Menu)m.SubMenu, title) : null)
+            .FirstOrDefault(i => i != null);
     }
 
     public interface IAdapter : Java.Lang.IJavaObject
@@ -325,11 +335,11 @@ namespace Android.Widget
         public int FirstVisiblePosition { get; protected set; }
         public int SelectedItemPosition { get; protected set; } = -1;
         public virtual void SetSelection(int position) { SelectedItemPosition = position; FirstVisiblePosition = Math.Max(0, position); }
-        // Taps the item at a position as the user does.
+        // Taps the item at a position as the user does (main-thread work).
         public bool PerformItemClick(View view, int position, long id)
         {
             if (ItemClick == null) return false;
-            ItemClick(this, new ItemClickEventArgs(this, view, position, id));
+            Android.OS.Looper.MainLooper.Run(() => ItemClick(this, new ItemClickEventArgs(this, view, position, id)));
             return true;
         }
     }

@@ -1,7 +1,8 @@
 // Stands in for the AndroidX bindings 001 uses: AppCompat (AppCompatActivity, AlertDialog), Core (ContextCompat,
 // FileProvider), Fragment (Fragment, DialogFragment, FragmentActivity, FragmentManager, FragmentTransaction)
-// and ViewPager (ViewPager, PagerAdapter). Transactions run at once; a fragment is brought to its
-// host's state (created with its view, started, resumed) and back down when removed, as Android does.
+// and ViewPager (ViewPager, PagerAdapter). As on Android, a committed transaction is posted to the main looper and
+// runs after the main-thread work now running, or earlier when its host starts or resumes; CommitNow runs it at once.
+// A fragment is brought to its host's state (created with its view, started, resumed) and back down when removed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -198,6 +199,7 @@ namespace AndroidX.Fragment.App
     {
         private readonly FragmentActivity activity;
         private readonly List<Fragment> fragments = new List<Fragment>();
+        private readonly Queue<Action> pending = new Queue<Action>();
         private int hostState;
 
         internal FragmentManager(FragmentActivity activity, Fragment parent) { this.activity = activity; ParentFragment = parent; }
@@ -224,7 +226,24 @@ namespace AndroidX.Fragment.App
         internal void DispatchState(int state)
         {
             hostState = state;
+            if (state >= Fragment.Started) ExecutePendingTransactions();
             foreach (var f in fragments.ToList()) f.MoveTo(state);
+        }
+
+        internal void Enqueue(Action transaction)
+        {
+            lock (pending) pending.Enqueue(transaction);
+            Looper.MainLooper.Post(ExecutePendingTransactions);
+        }
+
+        private void ExecutePendingTransactions()
+        {
+            while (true)
+            {
+                Action next;
+                lock (pending) { if (pending.Count == 0) return; next = pending.Dequeue(); }
+                next();
+            }
         }
 
         internal void Add(int containerId, Fragment fragment, string tag)
@@ -295,10 +314,13 @@ namespace AndroidX.Fragment.App
         public FragmentTransaction Attach(Fragment fragment) => this;
         public int Commit()
         {
-            foreach (var op in ops) op();
+            manager.Enqueue(CommitNow);
             return -1;
         }
-        public void CommitNow() => Commit();
+        public void CommitNow()
+        {
+            foreach (var op in ops) op();
+        }
     }
 }
 
@@ -414,7 +436,10 @@ namespace AndroidX.ViewPager.Widget
             }
         }
 
-        public void SetCurrentItem(int item, bool smoothScroll)
+        // As main-thread work (from a test: the user's swipe to that page).
+        public void SetCurrentItem(int item, bool smoothScroll) => Looper.MainLooper.Run(() => ShowItem(item));
+
+        private void ShowItem(int item)
         {
             if (adapter == null || adapter.Count == 0) return;
             item = Math.Max(0, Math.Min(item, adapter.Count - 1));

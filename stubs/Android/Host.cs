@@ -1,6 +1,7 @@
-// The Android host that the stand-in puts in place of the device: which activities have opened, the
-// app's resources (read from its Resources folder by the names in its Resource class), system services and the
-// views handed out for ids. Not an Android API: tests and examples read and set it.
+// The Android host that the stand-in puts in place of the device: which activities have opened and which dialogs
+// and popup menus are shown, the app's resources (read from its Resources folder by the names in its Resource class),
+// system services, the views handed out for ids, and what its one camera sees. Not an Android API: tests and examples
+// read and set it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +21,7 @@ namespace Android.App
     {
         private static readonly object gate = new object();
         private static readonly List<Activity> started = new List<Activity>();
+        private static readonly List<Java.Lang.Object> shown = new List<Java.Lang.Object>();
         private static Type resourceType;
         private static string resourcesFolder, assetsFolder, packageName, foundPackageName, dataFolder;
         private static ResourceTable table;
@@ -98,6 +100,12 @@ namespace Android.App
         public static IReadOnlyList<Activity> Started { get { lock (gate) return started.ToList(); } }
         // The last started activity that is not finishing.
         public static Activity Current { get { lock (gate) return started.LastOrDefault(a => !a.IsFinishing); } }
+        // The dialogs and popup menus shown, the last shown last (each once; IsShowing tells whether it still is).
+        public static IReadOnlyList<Java.Lang.Object> Shown { get { lock (gate) return shown.ToList(); } }
+
+        // What the back camera sees: the JPEG a still capture delivers, and the video a recording writes.
+        public static byte[] CameraPicture { get; set; } = new byte[0];
+        public static byte[] CameraVideo { get; set; } = new byte[0];
 
         // Starts an activity as the launcher does.
         public static T Launch<T>() where T : Activity => (T)Launch(typeof(T));
@@ -109,30 +117,53 @@ namespace Android.App
             return StartActivity(Application.Context, new Intent(Application.Context, activityType) { Action = Intent.ActionMain });
         }
 
-        // Creates the intent's activity, records it and runs OnCreate(null), OnStart, OnResume. The previous
-        // activity finishes when its [Activity] has NoHistory. With ClearTop and SingleTop a live activity of that
-        // type gets the intent (OnNewIntent) instead, and those started after it finish.
+        // As main-thread work, creates the intent's activity, records it and runs OnCreate(null), OnStart, OnResume;
+        // the activity in front pauses before and stops after. The previous activity finishes when its [Activity]
+        // has NoHistory. With ClearTop and SingleTop a live activity of that type gets the intent (OnNewIntent)
+        // instead, and those started after it finish. (The app's Context.StartActivity posts this.)
         public static Activity StartActivity(Context from, Intent intent)
         {
-            Activity previous;
-            List<Activity> live;
-            lock (gate) { live = started.Where(a => !a.IsFinishing).ToList(); previous = live.LastOrDefault(); }
             var type = intent.ComponentType;
             if (type == null || !typeof(Activity).IsAssignableFrom(type)) return null;
-            var existing = intent.Flags.HasFlag(ActivityFlags.ClearTop | ActivityFlags.SingleTop) ? live.LastOrDefault(a => a.GetType() == type) : null;
-            if (existing != null)
+            Activity activity = null;
+            Android.OS.Looper.MainLooper.Run(() =>
             {
-                foreach (var above in live.Skip(live.IndexOf(existing) + 1)) above.Finish();
-                existing.PerformNewIntent(intent);
-                return existing;
-            }
-            resourceType ??= FindResourceType(type.Assembly);
-            var activity = (Activity)Activator.CreateInstance(type);
-            activity.Intent = intent;
-            lock (gate) started.Add(activity);
-            if (previous != null && previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true) previous.Finish();
-            activity.PerformStart(null);
+                List<Activity> live;
+                Activity front;
+                lock (gate) { live = started.Where(a => !a.IsFinishing).ToList(); front = started.LastOrDefault(a => a.LifecycleState == "Resumed"); }
+                var previous = live.LastOrDefault();
+                activity = intent.Flags.HasFlag(ActivityFlags.ClearTop | ActivityFlags.SingleTop) ? live.LastOrDefault(a => a.GetType() == type) : null;
+                if (activity != null)
+                {
+                    foreach (var above in live.Skip(live.IndexOf(activity) + 1)) above.Finish();
+                    activity.PerformNewIntent(intent);
+                    return;
+                }
+                resourceType ??= FindResourceType(type.Assembly);
+                activity = (Activity)Activator.CreateInstance(type);
+                activity.Intent = intent;
+                lock (gate) started.Add(activity);
+                front?.PerformPause();
+                activity.PerformStart(null);
+                front?.PerformStop();
+                if (previous != null && previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true) previous.Finish();
+            });
             return activity;
+        }
+
+        // After the main-thread work now running: pauses the finishing activity, brings back the one below when it
+        // was in front, then stops and destroys it.
+        internal static void Finished(Activity activity) => Android.OS.Looper.MainLooper.Post(() =>
+        {
+            var inFront = activity.LifecycleState == "Resumed";
+            activity.PerformPause();
+            if (inFront) Current?.PerformResume();
+            activity.PerformDestroy();
+        });
+
+        internal static void Showing(Java.Lang.Object window)
+        {
+            lock (gate) { shown.Remove(window); shown.Add(window); }
         }
 
         public static void FinishAll()
@@ -143,7 +174,7 @@ namespace Android.App
         // Forgets what opened and the cached resources and services (the settings stay).
         public static void Reset()
         {
-            lock (gate) { started.Clear(); services.Clear(); }
+            lock (gate) { started.Clear(); shown.Clear(); services.Clear(); }
             Reload();
         }
 

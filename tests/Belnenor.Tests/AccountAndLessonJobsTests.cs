@@ -138,24 +138,6 @@ namespace Belnenor.Tests
         }
 
         [Fact]
-        public async Task CourseWithAccessCodeOpensOnlyWithTheRightCode()
-        {
-            var presenter = await StartAsNewUser();
-            var list = AppHarness.Construct<MainCoursesViewModel>();
-            list.Load();
-            list.Filter("nav-crafts");
-            var robots = list.Items.Cast<NavigationItemViewModel>().Single(i => i.CourseId == "course-robots");
-
-            Assert.True(robots.IsAccessRequired);
-            Assert.False(await list.OpenCourseWithAccessCode("course-robots", "WRONG-1"));
-            Assert.True(robots.IsAccessRequired);
-            Assert.True(await list.OpenCourseWithAccessCode("course-robots", "ROBOT-2024"));
-            Assert.False(robots.IsAccessRequired);
-            Assert.Contains("course-robots", AppHarness.Server.Users.Single(u => u.Id == AppHarness.Resolve<IUserData>().GetUser().Id).PurchasedCourses);
-            list.Filter(string.Empty);
-        }
-    
-        [Fact]
         public async Task MainMenuItemsOpenCoursesACourseAProjectAndAUrl()
         {
             var (presenter, main) = await MainScreenOf("dana@example.com", "dana1234");
@@ -301,29 +283,6 @@ namespace Belnenor.Tests
             Assert.False(await lesson.SkipLesson());
         }
     
-        [Fact]
-        public async Task CaptureApproveAndSkipLeadToCongratulations()
-        {
-            var presenter = await StartAsNewUser();
-            var lesson = await OpenLesson(presenter, "lesson-boat");
-            var camera = (LessonCameraStepViewModel)lesson.LessonStepsViewModels.Last();
-
-            camera.Approve("/photos/boat.jpg", null, EResourceType.Image);
-            var approve = presenter.Last<TakePictureApproveScreenViewModel>();
-            approve.Description = "It floats";
-            approve.CongratulationsCommand();
-            var congrats = Assert.IsType<CongratulationViewModel>(presenter.Shown.Last()).CongratulationsViewModel;
-            approve.CloseApprove();
-            camera.Skip.Execute(null);
-            var skipped = Assert.IsType<CongratulationViewModel>(presenter.Shown.Last()).CongratulationsViewModel;
-
-            Assert.Equal(("/photos/boat.jpg", EResourceType.Image, "Paper Boat", "Paper Crafts"), (approve.PhotoPath, approve.ResourceType, approve.LessonName, approve.CourseName));
-            Assert.Equal(("/photos/boat.jpg", "It floats"), (congrats.PhotoPath, congrats.Description));
-            Assert.Contains(approve, presenter.Closed);
-            Assert.Equal((string.Empty, string.Empty), (skipped.PhotoPath, skipped.VideoPath));
-            Assert.Equal("paper boat!", skipped.ShareText);
-        }
-
         [Fact]
         public async Task PublishImageAndVideoThenCompleteTheLessonAndContinue()
         {

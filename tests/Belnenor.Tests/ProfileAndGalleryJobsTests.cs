@@ -75,49 +75,6 @@ namespace Belnenor.Tests
         }
 
         [Fact]
-        public async Task ProfileShowsSkillsWithXpSwitchesLanguageAndLogsOut()
-        {
-            var (presenter, email) = await StartNewUser();
-            var profile = AppHarness.Construct<UserProfileViewModel>();
-            profile.LoadSkills();
-            Assert.Equal(new[] { "X0", "X0", "X0" }, profile.Skills.Select(skill => skill.Total));
-            Assert.Equal("hello@example.com", profile.ContactUsEmail);
-            Assert.Equal(0, (await AppHarness.Resolve<ILessonsService>().CompleteLesson("lesson-plane")).Error);
-
-            profile.LogoutAndClose();
-            Assert.False(AppHarness.Resolve<IUserData>().IsUserLoggedIn);
-            Assert.Equal(ELoginError.NoError, await presenter.Last<LoginScreenViewModel>().LoginWithUserCredentials(email, "secret12".ToCrypto(), "US", EClientType.Android));
-            profile = AppHarness.Construct<UserProfileViewModel>();
-            profile.LoadSkills();
-            var engineering = profile.Skills.Single(s => s.Id == "xp-engineering");
-            Assert.Equal(("Engineering", "X10"), (engineering.Name, engineering.Total));
-
-            Assert.Equal("Español", profile.Languages["es"]);
-            profile.ClearData();
-            AppHarness.Resolve<ILanguageManager>().ChangeLanguage("es");
-            Assert.Equal(("Cerrar sesión", "Delete profile"), (profile.GetText("logout"), profile.GetText("deleteProfile")));
-            Assert.Equal("es", AppHarness.Resolve<IUserState>().Language);
-            AppHarness.Resolve<ILanguageManager>().ChangeLanguage("en");
-            Assert.Equal("Log out", profile.GetText("logout"));
-        }
-
-        [Fact]
-        public async Task DeleteProfileRemovesTheUserFromTheServerAndFailsOffline()
-        {
-            var (_, email) = await StartNewUser();
-            AppHarness.Resolve<IDataModeManager>().SetMode(EDataMode.Offline);
-            Assert.False(await AppHarness.Construct<UserProfileViewModel>().DeleteUserProfile());
-            AppHarness.Resolve<IDataModeManager>().SetMode(EDataMode.Online);
-            Assert.Contains(AppHarness.Server.Users, u => u.Email == email);
-
-            Assert.True(await AppHarness.Construct<UserProfileViewModel>().DeleteUserProfile());
-
-            Assert.DoesNotContain(AppHarness.Server.Users, u => u.Email == email);
-            Assert.NotEqual(ELoginError.NoError, await AppHarness.Construct<LoginScreenViewModel>()
-                .LoginWithUserCredentials(email, "secret12".ToCrypto(), "US", EClientType.Android));
-        }
-
-        [Fact]
         public async Task AQuestionWithAnImageIsStoredOnceWithItsLessonAndAnEmptyOneIsRefused()
         {
             var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");

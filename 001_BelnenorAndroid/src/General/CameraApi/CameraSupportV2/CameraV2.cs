@@ -394,11 +394,11 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
 
         protected override int GetCameraId()
         {
-            // With a single camera, that camera is used whatever CameraFacing says. Otherwise
-            // FirstOrDefault gives 0 when nothing matches.
+            // With a single camera, that camera is used whatever CameraFacing says (its id:
+            // CameraIds holds facings). Otherwise FirstOrDefault gives 0 when nothing matches.
             if (Parameters.CameraCount == 1)
             {
-                return CameraIds.FirstOrDefault();
+                return int.Parse(((CameraManager)Context.GetSystemService(Context.CameraService)).GetCameraIdList()[0]);
             }
 
             return Parameters.CameraFacing switch

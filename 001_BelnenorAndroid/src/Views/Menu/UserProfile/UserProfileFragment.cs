@@ -245,11 +245,12 @@ namespace Belnenor.Android.Views.Menu.UserProfile
             Activity.Finish();
         }
 
-        private void DeleteUserProfile(object sender, EventArgs eventArgs)
+        private async void DeleteUserProfile(object sender, EventArgs eventArgs)
         {
-            // Blocks on the deletion result. Local credentials are cleared only when it reports
+            // Waits for the deletion result without blocking the main thread, which the
+            // deletion's continuation needs. Local credentials are cleared only when it reports
             // success.
-            var success = ViewModel.DeleteUserProfile().Result;
+            var success = await ViewModel.DeleteUserProfile();
             if (success)
             {
                 userSettingsProvider.ClearCredentials();
