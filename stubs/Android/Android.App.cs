@@ -125,7 +125,9 @@ namespace Android.App
         public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
         // Marks it finishing; after the main-thread work now running the host pauses, stops and destroys it, and the
         // activity below comes back when this one was in front.
-        public virtual void Finish()
+        public virtual void Finish() => PerformFinish();
+        // The system's own finish (ClearTop, NoHistory, FinishAffinity): the app's Finish override is not called.
+        internal void PerformFinish()
         {
             if (IsFinishing) return;
             IsFinishing = true;

@@ -135,7 +135,7 @@ namespace Android.App
                 activity = intent.Flags.HasFlag(ActivityFlags.ClearTop | ActivityFlags.SingleTop) ? live.LastOrDefault(a => a.GetType() == type) : null;
                 if (activity != null)
                 {
-                    foreach (var above in live.Skip(live.IndexOf(activity) + 1)) above.Finish();
+                    foreach (var above in live.Skip(live.IndexOf(activity) + 1)) above.PerformFinish();
                     activity.PerformNewIntent(intent);
                     return;
                 }
@@ -146,7 +146,7 @@ namespace Android.App
                 front?.PerformPause();
                 activity.PerformStart(null);
                 front?.PerformStop();
-                if (previous != null && previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true) previous.Finish();
+                if (previous != null && previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true) previous.PerformFinish();
             });
             return activity;
         }
@@ -168,7 +168,7 @@ namespace Android.App
 
         public static void FinishAll()
         {
-            foreach (var a in Started.Where(a => !a.IsFinishing)) a.Finish();
+            foreach (var a in Started.Where(a => !a.IsFinishing)) a.PerformFinish();
         }
 
         // Forgets what opened and the cached resources and services (the settings stay).
