@@ -1,19 +1,27 @@
+using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
+using Android.Views;
+using AndroidX.ViewPager.Widget;
 using Belnenor.Android.Views.Menu;
 using Belnenor.Android.Views.Menu.UserProfile;
+using Belnenor.Android.Widgets.ViewPagerActiveFragment;
+using Belnenor.Android.Widgets.ViewPagerTabs;
 using Belnenor.Common;
 using Belnenor.Core.ViewModels;
 using Belnenor.Services.General.DeepLinking.Consumers;
+using MvxViewPager.Droid.Adapters;
 
 namespace Belnenor.Android.Views.MainScreen
 {
     /// <summary>
-    /// The main screen. Its pages (course list, course maps, profile) are fragments shown in one
+    /// The main screen. Its pages (main menu, course list, course maps) are fragments shown in one
     /// container through the fragment presenter; the layout also holds the @id/images view from
-    /// which the course maps animate the photo of a finished project.
+    /// which the course maps animate the photo of a finished project. Where the app has the side
+    /// menu, the user's picture opens it: tabs over a pager of the profile, the user's gallery and
+    /// the peers' projects.
     /// </summary>
     [Activity(ScreenOrientation = ScreenOrientation.Landscape, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.KeyboardHidden | ConfigChanges.ScreenSize)]
     public class MainViewActivity : BaseActivity<MainScreenViewModel>
@@ -29,7 +37,6 @@ namespace Belnenor.Android.Views.MainScreen
             RegisterFragmentViewModel(typeof(MainCoursesViewModel), typeof(MainCoursesFragment), Resource.Id.fragmentContainer);
             RegisterFragmentViewModel(typeof(DefaultCourseMapCollectionViewModel), typeof(DefaultCourseMapFragment), Resource.Id.fragmentContainer);
             RegisterFragmentViewModel(typeof(DynamicCourseMapCollectionViewModel), typeof(DynamicCourseMapFragment), Resource.Id.fragmentContainer);
-            RegisterFragmentViewModel(typeof(UserProfileViewModel), typeof(UserProfileFragment), Resource.Id.fragmentContainer);
             RegisterFragmentViewModel(typeof(MainMenuViewModel), typeof(MainMenuFragment), Resource.Id.fragmentContainer);
 
             // The main menu, when the app has menu items, is the first page; the course list
@@ -43,7 +50,46 @@ namespace Belnenor.Android.Views.MainScreen
                 ViewModel.ShowMainCourses();
             }
 
+            FindViewById(Resource.Id.userImage).Click += (sender, e) => ToggleSideMenu();
+
             OpenDeepLink(Intent);
+        }
+
+        /// <summary>
+        /// Shows or hides the side menu; its pages are made when it first opens. The user's gallery
+        /// tab shows the number of new projects.
+        /// </summary>
+        private void ToggleSideMenu()
+        {
+            var menu = FindViewById(Resource.Id.sideMenu);
+            var pager = FindViewById<ViewPager>(Resource.Id.sideMenuPager);
+            var opening = pager.Adapter == null || menu.Visibility != ViewStates.Visible;
+            if (pager.Adapter == null)
+            {
+                var tabs = FindViewById<MenuTabsViewPager>(Resource.Id.sideMenuTabs);
+                var adapter = new MvxViewPagerFragmentAdapter(this, SupportFragmentManager, new List<FragmentInfo>
+                {
+                    new FragmentInfo(typeof(UserProfileFragment), null),
+                    new FragmentInfo(typeof(UserProjectsFragment), null),
+                    new FragmentInfo(typeof(PeerProjectsFragment), null),
+                });
+                var activeFragmentController = new ViewPagerActiveFragmentController(adapter);
+                pager.Adapter = adapter;
+                pager.PageSelected += (sender, e) =>
+                {
+                    tabs.OnPageSelected(e.Position);
+                    activeFragmentController.OnPageSelected(e.Position);
+                };
+                tabs.SetTabs(new[]
+                {
+                    new MenuTabItem(Resource.Drawable.tab_profile, Resource.Drawable.tab_profile, 0),
+                    new MenuTabItem(Resource.Drawable.tab_gallery, Resource.Drawable.tab_gallery, ViewModel.NewProjectsNumber),
+                    new MenuTabItem(Resource.Drawable.tab_peers, Resource.Drawable.tab_peers, 0),
+                });
+                tabs.SetNotificationValue(1, ViewModel.NewProjectsNumber);
+                tabs.SetViewPager(pager);
+            }
+            menu.Visibility = opening ? ViewStates.Visible : ViewStates.Gone;
         }
 
         protected override void OnNewIntent(Intent intent)
