@@ -1,18 +1,27 @@
 // Stands in for MvvmCross's Android binding (MvvmCross is not served here): binding contexts, bind-inflation,
-// MvxListView and MvxAdapter, target bindings; written from Belnenor's callers. Layouts give their root view
-// only (the Android host stand-in does not inflate further), so nothing binds views by itself.
+// MvxListView and MvxAdapter, target bindings, the visibility converters; written from Belnenor's callers and layouts.
+// Bind-inflation applies each local:MvxBind of the layout it inflates (item templates too) to the view it stands on.
+// The Android host stand-in inflates a layout's root only, so bind-inflation makes the views of the elements that
+// bind or have an item template (MvxLayoutBinder), where FindViewById on the root finds them.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
+using System.Xml.Linq;
 using Android.App;
 using Android.Content;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
 using MvvmCross.Binding.BindingContext;
+using MvvmCross.Binding.Bindings;
+using MvvmCross.Binding.Bindings.Target.Construction;
+using MvvmCross.Converters;
 using MvvmCross.Binding.Bindings.Target;
 using MvvmCross.Binding.Extensions;
 using MvvmCross.Platforms.Android.Binding.Views;
@@ -40,13 +49,15 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
 
         public IMvxLayoutInflaterHolder LayoutInflaterHolder { get; }
 
-        /// <summary>Inflates the layout; while it does, this is the Current binding context.</summary>
+        /// <summary>Inflates the layout and binds it to this context; while it does, this is the Current binding context.</summary>
         public View BindingInflate(int resourceId, ViewGroup viewGroup, bool attachToRoot)
         {
             (inflating ??= new Stack<IMvxAndroidBindingContext>()).Push(this);
             try
             {
-                return LayoutInflaterHolder.LayoutInflater.Inflate(resourceId, viewGroup, attachToRoot);
+                var view = LayoutInflaterHolder.LayoutInflater.Inflate(resourceId, viewGroup, attachToRoot);
+                MvxLayoutBinder.Bind(this, resourceId, viewGroup != null && attachToRoot ? viewGroup.GetChildAt(viewGroup.ChildCount - 1) : view);
+                return view;
             }
             finally
             {
@@ -55,6 +66,80 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
         }
 
         internal static IMvxAndroidBindingContext Inflating => inflating?.Count > 0 ? inflating.Peek() : null;
+    }
+
+    /// <summary>
+    /// Binds a layout that has been inflated: the root element's MvxBind to the root view; for each element with an
+    /// MvxBind or an MvxItemTemplate, it makes the views from the root down to it as inflation does (the element's
+    /// type built with the element's attributes and id, the parent's layout params, added to the parent's view) and
+    /// binds the element's view. Each clause "Target SourcePath[, Converter=Name]" becomes an MvxBinding with the
+    /// converter and the target binding that the setup registered.
+    /// </summary>
+    static class MvxLayoutBinder
+    {
+        static readonly ConcurrentDictionary<string, XElement> layouts = new ConcurrentDictionary<string, XElement>();
+
+        public static void Bind(MvxAndroidBindingContext context, int layoutId, View root)
+        {
+            var layout = layoutId == 0 ? null : Layout(AndroidHost.Table.EntryOf(layoutId).Name);
+            if (layout == null)
+                return;
+            var views = new Dictionary<XElement, View> { [layout] = root };
+            Apply(context, layout, root);
+            foreach (var element in layout.Descendants().Where(e => Attribute(e, "MvxBind") != null || Attribute(e, "MvxItemTemplate") != null).ToList())
+                Apply(context, element, ViewOf(element, views));
+        }
+
+        static XElement Layout(string name)
+        {
+            var file = Path.Combine(AndroidHost.ResourcesFolder, "layout", name + ".xml");
+            return layouts.GetOrAdd(file, f => File.Exists(f) ? XDocument.Load(f).Root : null);
+        }
+
+        static View ViewOf(XElement element, Dictionary<XElement, View> views)
+        {
+            if (views.TryGetValue(element, out var made))
+                return made;
+            var parent = ViewOf(element.Parent, views) as ViewGroup
+                ?? throw new InvalidOperationException($"{element.Parent.Name.LocalName} holds {element.Name.LocalName} but is no ViewGroup");
+            var type = global::Android.Content.Res.ResourceTable.ViewType(element.Name.LocalName)
+                ?? throw new InvalidOperationException($"No view type {element.Name.LocalName}");
+            var attrs = new MvxXmlAttributeSet(element);
+            var view = (View)Activator.CreateInstance(type, parent.Context, attrs);
+            var id = Attribute(element, "id");
+            if (id != null)
+                view.Id = AndroidHost.Table.Identifier(id.Substring(id.IndexOf('/') + 1), "id");
+            view.LayoutParameters = parent.GenerateLayoutParams(attrs);
+            parent.AddView(view);
+            return views[element] = view;
+        }
+
+        static void Apply(MvxAndroidBindingContext context, XElement element, View view)
+        {
+            var expression = Attribute(element, "MvxBind");
+            if (expression == null)
+                return;
+            foreach (var description in MvxBindingDescription.Parse(expression))
+            {
+                var converter = description.Converter == null ? null : Mvx.IoCProvider.Resolve<MvxValueConverterRegistry>().Find(description.Converter);
+                var targetBinding = Mvx.IoCProvider.Resolve<MvxTargetBindingFactoryRegistry>().CreateBinding(view, description.Target);
+                context.AddBinding(new MvxBinding(view, description, converter, targetBinding));
+            }
+        }
+
+        static string Attribute(XElement element, string name) => element.Attributes().FirstOrDefault(a => a.Name.LocalName == name)?.Value;
+    }
+
+    /// <summary>A layout element's attributes as a view's constructor reads them (names without their prefix).</summary>
+    sealed class MvxXmlAttributeSet : Java.Lang.Object, IAttributeSet
+    {
+        readonly XAttribute[] attributes;
+
+        public MvxXmlAttributeSet(XElement element) => attributes = element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToArray();
+
+        public int AttributeCount => attributes.Length;
+        public string GetAttributeName(int index) => attributes[index].Name.LocalName;
+        public string GetAttributeValue(int index) => attributes[index].Value;
     }
 
     public static class MvxAndroidBindingContextHelpers
@@ -153,7 +238,10 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         sealed record ItemView(int TemplateId, MvxAndroidBindingContext BindingContext);
     }
 
-    /// <summary>A list whose item click runs the ItemClick command with the clicked item.</summary>
+    /// <summary>
+    /// A list of ItemsSource through an MvxAdapter (its own, with the item template, until another is set; one set
+    /// later takes over the items); its item click runs the ItemClick command with the clicked item.
+    /// </summary>
     public class MvxListView : ListView
     {
         public MvxListView(Context context) : this(context, null) { }
@@ -161,6 +249,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public MvxListView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             ItemTemplateId = MvxAttributeHelpers.ReadListItemTemplateId(context, attrs);
+            base.Adapter = new MvxAdapter(context, MvxAndroidBindingContextHelpers.Current()) { ItemTemplateId = ItemTemplateId };
             base.ItemClick += (sender, e) =>
             {
                 var item = (Adapter as MvxAdapter)?.GetRawItem(e.Position);
@@ -173,7 +262,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
 
         public new ICommand ItemClick { get; set; }
 
-        /// <summary>An MvxAdapter set here gets the list's item template when it has none.</summary>
+        /// <summary>An MvxAdapter set here gets the list's item template when it has none, and its items when it has none.</summary>
         public override IListAdapter Adapter
         {
             get => base.Adapter;
@@ -181,6 +270,8 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             {
                 if (value is MvxAdapter adapter && adapter.ItemTemplateId == 0)
                     adapter.ItemTemplateId = ItemTemplateId;
+                if (value is MvxAdapter taking && taking.ItemsSource == null)
+                    taking.ItemsSource = ItemsSource;
                 base.Adapter = value;
             }
         }
@@ -190,6 +281,35 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             get => (Adapter as MvxAdapter)?.ItemsSource;
             set => ((MvxAdapter)Adapter).ItemsSource = value;
         }
+    }
+}
+
+namespace MvvmCross.Plugin.Visibility
+{
+    /// <summary>
+    /// "Visibility": Visible for a true value (true, a text or list that is not empty, any other object), Gone for
+    /// false, null or empty; inverted, the other way round ("InvertedVisibility"). The Android setup registers both.
+    /// </summary>
+    public class MvxVisibilityValueConverter : IMvxValueConverter
+    {
+        readonly bool inverted;
+
+        public MvxVisibilityValueConverter(bool inverted = false) => this.inverted = inverted;
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var isTrue = value switch
+            {
+                null => false,
+                bool flag => flag,
+                string text => text.Length > 0,
+                IEnumerable items => items.GetEnumerator().MoveNext(),
+                _ => true,
+            };
+            return isTrue != inverted ? ViewStates.Visible : ViewStates.Gone;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
     }
 }
 

@@ -4,10 +4,12 @@ using System.Collections.Generic;
 using System.Reflection;
 using Android.App;
 using Android.Content;
+using MvvmCross.Converters;
 using MvvmCross.Core;
 using MvvmCross.IoC;
 using MvvmCross.Platforms.Android.Presenters;
 using MvvmCross.Platforms.Android.Views;
+using MvvmCross.Plugin.Visibility;
 using MvvmCross.Plugin.WebBrowser;
 using MvvmCross.Plugin.WebBrowser.Platforms.Android;
 using MvvmCross.Presenters;
@@ -31,6 +33,13 @@ namespace MvvmCross.Platforms.Android.Core
             var iocProvider = base.InitializeIoC();
             iocProvider.LazyConstructAndRegisterSingleton<IMvxWebBrowserTask, MvxAndroidWebBrowserTask>();
             return iocProvider;
+        }
+
+        /// <summary>The visibility converters that layouts name: Visibility and InvertedVisibility.</summary>
+        protected override void FillValueConverters(IMvxValueConverterRegistry registry)
+        {
+            registry.AddOrOverwrite("Visibility", new MvxVisibilityValueConverter());
+            registry.AddOrOverwrite("InvertedVisibility", new MvxVisibilityValueConverter(inverted: true));
         }
 
         protected override IMvxAndroidViewPresenter CreateViewPresenter() => new MvxAndroidViewPresenter(AndroidViewAssemblies);

@@ -176,7 +176,7 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
         public LayoutInflater LayoutInflater => fragment.Activity?.LayoutInflater ?? LayoutInflater.From(global::Android.App.Application.Context);
     }
 
-    /// <summary>A fragment with the view model its host sets (OnViewModelSet runs on each set).</summary>
+    /// <summary>A fragment with the view model its host sets (OnViewModelSet runs on each set), its layout bound to it.</summary>
     public class MvxFragment : Fragment, IMvxBindingContextOwner
     {
         IMvxViewModel viewModel;
@@ -197,6 +197,13 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
         }
 
         public virtual void OnViewModelSet() { }
+
+        /// <summary>The bindings of the view go with it; a new view binds again.</summary>
+        public override void OnDestroyView()
+        {
+            base.OnDestroyView();
+            BindingContext.ClearAllBindings();
+        }
 
         public View BindingInflate(int resourceId, ViewGroup viewGroup) => BindingInflate(resourceId, viewGroup, viewGroup != null);
 

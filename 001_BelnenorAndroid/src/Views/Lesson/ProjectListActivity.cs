@@ -1,3 +1,4 @@
+using System.Threading;
 using Android.App;
 using Android.Content.PM;
 using Android.Views;
@@ -16,6 +17,8 @@ namespace Belnenor.Android.Views.Lesson;
     ScreenOrientation = ScreenOrientation.Landscape)]
 public class ProjectListActivity : BaseActivity<ProjectsListScreenViewModel>
 {
+    private CancellationTokenSource cancellationTokenSource;
+
     protected override void OnCreate(global::Android.OS.Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);
@@ -28,5 +31,24 @@ public class ProjectListActivity : BaseActivity<ProjectsListScreenViewModel>
         // The loading layout starts visible so an indicator shows before any projects are bound.
         var layout = FindViewById<RelativeLayout>(Resource.Id.loadingLayout);
         layout.Visibility = ViewStates.Visible;
+    }
+
+    // Loads the projects as ProjectsListFragment does; a failed load closes the screen.
+    protected override void OnResume()
+    {
+        base.OnResume();
+        cancellationTokenSource = Belnenor.Android.General.TaskExecutor.TaskBuilder<bool>.From(this, () => ViewModel.LoadUserProjects())
+            .SetChecker(result => result)
+            .OnError(Finish, true)
+            .OnFail(Finish, true)
+            .Build()
+            .Run();
+    }
+
+    protected override void OnPause()
+    {
+        base.OnPause();
+        cancellationTokenSource?.Cancel();
+        cancellationTokenSource = null;
     }
 }
