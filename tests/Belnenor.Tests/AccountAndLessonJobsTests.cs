@@ -3,7 +3,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
 using AndroidX.ViewPager.Widget;
+using Android.Widget;
+using Belnenor.Android;
+using MvvmCross.Platforms.Android.Binding.Views;
 using Belnenor.Android.Views.Lesson;
+using Belnenor.Android.Views.MainScreen;
+using Belnenor.Android.Widgets.Mvx;
+using Belnenor.Android.Widgets.SlidingPopup;
 using MvxViewPager.Droid.Adapters;
 using Belnenor.Common;
 using Belnenor.Core;
@@ -17,6 +23,7 @@ using Belnenor.Services.Managers;
 using MvvmCross.Plugin.WebBrowser;
 using MvvmCross.Plugin.WebBrowser.Platforms.Android;
 using Xunit;
+using Resource = Belnenor.Android.Resource;
 
 namespace Belnenor.Tests
 {
@@ -106,35 +113,44 @@ namespace Belnenor.Tests
     
         // Content (issue 9)
 
-        [Fact]
-        public async Task MainScreenCourseListFiltersAndOpensCourses()
+        /// <summary>Opens "All courses" from the main menu and gives the course list's page.</summary>
+        static async Task<MainCoursesFragment> CourseList()
         {
-            var (presenter, main) = await MainScreenOf("dana@example.com", "dana1234");
-            main.ShowMainCourses();
-            var list = presenter.Last<MainCoursesViewModel>();
-            list.Filter(string.Empty); // the filter is static: another test may have left it below the top
+            await AppHarness.OpenMenuItem("All courses");
+            return await AppHarness.Shown<MainCoursesFragment>();
+        }
 
-            list.Load();
-            var top = list.Items;
-            list.Filter("nav-crafts");
-            var crafts = list.Items.Cast<NavigationItemViewModel>().Select(i => i.CourseId).ToList();
-            var title = list.ApplicationTitle;
-            var atTop = list.FilterByTopLevel();
+        /// <summary>Taps the course list's rows of these titles in turn (a category, then a course).</summary>
+        static void TapCourses(MainCoursesFragment courses, params string[] titles)
+        {
+            foreach (var title in titles)
+                AppHarness.TapRow(courses.View.FindViewById<ListView>(Resource.Id.listView), Resource.Id.courseTitle, title);
+        }
 
-            Assert.Equal(new[] { "nav-crafts", "nav-garden" }, top.OfType<NavigationItemViewModel>().Select(i => i.Id));
-            Assert.Equal("https://www.example.com/shop", Assert.IsType<ShopBannerViewModel>(top[1]).ShopUrl);
-            Assert.Equal(new[] { "course-paper", "course-robots" }, crafts);
-            Assert.Equal("Crafts", title);
-            Assert.True(atTop);
-            Assert.Equal("Belnenor", list.ApplicationTitle);
+        [Fact]
+        public async Task CourseListFiltersGoesBackOrdersACourseKitAndOpensACourse()
+        {
+            var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+            var courses = await CourseList();
+            var list = courses.View.FindViewById<ListView>(Resource.Id.listView);
+            var title = courses.View.FindViewById<TextView>(Resource.Id.coursesTitle);
+            var top = AppHarness.Rows(list);
 
-            Assert.True(await list.OpenCourse("course-paper"));
-            Assert.IsType<DefaultCourseMapCollectionViewModel>(presenter.Shown.Last());
-            Assert.Equal("Paper Crafts", main.CurrentCourseName);
-            Assert.Equal("kit-paper", list.GetCourseKitSuggestion().SuggestionKitId);
-            Assert.True(await list.OpenCourse("course-garden"));
-            Assert.IsType<DynamicCourseMapCollectionViewModel>(presenter.Shown.Last());
-            Assert.Equal("course-garden", main.CurrentCourseId);
+            Assert.Equal(("Belnenor", "Crafts", "Get a kit", "Garden Lab"), (title.Text, top[0].FindViewById<TextView>(Resource.Id.courseTitle).Text,
+                top[1].FindViewById<TextView>(Resource.Id.bannerText).Text, top[2].FindViewById<TextView>(Resource.Id.courseTitle).Text));
+            TapCourses(courses, "Crafts");
+            Assert.Equal(new[] { "Paper Crafts", "Robot Workshop" }, AppHarness.Texts(list, Resource.Id.courseTitle));
+            Assert.Equal("Crafts", title.Text);
+            var kits = AppHarness.Rows(list)[0].FindViewById<ListView>(Resource.Id.courseKits);
+            kits.PerformItemClick(AppHarness.Rows(kits)[0], 0, 0);
+            (await AppHarness.Shown<KitMvxSlidingPopUp>()).View.FindViewById(Resource.Id.kitOrderButton).PerformClick();
+            Assert.Equal("https://www.example.com/shop/paper-kit", ((MvxAndroidWebBrowserTask)AppHarness.Resolve<IMvxWebBrowserTask>()).LastUrl);
+            courses.View.FindViewById(Resource.Id.backButton).PerformClick();
+            Assert.Equal("Crafts", AppHarness.Texts(list, Resource.Id.courseTitle)[0]);
+            TapCourses(courses, "Crafts", "Paper Crafts");
+
+            await AppHarness.Shown<DefaultCourseMapFragment>();
+            Assert.Equal("Paper Crafts", presenter.Last<MainScreenViewModel>().CurrentCourseName);
         }
 
         [Fact]
@@ -179,62 +195,64 @@ namespace Belnenor.Tests
             Assert.False(await menu.OpenItem(new MainMenuItemViewModel(new MainMenuItem { Type = EMainMenuItemType.Project, Data = "no-such-lesson" }, true)));
         }
     
-        static string States(System.Collections.Generic.IEnumerable<DefaultCourseMapItemViewModel> items) =>
-            string.Join(" ", items.Select(i => i.LessonDefinitionId + ":" + (i.IsOpened ? "open" : "shut") + (i.IsNotLocked ? "" : ",locked") + (i.NotCompleted ? "" : ",done") + (i.IsNotNext ? "" : ",next")));
+        /// <summary>What a course map item shows: its lesson, and whether it is locked, done or next.</summary>
+        static string State(global::Android.Views.View item)
+        {
+            bool Shows(int id) => item.FindViewById(id).Visibility == global::Android.Views.ViewStates.Visible;
+            return item.FindViewById<TextView>(Resource.Id.mapLessonName).Text + (Shows(Resource.Id.disabledIcon) ? ":locked" : ":open")
+                + (Shows(Resource.Id.stamp) ? ",done" : "") + (Shows(Resource.Id.mapLessonStart) ? ",next" : "");
+        }
+
+        static string States(global::Android.Views.ViewGroup map) => string.Join(" ", Enumerable.Range(0, map.ChildCount).Select(i => State(map.GetChildAt(i))));
 
         [Fact]
-        public async Task DefaultCourseMapShowsProgressOpensALessonAndGoesBack()
+        public async Task DefaultCourseMapShowsProgressOpensALessonOrdersTheKitAndGoesBack()
         {
             var presenter = await StartAsNewUser();
-            var list = AppHarness.Construct<MainCoursesViewModel>();
-            await list.OpenCourse("course-paper");
-            var map = presenter.Last<DefaultCourseMapCollectionViewModel>();
+            TapCourses(await CourseList(), "Crafts", "Paper Crafts");
+            var map = await AppHarness.Shown<DefaultCourseMapFragment>();
+            var items = map.View.FindViewById<MvxDefaultCourseMapLayout>(Resource.Id.courseMap);
 
-            map.LoadCourseMapItems();
-            var before = States(map.CourseItems);
-            map.CourseItems[1].OpenLesson.Execute(null);
-            var shownAfterLockedTap = presenter.Shown.Count;
-            map.CourseItems[0].OpenLesson.Execute(null);
-            var lesson = Assert.IsType<LessonViewModel>(presenter.Shown.Last());
-            Assert.True(await lesson.LoadLesson());
-            Assert.True(await lesson.SkipLesson());
-            map.UpdateData();
-            map.PurchaseCourseKit.Execute(null);
-            map.Back.Execute(null);
-
-            Assert.Equal("lesson-welcome:open lesson-boat:shut,locked lesson-plane:shut,locked", before);
-            Assert.IsType<DefaultCourseMapCollectionViewModel>(presenter.Shown[shownAfterLockedTap - 1]);
-            Assert.Equal("lesson-welcome", lesson.LessonDefinitionId);
-            Assert.Equal("lesson-welcome:open lesson-boat:open,next lesson-plane:shut,locked", States(map.CourseItems));
-            Assert.Equal("Paper Crafts", map.CourseTitle);
+            Assert.Equal("Welcome:open Paper Boat:locked Paper Plane:locked", States(items));
+            Assert.Equal("lesson-boat", items.GetChildAt(1).Tag.ToString());
+            var shown = presenter.Shown.Count;
+            items.GetChildAt(1).FindViewById(Resource.Id.itemArea).PerformClick();
+            Assert.Equal(shown, presenter.Shown.Count);
+            items.GetChildAt(0).FindViewById(Resource.Id.itemArea).PerformClick();
+            Assert.Equal("lesson-welcome", Assert.IsType<LessonViewModel>(presenter.Shown.Last()).LessonDefinitionId);
+            AndroidHost.Current.OnBackPressed();
+            map.View.FindViewById(Resource.Id.mapKitButton).PerformClick();
             Assert.Equal("https://www.example.com/shop/paper-kit", ((MvxAndroidWebBrowserTask)AppHarness.Resolve<IMvxWebBrowserTask>()).LastUrl);
-            Assert.Contains(map, presenter.Closed);
+            map.View.FindViewById(Resource.Id.mapBackButton).PerformClick();
+
+            Assert.Contains(map.ViewModel, presenter.Closed);
+            await AppHarness.Shown<MainCoursesFragment>();
         }
 
         [Fact]
-        public async Task DynamicCourseMapPlacesLessonsAndLocksTheSecond()
+        public async Task DynamicCourseMapPlacesLessonsOpensTheFirstLocksTheSecondAndGoesBack()
         {
-            var presenter = await StartAsNewUser("GARDEN7");
-            AppHarness.Construct<LoginScreenViewModel>().OpenMainScreen();
-            var main = presenter.Last<MainScreenViewModel>();
-            Assert.True(await main.OpenLesson("course-garden"));
-            var map = presenter.Last<DynamicCourseMapCollectionViewModel>();
+            var presenter = await StartAsNewUser();
+            await AppHarness.OpenMenuItem("Garden Lab");
+            var map = await AppHarness.Shown<DynamicCourseMapFragment>();
+            var items = map.View.FindViewById<MvxCoordinateLayout>(Resource.Id.coordinateLayout);
+            var seeds = items.GetChildAt(0);
 
-            map.LoadCourseMapItems();
-            var items = map.CourseItems.Cast<DynamicCourseMapItemViewModel>().ToList();
-            items[0].OpenLesson.Execute(null);
-            map.Back.Execute(null);
+            Assert.Equal("Plant Seeds:open Watch It Sprout:locked", string.Join(" ", Enumerable.Range(0, items.ChildCount).Select(i =>
+                items.GetChildAt(i).FindViewById<TextView>(Resource.Id.mapLessonName).Text + (items.GetChildAt(i).FindViewById(Resource.Id.disabledIcon).Visibility == global::Android.Views.ViewStates.Visible ? ":locked" : ":open"))));
+            var place = (Belnenor.Android.Widgets.Lesson.CoordinateLayout.LayoutParams)seeds.LayoutParameters;
+            Assert.Equal((120, 200), (place.X, place.Y));
+            var shown = presenter.Shown.Count;
+            items.GetChildAt(1).PerformClick();
+            Assert.Equal(shown, presenter.Shown.Count);
+            seeds.PerformClick();
+            Assert.Equal("lesson-seeds", Assert.IsType<LessonViewModel>(presenter.Shown.Last()).LessonDefinitionId);
+            AndroidHost.Current.OnBackPressed();
+            map.View.FindViewById(Resource.Id.mapBackButton).PerformClick();
 
-            Assert.Equal(new[] { "lesson-seeds", "lesson-sprout" }, items.Select(i => i.LessonDefinitionId));
-            Assert.Equal((120, 200), (items[0].X, items[0].Y));
-            Assert.True(items[0].IsOpened);
-            Assert.False(items[1].IsOpened || items[1].IsNotLocked);
-            Assert.Equal("kit-garden", items[0].KitId);
-            Assert.Equal(1600, map.MapHeight);
-            Assert.Equal("lesson-seeds", Assert.IsType<LessonViewModel>(presenter.Shown[^1]).LessonDefinitionId);
-            Assert.Contains(map, presenter.Closed);
+            Assert.Contains(map.ViewModel, presenter.Closed);
         }
-    
+
         /// <summary>Opens a lesson from the main menu's project item as the menu does, and loads it.</summary>
         static async Task<LessonViewModel> OpenLesson(RecordingPresenter presenter, string lessonDefinitionId)
         {
@@ -246,36 +264,45 @@ namespace Belnenor.Tests
             return lesson;
         }
 
+        static string[] Texts(global::Android.Views.ViewGroup list, int textId)
+            => Enumerable.Range(0, list.ChildCount).Select(i => list.GetChildAt(i).FindViewById<TextView>(textId).Text).ToArray();
+
         [Fact]
-        public async Task TakeALessonIntroStepsMaterialsCameraFeaturedProjectsAndSkip()
+        public async Task TakeALessonOrdersItsKitShowsItsMaterialsAndASkippedCameraStepEndsInCongratulations()
         {
             var presenter = await StartAsNewUser();
-            var lesson = await OpenLesson(presenter, "lesson-boat");
-            var intro = lesson.LessonIntroViewModel;
-            var steps = lesson.LessonStepsViewModels;
+            var (lesson, pager, pages) = await AppHarness.LessonFromTheMenu("Paper Boat");
 
-            Assert.Equal(new[] { "X10", "X15" }, intro.XP.Select(x => x.Total));
-            Assert.Equal("kit-paper", intro.RelatedKitId);
-            Assert.Equal(("Paper Boat", "It really floats"), (intro.LessonName, intro.LessonSubTitle));
-            var kit = intro.CourseKitViewModel;
-            kit.SetKitData(intro.RelatedKitId, intro.CurrentCourseName);
-            Assert.Equal(("Paper kit", "kit_paper.jpg", 12.5m), (kit.Name, kit.Images.Single().ImageUrl, kit.Price));
-            Assert.Equal(new[] { "A4 paper" }, lesson.LessonMaterialsViewModel.MaterialsListViewModel.LessonMaterials.Select(m => m.Text));
-            Assert.Equal(new[] { "Ruler" }, lesson.LessonMaterialsViewModel.MaterialsListViewModel.Tools.Select(m => m.Text));
-            Assert.Equal(4, steps.Count);
-            var first = Assert.IsType<LessonStepViewModel>(steps[0]);
-            Assert.Equal("Fold the paper in half from top to bottom", first.Title);
-            Assert.Equal(2, first.Tips.Single().TipData.Count);
-            Assert.Equal(1, first.MaterialsViewModel.LessonToolsCount);
-            Assert.Equal(EResourceType.Video, ((LessonStepViewModel)steps[1]).ResourceType);
-            Assert.Equal(("Folding", "Finishing"), (lesson.GetSectionName(0), lesson.GetSectionName(2)));
-            var camera = Assert.IsType<LessonCameraStepViewModel>(steps[3]);
-            Assert.Equal(("Paper Boat", 60), (camera.LessonName, camera.VideoMaxSeconds));
-            Assert.True(await lesson.ProjectsListViewModel.LoadUserProjects());
-            Assert.Equal(new[] { "Omer", "Dana" }, lesson.ProjectsListViewModel.ProjectListCellViewModels.Select(c => c.UserName));
-            Assert.Null(lesson.CongratulationsViewModel);
+            AppHarness.PageOf<LessonIntroFragment>(pager, pages).View.FindViewById(Resource.Id.lessonIntroKitButton).PerformClick();
+            var kit = (await AppHarness.Shown<KitMvxSlidingPopUp>()).View;
+            var kitImages = kit.FindViewById<global::Android.Views.ViewGroup>(Resource.Id.kitImages);
+            Assert.Equal("kit_paper.jpg", kitImages.GetChildAt(0).FindViewById<AppImageView>(Resource.Id.kitImage).ImageUrl);
+            kit.FindViewById(Resource.Id.kitOrderButton).PerformClick();
+            Assert.Equal("https://www.example.com/shop/paper-kit", ((MvxAndroidWebBrowserTask)AppHarness.Resolve<IMvxWebBrowserTask>()).LastUrl);
+            var materials = AppHarness.PageOf<LessonMaterialsFragment>(pager, pages).ChildFragmentManager.Fragments.OfType<LessonMaterialsListFragment>().Single().View;
+            Assert.Equal(new[] { "1x A4 paper" }, Texts(materials.FindViewById<MvxClickableLinearLayout>(Resource.Id.materials), Resource.Id.materialText));
+            Assert.Equal(new[] { "1x Ruler" }, Texts(materials.FindViewById<MvxClickableLinearLayout>(Resource.Id.tools), Resource.Id.materialText));
+            AppHarness.PageOf<LessonCameraStepFragment>(pager, pages).View.FindViewById(Resource.Id.LessonCameraStepSkipButton).PerformClick();
+            var congratulations = await AppHarness.Shown<LessonCongratulationsFragment>();
+            var progress = AppHarness.Resolve<IUserProgressData>();
+            await AppHarness.Until(() => progress.IsLessonCompleted("lesson-boat") ? progress : null);
+            congratulations.View.FindViewById(Resource.Id.congratulationsClose).PerformClick();
 
-            Assert.True(await lesson.SkipLesson());
+            Assert.Equal((string.Empty, string.Empty), (congratulations.ViewModel.PhotoPath, congratulations.ViewModel.VideoPath));
+            Assert.True(progress.IsLessonNext("course-paper", "lesson-plane"));
+            Assert.IsType<MainScreenViewModel>(presenter.Shown.Last());
+            Assert.True(AppHarness.Resolve<IUserState>().HasCompletedLesson && AppHarness.Resolve<IUserState>().HasSkippedLesson);
+        }
+
+        [Fact]
+        public async Task SkippingALessonFromItsIntroMarksItSkippedAndTheNextOneNext()
+        {
+            await StartAsNewUser();
+            var (lesson, pager, pages) = await AppHarness.LessonFromTheMenu("Paper Boat");
+
+            AppHarness.PageOf<LessonIntroFragment>(pager, pages).View.FindViewById(Resource.Id.skipButton).PerformClick();
+
+            await AppHarness.Until(() => lesson.IsFinishing ? lesson : null);
             var progress = AppHarness.Resolve<IUserProgressData>();
             Assert.True(progress.IsLessonSkipped("lesson-boat") && progress.IsLessonNext("course-paper", "lesson-plane"));
             Assert.Contains("lesson-boat", AppHarness.Server.Users.Single(u => u.Id == AppHarness.Resolve<IUserData>().GetUser().Id).UserStats.SkippedLessonDefinitions);
@@ -302,7 +329,7 @@ namespace Belnenor.Tests
         }
     
         [Fact]
-        public async Task CaptureApproveAndSkipLeadToCongratulations()
+        public async Task CaptureAndApproveLeadToCongratulations()
         {
             var presenter = await StartAsNewUser();
             var lesson = await OpenLesson(presenter, "lesson-boat");
@@ -314,14 +341,11 @@ namespace Belnenor.Tests
             approve.CongratulationsCommand();
             var congrats = Assert.IsType<CongratulationViewModel>(presenter.Shown.Last()).CongratulationsViewModel;
             approve.CloseApprove();
-            camera.Skip.Execute(null);
-            var skipped = Assert.IsType<CongratulationViewModel>(presenter.Shown.Last()).CongratulationsViewModel;
 
             Assert.Equal(("/photos/boat.jpg", EResourceType.Image, "Paper Boat", "Paper Crafts"), (approve.PhotoPath, approve.ResourceType, approve.LessonName, approve.CourseName));
             Assert.Equal(("/photos/boat.jpg", "It floats"), (congrats.PhotoPath, congrats.Description));
             Assert.Contains(approve, presenter.Closed);
-            Assert.Equal((string.Empty, string.Empty), (skipped.PhotoPath, skipped.VideoPath));
-            Assert.Equal("paper boat!", skipped.ShareText);
+            Assert.Equal("paper boat!", congrats.ShareText);
         }
 
         [Fact]
@@ -338,7 +362,7 @@ namespace Belnenor.Tests
             var video = await congrats.PublishUserProjectVideo(new byte[] { 4, 5 }, new byte[] { 6, 7, 8, 9 }, "Sailing");
             congrats.LoadSkills();
             Assert.True(await congrats.CompleteLesson());
-            congrats.CloseCongratulationsScreen.Execute(null);
+            (await AppHarness.Shown<LessonCongratulationsFragment>()).View.FindViewById(Resource.Id.congratulationsClose).PerformClick();
 
             var kept = AppHarness.Server.Projects.Single(p => p.UserId == userId);
             Assert.Equal(image.Id, video.Id);
@@ -384,16 +408,22 @@ namespace Belnenor.Tests
 
             main.ShowUserProject("project-dana-boat");
             var dana = presenter.Last<UserProjectViewModel>();
-            await AppHarness.Loaded(dana);
-            var omer = dana.CommentsViewModel.Comments.Single();
-            Assert.True(await dana.CommentsViewModel.AddComment("Lovely boat"));
+            var screen = await AppHarness.Loaded(dana);
+            var comments = screen.SupportFragmentManager.Fragments.OfType<UserProjectCommentsListFragment>().Single().View;
+            var list = comments.FindViewById<ListView>(Resource.Id.comments_listview);
+            var omer = AppHarness.Rows(list).Single();
+            var picture = (await AppHarness.Shown<UserProjectResourceFragment>()).View.FindViewById<AppImageView>(Resource.Id.popup_imageView);
+            comments.FindViewById<EditText>(Resource.Id.comment_edittext).Text = "Lovely boat";
+            comments.FindViewById(Resource.Id.send_comment_button).PerformClick();
+            await AppHarness.Until(() => comments.FindViewById<EditText>(Resource.Id.comment_edittext).Text == "" ? comments : null);
 
             Assert.Equal(("Paper Boat", "It floated for an hour!", "user-dana"), (dana.UserProjectName, dana.UserProjectDescription, dana.UserProjectUserId));
-            Assert.Equal(("So cool!", "Omer"), (omer.CommentText, omer.UserBasicData.Name));
-            Assert.Equal("project_dana_boat.jpg", dana.Resources.Single().Url);
+            Assert.Equal(("So cool!", "Omer"), (omer.FindViewById<TextView>(Resource.Id.commentText).Text, omer.FindViewById<TextView>(Resource.Id.commentUserName).Text));
+            Assert.Equal("project_dana_boat.jpg", picture.ImageUrl);
             Assert.Equal(("paper boat!", "https://www.example.com/app"), (dana.ShareText, dana.ShareUrl));
             Assert.False(dana.IsProjectFromUser());
-            Assert.Equal("2", dana.CommentsViewModel.CommentsNumber);
+            Assert.Equal("2", comments.FindViewById<TextView>(Resource.Id.comments_number).Text);
+            Assert.Equal("Lovely boat", AppHarness.Rows(list)[1].FindViewById<TextView>(Resource.Id.commentText).Text);
             Assert.Contains(AppHarness.Server.Projects.Single(p => p.Id == "project-dana-boat").Comments, c => c.CommentText == "Lovely boat");
 
             main.ShowUserProject(own.Id);

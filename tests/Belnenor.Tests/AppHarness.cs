@@ -2,13 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Android.App;
 using Android.OS;
+using Android.Views;
 using Android.Widget;
+using AndroidX.Fragment.App;
+using AndroidX.ViewPager.Widget;
 using Belnenor.Android;
 using Belnenor.Android.Views;
+using Belnenor.Android.Views.Lesson;
 using Belnenor.Android.Views.LoginScreen;
 using Belnenor.Core.ViewModels;
 using Belnenor.ServerStub;
@@ -19,6 +24,7 @@ using MvvmCross.IoC;
 using MvvmCross.Platforms.Android.Views;
 using MvvmCross.Presenters;
 using MvvmCross.ViewModels;
+using MvxViewPager.Droid.Adapters;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -52,6 +58,9 @@ namespace Belnenor.Tests
             AndroidHost.Reset();
             AndroidHost.DataFolder = dataFolder;
             AndroidHost.ResourcesFolder = resourcesFolder;
+            // A new process: the course list's filter (static) starts at the top.
+            MainCoursesViewModel.TopNavigationFilter = null;
+            typeof(MainCoursesViewModel).GetField("navigationFilter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, string.Empty);
             var presenter = watcher.Value.Presenter = new RecordingPresenter();
             AndroidHost.Launch<SplashScreen>();
             return presenter;
@@ -98,9 +107,50 @@ namespace Belnenor.Tests
         }
 
         /// <summary>Waits until the user project screen has loaded the project (then its comments page has the view model).</summary>
-        public static Task Loaded(UserProjectViewModel project)
-            => Until(() => MvxActivity.Live.OfType<UserProjectActivity>().FirstOrDefault(a => a.ViewModel == project)?
-                .SupportFragmentManager.Fragments.OfType<UserProjectCommentsListFragment>().FirstOrDefault(f => f.ViewModel != null));
+        public static Task<UserProjectActivity> Loaded(UserProjectViewModel project)
+            => Until(() => MvxActivity.Live.OfType<UserProjectActivity>().FirstOrDefault(a => a.ViewModel == project
+                && a.SupportFragmentManager.Fragments.OfType<UserProjectCommentsListFragment>().Any(f => f.ViewModel != null)));
+
+        /// <summary>Waits for the shown fragment of that type (resumed, with its view) in the activities this start opened.</summary>
+        public static Task<T> Shown<T>() where T : Fragment
+            => Until(() => AndroidHost.Started.OfType<FragmentActivity>().Where(a => !a.IsFinishing)
+                .SelectMany(a => a.SupportFragmentManager.Fragments).OfType<T>().LastOrDefault(f => f.IsResumed && f.View != null));
+
+        /// <summary>The rows of a list, each made as the list makes it to show it.</summary>
+        public static View[] Rows(ListView list) => Enumerable.Range(0, list.Adapter.Count).Select(i => list.Adapter.GetView(i, null, list)).ToArray();
+
+        /// <summary>The texts that the rows of a list show in their text view of that id.</summary>
+        public static string[] Texts(ListView list, int textId) => Rows(list).Select(r => r.FindViewById<TextView>(textId).Text).ToArray();
+
+        /// <summary>Taps the row of a list that shows the text in its text view of that id.</summary>
+        public static void TapRow(ListView list, int textId, string text)
+        {
+            var rows = Rows(list);
+            var position = Array.FindIndex(rows, r => r.FindViewById<TextView>(textId).Text == text);
+            Assert.True(list.PerformItemClick(rows[position], position, position));
+        }
+
+        /// <summary>Taps the main menu's item of that title (the main screen opens on the menu).</summary>
+        public static async Task OpenMenuItem(string title)
+            => TapRow((await Shown<Belnenor.Android.Views.Menu.MainMenuFragment>()).View.FindViewById<ListView>(Resource.Id.menuList), Resource.Id.menuItemTitle, title);
+
+        /// <summary>Opens a lesson from the main menu's item of that title and gives its pages once the lesson has loaded.</summary>
+        public static async Task<(LessonActivity Lesson, ViewPager Pager, MvxViewPagerFragmentAdapter Pages)> LessonFromTheMenu(string title)
+        {
+            await OpenMenuItem(title);
+            var lesson = await Until(() => AndroidHost.Started.OfType<LessonActivity>().LastOrDefault(a => !a.IsFinishing));
+            var pager = lesson.FindViewById<ViewPager>(Resource.Id.lessonPager);
+            var pages = await Until(() => pager.Adapter as MvxViewPagerFragmentAdapter);
+            await Until(() => pages.FragmentsInfo[0].Fragment is { IsResumed: true } first ? first : null);
+            return (lesson, pager, pages);
+        }
+
+        /// <summary>Swipes to the first page of that type and gives it.</summary>
+        public static T PageOf<T>(ViewPager pager, MvxViewPagerFragmentAdapter pages) where T : Fragment
+        {
+            pager.SetCurrentItem(pages.FragmentsInfo.FindIndex(p => p.FragmentType == typeof(T)), false);
+            return (T)pages.FragmentsInfo.First(p => p.FragmentType == typeof(T)).Fragment;
+        }
 
         /// <summary>Waits (up to 10 s) for what the app does after a screen's task has run.</summary>
         public static async Task<T> Until<T>(Func<T> found) where T : class

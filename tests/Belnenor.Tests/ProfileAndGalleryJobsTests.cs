@@ -14,6 +14,7 @@ using Belnenor.Services.General.DeepLinking.Consumers;
 using Belnenor.Services.Managers;
 using Android.App;
 using Android.Content;
+using Android.Views;
 using Android.Widget;
 using Belnenor.Android;
 using Belnenor.Android.Views;
@@ -33,13 +34,13 @@ namespace Belnenor.Tests
         public async Task GalleriesShowFeaturedOwnAndPeerProjectsAndOpenOne()
         {
             var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
-            AppHarness.Construct<MainScreenViewModel>().ShowProject("lesson-boat");
-            var lesson = presenter.Last<LessonViewModel>();
-            Assert.True(await lesson.LoadLesson());
-            Assert.True(await lesson.ProjectsListViewModel.LoadUserProjects());
-            var featured = lesson.ProjectsListViewModel.ProjectListCellViewModels;
-            Assert.Equal(new[] { "project-omer-boat", "project-dana-boat" }, featured.Select(c => c.Id));
-            featured[1].UserProjectClick.Execute(null);
+            var (_, pager, pages) = await AppHarness.LessonFromTheMenu("Paper Boat");
+            var featured = AppHarness.PageOf<ProjectsListFragment>(pager, pages).View;
+            await AppHarness.Until(() => featured.FindViewById(Resource.Id.loadingLayout).Visibility == ViewStates.Gone ? featured : null);
+            var list = featured.FindViewById<ListView>(Resource.Id.projectsList);
+            Assert.Equal(new[] { "Omer", "Dana" }, AppHarness.Texts(list, Resource.Id.projectUserName));
+            Assert.Equal("project_omer_boat_thumb.jpg", AppHarness.Rows(list)[0].FindViewById<AppImageView>(Resource.Id.projectImage).ImageUrl);
+            AppHarness.Rows(list)[1].PerformClick();
             var project = presenter.Last<UserProjectViewModel>();
             await AppHarness.Loaded(project);
             Assert.Equal("user-dana", project.UserProjectUserId);
