@@ -268,10 +268,12 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             get => base.Adapter;
             set
             {
-                if (value is MvxAdapter adapter && adapter.ItemTemplateId == 0)
-                    adapter.ItemTemplateId = ItemTemplateId;
-                if (value is MvxAdapter taking && taking.ItemsSource == null)
-                    taking.ItemsSource = ItemsSource;
+                if (value is MvxAdapter adapter)
+                {
+                    if (adapter.ItemTemplateId == 0)
+                        adapter.ItemTemplateId = ItemTemplateId;
+                    adapter.ItemsSource ??= ItemsSource;
+                }
                 base.Adapter = value;
             }
         }
