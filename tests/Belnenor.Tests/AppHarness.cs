@@ -134,6 +134,19 @@ namespace Belnenor.Tests
         public static async Task OpenMenuItem(string title)
             => TapRow((await Shown<Belnenor.Android.Views.Menu.MainMenuFragment>()).View.FindViewById<ListView>(Resource.Id.menuList), Resource.Id.menuItemTitle, title);
 
+        /// <summary>Opens the side menu from the user's picture on the main screen, taps the tab of that page and gives it once loaded.</summary>
+        public static async Task<T> SideMenuPage<T>() where T : MvvmCross.Platforms.Android.Views.Fragments.MvxFragment
+        {
+            var main = await Until(() => AndroidHost.Current as Belnenor.Android.Views.MainScreen.MainViewActivity);
+            var pager = main.FindViewById<ViewPager>(Resource.Id.sideMenuPager);
+            if (pager.Adapter == null || main.FindViewById(Resource.Id.sideMenu).Visibility != ViewStates.Visible)
+                main.FindViewById(Resource.Id.userImage).PerformClick();
+            var pages = ((MvxViewPagerFragmentAdapter)pager.Adapter).FragmentsInfo;
+            var index = pages.FindIndex(p => p.FragmentType == typeof(T));
+            main.FindViewById<Belnenor.Android.Widgets.ViewPagerTabs.MenuTabsViewPager>(Resource.Id.sideMenuTabs).GetChildAt(index).PerformClick();
+            return await Until(() => pages[index].Fragment is T { IsResumed: true, ViewModel: not null } page ? page : null);
+        }
+
         /// <summary>Opens a lesson from the main menu's item of that title and gives its pages once the lesson has loaded.</summary>
         public static async Task<(LessonActivity Lesson, ViewPager Pager, MvxViewPagerFragmentAdapter Pages)> LessonFromTheMenu(string title)
         {

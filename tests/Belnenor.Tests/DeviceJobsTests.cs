@@ -114,9 +114,11 @@ namespace Belnenor.Tests
             Assert.Equal("It floats", project.ProjectData.Single());
             var url = project.Resources.Single().Url;
             Assert.Equal(AndroidHost.CameraPicture, AppHarness.Server.Files[url.Substring(url.LastIndexOf('/') + 1)].Data);
-            camera.ViewModel.Skip.Execute(null); // the layout's skip button (not bound yet)
-            var skipped = presenter.Last<CongratulationViewModel>().CongratulationsViewModel;
-            Assert.Equal((string.Empty, string.Empty, "paper boat!"), (skipped.PhotoPath, skipped.VideoPath, skipped.ShareText));
+            (await AppHarness.Shown<LessonCongratulationsFragment>()).View.FindViewById(Resource.Id.congratulationsClose).PerformClick();
+
+            var gallery = (await AppHarness.SideMenuPage<UserProjectsFragment>()).View.FindViewById<ListView>(Resource.Id.galleryList);
+            await AppHarness.Until(() => gallery.Adapter.Count > 0 ? gallery : null);
+            Assert.Equal(project.Resources.Single().ThumbUrl, Assert.Single(AppHarness.Rows(gallery)).FindViewById<AppImageView>(Resource.Id.mainImageView).ImageUrl);
         }
 
         static string States(DefaultCourseMapCollectionViewModel map) =>
@@ -209,13 +211,7 @@ namespace Belnenor.Tests
             Assert.All(AndroidHost.Started, a => Assert.Equal("Destroyed", a.LifecycleState));
         }
 
-        /// <summary>The main screen's profile page. Nothing in the app opens it yet: the test navigates there.</summary>
-        static async Task<UserProfileFragment> Profile()
-        {
-            var main = await AppHarness.Until(() => AndroidHost.Current as MainViewActivity);
-            await AppHarness.Resolve<IMvxNavigationService>().Navigate<UserProfileViewModel>();
-            return await Shown<UserProfileFragment>(main);
-        }
+        static Task<UserProfileFragment> Profile() => AppHarness.SideMenuPage<UserProfileFragment>();
 
         /// <summary>Opens the profile's settings menu and picks an item.</summary>
         static void Pick(UserProfileFragment profile, string item)
@@ -246,7 +242,8 @@ namespace Belnenor.Tests
             signIn.View.FindViewById<EditText>(Resource.Id.edit_txt_password).Text = "secret12";
             signIn.View.FindViewById(Resource.Id.btn_login).PerformClick();
             profile = await Profile();
-            Assert.Equal(("Engineering", "X10"), profile.ViewModel.Skills.Where(s => s.Id == "xp-engineering").Select(s => (s.Name, s.Total)).Single());
+            Assert.Contains(AppHarness.Rows(profile.View.FindViewById<ListView>(Resource.Id.skillsList)),
+                row => row.FindViewById<TextView>(Resource.Id.skillName).Text == "Engineering" && row.FindViewById<TextView>(Resource.Id.skillTotal).Text == "X10");
 
             var main = profile.Activity;
             Pick(profile, "Español");
@@ -254,8 +251,9 @@ namespace Belnenor.Tests
             Assert.Equal(profile.ViewModel.GetText("languageChangeRestartRequiredText"), restart.Message);
             Press(restart, DialogButtonType.Negative); // "yes": the screen closes in the new language, kept for the next start
             Assert.Equal("Destroyed", main.LifecycleState);
-            Assert.Equal(("es", "es"), (AppHarness.Resolve<IUserState>().Language, AppHarness.Resolve<IUserSettingsProvider>().GetGlobalSetting(EGlobalSetting.Language)));
-            Assert.Equal("Cerrar sesión", profile.ViewModel.GetText("logout"));
+            AppHarness.Launch(AndroidHost.DataFolder); // the next start signs in with the saved credentials, in the chosen language
+            Pick(await Profile(), "Cerrar sesión");
+            Assert.Equal(profile.ViewModel.GetText("wantToLogout"), Alert().Message);
             AppHarness.Resolve<ILanguageManager>().ChangeLanguage("en");
         }
 
@@ -263,8 +261,7 @@ namespace Belnenor.Tests
         public async Task DeletingTheProfileAsksFirstFailsOfflineWithAnAlertAndRemovesTheUserOnline()
         {
             var (_, email) = await AppHarness.StartNewUser();
-            var modes = AppHarness.Resolve<IDataModeManager>();
-            modes.SetMode(EDataMode.Offline);
+            AppHarness.Resolve<IDataModeManager>().SetMode(EDataMode.Offline);
             var profile = await Profile();
             Pick(profile, "Delete profile");
             Press(Alert(), DialogButtonType.Negative);
@@ -273,7 +270,7 @@ namespace Belnenor.Tests
             Press(failed, DialogButtonType.Positive);
             Assert.Null(Alert());
 
-            modes.SetMode(EDataMode.Online);
+            AppHarness.Launch(AndroidHost.DataFolder); // the next start is online and signs in with the saved credentials
             profile = await Profile();
             Pick(profile, "Delete profile");
             var ask = Alert();

@@ -20,6 +20,7 @@ using Belnenor.Android;
 using Belnenor.Android.Views;
 using Belnenor.Android.Views.Lesson;
 using Belnenor.Android.Views.MainScreen;
+using Belnenor.Android.Views.Menu.UserProfile;
 using Xunit;
 using Resource = Belnenor.Android.Resource;
 
@@ -45,14 +46,17 @@ namespace Belnenor.Tests
             await AppHarness.Loaded(project);
             Assert.Equal("user-dana", project.UserProjectUserId);
 
-            var own = AppHarness.Construct<UserProjectsViewModel>();
-            Assert.True(await own.LoadUserProjects());
-            Assert.Equal("project-dana-boat", Assert.Single(own.Projects).Id);
-            var peers = AppHarness.Construct<PeerProjectsViewModel>();
-            Assert.True(await peers.LoadPeersProjects());
-            Assert.Equal(new[] { "project-noa-boat-creative", "project-omer-boat" }, peers.Projects.Select(p => p.Id));
-            peers.Peers.Single(p => p.Id == "user-omer").Filter.Execute(null);
-            Assert.Equal("project-omer-boat", Assert.Single(peers.Projects).Id);
+            AndroidHost.Current.OnBackPressed(); // the project
+            AndroidHost.Current.OnBackPressed(); // the lesson
+
+            var peers = (await AppHarness.SideMenuPage<PeerProjectsFragment>()).View;
+            var gallery = peers.FindViewById<ListView>(Resource.Id.galleryList);
+            string[] Shown() => AppHarness.Rows(gallery).Select(r => r.FindViewById<AppImageView>(Resource.Id.mainImageView).ImageUrl).ToArray();
+            await AppHarness.Until(() => gallery.Adapter.Count > 0 ? gallery : null);
+            Assert.Equal(new[] { "project_noa_boat_thumb.jpg", "project_omer_boat_thumb.jpg" }, Shown());
+            var avatars = peers.FindViewById<ViewGroup>(Resource.Id.peersList);
+            Enumerable.Range(0, avatars.ChildCount).Select(avatars.GetChildAt).Single(a => a.FindViewById<AppImageView>(Resource.Id.peerImage).ImageUrl == "avatar_omer.jpg").PerformClick();
+            Assert.Equal(new[] { "project_omer_boat_thumb.jpg" }, Shown());
         }
 
         [Fact]
