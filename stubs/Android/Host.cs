@@ -22,6 +22,7 @@ namespace Android.App
         private static readonly object gate = new object();
         private static readonly List<Activity> started = new List<Activity>();
         private static readonly List<Java.Lang.Object> shown = new List<Java.Lang.Object>();
+        private static readonly List<Intent> sent = new List<Intent>();
         private static Type resourceType;
         private static string resourcesFolder, assetsFolder, packageName, foundPackageName, dataFolder;
         private static ResourceTable table;
@@ -102,6 +103,8 @@ namespace Android.App
         public static Activity Current { get { lock (gate) return started.LastOrDefault(a => !a.IsFinishing); } }
         // The dialogs and popup menus shown, the last shown last (each once; IsShowing tells whether it still is).
         public static IReadOnlyList<Java.Lang.Object> Shown { get { lock (gate) return shown.ToList(); } }
+        // The intents no activity of the app takes (a web page, an e-mail, a share), handed on to other apps, in order.
+        public static IReadOnlyList<Intent> Sent { get { lock (gate) return sent.ToList(); } }
 
         // What the back camera sees: the JPEG a still capture delivers, and the video a recording writes.
         public static byte[] CameraPicture { get; set; } = new byte[0];
@@ -124,7 +127,11 @@ namespace Android.App
         public static Activity StartActivity(Context from, Intent intent)
         {
             var type = intent.ComponentType;
-            if (type == null || !typeof(Activity).IsAssignableFrom(type)) return null;
+            if (type == null || !typeof(Activity).IsAssignableFrom(type))
+            {
+                lock (gate) sent.Add(intent);
+                return null;
+            }
             Activity activity = null;
             Android.OS.Looper.MainLooper.Run(() =>
             {
@@ -174,7 +181,7 @@ namespace Android.App
         // Forgets what opened and the cached resources and services (the settings stay).
         public static void Reset()
         {
-            lock (gate) { started.Clear(); shown.Clear(); services.Clear(); }
+            lock (gate) { started.Clear(); shown.Clear(); sent.Clear(); services.Clear(); }
             Reload();
         }
 

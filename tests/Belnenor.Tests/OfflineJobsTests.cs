@@ -1,14 +1,18 @@
 using System.Linq;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Widget;
+using Belnenor.Android;
+using Belnenor.Android.Views;
+using Belnenor.Android.Views.Lesson;
+using Belnenor.Android.Views.MainScreen;
+using Belnenor.Android.Widgets.Mvx;
 using Belnenor.Common;
 using Belnenor.Core;
-using Belnenor.Core.ViewModels;
 using Belnenor.Core.Repository;
-using Belnenor.Core.ViewModels.LessonsV2;
-using Belnenor.Android.Extensions;
-using Belnenor.Models;
 using Belnenor.Models.DTO;
 using Xunit;
+using Resource = Belnenor.Android.Resource;
 
 namespace Belnenor.Tests
 {
@@ -16,74 +20,54 @@ namespace Belnenor.Tests
     public class OfflineJobsTests
     {
         /// <summary>
-        /// Online: opens course-paper and its project lesson-boat (from the menu: the map is closed and lesson-boat is not
-        /// next yet) and keeps the lesson for offline; then logs out and in again offline.
+        /// Online, Dana opens Paper Crafts from the course list and the boat lesson from the menu (the lesson screen keeps
+        /// it for offline use); then the app starts again with the server unreachable, offline.
         /// </summary>
-        static async Task<RecordingPresenter> SaveBoatLessonOnlineAndLogInOffline()
+        static async Task StartOfflineWithTheBoatSaved()
         {
-            var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
-            Assert.True(await AppHarness.Construct<MainCoursesViewModel>().OpenCourse("course-paper"));
-            Assert.True(await OpenBoatFromTheMenu(presenter));
-            // The lesson screen keeps the lesson it loaded online for offline use.
+            await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+            await AppHarness.OpenCourses("Crafts", "Paper Crafts");
+            await AppHarness.Shown<DefaultCourseMapFragment>();
+            AndroidHost.Current.OnBackPressed();
+            AndroidHost.Current.OnBackPressed();
+            await AppHarness.LessonFromTheMenu("Paper Boat");
             await AppHarness.Until(() => AppHarness.Resolve<ILocalRepository>().Get<LessonVersionDto>(v => v.Id == "lv-boat-1"));
-            // Logs out as the profile screen does and logs in again from the offline store.
-            AppHarness.Construct<UserProfileViewModel>().LogoutAndClose();
-            Assert.True(await presenter.Last<LoginScreenViewModel>().InitOfflineMode());
-            return presenter;
-        }
-
-        static Task<bool> OpenBoatFromTheMenu(RecordingPresenter presenter)
-        {
-            var menu = AppHarness.Construct<MainMenuViewModel>();
-            return menu.OpenItem(menu.ItemsViewModel.MenuItems.Single(i => i.Data == "lesson-boat"));
+            AppHarness.Launch(AndroidHost.DataFolder, StartJobTests.ResourcesWithServer("http://127.0.0.1:1/"));
+            Assert.Equal(EDataMode.Offline, AppHarness.Resolve<IDataModeManager>().Mode);
+            await AppHarness.Screen<MainViewActivity>();
         }
 
         [Fact]
-        public async Task CourseMapAndLessonSavedOnlineOpenOfflineAndWhatWasNeverSavedIsNotAvailable()
+        public async Task WhatWasSavedOnlineOpensOfflineAndWhatWasNeverSavedSaysSo()
         {
-            var presenter = await SaveBoatLessonOnlineAndLogInOffline();
+            await StartOfflineWithTheBoatSaved();
 
-            // Menu: all courses, course-garden (never opened), project lesson-boat, a URL, the shop.
-            Assert.Equal(new[] { true, false, true, true, false }, AppHarness.Construct<MainMenuViewModel>().ItemsViewModel.MenuItems.Select(i => i.IsAvailable));
-            var courses = AppHarness.Construct<MainCoursesViewModel>();
-            courses.Load();
-            courses.Filter("nav-crafts");
-            Assert.Equal(new[] { true, false }, courses.Items.OfType<NavigationItemViewModel>().Select(i => i.IsAvailable));
-            Assert.False(await courses.OpenCourse("course-garden"));
+            await AppHarness.OpenMenuItem("Garden Lab");
+            var main = (BaseActivity)AndroidHost.Current;
+            Assert.Equal(main.GetText("offlineNotAvailalbe"), await AppHarness.Answer(DialogButtonType.Neutral));
+            var courses = await AppHarness.OpenCourses("Crafts");
+            var list = courses.View.FindViewById<ListView>(Resource.Id.listView);
+            AppHarness.TapRow(list, Resource.Id.courseTitle, "Robot Workshop");
+            Assert.Equal(new[] { "Paper Crafts", "Robot Workshop" }, AppHarness.Texts(list, Resource.Id.courseTitle));
+            AppHarness.TapRow(list, Resource.Id.courseTitle, "Paper Crafts");
+            var map = await AppHarness.Shown<DefaultCourseMapFragment>();
+            map.View.FindViewById<MvxDefaultCourseMapLayout>(Resource.Id.courseMap).GetChildAt(1).FindViewById(Resource.Id.itemArea).PerformClick();
 
-            Assert.True(await courses.OpenCourse("course-paper"));
-            var map = presenter.Last<DefaultCourseMapCollectionViewModel>();
-            map.LoadCourseMapItems();
-            Assert.Equal(new[] { false, true, false }, map.CourseItems.Select(i => i.IsOpened));
-            map.CourseItems[1].TryOpenLesson();
-            var lesson = presenter.Last<LessonViewModel>();
-            Assert.True(await lesson.LoadLesson());
-            Assert.Equal("lesson-boat", lesson.LessonDefinitionId);
-            Assert.NotEmpty(lesson.LessonStepsViewModels);
-            Assert.Equal(ELessonDownloadStatus.Downloaded, lesson.LessonIntroViewModel.DownloadStatus);
+            var pager = await AppHarness.LessonPages();
+            Assert.Equal("lesson-boat", ((LessonActivity)AndroidHost.Current).ViewModel.LessonDefinitionId);
+            Assert.Contains(((MvxViewPager.Droid.Adapters.MvxViewPagerFragmentAdapter)pager.Adapter).FragmentsInfo, p => p.FragmentType == typeof(LessonStepFragment));
         }
 
         [Fact]
-        public async Task WhatNeedsTheServerAnswersFailureOfflineAsTheScreensExpect()
+        public async Task WhatNeedsTheServerFailsOfflineWithAnAlert()
         {
-            var presenter = await SaveBoatLessonOnlineAndLogInOffline();
-            var login = presenter.Last<LoginScreenViewModel>();
-            Assert.False((await login.CheckVersionUpdate(EClientType.Android)).IsForceUpdate);
-            Assert.Equal(ELoginError.UnknownError, await login.LoginWithUserCredentials("dana@example.com", "dana1234".ToCrypto(), "US", EClientType.Android));
-            Assert.Null(await AppHarness.Construct<UserGroupScreenViewModel>().JoinGroup("MAKERS1"));
-            Assert.False(await AppHarness.Construct<MainCoursesViewModel>().OpenCourseWithAccessCode("course-robots", "ROBOT-2024"));
+            await StartOfflineWithTheBoatSaved();
 
-            Assert.True(await OpenBoatFromTheMenu(presenter));
-            var lesson = presenter.Last<LessonViewModel>();
-            Assert.True(await lesson.LoadLesson());
+            AppHarness.OpenLink("userprojectid=project-dana-boat");
 
-            Assert.Null(await lesson.CongratulationsViewModel.PublishUserProject(new byte[] { 1 }, "my boat"));
-            Assert.Null(await lesson.CongratulationsViewModel.PublishUserProjectVideo(new byte[] { 1 }, new byte[] { 2 }, "my boat"));
-            Assert.False(await lesson.UserQuestionViewModel.PostUserQuestion(1, "dana@example.com", "how?", new byte[] { 1 }));
-            Assert.False(await AppHarness.Construct<ViewWithReminderModel>().SetReminder(1));
-            var project = AppHarness.Construct<UserProjectViewModel>();
-            Assert.False(await project.LoadUserProject("project-dana-boat"));
-            Assert.False(await project.CommentsViewModel.AddComment("nice"));
+            var project = await AppHarness.Screen<UserProjectActivity>();
+            Assert.NotNull(await AppHarness.Answer(DialogButtonType.Neutral));
+            await AppHarness.Until(() => project.IsFinishing);
         }
     }
 }

@@ -1,166 +1,196 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Belnenor.Common;
-using Belnenor.Core;
-using Belnenor.Core.Data;
-using Belnenor.Core.ViewModels;
-using Belnenor.Core.ViewModels.LessonsV2;
-using Belnenor.DataApi.Services;
-using Belnenor.Android.Extensions;
-using Belnenor.Models;
-using Belnenor.Services.General.DeepLinking;
-using Belnenor.Services.General.DeepLinking.Consumers;
-using Belnenor.Services.Managers;
 using Android.App;
-using Android.Content;
 using Android.Views;
 using Android.Widget;
 using Belnenor.Android;
 using Belnenor.Android.Views;
 using Belnenor.Android.Views.Lesson;
+using Belnenor.Android.Views.LoginScreen;
 using Belnenor.Android.Views.MainScreen;
 using Belnenor.Android.Views.Menu.UserProfile;
+using Belnenor.Common;
+using Belnenor.Core.Data;
+using Belnenor.Services.General.DeepLinking;
+using Belnenor.Services.Managers;
 using Xunit;
 using Resource = Belnenor.Android.Resource;
 
 namespace Belnenor.Tests
 {
+    /// <summary>User projects and their comments, the galleries, the profile in the side menu, deep links, the texts.</summary>
     [Collection("Mvx")]
     public class ProfileAndGalleryJobsTests
     {
-        static Task<(RecordingPresenter Presenter, string Email)> StartNewUser(string groupCode = "MAKERS1") => AppHarness.StartNewUser(groupCode);
+        static string UserId => AppHarness.Resolve<IUserData>().GetUser().Id;
+
+        /// <summary>The lesson's page of featured projects, once loaded.</summary>
+        static async Task<ListView> FeaturedProjects()
+        {
+            var featured = AppHarness.SwipeTo<ProjectsListFragment>(await AppHarness.LessonFromTheMenu("Paper Boat")).View;
+            await AppHarness.Until(() => featured.FindViewById(Resource.Id.loadingLayout).Visibility == ViewStates.Gone);
+            return featured.FindViewById<ListView>(Resource.Id.projectsList);
+        }
 
         [Fact]
-        public async Task GalleriesShowFeaturedOwnAndPeerProjectsAndOpenOne()
+        public async Task AFeaturedProjectOpensWithItsPictureAndCommentsAndTakesAComment()
         {
-            var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
-            var (_, pager, pages) = await AppHarness.LessonFromTheMenu("Paper Boat");
-            var featured = AppHarness.PageOf<ProjectsListFragment>(pager, pages).View;
-            await AppHarness.Until(() => featured.FindViewById(Resource.Id.loadingLayout).Visibility == ViewStates.Gone ? featured : null);
-            var list = featured.FindViewById<ListView>(Resource.Id.projectsList);
-            Assert.Equal(new[] { "Omer", "Dana" }, AppHarness.Texts(list, Resource.Id.projectUserName));
-            Assert.Equal("project_omer_boat_thumb.jpg", AppHarness.Rows(list)[0].FindViewById<AppImageView>(Resource.Id.projectImage).ImageUrl);
-            AppHarness.Rows(list)[1].PerformClick();
-            var project = presenter.Last<UserProjectViewModel>();
-            await AppHarness.Loaded(project);
-            Assert.Equal("user-dana", project.UserProjectUserId);
+            await AppHarness.StartNewUser();
+            var featured = await FeaturedProjects();
+            Assert.Equal(new[] { "Omer", "Dana" }, AppHarness.Texts(featured, Resource.Id.projectUserName));
+            AppHarness.Rows(featured)[1].PerformClick();
 
-            AndroidHost.Current.OnBackPressed(); // the project
-            AndroidHost.Current.OnBackPressed(); // the lesson
+            var screen = await AppHarness.Screen<UserProjectActivity>();
+            var comments = (await AppHarness.Shown<UserProjectCommentsListFragment>()).View;
+            var list = comments.FindViewById<ListView>(Resource.Id.comments_listview);
+            Assert.Equal(new[] { "So cool!" }, AppHarness.Texts(list, Resource.Id.commentText));
+            Assert.Equal("project_dana_boat.jpg", (await AppHarness.Shown<UserProjectResourceFragment>()).View.FindViewById<AppImageView>(Resource.Id.popup_imageView).ImageUrl);
+            Assert.Equal(ViewStates.Invisible, screen.FindViewById(Resource.Id.buttonDelete).Visibility);
+            comments.FindViewById<EditText>(Resource.Id.comment_edittext).Text = "Lovely boat";
+            comments.FindViewById(Resource.Id.send_comment_button).PerformClick();
+
+            await AppHarness.Until(() => comments.FindViewById<EditText>(Resource.Id.comment_edittext).Text == "");
+            Assert.Equal(new[] { "So cool!", "Lovely boat" }, AppHarness.Texts(list, Resource.Id.commentText));
+            Assert.Equal("2", comments.FindViewById<TextView>(Resource.Id.comments_number).Text);
+            Assert.Contains(AppHarness.Server.Projects.Single(p => p.Id == "project-dana-boat").Comments, c => c.CommentText == "Lovely boat" && c.UserId == UserId);
+        }
+
+        [Fact]
+        public async Task TheOwnerRemovesTheLastPictureOfAProjectAfterAskingWhichDeletesIt()
+        {
+            await AppHarness.StartNewUser();
+            AndroidHost.CameraPicture = new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 4 };
+            var camera = AppHarness.SwipeTo<LessonCameraStepFragment>(await AppHarness.LessonFromTheMenu("Paper Boat"));
+            camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick();
+            (await AppHarness.Screen<LessonCameraApproveActivity>()).FindViewById(Resource.Id.lesson_preview_approve_button).PerformClick();
+            var project = await AppHarness.Until(() => { lock (AppHarness.Server) return AppHarness.Server.Projects.SingleOrDefault(p => p.UserId == UserId); });
+
+            AppHarness.OpenLink("userprojectid=" + project.Id);
+            var screen = await AppHarness.Screen<UserProjectActivity>();
+            await AppHarness.Shown<UserProjectResourceFragment>();
+            screen.FindViewById(Resource.Id.buttonDelete).PerformClick();
+            Assert.Equal(screen.GetText("projectDeletedText"), await AppHarness.Answer(DialogButtonType.Negative)); // "no"
+            screen.FindViewById(Resource.Id.buttonDelete).PerformClick();
+            await AppHarness.Answer(DialogButtonType.Positive); // "yes"
+
+            await AppHarness.Until(() => screen.LifecycleState == "Destroyed");
+            Assert.DoesNotContain(AppHarness.Server.Projects, p => p.Id == project.Id);
+        }
+
+        [Fact]
+        public async Task FeaturedProjectsAndThePeersGalleryFilteredByAPeer()
+        {
+            await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+            var featured = await FeaturedProjects();
+            Assert.Equal("project_omer_boat_thumb.jpg", AppHarness.Rows(featured)[0].FindViewById<AppImageView>(Resource.Id.projectImage).ImageUrl);
+            AndroidHost.Current.OnBackPressed();
 
             var peers = (await AppHarness.SideMenuPage<PeerProjectsFragment>()).View;
             var gallery = peers.FindViewById<ListView>(Resource.Id.galleryList);
             string[] Shown() => AppHarness.Rows(gallery).Select(r => r.FindViewById<AppImageView>(Resource.Id.mainImageView).ImageUrl).ToArray();
-            await AppHarness.Until(() => gallery.Adapter.Count > 0 ? gallery : null);
+            await AppHarness.Until(() => gallery.Adapter.Count > 0);
             Assert.Equal(new[] { "project_noa_boat_thumb.jpg", "project_omer_boat_thumb.jpg" }, Shown());
-            var avatars = peers.FindViewById<ViewGroup>(Resource.Id.peersList);
-            Enumerable.Range(0, avatars.ChildCount).Select(avatars.GetChildAt).Single(a => a.FindViewById<AppImageView>(Resource.Id.peerImage).ImageUrl == "avatar_omer.jpg").PerformClick();
+            AppHarness.Children(peers.FindViewById<ViewGroup>(Resource.Id.peersList)).Single(a => a.FindViewById<AppImageView>(Resource.Id.peerImage).ImageUrl == "avatar_omer.jpg").PerformClick();
             Assert.Equal(new[] { "project_omer_boat_thumb.jpg" }, Shown());
         }
 
-        [Fact]
-        public async Task ReplacePeerPutsANewPeerInTheCellAndTheStoreAndDropsTheOldPeersProjects()
+        static Task<UserProfileFragment> Profile() => AppHarness.SideMenuPage<UserProfileFragment>();
+
+        /// <summary>Opens the profile's settings menu and picks an item.</summary>
+        static void Pick(UserProfileFragment profile, string item)
         {
-            await StartNewUser();
-            var gallery = AppHarness.Construct<PeerProjectsViewModel>();
-            Assert.True(await gallery.LoadPeersProjects());
-            Assert.Contains(gallery.Projects, p => p.UserId == "user-omer");
-            var screen = AppHarness.Construct<PeerScreenViewModel>();
-            Assert.Null(screen.Peers.Last().Id);
-
-            Assert.Equal(EPeersError.NoError, await screen.ReplacePeer("user-omer"));
-
-            var cell = screen.Peers.Single(p => p.Id != null && !new[] { "user-dana", "user-noa" }.Contains(p.Id));
-            Assert.NotEqual("user-omer", cell.Id);
-            Assert.False(cell.IsLoading);
-            Assert.Contains(AppHarness.Resolve<IUserData>().GetUserPeers(), p => p.Id == cell.Id);
-            Assert.DoesNotContain(AppHarness.Resolve<IUserProjectsData>().GetPeersProjects(), p => p.UserId == "user-omer");
-            Assert.Equal(EPeersError.PeerNotFound, await screen.ReplacePeer("user-nobody"));
+            profile.View.FindViewById(Resource.Id.settingsButton).PerformClick();
+            AppHarness.PickMenuItem(item);
         }
 
         [Fact]
-        public async Task AQuestionWithAnImageIsStoredOnceWithItsLessonAndAnEmptyOneIsRefused()
+        public async Task TheProfileShowsTheSkillsEarnedOpensContactAndPrivacyAndLogsOutAfterAsking()
         {
-            var presenter = await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
-            AppHarness.Construct<MainScreenViewModel>().ShowProject("lesson-boat");
-            var question = presenter.Last<LessonViewModel>().UserQuestionViewModel;
-            var text = "How wet can the paper get? " + Guid.NewGuid();
-            var image = Guid.NewGuid().ToByteArray();
+            await AppHarness.StartNewUser();
+            AppHarness.SwipeTo<LessonCameraStepFragment>(await AppHarness.LessonFromTheMenu("Paper Boat")).View.FindViewById(Resource.Id.LessonCameraStepSkipButton).PerformClick();
+            (await AppHarness.Shown<LessonCongratulationsFragment>()).View.FindViewById(Resource.Id.congratulationsClose).PerformClick();
+            await AppHarness.Until(() => AppHarness.Resolve<IUserProgressData>().IsLessonCompleted("lesson-boat"));
 
-            Assert.True(await question.PostUserQuestion(2, question.UserEmail, text, image));
+            var profile = await Profile();
+            Assert.Contains(AppHarness.Rows(profile.View.FindViewById<ListView>(Resource.Id.skillsList)),
+                row => row.FindViewById<TextView>(Resource.Id.skillName).Text == "Engineering" && row.FindViewById<TextView>(Resource.Id.skillTotal).Text == "X15");
+            Pick(profile, "Contact us");
+            Assert.Equal("mailto:hello@example.com", AppHarness.Sent);
+            Pick(profile, "Privacy policy");
+            Assert.Equal("http://127.0.0.1:5080/privacy", AppHarness.Sent);
+            Pick(profile, "Log out");
+            Assert.Equal(profile.ViewModel.GetText("wantToLogout"), await AppHarness.Answer(DialogButtonType.Positive)); // "no"
+            Assert.True(AppHarness.Resolve<IUserData>().IsUserLoggedIn);
+            Pick(profile, "Log out");
+            await AppHarness.Answer(DialogButtonType.Negative); // "yes"
 
-            var kept = Assert.Single(AppHarness.Server.Questions, q => q.Text == text);
-            Assert.Equal(("user-dana", "lesson-boat", "lv-boat-1", 2, "dana@example.com"), (kept.UserId, kept.LessonDefinitionId, kept.LessonVersionId, kept.LessonStepId, kept.Email));
-            Assert.Single(AppHarness.Server.Files.Values, f => f.Data.SequenceEqual(image));
-            Assert.EndsWith(AppHarness.Server.Files.Single(f => f.Value.Data.SequenceEqual(image)).Key, kept.ImageUrl);
-            Assert.False(await question.PostUserQuestion(2, question.UserEmail, " ", image));
+            await AppHarness.Shown<SignUpScreenFragment>();
+            Assert.False(AppHarness.Resolve<IUserData>().IsUserLoggedIn);
+            AppHarness.Launch(AndroidHost.DataFolder); // the next start does not sign in either
+            await AppHarness.Shown<SignUpScreenFragment>();
         }
 
         [Fact]
-        public async Task SetReminderReportsWhetherTheServerSetIt()
+        public async Task ALanguageChosenInTheProfileIsInForceAfterTheRestart()
         {
-            await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
-            AppHarness.Construct<MainScreenViewModel>().ShowProject("lesson-boat");
-            var reminder = AppHarness.Construct<ViewWithReminderModel>();
+            await AppHarness.StartNewUser();
+            var profile = await Profile();
+            var main = profile.Activity;
 
-            Assert.True(await reminder.SetReminder(reminder.Reminders[1].ReminderDefinitionId));
-
-            var kept = Assert.Single(AppHarness.Server.Reminders, r => r.UserId == "user-dana" && r.LessonDefinitionId == "lesson-boat");
-            Assert.Equal(2, kept.ReminderDefinitionId);
-            Assert.InRange(kept.Due - DateTime.UtcNow, TimeSpan.FromHours(47), TimeSpan.FromHours(48));
-            Assert.False(await reminder.SetReminder(99));
+            Pick(profile, "Español");
+            Assert.Equal(profile.ViewModel.GetText("languageChangeRestartRequiredText"), await AppHarness.Answer(DialogButtonType.Negative)); // "yes"
+            await AppHarness.Until(() => main.LifecycleState == "Destroyed");
+            AppHarness.Launch(AndroidHost.DataFolder);
+            try
+            {
+                Pick(await Profile(), "Cerrar sesión");
+                Assert.NotNull(await AppHarness.Until(AppHarness.Alert));
+            }
+            finally
+            {
+                AppHarness.Resolve<ILanguageManager>().ChangeLanguage("en");
+            }
         }
 
         [Fact]
-        public async Task BillingAnswersUnpaidSoTheCourseStaysLockedAndOnlyAKnownProductIsRecorded()
+        public async Task DeletingTheProfileAsksFirstFailsOfflineWithAnAlertAndRemovesTheUserOnline()
         {
-            var (_, email) = await StartNewUser();
-            var main = AppHarness.Construct<MainScreenViewModel>();
-            var courses = AppHarness.Construct<MainCoursesViewModel>();
-            courses.Load();
-            courses.Filter("nav-crafts");
-            var robots = courses.Items.OfType<NavigationItemViewModel>().Single(i => i.CourseId == "course-robots");
-            Assert.True(robots.IsAccessRequired);
+            var email = await AppHarness.StartNewUser();
+            AppHarness.Launch(AndroidHost.DataFolder, StartJobTests.ResourcesWithServer("http://127.0.0.1:1/")); // offline
+            var profile = await Profile();
+            Pick(profile, "Delete profile");
+            await AppHarness.Answer(DialogButtonType.Negative);
+            Assert.Equal(profile.ViewModel.GetText("unexpectedError"), await AppHarness.Answer(DialogButtonType.Positive));
+            Assert.Contains(AppHarness.Server.Users, u => u.Email == email);
 
-            Assert.NotEqual(0, (await AppHarness.Resolve<IPurchaseService>().VerifyAppleReceipt(main.GetCourseProductId("course-robots"))).Error);
+            AppHarness.Launch(AndroidHost.DataFolder); // the next start is online and signs in with the saved credentials
+            profile = await Profile();
+            Pick(profile, "Delete profile");
+            Assert.Equal(profile.ViewModel.GetText("wantToDeleteProfile"), await AppHarness.Answer(DialogButtonType.Negative)); // "yes"
 
-            Assert.True(robots.IsAccessRequired);
-            Assert.Empty(AppHarness.Server.Users.Single(u => u.Email == email).PurchasedCourses);
-            Assert.Equal(string.Empty, main.PurchaseCourseByProductId("kit.paper"));
-            Assert.True(robots.IsAccessRequired);
-            // What the app records once a store has confirmed the product.
-            Assert.Equal("course-robots", main.PurchaseCourseByProductId("robots.course"));
-            Assert.False(robots.IsAccessRequired);
+            await AppHarness.Shown<SignUpScreenFragment>();
+            Assert.DoesNotContain(AppHarness.Server.Users, u => u.Email == email);
         }
-
-        /// <summary>Opens the main screen with a link as its intent's data, as Android hands a link to the app.</summary>
-        static Activity OpenLink(string link)
-        {
-            AndroidHost.StartActivity(Application.Context, new Intent(Application.Context, typeof(MainViewActivity)) { Data = global::Android.Net.Uri.Parse(link) });
-            return AndroidHost.Current;
-        }
-
-        static Task<string> CommentOf(UserProjectActivity project) => AppHarness.Until(() =>
-            project.SupportFragmentManager.Fragments.OfType<UserProjectCommentsListFragment>().SingleOrDefault()?.View.FindViewById<EditText>(Resource.Id.comment_edittext).Text);
 
         [Fact]
         public async Task AProjectLinkOpensTheLessonAndAUserProjectLinkOpensTheProjectWithItsComment()
         {
             await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
-            var links = AppHarness.Resolve<IDeepLinkService>();
+            static async Task<string> Comment() => (await AppHarness.Shown<UserProjectCommentsListFragment>()).View.FindViewById<EditText>(Resource.Id.comment_edittext).Text;
 
-            var lesson = Assert.IsType<LessonActivity>(OpenLink("projectid=lesson-boat|ignored"));
-            Assert.Equal("lesson-boat", lesson.ViewModel.LessonDefinitionId);
-            Assert.Equal("lv-boat-1", AppHarness.Resolve<IUserState>().CurrentLessonId);
-            Assert.Null(links.GetConsumer<ProjectDeepLinkConsumer>());
-
-            var project = Assert.IsType<UserProjectActivity>(OpenLink("userprojectid=project-omer-boat|Nice boat!"));
-            Assert.Equal("Nice boat!", await CommentOf(project));
-            Assert.Equal("user-omer", project.ViewModel.UserProjectUserId);
-            Assert.Null(links.GetConsumer<UserProjectDeepLinkConsumer>());
-            Assert.IsType<MainViewActivity>(OpenLink("courseid=course-paper"));
-            Assert.Equal(string.Empty, await CommentOf(Assert.IsType<UserProjectActivity>(OpenLink("userprojectid=project-dana-boat"))));
+            AppHarness.OpenLink("projectid=lesson-boat|ignored");
+            await AppHarness.LessonPages();
+            Assert.Equal("lesson-boat", ((LessonActivity)AndroidHost.Current).ViewModel.LessonDefinitionId);
+            AppHarness.OpenLink("userprojectid=project-omer-boat|Nice boat!");
+            await AppHarness.Screen<UserProjectActivity>();
+            Assert.Equal("Nice boat!", await Comment());
+            AndroidHost.Current.OnBackPressed();
+            AppHarness.OpenLink("courseid=course-paper");
+            await AppHarness.Screen<MainViewActivity>();
+            AppHarness.OpenLink("userprojectid=project-dana-boat");
+            await AppHarness.Screen<UserProjectActivity>();
+            Assert.Equal(string.Empty, await Comment());
         }
     }
 }

@@ -1,0 +1,184 @@
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Views;
+using Android.Widget;
+using AndroidX.ViewPager.Widget;
+using Belnenor.Android;
+using Belnenor.Android.Views.Lesson;
+using Belnenor.Android.Views.MainScreen;
+using Belnenor.Android.Views.Menu.UserProfile;
+using Belnenor.Android.Widgets.Lesson;
+using Belnenor.Android.Widgets.Mvx;
+using Belnenor.Android.Widgets.SlidingPopup;
+using Belnenor.Core.Data;
+using Belnenor.Models;
+using MvxViewPager.Droid.Adapters;
+using Xunit;
+using Resource = Belnenor.Android.Resource;
+
+namespace Belnenor.Tests
+{
+    /// <summary>Taking a lesson: its pages, the camera step, the approve screen, publishing and completing, its statistics.</summary>
+    [Collection("Mvx")]
+    public class LessonJobsTests
+    {
+        static string UserId => AppHarness.Resolve<IUserData>().GetUser().Id;
+
+        static IUserProgressData Progress => AppHarness.Resolve<IUserProgressData>();
+
+        static string[] Texts(ViewGroup list, int textId) => AppHarness.Children(list).Select(i => i.FindViewById<TextView>(textId).Text).ToArray();
+
+        [Fact]
+        public async Task TakeALessonOrdersItsKitShowsItsMaterialsAndASkippedCameraStepEndsInCongratulations()
+        {
+            await AppHarness.StartNewUser();
+            var pager = await AppHarness.LessonFromTheMenu("Paper Boat");
+
+            AppHarness.SwipeTo<LessonIntroFragment>(pager).View.FindViewById(Resource.Id.lessonIntroKitButton).PerformClick();
+            var kit = (await AppHarness.Shown<KitMvxSlidingPopUp>()).View;
+            Assert.Equal("kit_paper.jpg", kit.FindViewById<ViewGroup>(Resource.Id.kitImages).GetChildAt(0).FindViewById<AppImageView>(Resource.Id.kitImage).ImageUrl);
+            kit.FindViewById(Resource.Id.kitOrderButton).PerformClick();
+            Assert.Equal("https://www.example.com/shop/paper-kit", AppHarness.Sent);
+            var materials = AppHarness.SwipeTo<LessonMaterialsFragment>(pager).ChildFragmentManager.Fragments.OfType<LessonMaterialsListFragment>().Single().View;
+            Assert.Equal(new[] { "1x A4 paper" }, Texts(materials.FindViewById<MvxClickableLinearLayout>(Resource.Id.materials), Resource.Id.materialText));
+            Assert.Equal(new[] { "1x Ruler" }, Texts(materials.FindViewById<MvxClickableLinearLayout>(Resource.Id.tools), Resource.Id.materialText));
+            AppHarness.SwipeTo<LessonCameraStepFragment>(pager).View.FindViewById(Resource.Id.LessonCameraStepSkipButton).PerformClick();
+            var congratulations = await AppHarness.Shown<LessonCongratulationsFragment>();
+            await AppHarness.Until(() => Progress.IsLessonCompleted("lesson-boat"));
+            congratulations.View.FindViewById(Resource.Id.congratulationsClose).PerformClick();
+
+            await AppHarness.Screen<MainViewActivity>();
+            Assert.True(Progress.IsLessonNext("course-paper", "lesson-plane"));
+            Assert.DoesNotContain(AppHarness.Server.Projects, p => p.UserId == UserId);
+        }
+
+        [Fact]
+        public async Task SkippingALessonFromItsIntroMarksItSkippedAndTheNextOneNext()
+        {
+            await AppHarness.StartNewUser();
+            var pager = await AppHarness.LessonFromTheMenu("Paper Boat");
+
+            AppHarness.SwipeTo<LessonIntroFragment>(pager).View.FindViewById(Resource.Id.skipButton).PerformClick();
+
+            await AppHarness.Screen<MainViewActivity>();
+            Assert.True(Progress.IsLessonSkipped("lesson-boat") && Progress.IsLessonNext("course-paper", "lesson-plane"));
+            Assert.Contains("lesson-boat", AppHarness.Server.Users.Single(u => u.Id == UserId).UserStats.SkippedLessonDefinitions);
+        }
+
+        /// <summary>Opens the boat lesson from the main menu and swipes to its camera page.</summary>
+        static async Task<LessonCameraStepFragment> CameraPage()
+        {
+            AndroidHost.CameraVideo = new byte[] { 0, 0, 0, 24, 102, 116 };
+            AndroidHost.CameraPicture = new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 };
+            return AppHarness.SwipeTo<LessonCameraStepFragment>(await AppHarness.LessonFromTheMenu("Paper Boat"));
+        }
+
+        /// <summary>The user's project for the lesson once the server has it.</summary>
+        static Task<Belnenor.ServerStub.Project> Published() =>
+            AppHarness.Until(() => { lock (AppHarness.Server) return AppHarness.Server.Projects.SingleOrDefault(p => p.UserId == UserId); });
+
+        [Fact]
+        public async Task TheCameraPhotographsTheApproveScreenShowsItAndTheCongratulationsPublishItGiveXpAndContinue()
+        {
+            await AppHarness.StartNewUser();
+            var camera = await CameraPage();
+
+            camera.View.FindViewById(Resource.Id.LessonCameraStepPhotoButton).PerformClick();
+            camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick();
+            var approve = await AppHarness.Screen<LessonCameraApproveActivity>();
+            var photo = approve.ViewModel.PhotoPath;
+            Assert.Equal(AndroidHost.CameraPicture, File.ReadAllBytes(photo));
+            Assert.Equal(global::Android.Net.Uri.FromFile(new Java.IO.File(photo)).ToString(), approve.FindViewById<AppImageView>(Resource.Id.lesson_preview_image).ImageUrl);
+            approve.FindViewById<EditText>(Resource.Id.sign_language_preview_description_edittext).Text = "It floats";
+            approve.FindViewById(Resource.Id.lesson_preview_approve_button).PerformClick();
+
+            var congratulations = await AppHarness.Shown<LessonCongratulationsFragment>();
+            var project = await Published();
+            Assert.Equal("It floats", project.ProjectData.Single());
+            var url = project.Resources.Single().Url;
+            Assert.Equal(AndroidHost.CameraPicture, AppHarness.Server.Files[url.Substring(url.LastIndexOf('/') + 1)].Data);
+            Assert.Equal(new[] { "X10", "X15" }, AppHarness.Texts(congratulations.View.FindViewById<ListView>(Resource.Id.congratulationsXp), Resource.Id.xpTotal));
+            await AppHarness.Until(() => Progress.IsLessonCompleted("lesson-boat"));
+            Assert.Equal((10, 15), (Progress.GetXpPoints()["xp-creativity"].LevelScore, Progress.GetXpPoints()["xp-engineering"].LevelScore));
+            congratulations.View.FindViewById(Resource.Id.congratulationsClose).PerformClick();
+
+            var gallery = (await AppHarness.SideMenuPage<UserProjectsFragment>()).View.FindViewById<ListView>(Resource.Id.galleryList);
+            await AppHarness.Until(() => gallery.Adapter.Count > 0);
+            Assert.Equal(project.Resources.Single().ThumbUrl, Assert.Single(AppHarness.Rows(gallery)).FindViewById<AppImageView>(Resource.Id.mainImageView).ImageUrl);
+        }
+
+        [Fact]
+        public async Task TheCameraFilmsTheApproveScreenPlaysItARetakeGoesBackAndTheCongratulationsPublishTheVideo()
+        {
+            await AppHarness.StartNewUser();
+            var camera = await CameraPage();
+            void Shoot()
+            {
+                camera.View.FindViewById(Resource.Id.LessonCameraStepVideoButton).PerformClick();
+                camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick(); // start
+                camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick(); // stop
+            }
+
+            Shoot();
+            var approve = await AppHarness.Screen<LessonCameraApproveActivity>();
+            var video = approve.ViewModel.VideoPath;
+            Assert.Equal(AndroidHost.CameraVideo, File.ReadAllBytes(video));
+            Assert.Equal(video, approve.FindViewById<VideoView>(Resource.Id.lesson_preview_video).VideoUri.ToString());
+            Assert.Equal(ViewStates.Visible, approve.FindViewById(Resource.Id.play_imageview).Visibility);
+            approve.FindViewById(Resource.Id.lesson_preview_try_again_layout).PerformClick();
+            await AppHarness.Screen<LessonActivity>();
+            Shoot();
+            (await AppHarness.Screen<LessonCameraApproveActivity>()).FindViewById(Resource.Id.lesson_preview_approve_button).PerformClick();
+
+            var resource = (await Published()).Resources.Single();
+            Assert.Equal(EResourceType.Video, (EResourceType)resource.Type);
+            Assert.Equal(AndroidHost.CameraVideo, AppHarness.Server.Files[resource.Url.Substring(resource.Url.LastIndexOf('/') + 1)].Data);
+        }
+
+        /// <summary>The statistics report of the lesson once the server has it.</summary>
+        static Task<RequestReportLessonStatistics> ReportOf(string lessonDefinitionId) => AppHarness.Until(() =>
+        {
+            lock (AppHarness.Server) return AppHarness.Server.Statistics.Where(s => s.UserId == UserId && s.Report.LessonDefinitionId == lessonDefinitionId).Select(s => s.Report).SingleOrDefault();
+        });
+
+        [Fact]
+        public async Task StepTimesReachTheServerWithTheCompletionReportAndLeavingEarlyReportsTheStep()
+        {
+            await AppHarness.StartNewUser();
+
+            // The plane (from a link): intro, materials, steps 1 to 3 (1 a video), congratulations.
+            AppHarness.OpenLink("projectid=lesson-plane");
+            var pager = await AppHarness.LessonPages();
+            for (var page = 1; page <= 5; page++)
+            {
+                pager.SetCurrentItem(page, true);
+                if (page == 3) await Task.Delay(1100);
+            }
+            // Step 1's video page made its player when it was shown.
+            Assert.Single(((MvxViewPagerFragmentAdapter)pager.Adapter).FragmentsInfo[2].Fragment.ChildFragmentManager.Fragments.OfType<TextureVideoPlayer>());
+            var completed = await ReportOf("lesson-plane");
+            Assert.Null(completed.QuitStep);
+            Assert.Equal(new[] { 1, 2, 3 }, completed.StepsLength.Keys.OrderBy(k => k));
+            Assert.InRange(completed.StepsLength[2], 1, 5);
+            (await AppHarness.Shown<LessonCongratulationsFragment>()).View.FindViewById(Resource.Id.congratulationsClose).PerformClick();
+
+            // The boat: intro, materials, step 1 with a tip of two pages, step 2; then back.
+            var boat = await AppHarness.LessonFromTheMenu("Paper Boat");
+            boat.SetCurrentItem(2, true);
+            var step = ((MvxViewPagerFragmentAdapter)boat.Adapter).FragmentsInfo[2].Fragment;
+            step.View.FindViewById<CoordinateLayout>(Resource.Id.stepTips).GetChildAt(0).PerformClick();
+            var tip = await AppHarness.Shown<ComplexTipSlidingPopup>();
+            tip.View.FindViewById<ViewPager>(Resource.Id.viewPager).SetCurrentItem(1, true);
+            tip.View.FindViewById(Resource.Id.close_button).PerformClick();
+            boat.SetCurrentItem(3, true);
+            AndroidHost.Current.OnBackPressed();
+
+            var quit = await ReportOf("lesson-boat");
+            Assert.Equal(2, quit.QuitStep);
+            Assert.Equal(new[] { 1, 2 }, quit.StepsLength.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { (EStepActivityType.Tip, 0, 0), (EStepActivityType.Tip, 0, 1) }, quit.StepsActivities[1].Select(a => (a.Type, a.Id, a.SubId)));
+        }
+    }
+}
