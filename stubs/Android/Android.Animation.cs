@@ -9,7 +9,7 @@ using Android.Content;
 
 namespace Android.Views.Animations
 {
-    public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
+    public enum Dimension { RelativeToSelf = 1 }
 
     public class Animation : Java.Lang.Object
     {
@@ -70,14 +70,8 @@ namespace Android.Animation
 {
     public abstract class Animator : Java.Lang.Object
     {
-        public interface IAnimatorListener : Java.Lang.IJavaObject
-        {
-            void OnAnimationEnd(Animator animation);
-        }
-
         public long Duration { get; protected set; } = 300;
         public bool IsRunning { get; private set; }
-        public virtual Animator SetDuration(long duration) { Duration = duration; return this; }
 
         public virtual void Start()
         {
@@ -95,7 +89,7 @@ namespace Android.Animation
         protected virtual void Finish() { }
     }
 
-    public abstract class AnimatorListenerAdapter : Java.Lang.Object, Animator.IAnimatorListener
+    public abstract class AnimatorListenerAdapter : Java.Lang.Object
     {
         public virtual void OnAnimationEnd(Animator animation) { }
     }
@@ -113,8 +107,7 @@ namespace Android.Animation
         // The current value: an Integer or Float of the values given (the last one once the animation ends).
         public Java.Lang.Object AnimatedValue { get; private set; }
         public static ValueAnimator OfInt(params int[] values) => new ValueAnimator { values = values.Cast<object>().ToArray(), AnimatedValue = new Java.Lang.Integer(values.FirstOrDefault()) };
-        public static ValueAnimator OfFloat(params float[] values) => new ValueAnimator { values = values.Cast<object>().ToArray(), AnimatedValue = new Java.Lang.Float(values.FirstOrDefault()) };
-        public new ValueAnimator SetDuration(long duration) { Duration = duration; return this; }
+        public ValueAnimator SetDuration(long duration) { Duration = duration; return this; }
         protected override void Finish()
         {
             var last = values.LastOrDefault();
@@ -154,7 +147,6 @@ namespace Android.Animation
 
         private readonly List<Animator> animators = new List<Animator>();
         public Builder Play(Animator anim) => new Builder(this, anim);
-        public new AnimatorSet SetDuration(long duration) { Duration = duration; foreach (var a in animators) a.SetDuration(duration); return this; }
         public override void Start()
         {
             foreach (var a in animators) a.Start();

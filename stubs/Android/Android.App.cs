@@ -13,7 +13,7 @@ using Android.Widget;
 
 namespace Android.App
 {
-    public enum TrimMemory { Complete = 80, Moderate = 60, Background = 40, UiHidden = 20, RunningCritical = 15, RunningLow = 10, RunningModerate = 5 }
+    public enum TrimMemory { }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ActivityAttribute : Attribute
@@ -21,8 +21,6 @@ namespace Android.App
         public string Label { get; set; }
         public bool MainLauncher { get; set; }
         public string Icon { get; set; }
-        public string Theme { get; set; }
-        public string Name { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public bool NoHistory { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
@@ -34,7 +32,6 @@ namespace Android.App
         private LayoutInflater layoutInflater;
 
         public Activity() : base(null) { }
-        protected Activity(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public Intent Intent { get; set; }
         public bool IsFinishing { get; private set; }
@@ -43,10 +40,6 @@ namespace Android.App
         public Window Window { get; } = new Window();
         public virtual IWindowManager WindowManager => AndroidHost.WindowManager;
         public virtual LayoutInflater LayoutInflater => layoutInflater ??= LayoutInflater.From(this);
-        public virtual MenuInflater MenuInflater => new MenuInflater(this);
-        public Application Application => (Application)Application.Context;
-        public Activity Parent { get; set; }
-        public string Title { get; set; }
         public int ContentLayoutId { get; private set; }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
@@ -57,7 +50,6 @@ namespace Android.App
         protected virtual void OnPause() { }
         protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
-        protected virtual void OnSaveInstanceState(Bundle outState) { }
         protected virtual void OnNewIntent(Intent intent) { }
         public virtual void OnBackPressed() => Finish();
         public virtual void OnTrimMemory([GeneratedEnum] TrimMemory level) { }
@@ -122,7 +114,6 @@ namespace Android.App
 
         // At once on the main thread, else once it is free (the caller waits).
         public void RunOnUiThread(Action action) => Looper.MainLooper.Run(action);
-        public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
         // Marks it finishing; after the main-thread work now running the host pauses, stops and destroys it, and the
         // activity below comes back when this one was in front.
         public virtual void Finish() => PerformFinish();
@@ -134,14 +125,10 @@ namespace Android.App
             AndroidHost.Finished(this);
         }
         public void FinishAffinity() => AndroidHost.FinishAll();
-        public void SetResult(Result resultCode) { }
         public void RequestPermissions(string[] permissions, int requestCode) =>
             OnRequestPermissionsResult(requestCode, permissions, permissions.Select(AndroidHost.CheckPermission).ToArray());
-        public Permission CheckSelfPermission(string permission) => AndroidHost.CheckPermission(permission);
         public override Java.Lang.Object GetSystemService(string name) => name == WindowService ? (Java.Lang.Object)WindowManager : base.GetSystemService(name);
     }
-
-    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
 
     public class Application : ContextWrapper
     {
@@ -154,7 +141,6 @@ namespace Android.App
         private readonly List<IActivityLifecycleCallbacks> callbacks = new List<IActivityLifecycleCallbacks>();
 
         public Application() : base(null) { }
-        protected Application(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         // The application context; a plain Application unless the host is given another one.
         public static Context Context
@@ -166,7 +152,6 @@ namespace Android.App
         public override Context BaseContext => this;
         public ApplicationInfo ApplicationInfo { get; } = new ApplicationInfo();
         public PackageManager PackageManager { get; } = new PackageManager();
-        public virtual void OnCreate() { }
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Add(callback);
         internal static void DispatchActivityCreated(Activity activity, Bundle state)
         {
@@ -184,7 +169,6 @@ namespace Android.App
 
         public Dialog(Context context) : this(context, 0) { }
         public Dialog(Context context, int themeResId) { Context = context; ThemeResId = themeResId; }
-        protected Dialog(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public event EventHandler DismissEvent;
         public Context Context { get; }
@@ -193,12 +177,9 @@ namespace Android.App
         public bool IsShowing { get; private set; }
         public bool Cancelable { get; private set; } = true;
         public int ContentLayoutId { get; private set; }
-        private FrameLayout Content => content ??= new FrameLayout(Context);
 
         public virtual void SetContentView(int layoutResID) { ContentLayoutId = layoutResID; SetContentView(LayoutInflater.From(Context).Inflate(layoutResID, null, false)); }
         public virtual void SetContentView(View view) { content = new FrameLayout(Context); content.AddView(view); }
-        public View FindViewById(int id) => Content.FindViewById(id);
-        public T FindViewById<T>(int id) where T : View => Content.FindViewById<T>(id);
         public void SetCancelable(bool flag) => Cancelable = flag;
         public void SetTitle(string title) => Title = title;
         public string Title { get; private set; }
@@ -216,7 +197,6 @@ namespace Android.App
             dismissListener?.OnDismiss(this);
             DismissEvent?.Invoke(this, EventArgs.Empty);
         }
-        public void Cancel() => Dismiss();
     }
 
     public class AlertDialog : Dialog
@@ -227,9 +207,6 @@ namespace Android.App
 
         public string Message { get; set; }
         public View View { get; set; }
-
-        public void SetMessage(string message) => Message = message;
-        public void SetView(View view) => View = view;
         // Pressed, the button runs the handler with its DialogButtonType and dismisses the dialog.
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler)
         {
@@ -244,13 +221,10 @@ namespace Android.App
             private readonly AlertDialog dialog;
             private IDialogInterfaceOnDismissListener dismissListener;
             public Builder(Context context) { Context = context; dialog = new AlertDialog(context); }
-            public Builder(Context context, int themeResId) : this(context) { }
             public Context Context { get; }
             public Builder SetMessage(string message) { dialog.Message = message; return this; }
             public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
             public Builder SetView(View view) { dialog.View = view; return this; }
-            public Builder SetView(int layoutResId) { dialog.View = LayoutInflater.From(Context).Inflate(layoutResId, null); return this; }
-            public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton((int)DialogButtonType.Positive, text, handler); return this; }
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton((int)DialogButtonType.Negative, text, handler); return this; }
             public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton((int)DialogButtonType.Neutral, text, handler); return this; }

@@ -35,7 +35,6 @@ namespace Android.Content
         public const string WindowService = "window";
 
         protected Context() { }
-        protected Context(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public virtual Resources Resources => AndroidHost.Resources;
         public virtual AssetManager Assets => AndroidHost.Assets;
@@ -43,30 +42,24 @@ namespace Android.Content
         public virtual string PackageName => AndroidHost.PackageName;
         public virtual Resources.Theme Theme { get; } = new Resources.Theme();
         public virtual string GetString(int resId) => Resources.GetString(resId);
-        public string GetString(int resId, params Java.Lang.Object[] formatArgs) => string.Format(Resources.GetString(resId), formatArgs);
         public virtual Java.Lang.Object GetSystemService(string name) => AndroidHost.GetSystemService(this, name);
         public virtual Java.IO.File GetExternalFilesDir(string type) => AndroidHost.Directory("external", type);
-        public virtual Java.IO.File FilesDir => AndroidHost.Directory("files", null);
         public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => Theme.ObtainStyledAttributes(set, attrs, 0, 0);
-        public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => Theme.ObtainStyledAttributes(set, attrs, defStyleAttr, defStyleRes);
         // Posted, as on Android: the activity starts after the main-thread work now running.
         public virtual void StartActivity(Intent intent) => Looper.MainLooper.Post(() => AndroidHost.StartActivity(this, intent));
-        public virtual void StartActivity(Type activityType) => StartActivity(new Intent(this, activityType));
     }
 
     public class ContextWrapper : Context
     {
         private readonly Context baseContext;
         public ContextWrapper(Context baseContext) { this.baseContext = baseContext; }
-        protected ContextWrapper(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
         public virtual Context BaseContext => baseContext ?? Application.Context;
     }
 
     [Flags]
     public enum ActivityFlags
     {
-        GrantReadUriPermission = 0x1, GrantWriteUriPermission = 0x2, NoHistory = 0x40000000, SingleTop = 0x20000000,
-        NewTask = 0x10000000, ClearTop = 0x4000000, ClearTask = 0x8000, ReorderToFront = 0x20000,
+        GrantReadUriPermission = 0x1, SingleTop = 0x20000000, NewTask = 0x10000000, ClearTop = 0x4000000,
     }
 
     public class Intent : Java.Lang.Object, IParcelable
@@ -84,11 +77,6 @@ namespace Android.Content
         public Intent(string action) { Action = action; }
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context packageContext, Type type) { ComponentType = type; }
-        public Intent(Intent other)
-        {
-            Action = other.Action; Data = other.Data; Type = other.Type; Flags = other.Flags; ComponentType = other.ComponentType;
-            Extras = new Bundle(other.Extras);
-        }
 
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
@@ -111,18 +99,14 @@ namespace Android.Content
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent PutExtra(string name, string value) { Extras.PutString(name, value); return this; }
-        public Intent PutExtra(string name, bool value) { Extras.PutBoolean(name, value); return this; }
         public Intent PutExtra(string name, int value) { Extras.PutInt(name, value); return this; }
         public Intent PutExtra(string name, IParcelable value) { Extras.PutParcelable(name, value); return this; }
-        public Intent PutExtra(string name, IParcelable[] value) { Extras.PutParcelableArray(name, value); return this; }
         public int GetIntExtra(string name, int defaultValue) => Extras.GetInt(name, defaultValue);
         public bool HasExtra(string name) => Extras.ContainsKey(name);
     }
 
     public interface IDialogInterface : Java.Lang.IJavaObject
     {
-        void Cancel();
-        void Dismiss();
     }
 
     public interface IDialogInterfaceOnDismissListener : Java.Lang.IJavaObject
@@ -139,21 +123,19 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6 }
+    public enum ScreenOrientation { Landscape = 0 }
 
     [Flags]
-    public enum ConfigChanges { Keyboard = 0x10, KeyboardHidden = 0x20, Orientation = 0x80, ScreenLayout = 0x100, UiMode = 0x200, ScreenSize = 0x400, Locale = 0x4 }
+    public enum ConfigChanges { KeyboardHidden = 0x20, Orientation = 0x80, ScreenSize = 0x400 }
 
     public enum Permission { Denied = -1, Granted = 0 }
 
     public class PackageManager : Java.Lang.Object
     {
-        public virtual Permission CheckPermission(string permission, string packageName) => AndroidHost.CheckPermission(permission);
     }
 
     public class ApplicationInfo : Java.Lang.Object
     {
-        public string PackageName => AndroidHost.PackageName;
         // The app's label: its ApplicationName string, else the package name.
         public string LoadLabel(PackageManager pm)
         {
@@ -175,48 +157,32 @@ namespace Android.Content.Res
         public class Theme : Java.Lang.Object
         {
             public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(attrs);
-            public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(attrs);
         }
 
         private static ResourceTable table => AndroidHost.Table;
 
         public DisplayMetrics DisplayMetrics => AndroidHost.DisplayMetrics;
         public AssetManager Assets => AndroidHost.Assets;
-        public Configuration Configuration { get; } = new Configuration();
 
         public string GetString(int id) => table.Value(id);
-        public string GetString(int id, params Java.Lang.Object[] formatArgs) => string.Format(GetString(id), formatArgs);
-        public Java.Lang.ICharSequence GetText(int id) => new Java.Lang.String(GetString(id));
         public bool GetBoolean(int id) => bool.Parse(table.Value(id));
         public int GetInteger(int id) => int.Parse(table.Value(id), CultureInfo.InvariantCulture);
         public int GetColor(int id) => ResourceTable.ParseColor(table.Value(id));
-        public int GetColor(int id, Theme theme) => GetColor(id);
         public float GetDimension(int id) => ResourceTable.ParseDimension(table.Value(id), DisplayMetrics);
-        public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
         public int GetIdentifier(string name, string defType, string defPackage) => table.Identifier(name, defType);
         public string GetResourceName(int id) => table.Name(id, AndroidHost.PackageName);
         public string GetResourceTypeName(int id) => table.EntryOf(id).Type;
-    }
-
-    public class Configuration : Java.Lang.Object
-    {
-        public Java.Util.Locale Locale { get; set; } = new Java.Util.Locale(CultureInfo.CurrentCulture.Name);
     }
 
     public class TypedArray : Java.Lang.Object
     {
         private readonly int[] attrs;
         public TypedArray(int[] attrs) { this.attrs = attrs ?? new int[0]; }
-        public int Length() => attrs.Length;
-        public bool HasValue(int index) => false;
         public int GetResourceId(int index, int defValue) => defValue;
         public bool GetBoolean(int index, bool defValue) => defValue;
         public int GetInt(int index, int defValue) => defValue;
-        public int GetInteger(int index, int defValue) => defValue;
         public int GetColor(int index, int defValue) => defValue;
         public float GetDimension(int index, float defValue) => defValue;
-        public int GetDimensionPixelSize(int index, int defValue) => defValue;
-        public string GetString(int index) => null;
         public void Recycle() { }
     }
 
@@ -231,28 +197,11 @@ namespace Android.Content.Res
             if (!File.Exists(path)) throw new Java.IO.FileNotFoundException(fileName);
             return File.OpenRead(path);
         }
-        public string[] List(string path)
-        {
-            var dir = Path.Combine(Folder ?? string.Empty, path);
-            if (!Directory.Exists(dir)) return new string[0];
-            return Array.ConvertAll(Directory.GetFileSystemEntries(dir), Path.GetFileName);
-        }
     }
 
     public class ColorStateList : Java.Lang.Object
     {
         public ColorStateList(int defaultColor) { DefaultColor = defaultColor; }
         public int DefaultColor { get; }
-    }
-}
-
-namespace Java.Util
-{
-    public class Locale : Java.Lang.Object
-    {
-        public Locale(string language) { Language = language; }
-        public string Language { get; }
-        public static Locale Default => new Locale(CultureInfo.CurrentCulture.Name);
-        public override string ToString() => Language;
     }
 }

@@ -18,17 +18,15 @@ namespace Android.Hardware
     {
         public interface IPictureCallback : Java.Lang.IJavaObject { void OnPictureTaken(byte[] data, Camera camera); }
         public interface IAutoFocusCallback : Java.Lang.IJavaObject { void OnAutoFocus(bool success, Camera camera); }
-        public interface IShutterCallback : Java.Lang.IJavaObject { void OnShutter(); }
+        public interface IShutterCallback : Java.Lang.IJavaObject { }
 
         public sealed class CameraInfo : Java.Lang.Object
         {
             public CameraFacing Facing { get; set; }
-            public int Orientation { get; set; }
         }
 
         public sealed class Size : Java.Lang.Object
         {
-            public Size(int width, int height) { Width = width; Height = height; }
             public int Width { get; }
             public int Height { get; }
         }
@@ -70,9 +68,9 @@ namespace Android.Hardware
 
 namespace Android.Hardware.Camera2
 {
-    public enum CameraTemplate { Preview = 1, StillCapture = 2, Record = 3 }
-    public enum CameraError { InUse = 1, MaxCamerasInUse = 2, Disabled = 3, Device = 4, Service = 5 }
-    public enum LensFacing { Front = 0, Back = 1, External = 2 }
+    public enum CameraTemplate { StillCapture = 2, Record = 3 }
+    public enum CameraError { }
+    public enum LensFacing { Front = 0, Back = 1 }
 
     public class CameraAccessException : Java.Lang.Exception
     {
@@ -193,7 +191,6 @@ namespace Android.Hardware.Camera2
             public abstract void OnConfigured(CameraCaptureSession session);
             public abstract void OnConfigureFailed(CameraCaptureSession session);
             public virtual void OnReady(CameraCaptureSession session) { }
-            public virtual void OnClosed(CameraCaptureSession session) { }
             public virtual void OnSurfacePrepared(CameraCaptureSession session, Surface surface) { }
         }
 

@@ -18,14 +18,14 @@ using Android.Views;
 
 namespace Android.Media
 {
-    public enum VideoSource { Default = 0, Camera = 1, Surface = 2 }
-    public enum AudioSource { Default = 0, Mic = 1 }
-    public enum OutputFormat { Default = 0, ThreeGpp = 1, Mpeg4 = 2 }
-    public enum VideoEncoder { Default = 0, H263 = 1, H264 = 2 }
-    public enum AudioEncoder { Default = 0, AmrNb = 1, Aac = 3 }
-    public enum CamcorderQuality { Low = 0, High = 1 }
-    public enum MetadataKey { Duration = 9, VideoWidth = 18, VideoHeight = 19 }
-    public enum ThumbnailKind { MiniKind = 1, FullScreenKind = 2, MicroKind = 3 }
+    public enum VideoSource { Camera = 1, Surface = 2 }
+    public enum AudioSource { Mic = 1 }
+    public enum OutputFormat { Mpeg4 = 2 }
+    public enum VideoEncoder { H264 = 2 }
+    public enum AudioEncoder { Default = 0, Aac = 3 }
+    public enum CamcorderQuality { Low = 0 }
+    public enum MetadataKey { VideoWidth = 18, VideoHeight = 19 }
+    public enum ThumbnailKind { FullScreenKind = 2 }
 
     public sealed class CamcorderProfile : Java.Lang.Object
     {
@@ -85,7 +85,6 @@ namespace Android.Media
         public void SetSurface(Surface surface) { }
         public void SetOnPreparedListener(IOnPreparedListener listener) => prepared = listener;
         public void SetOnSeekCompleteListener(IOnSeekCompleteListener listener) => seekComplete = listener;
-        public void Prepare() { }
         public void PrepareAsync() => prepared?.OnPrepared(this);
         public void SeekTo(int msec) { CurrentPosition = msec; seekComplete?.OnSeekComplete(this); }
         public void Start() => IsPlaying = true;
@@ -103,7 +102,6 @@ namespace Android.Media
             DataSource != null && MediaRecorder.Recorded.TryGetValue(System.IO.Path.GetFullPath(DataSource), out var size)
                 ? keyCode switch { MetadataKey.VideoWidth => size.Width.ToString(), MetadataKey.VideoHeight => size.Height.ToString(), _ => null }
                 : null;
-        public void Release() { }
     }
 
     public static class ThumbnailUtils
@@ -152,7 +150,6 @@ namespace Android.Media
             latest = new Image(data);
             (handler ?? new Handler(Looper.MainLooper)).Post(() => listener?.OnImageAvailable(this));
         }
-        public void Close() { }
     }
 }
 
@@ -165,7 +162,6 @@ namespace Android.Views
         public SurfaceTexture SurfaceTexture { get; }
         // The reader whose surface it is.
         internal Android.Media.ImageReader Reader { get; }
-        public void Release() => Dispose();
     }
 
     public interface ISurfaceHolderCallback : Java.Lang.IJavaObject
@@ -179,7 +175,6 @@ namespace Android.Views
     {
         Surface Surface { get; }
         void AddCallback(ISurfaceHolderCallback callback);
-        void RemoveCallback(ISurfaceHolderCallback callback);
         void SetType(SurfaceType type);
     }
 
@@ -190,15 +185,12 @@ namespace Android.Views
             public Surface Surface { get; } = new Surface((SurfaceTexture)null);
             public System.Collections.Generic.List<ISurfaceHolderCallback> Callbacks { get; } = new System.Collections.Generic.List<ISurfaceHolderCallback>();
             public void AddCallback(ISurfaceHolderCallback callback) => Callbacks.Add(callback);
-            public void RemoveCallback(ISurfaceHolderCallback callback) => Callbacks.Remove(callback);
             public void SetType(SurfaceType type) { }
         }
 
         public SurfaceView(Context context) : base(context) { }
         public SurfaceView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public SurfaceView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public SurfaceView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
-        protected SurfaceView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public ISurfaceHolder Holder { get; } = new Holder_();
     }
 
@@ -214,9 +206,7 @@ namespace Android.Views
 
         public TextureView(Context context) : base(context) { }
         public TextureView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public TextureView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public TextureView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
-        protected TextureView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public ISurfaceTextureListener SurfaceTextureListener { get; set; }
         public SurfaceTexture SurfaceTexture { get; private set; }
@@ -225,7 +215,6 @@ namespace Android.Views
         public Matrix Transform { get; private set; } = new Matrix();
         public void SetOpaque(bool opaque) => IsOpaque = opaque;
         public void SetTransform(Matrix transform) => Transform = transform;
-        public Bitmap Bitmap => null;
 
         internal override void Attached() => Looper.MainLooper.Post(() =>
         {
@@ -239,7 +228,6 @@ namespace Android.Views
     {
         public interface IOnScaleGestureListener : Java.Lang.IJavaObject
         {
-            bool OnScale(ScaleGestureDetector detector);
         }
 
         public class SimpleOnScaleGestureListener : Java.Lang.Object, IOnScaleGestureListener

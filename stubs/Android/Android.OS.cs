@@ -15,29 +15,19 @@ namespace Android.OS
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public Bundle() { }
-        public Bundle(Bundle other) { if (other != null) foreach (var kv in other.values) values[kv.Key] = kv.Value; }
         public bool ContainsKey(string key) => values.ContainsKey(key);
-        public void Remove(string key) => values.Remove(key);
-        public void Clear() => values.Clear();
-        public int Size() => values.Count;
-        public bool IsEmpty => values.Count == 0;
         public void PutString(string key, string value) => values[key] = value;
-        public string GetString(string key) => values.TryGetValue(key, out var v) ? v as string : null;
-        public string GetString(string key, string defaultValue) => GetString(key) ?? defaultValue;
         public void PutBoolean(string key, bool value) => values[key] = value;
         public bool GetBoolean(string key) => GetBoolean(key, false);
         public bool GetBoolean(string key, bool defaultValue) => values.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
         public void PutInt(string key, int value) => values[key] = value;
-        public int GetInt(string key) => GetInt(key, 0);
         public int GetInt(string key, int defaultValue) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public void PutParcelable(string key, IParcelable value) => values[key] = value;
-        public void PutParcelableArray(string key, IParcelable[] value) => values[key] = value;
     }
 
     public enum BuildVersionCodes
     {
-        Base = 1, Honeycomb = 11, IceCreamSandwich = 14, JellyBean = 16, Kitkat = 19, Lollipop = 21, M = 23, N = 24,
-        O = 26, P = 28, Q = 29, R = 30, S = 31, Tiramisu = 33
+        Honeycomb = 11, Lollipop = 21, M = 23, Q = 29
     }
 
     public static class Build
@@ -45,7 +35,6 @@ namespace Android.OS
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.Q;
-            public static string Release { get; set; } = "10";
         }
     }
 
@@ -115,13 +104,9 @@ namespace Android.OS
 
     public class Handler : Java.Lang.Object
     {
-        public Handler() : this(Looper.MainLooper) { }
         public Handler(Looper looper) { Looper = looper; }
-        public Handler(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
         public Looper Looper { get; }
         public bool Post(Action action) { (Looper ?? Looper.MainLooper).Post(action); return true; }
-        public bool Post(Java.Lang.IRunnable runnable) => Post(runnable.Run);
-        public bool PostDelayed(Action action, long delayMillis) { action(); return true; }
     }
 
     public class HandlerThread : Java.Lang.Object
@@ -137,8 +122,6 @@ namespace Android.OS
 
     public sealed class CancellationSignal : Java.Lang.Object
     {
-        public bool IsCanceled { get; private set; }
-        public void Cancel() => IsCanceled = true;
     }
 }
 
@@ -151,8 +134,6 @@ namespace Android.Net
         public static Uri Empty { get; } = new Uri(string.Empty);
         public static Uri Parse(string uriString) => new Uri(uriString);
         public static Uri FromFile(Java.IO.File file) => new Uri(new System.Uri(file.AbsolutePath).AbsoluteUri);
-        public string Scheme => text.Contains(":") ? text.Substring(0, text.IndexOf(':')) : null;
-        public string Path => System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u.AbsolutePath : text;
         public override string ToString() => text;
         public override bool Equals(object obj) => obj is Uri u && u.text == text;
         public override int GetHashCode() => text.GetHashCode();
@@ -174,7 +155,7 @@ namespace Android.Util
         string GetAttributeValue(int index);
     }
 
-    public enum DisplayMetricsDensity { Low = 120, Medium = 160, Default = 160, High = 240, Xhigh = 320, Xxhigh = 480 }
+    public enum DisplayMetricsDensity { Default = 160 }
 
     public class DisplayMetrics : Java.Lang.Object
     {
@@ -220,7 +201,6 @@ namespace Android.Util
         public static int Info(string tag, string msg) => Write("I", tag, msg);
         public static int Warn(string tag, string msg) => Write("W", tag, msg);
         public static int Error(string tag, string msg) => Write("E", tag, msg);
-        public static int Debug(string tag, string msg) => Write("D", tag, msg);
         private static int Write(string level, string tag, string msg)
         {
             System.Diagnostics.Trace.WriteLine($"{level}/{tag}: {msg}");

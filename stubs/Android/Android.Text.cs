@@ -8,7 +8,7 @@ using Android.Graphics;
 namespace Android.Text
 {
     [System.Flags]
-    public enum SpanTypes { InclusiveExclusive = 17, InclusiveInclusive = 18, ExclusiveExclusive = 33, ExclusiveInclusive = 34, User = -16777216 }
+    public enum SpanTypes { User = -16777216 }
 
     public class SpannableString : Java.Lang.Object, Java.Lang.ICharSequence
     {
@@ -28,9 +28,7 @@ namespace Android.Text
     {
         private readonly StringBuilder text = new StringBuilder();
         public SpannableStringBuilder() { }
-        public SpannableStringBuilder(string text) { this.text.Append(text); }
         public List<(Java.Lang.Object What, int Start, int End, SpanTypes Flags)> Spans { get; } = new List<(Java.Lang.Object, int, int, SpanTypes)>();
-        public int Length() => text.Length;
         public SpannableStringBuilder Append(Java.Lang.ICharSequence value)
         {
             var offset = text.Length;
@@ -39,8 +37,6 @@ namespace Android.Text
             if (value is SpannableStringBuilder b) Spans.AddRange(b.Spans.Select(x => (x.What, x.Start + offset, x.End + offset, x.Flags)));
             return this;
         }
-        public SpannableStringBuilder Append(string value) { text.Append(value); return this; }
-        public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags) => Spans.Add((what, start, end, flags));
         public override string ToString() => text.ToString();
     }
 }
@@ -64,7 +60,6 @@ namespace Android.Text.Style
     public class ForegroundColorSpan : CharacterStyle
     {
         public ForegroundColorSpan(Color color) { ForegroundColor = color.ToArgb(); }
-        public ForegroundColorSpan(int color) { ForegroundColor = color; }
         public int ForegroundColor { get; }
     }
 
@@ -81,8 +76,4 @@ namespace Android.Text.Method
 {
     public interface IMovementMethod : Java.Lang.IJavaObject { }
     public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod { }
-    public class LinkMovementMethod : ScrollingMovementMethod
-    {
-        public static IMovementMethod Instance { get; } = new LinkMovementMethod();
-    }
 }

@@ -1,7 +1,7 @@
 // Stands in for Mono.Android's Android.Views (View, ViewGroup, LayoutInflater, touch, window, menus) and
 // Android.Views.InputMethods. Nothing is drawn and layouts are not inflated: views keep what is set, measure and
 // layout run the view's own overrides, FindViewById gives one view per id (AndroidHost.CreateView). A tap
-// (PerformClick) is main-thread work (see Android.OS.Looper); Post posts to the main looper.
+// (PerformClick) is main-thread work (see Android.OS.Looper).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,19 +21,17 @@ namespace Android.Views
 
     public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
     public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = -2147483648 }
-    public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
-    public enum SurfaceType { Normal = 0, Hardware = 1, Gpu = 2, PushBuffers = 3 }
+    public enum SurfaceOrientation { Rotation90 = 1 }
+    public enum SurfaceType { PushBuffers = 3 }
 
     public interface IViewParent : Java.Lang.IJavaObject
     {
-        IViewParent Parent { get; }
     }
 
     public class ContextThemeWrapper : ContextWrapper
     {
         public ContextThemeWrapper(Context baseContext, int themeResId) : base(baseContext) { ThemeResId = themeResId; }
         protected ContextThemeWrapper(Context baseContext) : base(baseContext) { }
-        protected ContextThemeWrapper(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public int ThemeResId { get; private set; }
     }
 
@@ -44,9 +42,7 @@ namespace Android.Views
 
         public class TouchEventArgs : EventArgs
         {
-            public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; }
             public bool Handled { get; set; }
-            public MotionEvent Event { get; }
         }
 
         public class LayoutChangeEventArgs : EventArgs
@@ -68,7 +64,6 @@ namespace Android.Views
         }
 
         private IOnClickListener clickListener;
-        private IOnTouchListener touchListener;
         private ViewTreeObserver viewTreeObserver;
         private readonly Dictionary<int, View> viewsById = new Dictionary<int, View>();
 
@@ -93,7 +88,6 @@ namespace Android.Views
         public float ScaleY { get; set; } = 1f;
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
-        public float Rotation { get; set; }
         public float GetX() => Left + TranslationX;
         public float GetY() => Top + TranslationY;
         public int Left { get; private set; }
@@ -117,14 +111,11 @@ namespace Android.Views
         public Animation Animation { get; private set; }
         public IViewParent Parent { get; internal set; }
         public Drawable Background { get; set; }
-        public View RootView => Parent is View v ? v.RootView : this;
         protected virtual int SuggestedMinimumWidth => 0;
         protected virtual int SuggestedMinimumHeight => 0;
 
         public View FindViewById(int id) => id == Id ? this : FindById(id, null);
         public T FindViewById<T>(int id) where T : View => id == Id && this is T self ? self : (T)FindById(id, typeof(T));
-        public View FindViewWithTag(Java.Lang.Object tag) => Equals(Tag?.ToString(), tag?.ToString()) ? this : FindChildWithTag(tag);
-        internal virtual View FindChildWithTag(Java.Lang.Object tag) => null;
         internal virtual View FindChild(int id) => null;
 
         private View FindById(int id, Type asked)
@@ -142,7 +133,7 @@ namespace Android.Views
         }
 
         public void SetOnClickListener(IOnClickListener listener) { clickListener = listener; Clickable = true; }
-        public void SetOnTouchListener(IOnTouchListener listener) => touchListener = listener;
+        public void SetOnTouchListener(IOnTouchListener listener) { }
         // A tap, as main-thread work.
         public virtual bool PerformClick()
         {
@@ -153,18 +144,6 @@ namespace Android.Views
                 Click?.Invoke(this, EventArgs.Empty);
             });
             return true;
-        }
-
-        public virtual bool DispatchTouchEvent(MotionEvent e)
-        {
-            if (touchListener != null && touchListener.OnTouch(this, e)) return true;
-            if (Touch != null)
-            {
-                var args = new TouchEventArgs(true, e);
-                Touch(this, args);
-                if (args.Handled) return true;
-            }
-            return OnTouchEvent(e);
         }
 
         public virtual bool OnTouchEvent(MotionEvent e)
@@ -190,8 +169,6 @@ namespace Android.Views
         public virtual void Invalidate() { }
         public virtual void RequestLayout() { }
         public bool RequestFocus() => true;
-        public bool Post(Action action) { Looper.MainLooper.Post(action); return true; }
-        public bool PostDelayed(Action action, long delayMillis) { action(); return true; }
 
         public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) =>
@@ -253,15 +230,6 @@ namespace Android.Views
         {
             public MarginLayoutParams(int width, int height) : base(width, height) { }
             public MarginLayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
-            public MarginLayoutParams(LayoutParams source) : base(source)
-            {
-                if (source is MarginLayoutParams m) { LeftMargin = m.LeftMargin; TopMargin = m.TopMargin; RightMargin = m.RightMargin; BottomMargin = m.BottomMargin; }
-            }
-            protected MarginLayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-            public int LeftMargin { get; set; }
-            public int TopMargin { get; set; }
-            public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
         }
 
         private readonly List<View> children = new List<View>();
@@ -276,9 +244,7 @@ namespace Android.Views
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
 
         public virtual void AddView(View child) => AddView(child, -1, child.LayoutParameters);
-        public virtual void AddView(View child, int index) => AddView(child, index, child.LayoutParameters);
         public virtual void AddView(View child, LayoutParams @params) => AddView(child, -1, @params);
-        public virtual void AddView(View child, int width, int height) => AddView(child, -1, new LayoutParams(width, height));
         public virtual void AddView(View child, int index, LayoutParams @params)
         {
             if (child.Parent != null) throw new Java.Lang.IllegalStateException("The specified child already has a parent.");
@@ -304,7 +270,6 @@ namespace Android.Views
         public virtual void OnViewAdded(View child) { }
         public virtual void OnViewRemoved(View child) { }
         public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
-        public override bool DispatchTouchEvent(MotionEvent e) => OnInterceptTouchEvent(e) ? OnTouchEvent(e) : base.DispatchTouchEvent(e);
         protected virtual bool CheckLayoutParams(LayoutParams p) => p != null;
         protected virtual LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
         public virtual LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
@@ -331,16 +296,6 @@ namespace Android.Views
             {
                 if (child.Id == id) return child;
                 var found = child.FindChild(id);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
-        internal override View FindChildWithTag(Java.Lang.Object tag)
-        {
-            foreach (var child in children.ToList())
-            {
-                var found = child.FindViewWithTag(tag);
                 if (found != null) return found;
             }
             return null;
@@ -373,7 +328,6 @@ namespace Android.Views
         protected LayoutInflater(Context context) { Context = context; }
         public Context Context { get; }
         public static LayoutInflater From(Context context) => new LayoutInflater(context);
-        public virtual View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
         public virtual View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
             var view = AndroidHost.CreateLayoutView(Context, resource);
@@ -385,13 +339,12 @@ namespace Android.Views
         }
     }
 
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Mask = 255, PointerIndexMask = 0xff00 }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, PointerUp = 6, Mask = 255 }
 
     public sealed class MotionEvent : Java.Lang.Object
     {
         private readonly float[] xs, ys;
         private readonly int[] ids;
-        public MotionEvent(MotionEventActions action, float x, float y) : this(action, new[] { x }, new[] { y }) { }
         public MotionEvent(MotionEventActions action, float[] xs, float[] ys)
         {
             Action = action; this.xs = xs; this.ys = ys; ids = Enumerable.Range(0, xs.Length).ToArray();
@@ -404,14 +357,12 @@ namespace Android.Views
         public float GetY(int pointerIndex) => ys[pointerIndex];
         public int GetPointerId(int pointerIndex) => ids[pointerIndex];
         public int FindPointerIndex(int pointerId) => Array.IndexOf(ids, pointerId);
-        public void Recycle() { }
     }
 
     public class Display : Java.Lang.Object
     {
         public SurfaceOrientation Rotation { get; set; } = SurfaceOrientation.Rotation90;
         public void GetMetrics(DisplayMetrics outMetrics) => outMetrics.SetTo(AndroidHost.DisplayMetrics);
-        public void GetSize(Point outSize) { outSize.X = AndroidHost.DisplayMetrics.WidthPixels; outSize.Y = AndroidHost.DisplayMetrics.HeightPixels; }
     }
 
     public interface IWindowManager : Java.Lang.IJavaObject
@@ -424,14 +375,10 @@ namespace Android.Views
         public Drawable BackgroundDrawable { get; private set; }
         public View DecorView { get; internal set; }
         public void SetBackgroundDrawable(Drawable drawable) => BackgroundDrawable = drawable;
-        public void AddFlags(WindowManagerFlags flags) { }
     }
-
-    [Flags] public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024 }
 
     public interface IMenu : Java.Lang.IJavaObject
     {
-        int Size();
         IMenuItem GetItem(int index);
         IMenuItem Add(string title);
     }
@@ -452,7 +399,6 @@ namespace Android.Views
     {
         private readonly List<IMenuItem> items = new List<IMenuItem>();
         internal IEnumerable<IMenuItem> Items => items;
-        public int Size() => items.Count;
         public IMenuItem GetItem(int index) => items[index];
         public IMenuItem Add(string title) => Add(0, title);
         public IMenuItem Add(int id, string title) { var item = new MenuItem(id, title); items.Add(item); return item; }
@@ -486,8 +432,8 @@ namespace Android.Views
 
 namespace Android.Views.InputMethods
 {
-    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
-    [Flags] public enum ShowFlags { Implicit = 1, Forced = 2 }
+    [Flags] public enum HideSoftInputFlags { None = 0 }
+    [Flags] public enum ShowFlags { Forced = 2 }
 
     public class InputMethodManager : Java.Lang.Object
     {

@@ -29,7 +29,6 @@ namespace Android.Widget
         private string text = string.Empty;
         public TextView(Context context) : base(context) { }
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public TextView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
@@ -58,7 +57,6 @@ namespace Android.Widget
         public float TextSize { get; private set; } = 14f;
         public Typeface Typeface { get; set; } = Typeface.Default;
         public IMovementMethod MovementMethod { get; set; }
-        public int Gravity { get; set; }
         public int CurrentTextColor { get; private set; } = Color.Black.ToArgb();
         public ColorStateList TextColors { get; private set; }
         public int MaxWidth { get; private set; } = int.MaxValue;
@@ -68,7 +66,6 @@ namespace Android.Widget
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics);
         public void SetMaxWidth(int maxPixels) => MaxWidth = maxPixels;
         public void SetMaxHeight(int maxPixels) => MaxHeight = maxPixels;
-        public void Append(string value) => Text += value;
     }
 
     public class AfterTextChangedEventArgs : EventArgs
@@ -81,26 +78,23 @@ namespace Android.Widget
     {
         public EditText(Context context) : base(context) { }
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public EditText(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         // The error shown beside the field, null when none.
         public string Error { get; set; }
-        public void SetSelection(int index) { }
     }
 
     public class Button : TextView
     {
         public Button(Context context) : base(context) { Clickable = true; }
         public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
         public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { Clickable = true; }
         protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Clickable = true; }
     }
 
     public class ImageView : View
     {
-        public enum ScaleType { Matrix = 0, FitXy = 1, FitStart = 2, FitCenter = 3, FitEnd = 4, Center = 5, CenterCrop = 6, CenterInside = 7 }
+        public enum ScaleType { FitCenter = 3, CenterCrop = 6, CenterInside = 7 }
 
         public ImageView(Context context) : base(context) { }
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -119,63 +113,33 @@ namespace Android.Widget
         public void SetImageBitmap(Bitmap bm) => SetImageDrawable(bm == null ? null : new BitmapDrawable(bm));
         public void SetImageResource(int resId) { ImageResource = resId; SetImageDrawable(new ColorDrawable(Color.Transparent) { ResourceId = resId }); }
         public void SetColorFilter(Color color) => ColorFilter = color;
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = color;
     }
 
     public class ImageButton : ImageView
     {
         public ImageButton(Context context) : base(context) { Clickable = true; }
         public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
-        public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; }
         public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { Clickable = true; }
-        protected ImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Clickable = true; }
     }
 
     public class FrameLayout : ViewGroup
     {
-        public new class LayoutParams : MarginLayoutParams
-        {
-            public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, int gravity) : base(width, height) { Gravity = gravity; }
-            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-            public int Gravity { get; set; } = -1;
-        }
-
         public FrameLayout(Context context) : base(context) { }
         public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
-        protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public class LinearLayout : ViewGroup
     {
-        public new class LayoutParams : MarginLayoutParams
-        {
-            public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
-            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-            public float Weight { get; set; }
-            public int Gravity { get; set; } = -1;
-        }
-
         public LinearLayout(Context context) : base(context) { }
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
-        protected LinearLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public float WeightSum { get; set; } = -1f;
-        public Orientation Orientation { get; set; }
     }
-
-    public enum Orientation { Horizontal = 0, Vertical = 1 }
 
     public enum LayoutRules
     {
-        LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignBaseline = 4, AlignLeft = 5, AlignTop = 6, AlignRight = 7, AlignBottom = 8,
-        AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15,
+        AlignParentLeft = 9, AlignParentRight = 11, CenterInParent = 13, CenterHorizontal = 14,
     }
 
     public class RelativeLayout : ViewGroup
@@ -185,9 +149,7 @@ namespace Android.Widget
             private readonly Dictionary<LayoutRules, int> rules = new Dictionary<LayoutRules, int>();
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
             public void AddRule(LayoutRules verb) => rules[verb] = -1;
-            public void AddRule(LayoutRules verb, int subject) => rules[verb] = subject;
         }
 
         public RelativeLayout(Context context) : base(context) { }
@@ -202,31 +164,15 @@ namespace Android.Widget
     {
         public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
-        protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-    }
-
-    public class HorizontalScrollView : FrameLayout
-    {
-        public HorizontalScrollView(Context context) : base(context) { }
-        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected HorizontalScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
 
     public class MediaController : FrameLayout
     {
         public MediaController(Context context) : base(context) { }
-        public MediaController(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected MediaController(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public View Anchor { get; private set; }
         public bool IsShowing { get; private set; }
         public void SetAnchorView(View view) => Anchor = view;
-        public void Show() => IsShowing = true;
-        public void Show(int timeout) => IsShowing = true;
-        public void Hide() => IsShowing = false;
     }
 
     public class VideoView : SurfaceView
@@ -234,9 +180,7 @@ namespace Android.Widget
         private MediaPlayer.IOnPreparedListener preparedListener;
         public VideoView(Context context) : base(context) { }
         public VideoView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public VideoView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public VideoView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
-        protected VideoView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler Completion;
         public Android.Net.Uri VideoUri { get; private set; }
@@ -247,7 +191,6 @@ namespace Android.Widget
         public void SetMediaController(MediaController controller) => MediaController = controller;
         public void SetOnPreparedListener(MediaPlayer.IOnPreparedListener listener) => preparedListener = listener;
         public void Start() => IsPlaying = true;
-        public void Pause() => IsPlaying = false;
         public void StopPlayback() => IsPlaying = false;
         public void SeekTo(int msec) => CurrentPosition = msec;
         public void SetZOrderOnTop(bool onTop) { }
@@ -270,9 +213,7 @@ namespace Android.Widget
         public IMenu Menu { get; } = new Android.Views.Menu();
         public MenuInflater MenuInflater { get; }
         public bool IsShowing { get; private set; }
-        public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
         public void Show() { IsShowing = true; AndroidHost.Showing(this); }
-        public void Dismiss() => IsShowing = false;
         // Picks the visible item with that title, in the menu or an item's submenu, as the user does: the menu closes
         // and MenuItemClick runs with that item. Not an Android API.
         public bool PerformItemClick(string title)
@@ -294,27 +235,18 @@ namespace Android.Widget
     public interface IAdapter : Java.Lang.IJavaObject
     {
         int Count { get; }
-        Java.Lang.Object GetItem(int position);
-        long GetItemId(int position);
         View GetView(int position, View convertView, ViewGroup parent);
-        int GetItemViewType(int position);
-        int ViewTypeCount { get; }
     }
 
     public interface IListAdapter : IAdapter { }
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
     {
-        private readonly List<EventHandler> observers = new List<EventHandler>();
         protected BaseAdapter() { }
-        protected BaseAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public abstract int Count { get; }
-        public abstract Java.Lang.Object GetItem(int position);
-        public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual int GetItemViewType(int position) => 0;
         public virtual int ViewTypeCount => 1;
-        public virtual bool IsEmpty => Count == 0;
         public event EventHandler DataSetChanged;
         public virtual void NotifyDataSetChanged() => DataSetChanged?.Invoke(this, EventArgs.Empty);
     }
@@ -326,11 +258,7 @@ namespace Android.Widget
             public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
             public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; }
         }
-
-        protected AdapterView(Context context) : base(context) { }
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected AdapterView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public int FirstVisiblePosition { get; protected set; }
@@ -347,19 +275,13 @@ namespace Android.Widget
 
     public abstract class AbsListView : AdapterView
     {
-        protected AbsListView(Context context) : base(context) { }
         protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public class ListView : AbsListView
     {
         private IListAdapter adapter;
-        public ListView(Context context) : base(context) { }
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected ListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public virtual IListAdapter Adapter { get => adapter; set => adapter = value; }
         public int SelectionTop { get; private set; }
         public void SetSelectionFromTop(int position, int y) { SetSelection(position); SelectionTop = y; }

@@ -38,7 +38,6 @@ namespace AndroidX.Core.App
     public class ComponentActivity : Activity
     {
         public ComponentActivity() { }
-        protected ComponentActivity(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
     }
 }
 
@@ -48,7 +47,6 @@ namespace AndroidX.Fragment.App
     {
         private FragmentManager fragments;
         public FragmentActivity() { }
-        protected FragmentActivity(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public FragmentManager SupportFragmentManager => fragments ??= new FragmentManager(this, null);
 
@@ -68,7 +66,6 @@ namespace AndroidX.Fragment.App
         internal ViewGroup Container;
 
         public Fragment() { }
-        protected Fragment(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public View View { get; private set; }
         public FragmentActivity Activity => FragmentManager?.HostActivity;
@@ -79,15 +76,11 @@ namespace AndroidX.Fragment.App
         public Fragment ParentFragment => FragmentManager?.ParentFragment;
         public bool IsAdded => FragmentManager != null && State > Initializing;
         public bool IsResumed => State == Resumed;
-        public bool IsVisible => IsAdded && !IsHidden && View != null && View.Visibility == ViewStates.Visible;
-        public bool IsHidden { get; internal set; }
         public bool IsRemoving { get; internal set; }
         public int Id { get; internal set; }
         public string Tag { get; internal set; }
-        public Bundle Arguments { get; set; }
         public virtual bool UserVisibleHint { get; set; } = true;
         public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
-        public string GetString(int resId) => Resources.GetString(resId);
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
 
         public virtual void OnAttach(Context context) { }
@@ -104,8 +97,6 @@ namespace AndroidX.Fragment.App
         public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
         public virtual void OnDetach() { }
-        public virtual void OnHiddenChanged(bool hidden) { }
-        public virtual void OnLowMemory() { }
 
         // Moves the fragment through its lifecycle to the given state (0 gone, 1 created with its view, 2 started, 3 resumed).
         internal void MoveTo(int target)
@@ -160,13 +151,11 @@ namespace AndroidX.Fragment.App
     public class DialogFragment : Fragment, IDialogInterfaceOnDismissListener
     {
         public DialogFragment() { }
-        protected DialogFragment(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public Dialog Dialog { get; private set; }
         public bool ShowsDialog { get; set; } = true;
         public bool Cancelable { get; set; } = true;
         public int Theme { get; private set; }
-        public void SetStyle(int style, int theme) => Theme = theme;
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Context, Theme);
         public virtual void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
         public virtual void Dismiss() { if (FragmentManager != null) FragmentManager.BeginTransaction().Remove(this).Commit(); }
@@ -289,17 +278,6 @@ namespace AndroidX.Fragment.App
             ops.Add(() => manager.Add(containerViewId, fragment, tag));
             return this;
         }
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment, null);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
-        {
-            ops.Add(() =>
-            {
-                var old = manager.Fragments.Where(f => f.Id == containerViewId && f != fragment).ToList();
-                foreach (var f in old) manager.Remove(f);
-                manager.Add(containerViewId, fragment, tag);
-            });
-            return this;
-        }
         public FragmentTransaction Remove(Fragment fragment)
         {
             ops.Add(() =>
@@ -309,9 +287,6 @@ namespace AndroidX.Fragment.App
             });
             return this;
         }
-        public FragmentTransaction Show(Fragment fragment) { ops.Add(() => { fragment.IsHidden = false; if (fragment.View != null) fragment.View.Visibility = ViewStates.Visible; fragment.OnHiddenChanged(false); }); return this; }
-        public FragmentTransaction Hide(Fragment fragment) { ops.Add(() => { fragment.IsHidden = true; if (fragment.View != null) fragment.View.Visibility = ViewStates.Gone; fragment.OnHiddenChanged(true); }); return this; }
-        public FragmentTransaction Attach(Fragment fragment) => this;
         public int Commit()
         {
             manager.Enqueue(CommitNow);
@@ -329,7 +304,6 @@ namespace AndroidX.AppCompat.App
     public class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity
     {
         public AppCompatActivity() { }
-        protected AppCompatActivity(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
     }
 
     public class AlertDialog : Android.App.AlertDialog
@@ -340,17 +314,11 @@ namespace AndroidX.AppCompat.App
         {
             private readonly Android.App.AlertDialog.Builder inner;
             public Builder(Context context) { inner = new Android.App.AlertDialog.Builder(context); }
-            public Builder(Context context, int themeResId) : this(context) { }
-            public Context Context => inner.Context;
             public Builder SetMessage(string message) { inner.SetMessage(message); return this; }
-            public Builder SetTitle(string title) { inner.SetTitle(title); return this; }
-            public Builder SetView(View view) { inner.SetView(view); return this; }
-            public Builder SetCancelable(bool cancelable) { inner.SetCancelable(cancelable); return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { inner.SetPositiveButton(text, handler); return this; }
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { inner.SetNegativeButton(text, handler); return this; }
             public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { inner.SetNeutralButton(text, handler); return this; }
             public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { inner.SetOnDismissListener(listener); return this; }
-            public Android.App.AlertDialog Create() => inner.Create();
             public Android.App.AlertDialog Show() => inner.Show();
         }
     }
@@ -369,7 +337,6 @@ namespace AndroidX.ViewPager.Widget
         public const int PositionUnchanged = -1, PositionNone = -2;
         private readonly List<ViewPager> observers = new List<ViewPager>();
         protected PagerAdapter() { }
-        protected PagerAdapter(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public abstract int Count { get; }
         public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position) => throw new NotSupportedException("Required method InstantiateItem was not overridden");
         public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => throw new NotSupportedException("Required method DestroyItem was not overridden");
@@ -385,7 +352,7 @@ namespace AndroidX.ViewPager.Widget
 
     public class ViewPager : ViewGroup
     {
-        public const int ScrollStateIdle = 0, ScrollStateDragging = 1, ScrollStateSettling = 2;
+        public const int ScrollStateIdle = 0;
 
         public interface IOnPageChangeListener : Java.Lang.IJavaObject
         {

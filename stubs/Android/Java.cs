@@ -7,14 +7,13 @@ using System.Threading;
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { }
 
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.Property | AttributeTargets.Field)]
     public sealed class GeneratedEnumAttribute : Attribute { }
 
     public interface IJavaObject : IDisposable
     {
-        IntPtr Handle { get; }
     }
 }
 
@@ -33,11 +32,7 @@ namespace Java.Lang
         public void Dispose() { if (IsDisposed) return; IsDisposed = true; Dispose(true); GC.SuppressFinalize(this); }
         protected virtual void Dispose(bool disposing) { }
         public static implicit operator Object(string value) => value == null ? null : new String(value);
-        public static implicit operator Object(int value) => new Integer(value);
-        public static explicit operator string(Object value) => value?.ToString();
         public static explicit operator int(Object value) => ((Number)value).IntValue();
-        public static explicit operator long(Object value) => ((Number)value).LongValue();
-        public static explicit operator float(Object value) => ((Number)value).FloatValue();
     }
 
     public interface ICharSequence : Java.Lang.IJavaObject { }
@@ -56,8 +51,6 @@ namespace Java.Lang
     public abstract class Number : Object
     {
         public abstract int IntValue();
-        public abstract long LongValue();
-        public abstract float FloatValue();
     }
 
     public sealed class Integer : Number
@@ -65,8 +58,6 @@ namespace Java.Lang
         private readonly int value;
         public Integer(int value) { this.value = value; }
         public override int IntValue() => value;
-        public override long LongValue() => value;
-        public override float FloatValue() => value;
         public override string ToString() => value.ToString();
         public override bool Equals(object obj) => obj is Integer i && i.value == value;
         public override int GetHashCode() => value;
@@ -77,26 +68,17 @@ namespace Java.Lang
         private readonly float value;
         public Float(float value) { this.value = value; }
         public override int IntValue() => (int)value;
-        public override long LongValue() => (long)value;
-        public override float FloatValue() => value;
         public override string ToString() => value.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
-    public sealed class Long : Number
+    public sealed class Long : Object
     {
-        private readonly long value;
-        public Long(long value) { this.value = value; }
         public static int Signum(long value) => System.Math.Sign(value);
-        public override int IntValue() => (int)value;
-        public override long LongValue() => value;
-        public override float FloatValue() => value;
-        public override string ToString() => value.ToString();
     }
 
     public sealed class Math : Object
     {
         public static float Max(float a, float b) => System.Math.Max(a, b);
-        public static float Min(float a, float b) => System.Math.Min(a, b);
     }
 
     public sealed class Class : Object
@@ -109,38 +91,31 @@ namespace Java.Lang
 
     public class Throwable : System.Exception
     {
-        public Throwable() { }
         public Throwable(string message) : base(message) { }
-        public Throwable(string message, System.Exception inner) : base(message, inner) { }
     }
 
     public class Exception : Throwable
     {
-        public Exception() { }
         public Exception(string message) : base(message) { }
     }
 
     public class RuntimeException : Exception
     {
-        public RuntimeException() { }
         public RuntimeException(string message) : base(message) { }
     }
 
     public class IllegalArgumentException : RuntimeException
     {
-        public IllegalArgumentException() { }
         public IllegalArgumentException(string message) : base(message) { }
     }
 
     public class IllegalStateException : RuntimeException
     {
-        public IllegalStateException() { }
         public IllegalStateException(string message) : base(message) { }
     }
 
     public class InterruptedException : Exception
     {
-        public InterruptedException() { }
         public InterruptedException(string message) : base(message) { }
     }
 }
@@ -149,13 +124,11 @@ namespace Java.IO
 {
     public class IOException : Java.Lang.Exception
     {
-        public IOException() { }
         public IOException(string message) : base(message) { }
     }
 
     public class FileNotFoundException : IOException
     {
-        public FileNotFoundException() { }
         public FileNotFoundException(string message) : base(message) { }
     }
 
@@ -164,18 +137,14 @@ namespace Java.IO
         private readonly string path;
         public File(string path) { this.path = path; }
         public File(File parent, string child) { path = System.IO.Path.Combine(parent.path, child); }
-        public string Path => path;
         public string AbsolutePath => System.IO.Path.GetFullPath(path);
         public string Name => System.IO.Path.GetFileName(path);
-        public bool Exists() => System.IO.File.Exists(path) || System.IO.Directory.Exists(path);
-        public bool Delete() { if (System.IO.File.Exists(path)) { System.IO.File.Delete(path); return true; } return false; }
         public override string ToString() => path;
     }
 
     public abstract class OutputStream : Java.Lang.Object
     {
         public abstract void Write(byte[] buffer);
-        public virtual void Flush() { }
         public virtual void Close() { }
     }
 
@@ -189,7 +158,6 @@ namespace Java.IO
             catch (UnauthorizedAccessException e) { throw new FileNotFoundException(e.Message); }
         }
         public override void Write(byte[] buffer) => stream.Write(buffer, 0, buffer.Length);
-        public override void Flush() => stream.Flush();
         public override void Close() { stream?.Dispose(); stream = null; }
         protected override void Dispose(bool disposing) { Close(); }
     }
@@ -232,7 +200,6 @@ namespace Java.Util.Concurrent
         public Semaphore(int permits) { semaphore = new SemaphoreSlim(permits); }
         public void Acquire() => semaphore.Wait();
         public void Release() => semaphore.Release();
-        public bool TryAcquire() => semaphore.Wait(0);
         public bool TryAcquire(long timeout, TimeUnit unit) => semaphore.Wait(unit.ToTimeSpan(timeout));
     }
 }

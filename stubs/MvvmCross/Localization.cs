@@ -50,7 +50,6 @@ namespace MvvmCross.Plugin.JsonLocalization
 {
     public interface IMvxTextProviderBuilder
     {
-        IMvxTextProvider TextProvider { get; }
         void LoadResources(string whichLocalization);
     }
 

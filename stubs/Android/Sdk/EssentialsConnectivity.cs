@@ -4,11 +4,10 @@ using System;
 
 namespace Xamarin.Essentials
 {
-    public enum NetworkAccess { Unknown = 0, None = 1, Local = 2, ConstrainedInternet = 3, Internet = 4 }
+    public enum NetworkAccess { Internet = 4 }
 
     public class ConnectivityChangedEventArgs : EventArgs
     {
-        public ConnectivityChangedEventArgs(NetworkAccess access) { NetworkAccess = access; }
         public NetworkAccess NetworkAccess { get; }
     }
 

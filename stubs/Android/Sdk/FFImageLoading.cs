@@ -12,7 +12,7 @@ namespace FFImageLoading.Cache
 
 namespace FFImageLoading.Work
 {
-    public enum LoadingPriority { Lowest = -2, Low = -1, Normal = 0, High = 1, Highest = 2 }
+    public enum LoadingPriority { Highest = 2 }
 
     public class TaskParameter
     {

@@ -38,11 +38,10 @@ namespace FFImageLoading.Config
 
 namespace FFImageLoading.Work
 {
-    public enum InterpolationMode { Default = 0, None = 1, Low = 2, Medium = 3, High = 4 }
+    public enum InterpolationMode { Default = 0 }
 
     public interface ITransformation
     {
-        string Key { get; }
     }
 }
 
@@ -50,7 +49,6 @@ namespace FFImageLoading.Transformations
 {
     public class CircleTransformation : ITransformation
     {
-        public string Key => "CircleTransformation";
     }
 
     public class CropTransformation : ITransformation
@@ -59,7 +57,6 @@ namespace FFImageLoading.Transformations
         public double ZoomFactor { get; }
         public double XOffset { get; }
         public double YOffset { get; }
-        public string Key => $"CropTransformation,zoomFactor={ZoomFactor},offset=({XOffset};{YOffset})";
     }
 }
 
@@ -203,8 +200,6 @@ namespace FFImageLoading
         }
 
         public static void Dispose(this TaskParameter p) => ImageServiceExtensions.Of(p).Disposed = true;
-
-        public static IReadOnlyList<ITransformation> Transformations(this TaskParameter p) => ImageServiceExtensions.Of(p).Transformations;
 
         // Loads the image and sets it on the view as a bitmap drawable (nothing when the parameter was disposed).
         public static async Task IntoAsync(this TaskParameter p, ImageView imageView)

@@ -24,7 +24,6 @@ namespace Plugin.FirebasePushNotification
     public interface IFirebasePushNotification
     {
         void Subscribe(string topic);
-        void Unsubscribe(string topic);
         void UnsubscribeAll();
     }
 
@@ -40,7 +39,6 @@ namespace Plugin.FirebasePushNotification
         private sealed class Silent : IFirebasePushNotification
         {
             public void Subscribe(string topic) { }
-            public void Unsubscribe(string topic) { }
             public void UnsubscribeAll() { }
         }
 

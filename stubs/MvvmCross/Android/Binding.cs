@@ -214,10 +214,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
 
         public virtual object GetRawItem(int position) => itemsSource.ElementAt(position);
 
-        public override Java.Lang.Object GetItem(int position) => GetRawItem(position) as Java.Lang.Object;
-
-        public override long GetItemId(int position) => position;
-
         public override View GetView(int position, View convertView, ViewGroup parent)
             => GetBindableView(convertView, GetRawItem(position), parent, ItemTemplateId);
 
