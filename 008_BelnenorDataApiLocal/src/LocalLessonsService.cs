@@ -176,7 +176,7 @@ namespace Belnenor.DataApi.Local
 
         /// <summary>
         /// Only LessonsCourseMapDto and DynamicCourseMapDto are looked up. Any other T leaves
-        /// courseMap null and returns Fail.
+        /// courseMap null and returns UnknownError.
         /// </summary>
         public Task<ResponseGetCourseData<T>> GetCourseData<T>(string courseId, String language) where T : CourseMapDto
         {
@@ -202,7 +202,7 @@ namespace Belnenor.DataApi.Local
                     if (courseMap != null)
                     {
                         // Lesson definitions are loaded only once a map exists. An empty list
-                        // still counts as Success.
+                        // still counts as NoError.
                         List<LessonDefinitionDto> lessonDefinitions = localRepository.GetList<LessonDefinitionDto>(p => p.CourseId == courseId);
 
                         response = new ResponseGetCourseData<T>()

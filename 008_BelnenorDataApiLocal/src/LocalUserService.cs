@@ -60,7 +60,7 @@ namespace Belnenor.DataApi.Local
                     response.Kits = null;
                     response.FirstLesson = null;
                     response.NewProjectsNumber = 0;
-                    // Success is reported whether or not any record was found.
+                    // NoError is reported whether or not any record was found.
                     response.Error = ELoginError.NoError;
                     return response;
                 }

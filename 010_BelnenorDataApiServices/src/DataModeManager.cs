@@ -49,7 +49,7 @@ namespace Belnenor.DataApi.Services
             CourseDto course = localRepository.Get<CourseDto>(p => p.Id == courseId);
             if (course != null)
             {
-                // Course-type maps are stored as LessonsCourseMapDto, keyed by course id.
+                // Lessons-type maps are stored as LessonsCourseMapDto, keyed by course id.
                 if (course.MapType == ECourseMapType.Lessons)
                 {
                     var lessonMap = localRepository.Get<LessonsCourseMapDto>(p => p.CourseId == courseId);

@@ -49,7 +49,7 @@ namespace Belnenor.ServerApi
 
         /// <summary>
         /// The video is the main part and the thumbnail the optional extra part; the format is
-        /// always sent as Mp4.
+        /// always sent as mp4.
         /// </summary>
         public async Task<ResponsePublishUserProject> PublishUserProjectVideo(string userGroupId, string lessonDefinitionId,
                                                 string lessonVersionId, byte[] thumbData, byte[] videoData, string description)

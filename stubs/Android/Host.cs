@@ -59,7 +59,7 @@ namespace Android.App
             set => packageName = value;
         }
 
-        // Where GetExternalFilesDir and FilesDir point. Default: a folder under the temp path.
+        // Where GetExternalFilesDir and the app's files folder point. Default: a folder under the temp path.
         public static string DataFolder
         {
             get => dataFolder ?? Path.Combine(Path.GetTempPath(), "android-host", PackageName);

@@ -39,7 +39,7 @@ namespace Belnenor.Core.ViewModels
         {
             get
             {
-                // Every user type other than RegisteredUser gets an empty address, not only
+                // Every user type other than Adult gets an empty address, not only
                 // guests.
                 if (this.userData.GetUser().UserType != EUserType.Adult)
                 {

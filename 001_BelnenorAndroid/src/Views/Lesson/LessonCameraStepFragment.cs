@@ -225,7 +225,7 @@ namespace Belnenor.Android.Views.Lesson
 
         public void OnCameraRequestPermissionsResult(object sender, CameraArgs args)
         {
-            // Any result other than Allow shows the permission text and blocks all camera buttons
+            // Any result other than Granted shows the permission text and blocks all camera buttons
             // through noCameraPermissions.
             if (args.CameraPermission != CameraPermission.Granted)
             {

@@ -11,9 +11,9 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 namespace Belnenor.Android.Views.Lesson
 {
     /// <summary>
-    /// Congratulations page of LessonCongratulationsActivity: once the activity hands it the view
-    /// model, it shows the XP earned, publishes the photo or video as a user project and completes
-    /// the lesson. The layout's close button runs CloseCongratulationsScreen.
+    /// Congratulations page of LessonActivity's pager and of LessonCongratulationsActivity: once its
+    /// host hands it the view model, it shows the XP earned, publishes the photo or video as a user
+    /// project and completes the lesson. The layout's close button runs CloseCongratulationsScreen.
     /// </summary>
     public class LessonCongratulationsFragment : BaseFragment<CongratulationScreenViewModel>
     {

@@ -107,7 +107,7 @@ namespace Belnenor.Android.Widgets.Mvx
             var ids = new int[] {Resource.Id.itemArea };
             foreach (var id in ids)
             {
-                // Start aligns left, End aligns right and MiddleCase is centred, as GetLayoutRule
+                // Left aligns left, Right aligns right and Middle is centred, as GetLayoutRule
                 // maps them.
                 AlignCellChild(view.FindViewById(id), item.MapItemType);
             }
@@ -134,7 +134,7 @@ namespace Belnenor.Android.Widgets.Mvx
         private void SetStamp(View view, DefaultCourseMapItemViewModel item)
         {
             var stampContainer = view.FindViewById(Resource.Id.stamp);
-            // The stamp sits on the right only for End items; Start and MiddleCase put it on the
+            // The stamp sits on the right only for Right items; Left and Middle put it on the
             // left.
             var alignRule = item.MapItemType == EMapItemType.Right ? LayoutRules.AlignParentRight : LayoutRules.AlignParentLeft;
             (stampContainer.LayoutParameters as RelativeLayout.LayoutParams).AddRule(alignRule);
@@ -144,7 +144,7 @@ namespace Belnenor.Android.Widgets.Mvx
         {
             var stampIcon = view.FindViewById<AppImageView>(Resource.Id.stampIcon);
 
-            // Banner is the default, so MiddleCase and any other type get it.
+            // Banner is the default, so Middle and any other type get it.
             int holderResId = Resource.Drawable.banner;
             if (item.MapItemType == EMapItemType.Right)
             {
@@ -160,7 +160,7 @@ namespace Belnenor.Android.Widgets.Mvx
         {
             var stampIcon = view.FindViewById<ImageView>(Resource.Id.disabledIcon);
 
-            // Right mask is the default, so MiddleCase and any other type get it.
+            // Right mask is the default, so Middle and any other type get it.
             int holderResId = Resource.Drawable.right_mask;
             if (item.MapItemType == EMapItemType.Right)
             {

@@ -247,7 +247,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 {
                     if (lessonStep.Texts == null || lessonStep.Resources == null || lessonStep.Resources.Count == 0)
                     {
-                        // For Lesson-type definitions, and in offline mode, the resource-less step
+                        // For Default-type definitions, and in offline mode, the resource-less step
                         // is dropped and no camera page is built.
                         if (userState.GetCurrentLessonDefinition().Type == ELessonType.Default || IsOfflineMode)
                             continue;
@@ -275,7 +275,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 }
                 // The loader appends an empty step at the end of the list, so the last content
                 // step sits at Count - 2. For example, with 4 content steps plus the appended one,
-                // index 3 is last. This flag is set only for non-Lesson types.
+                // index 3 is last. This flag is set only for non-Default types.
                 bool isLastStep = (i == lessonSteps.Count - 2) && (lessonDefinition.Type != ELessonType.Default) ? true : false;
                 // Index 0 counts as the first screen only when no materials page and no intro page
                 // come before it.
@@ -332,7 +332,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
             {
                 statisticsService.InitLessonStatistics(userState.CurrentLessonDefinitionId);
                 var lessonDefinition = userState.GetCurrentLessonDefinition();
-                // The intro and materials are built for non-Lesson types, or for a lesson whose
+                // The intro and materials are built for non-Default types, or for a lesson whose
                 // definition has exactly two images. Otherwise both stay null.
                 if (lessonDefinition.Type != ELessonType.Default || lessonDefinition.GetImages().Count == 2)
                 {

@@ -168,9 +168,9 @@ namespace Belnenor.Android.General.CameraApi.Core
         #region Helpers
 
         /// <summary>
-        /// Maps the quality to a target height: Low 480, Medium 720, High 1080. It returns the
-        /// closest size, and an unknown quality keeps index 0. An empty list gives index -1, so
-        /// ElementAt throws.
+        /// Maps the quality to a target height: Quality480p 480, Quality720p 720, Quality1080p 1080.
+        /// It returns the closest size, and an unknown quality keeps index 0. An empty list gives
+        /// index -1, so ElementAt throws.
         /// </summary>
         protected CameraSize ChooseVideoSize(List<CameraSize> sizes)
         {
