@@ -1,9 +1,3 @@
-using Belnenor.Core.Types;
-using Belnenor.ServerApi.Interfaces;
-using MvvmCross.Core.Navigation;
-using MvvmCross.Platform.IoC;
-using MvvmCross.Plugins.JsonLocalization;
-
 namespace Belnenor.Core.ViewModels {
     /// <summary>
     /// Screen model for settings; all translation behaviour comes from TranslatableViewModel.
