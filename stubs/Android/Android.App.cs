@@ -61,7 +61,6 @@ namespace Android.App
         public void PerformStart(Bundle savedInstanceState = null)
         {
             OnCreate(savedInstanceState); LifecycleState = "Created";
-            Application.DispatchActivityCreated(this, savedInstanceState);
             if (IsFinishing) return;
             OnStart(); LifecycleState = "Started";
             OnResume(); OnPostResume(); LifecycleState = "Resumed";
@@ -132,13 +131,7 @@ namespace Android.App
 
     public class Application : ContextWrapper
     {
-        public interface IActivityLifecycleCallbacks : Java.Lang.IJavaObject
-        {
-            void OnActivityCreated(Activity activity, Bundle savedInstanceState);
-        }
-
         private static Application current;
-        private readonly List<IActivityLifecycleCallbacks> callbacks = new List<IActivityLifecycleCallbacks>();
 
         public Application() : base(null) { }
 
@@ -152,12 +145,6 @@ namespace Android.App
         public override Context BaseContext => this;
         public ApplicationInfo ApplicationInfo { get; } = new ApplicationInfo();
         public PackageManager PackageManager { get; } = new PackageManager();
-        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Add(callback);
-        internal static void DispatchActivityCreated(Activity activity, Bundle state)
-        {
-            if (current == null) return;
-            foreach (var c in current.callbacks.ToList()) c.OnActivityCreated(activity, state);
-        }
     }
 
     public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }

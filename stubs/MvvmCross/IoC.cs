@@ -18,10 +18,8 @@ namespace MvvmCross.IoC
     {
         T Resolve<T>() where T : class;
         object Resolve(Type type);
-        bool CanResolve(Type type);
         void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom;
         void RegisterType(Type type, Func<object> factory);
-        void RegisterType<TInterface>(Func<TInterface> factory) where TInterface : class;
         void RegisterSingleton<TInterface>(TInterface instance) where TInterface : class;
         void RegisterSingleton<TInterface>(Func<TInterface> factory) where TInterface : class;
         T IoCConstruct<T>() where T : class;
@@ -48,17 +46,10 @@ namespace MvvmCross.IoC
             return factory();
         }
 
-        public bool CanResolve(Type type)
-        {
-            lock (sync) return type != null && factories.ContainsKey(type);
-        }
-
         public void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom
             => Set(typeof(TFrom), () => IoCConstruct(typeof(TTo)));
 
         public void RegisterType(Type type, Func<object> factory) => Set(type, factory);
-
-        public void RegisterType<TInterface>(Func<TInterface> factory) where TInterface : class => Set(typeof(TInterface), factory);
 
         public void RegisterSingleton<TInterface>(TInterface instance) where TInterface : class => Set(typeof(TInterface), () => instance);
 

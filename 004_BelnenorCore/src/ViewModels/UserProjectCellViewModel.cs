@@ -8,16 +8,10 @@ namespace Belnenor.Core.ViewModels
     /// </summary>
     public class UserProjectCellViewModel : MvxViewModel
     {
-        public string Id { get; }
-
-        public string UserId { get; }
-
         public string MainThumbImage { get; }
 
         public UserProjectCellViewModel(UserProject userProject)
         {
-            Id = userProject.Id;
-            UserId = userProject.UserId;
             MainThumbImage = userProject.MainThumbImage;
         }
     }
