@@ -224,6 +224,9 @@ namespace Belnenor.Tests
 
         public static T Resolve<T>() where T : class => Mvx.IoCProvider.Resolve<T>();
 
+        /// <summary>The signed-in user's id.</summary>
+        public static string UserId => Resolve<Belnenor.Core.Data.IUserData>().GetUser().Id;
+
         static string ConfiguredServerUrl()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);

@@ -22,8 +22,6 @@ namespace Belnenor.Tests
     [Collection("Mvx")]
     public class CourseJobsTests
     {
-        static string UserId => AppHarness.Resolve<IUserData>().GetUser().Id;
-
         [Fact]
         public async Task CourseListFiltersGoesBackOrdersACourseKitOpensTheShopAndACourse()
         {
@@ -85,7 +83,7 @@ namespace Belnenor.Tests
 
             var map = await AppHarness.Shown<DefaultCourseMapFragment>();
             Assert.Equal("Robots", map.View.FindViewById<TextView>(Resource.Id.mapCourseTitle).Text);
-            Assert.Contains("course-robots", AppHarness.Server.Users.Single(u => u.Id == UserId).PurchasedCourses);
+            Assert.Contains("course-robots", AppHarness.Server.Users.Single(u => u.Id == AppHarness.UserId).PurchasedCourses);
         }
 
         [Fact]

@@ -24,8 +24,6 @@ namespace Belnenor.Tests
     [Collection("Mvx")]
     public class LessonJobsTests
     {
-        static string UserId => AppHarness.Resolve<IUserData>().GetUser().Id;
-
         static IUserProgressData Progress => AppHarness.Resolve<IUserProgressData>();
 
         static string[] Texts(ViewGroup list, int textId) => AppHarness.Children(list).Select(i => i.FindViewById<TextView>(textId).Text).ToArray();
@@ -51,7 +49,7 @@ namespace Belnenor.Tests
 
             await AppHarness.Screen<MainViewActivity>();
             Assert.True(Progress.IsLessonNext("course-paper", "lesson-plane"));
-            Assert.DoesNotContain(AppHarness.Server.Projects, p => p.UserId == UserId);
+            Assert.DoesNotContain(AppHarness.Server.Projects, p => p.UserId == AppHarness.UserId);
         }
 
         [Fact]
@@ -64,7 +62,7 @@ namespace Belnenor.Tests
 
             await AppHarness.Screen<MainViewActivity>();
             Assert.True(Progress.IsLessonSkipped("lesson-boat") && Progress.IsLessonNext("course-paper", "lesson-plane"));
-            Assert.Contains("lesson-boat", AppHarness.Server.Users.Single(u => u.Id == UserId).UserStats.SkippedLessonDefinitions);
+            Assert.Contains("lesson-boat", AppHarness.Server.Users.Single(u => u.Id == AppHarness.UserId).UserStats.SkippedLessonDefinitions);
         }
 
         /// <summary>Opens the boat lesson from the main menu and swipes to its camera page.</summary>
@@ -77,7 +75,7 @@ namespace Belnenor.Tests
 
         /// <summary>The user's project for the lesson once the server has it.</summary>
         static Task<Belnenor.ServerStub.Project> Published() =>
-            AppHarness.Until(() => { lock (AppHarness.Server) return AppHarness.Server.Projects.SingleOrDefault(p => p.UserId == UserId); });
+            AppHarness.Until(() => { lock (AppHarness.Server) return AppHarness.Server.Projects.SingleOrDefault(p => p.UserId == AppHarness.UserId); });
 
         [Fact]
         public async Task TheCameraPhotographsTheApproveScreenShowsItAndTheCongratulationsPublishItGiveXpAndContinue()
@@ -140,7 +138,7 @@ namespace Belnenor.Tests
         /// <summary>The statistics report of the lesson once the server has it.</summary>
         static Task<RequestReportLessonStatistics> ReportOf(string lessonDefinitionId) => AppHarness.Until(() =>
         {
-            lock (AppHarness.Server) return AppHarness.Server.Statistics.Where(s => s.UserId == UserId && s.Report.LessonDefinitionId == lessonDefinitionId).Select(s => s.Report).SingleOrDefault();
+            lock (AppHarness.Server) return AppHarness.Server.Statistics.Where(s => s.UserId == AppHarness.UserId && s.Report.LessonDefinitionId == lessonDefinitionId).Select(s => s.Report).SingleOrDefault();
         });
 
         [Fact]

@@ -23,8 +23,6 @@ namespace Belnenor.Tests
     [Collection("Mvx")]
     public class ProfileAndGalleryJobsTests
     {
-        static string UserId => AppHarness.Resolve<IUserData>().GetUser().Id;
-
         /// <summary>The lesson's page of featured projects, once loaded.</summary>
         static async Task<ListView> FeaturedProjects()
         {
@@ -53,7 +51,7 @@ namespace Belnenor.Tests
             await AppHarness.Until(() => comments.FindViewById<EditText>(Resource.Id.comment_edittext).Text == "");
             Assert.Equal(new[] { "So cool!", "Lovely boat" }, AppHarness.Texts(list, Resource.Id.commentText));
             Assert.Equal("2", comments.FindViewById<TextView>(Resource.Id.comments_number).Text);
-            Assert.Contains(AppHarness.Server.Projects.Single(p => p.Id == "project-dana-boat").Comments, c => c.CommentText == "Lovely boat" && c.UserId == UserId);
+            Assert.Contains(AppHarness.Server.Projects.Single(p => p.Id == "project-dana-boat").Comments, c => c.CommentText == "Lovely boat" && c.UserId == AppHarness.UserId);
         }
 
         [Fact]
@@ -64,7 +62,7 @@ namespace Belnenor.Tests
             var camera = AppHarness.SwipeTo<LessonCameraStepFragment>(await AppHarness.LessonFromTheMenu("Paper Boat"));
             camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick();
             (await AppHarness.Screen<LessonCameraApproveActivity>()).FindViewById(Resource.Id.lesson_preview_approve_button).PerformClick();
-            var project = await AppHarness.Until(() => { lock (AppHarness.Server) return AppHarness.Server.Projects.SingleOrDefault(p => p.UserId == UserId); });
+            var project = await AppHarness.Until(() => { lock (AppHarness.Server) return AppHarness.Server.Projects.SingleOrDefault(p => p.UserId == AppHarness.UserId); });
 
             AppHarness.OpenLink("userprojectid=" + project.Id);
             var screen = await AppHarness.Screen<UserProjectActivity>();
