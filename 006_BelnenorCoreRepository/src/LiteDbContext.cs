@@ -21,8 +21,9 @@ namespace Belnenor.Core.Repository
             dbPath = Path.Combine(environment.LocalFolder, dbName);
 
             // Upgrade lets LiteDB open a data file written in an older file format by converting
-            // it.
-            connectionString = new ConnectionString() { Filename = dbPath, Upgrade = true };
+            // it. Shared: the contexts opened at once on this file take turns (LiteDB 5 opens it
+            // directly otherwise, and two writers at once break it).
+            connectionString = new ConnectionString() { Filename = dbPath, Upgrade = true, Connection = ConnectionType.Shared };
 
             InitMapping();
         }
