@@ -227,6 +227,34 @@ namespace Belnenor.Tests
         /// <summary>The signed-in user's id.</summary>
         public static string UserId => Resolve<Belnenor.Core.Data.IUserData>().GetUser().Id;
 
+        /// <summary>A copy of the app's resources whose configured server (config_base_api_url_2) is another address.</summary>
+        public static string ResourcesWithServer(string url)
+        {
+            var folder = Directory.CreateTempSubdirectory("belnenor-resources").FullName;
+            var resources = Path.Combine(Path.GetDirectoryName(typeof(Resource).Assembly.Location), "Resources");
+            foreach (var file in Directory.GetFiles(resources, "*", SearchOption.AllDirectories))
+            {
+                var copy = Path.Combine(folder, Path.GetRelativePath(resources, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            var strings = Path.Combine(folder, "values", "strings.xml");
+            File.WriteAllText(strings, File.ReadAllText(strings).Replace(">http://127.0.0.1:5080/<", ">" + url + "<"));
+            return folder;
+        }
+
+        /// <summary>The signed-in user's project once the server has it.</summary>
+        public static Task<Belnenor.ServerStub.Project> PublishedProject()
+            => Until(() => { lock (Server) return Server.Projects.SingleOrDefault(p => p.UserId == UserId); });
+
+        /// <summary>Opens the boat lesson from the main menu and swipes to its camera page; the camera sees these bytes.</summary>
+        public static async Task<LessonCameraStepFragment> CameraPage()
+        {
+            AndroidHost.CameraVideo = new byte[] { 0, 0, 0, 24, 102, 116 };
+            AndroidHost.CameraPicture = new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 };
+            return SwipeTo<LessonCameraStepFragment>(await LessonFromTheMenu("Paper Boat"));
+        }
+
         static string ConfiguredServerUrl()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);

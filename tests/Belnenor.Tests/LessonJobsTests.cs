@@ -65,23 +65,11 @@ namespace Belnenor.Tests
             Assert.Contains("lesson-boat", AppHarness.Server.Users.Single(u => u.Id == AppHarness.UserId).UserStats.SkippedLessonDefinitions);
         }
 
-        /// <summary>Opens the boat lesson from the main menu and swipes to its camera page.</summary>
-        static async Task<LessonCameraStepFragment> CameraPage()
-        {
-            AndroidHost.CameraVideo = new byte[] { 0, 0, 0, 24, 102, 116 };
-            AndroidHost.CameraPicture = new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 };
-            return AppHarness.SwipeTo<LessonCameraStepFragment>(await AppHarness.LessonFromTheMenu("Paper Boat"));
-        }
-
-        /// <summary>The user's project for the lesson once the server has it.</summary>
-        static Task<Belnenor.ServerStub.Project> Published() =>
-            AppHarness.Until(() => { lock (AppHarness.Server) return AppHarness.Server.Projects.SingleOrDefault(p => p.UserId == AppHarness.UserId); });
-
         [Fact]
         public async Task TheCameraPhotographsTheApproveScreenShowsItAndTheCongratulationsPublishItGiveXpAndContinue()
         {
             await AppHarness.StartNewUser();
-            var camera = await CameraPage();
+            var camera = await AppHarness.CameraPage();
 
             camera.View.FindViewById(Resource.Id.LessonCameraStepPhotoButton).PerformClick();
             camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick();
@@ -93,7 +81,7 @@ namespace Belnenor.Tests
             approve.FindViewById(Resource.Id.lesson_preview_approve_button).PerformClick();
 
             var congratulations = await AppHarness.Shown<LessonCongratulationsFragment>();
-            var project = await Published();
+            var project = await AppHarness.PublishedProject();
             Assert.Equal("It floats", project.ProjectData.Single());
             var url = project.Resources.Single().Url;
             Assert.Equal(AndroidHost.CameraPicture, AppHarness.Server.Files[url.Substring(url.LastIndexOf('/') + 1)].Data);
@@ -111,7 +99,7 @@ namespace Belnenor.Tests
         public async Task TheCameraFilmsTheApproveScreenPlaysItARetakeGoesBackAndTheCongratulationsPublishTheVideo()
         {
             await AppHarness.StartNewUser();
-            var camera = await CameraPage();
+            var camera = await AppHarness.CameraPage();
             void Shoot()
             {
                 camera.View.FindViewById(Resource.Id.LessonCameraStepVideoButton).PerformClick();
@@ -130,7 +118,7 @@ namespace Belnenor.Tests
             Shoot();
             (await AppHarness.Screen<LessonCameraApproveActivity>()).FindViewById(Resource.Id.lesson_preview_approve_button).PerformClick();
 
-            var resource = (await Published()).Resources.Single();
+            var resource = (await AppHarness.PublishedProject()).Resources.Single();
             Assert.Equal(EResourceType.Video, (EResourceType)resource.Type);
             Assert.Equal(AndroidHost.CameraVideo, AppHarness.Server.Files[resource.Url.Substring(resource.Url.LastIndexOf('/') + 1)].Data);
         }

@@ -32,7 +32,7 @@ namespace Belnenor.Tests
             AndroidHost.Current.OnBackPressed();
             await AppHarness.LessonFromTheMenu("Paper Boat");
             await AppHarness.Until(() => AppHarness.Resolve<ILocalRepository>().Get<LessonVersionDto>(v => v.Id == "lv-boat-1"));
-            AppHarness.Launch(AndroidHost.DataFolder, StartJobTests.ResourcesWithServer("http://127.0.0.1:1/"));
+            AppHarness.Launch(AndroidHost.DataFolder, AppHarness.ResourcesWithServer("http://127.0.0.1:1/"));
             Assert.Equal(EDataMode.Offline, AppHarness.Resolve<IDataModeManager>().Mode);
             await AppHarness.Screen<MainViewActivity>();
         }

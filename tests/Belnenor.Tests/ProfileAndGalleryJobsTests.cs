@@ -58,11 +58,10 @@ namespace Belnenor.Tests
         public async Task TheOwnerRemovesTheLastPictureOfAProjectAfterAskingWhichDeletesIt()
         {
             await AppHarness.StartNewUser();
-            AndroidHost.CameraPicture = new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 4 };
-            var camera = AppHarness.SwipeTo<LessonCameraStepFragment>(await AppHarness.LessonFromTheMenu("Paper Boat"));
+            var camera = await AppHarness.CameraPage();
             camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick();
             (await AppHarness.Screen<LessonCameraApproveActivity>()).FindViewById(Resource.Id.lesson_preview_approve_button).PerformClick();
-            var project = await AppHarness.Until(() => { lock (AppHarness.Server) return AppHarness.Server.Projects.SingleOrDefault(p => p.UserId == AppHarness.UserId); });
+            var project = await AppHarness.PublishedProject();
 
             AppHarness.OpenLink("userprojectid=" + project.Id);
             var screen = await AppHarness.Screen<UserProjectActivity>();
@@ -155,7 +154,7 @@ namespace Belnenor.Tests
         public async Task DeletingTheProfileAsksFirstFailsOfflineWithAnAlertAndRemovesTheUserOnline()
         {
             var email = await AppHarness.StartNewUser();
-            AppHarness.Launch(AndroidHost.DataFolder, StartJobTests.ResourcesWithServer("http://127.0.0.1:1/")); // offline
+            AppHarness.Launch(AndroidHost.DataFolder, AppHarness.ResourcesWithServer("http://127.0.0.1:1/")); // offline
             var profile = await Profile();
             Pick(profile, "Delete profile");
             await AppHarness.Answer(DialogButtonType.Negative);

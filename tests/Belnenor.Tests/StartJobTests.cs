@@ -155,7 +155,7 @@ namespace Belnenor.Tests
         [Fact]
         public async Task SetupGoesOfflineOnlyWhenTheServerIsUnreachableAndOfflineDataExistsAndTheLoginScreenThenLogsInOffline()
         {
-            var unreachable = ResourcesWithServer("http://127.0.0.1:1/");
+            var unreachable = AppHarness.ResourcesWithServer("http://127.0.0.1:1/");
             AppHarness.Launch(Directory.CreateTempSubdirectory("belnenor").FullName, unreachable);
             Assert.Equal(EDataMode.Online, Mode);
             await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
@@ -168,22 +168,6 @@ namespace Belnenor.Tests
             await AppHarness.Screen<MainViewActivity>();
             var user = AppHarness.Resolve<IUserData>().GetUser();
             Assert.Equal(("user-dana", EUserType.Adult), (user.Id, user.UserType));
-        }
-
-        /// <summary>A copy of the app's resources whose configured server (config_base_api_url_2) is another address.</summary>
-        internal static string ResourcesWithServer(string url)
-        {
-            var folder = Directory.CreateTempSubdirectory("belnenor-resources").FullName;
-            var resources = Path.Combine(Path.GetDirectoryName(typeof(Resource).Assembly.Location), "Resources");
-            foreach (var file in Directory.GetFiles(resources, "*", SearchOption.AllDirectories))
-            {
-                var copy = Path.Combine(folder, Path.GetRelativePath(resources, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
-            var strings = Path.Combine(folder, "values", "strings.xml");
-            File.WriteAllText(strings, File.ReadAllText(strings).Replace(">http://127.0.0.1:5080/<", ">" + url + "<"));
-            return folder;
         }
     }
 }
