@@ -98,9 +98,11 @@ namespace Belnenor.Android
             // have theme values.
             var themesManager = Mvx.IoCProvider.Resolve<IThemesManager>();
             themesManager.LoadDefaultTheme();
-            // The language chosen in the profile is applied over the default theme, before the
-            // first screen's texts.
-            IoCWrapper.Resolve<ILanguageManager>().ChangeLanguage(IoCWrapper.Resolve<IUserSettingsProvider>().GetGlobalSetting(EGlobalSetting.Language));
+            // A language chosen in the profile is applied over the default theme and texts, before
+            // the first screen's texts.
+            var language = IoCWrapper.Resolve<IUserSettingsProvider>().GetGlobalSetting(EGlobalSetting.Language);
+            if (!string.IsNullOrEmpty(language))
+                IoCWrapper.Resolve<ILanguageManager>().ChangeLanguage(language);
 
             StartAppServices();
             
