@@ -52,6 +52,12 @@ namespace Belnenor.Tests
             materials.FindViewById<MvxClickableLinearLayout>(Resource.Id.materials).GetChildAt(0).PerformClick();
             var marker = materials.FindViewById<MvxCoordinateLayout>(Resource.Id.coordinateLayout).GetChildAt(0);
             Assert.Equal(Resource.Drawable.lesson_modal_indicator_highlight, marker.FindViewById(Resource.Id.icon).Background.ResourceId);
+            var stepMaterials = AppHarness.SwipeTo<LessonStepFragment>(pager).ChildFragmentManager.Fragments.OfType<LessonMaterialsListFragment>().Single().View;
+            var stepPicture = stepMaterials.FindViewById<MvxCoordinateLayout>(Resource.Id.coordinateLayout);
+            Assert.Equal(2, stepPicture.ChildCount); // the markers of A4 paper and Ruler
+            Assert.Equal(new[] { "1x A4 paper" }, Texts(stepMaterials.FindViewById<MvxClickableLinearLayout>(Resource.Id.materials), Resource.Id.materialText));
+            stepMaterials.FindViewById<MvxClickableLinearLayout>(Resource.Id.materials).GetChildAt(0).PerformClick();
+            Assert.Equal("A4 paper\n", ((TextView)stepPicture.GetChildAt(2)).Text); // the tooltip
             AppHarness.SwipeTo<LessonCameraStepFragment>(pager).View.FindViewById(Resource.Id.LessonCameraStepSkipButton).PerformClick();
             var congratulations = await AppHarness.Shown<LessonCongratulationsFragment>();
             await AppHarness.Until(() => Progress.IsLessonCompleted("lesson-boat"));

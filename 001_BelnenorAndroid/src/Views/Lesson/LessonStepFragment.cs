@@ -21,6 +21,7 @@ namespace Belnenor.Android.Views.Lesson
     public class LessonStepFragment : BaseFragment<LessonStepViewModel>, IViewPagerSelectedFragment, IViewPagerUnselectedFragment
     {
         private TextureVideoPlayer videoPlayer;
+        private LessonMaterialsListFragment materialsFragment;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
@@ -44,13 +45,23 @@ namespace Belnenor.Android.Views.Lesson
                 tipsLayout.AddView(tipButton, new CoordinateLayout.LayoutParams(UIHelper.ConvertToInt(tip.Width), UIHelper.ConvertToInt(tip.Height), UIHelper.ConvertToInt(tip.X), UIHelper.ConvertToInt(tip.Y)));
             }
 
-            // The list fragment takes its view model once its view exists, as in the materials page.
+            // A step with materials lists them; the list's view is made only after this method.
             if (ViewModel.MaterialsViewModel != null)
             {
-                var materialsFragment = new LessonMaterialsListFragment();
+                materialsFragment = new LessonMaterialsListFragment();
                 ChildFragmentManager.BeginTransaction().Add(Resource.Id.stepMaterials, materialsFragment).CommitNow();
-                materialsFragment.ViewModel = ViewModel.MaterialsViewModel;
             }
+        }
+
+        /// <summary>
+        /// The materials list has its view once this page starts, so it takes its view model here,
+        /// once, and adds its markers to the picture.
+        /// </summary>
+        public override void OnStart()
+        {
+            base.OnStart();
+            if (materialsFragment != null && materialsFragment.ViewModel == null)
+                materialsFragment.ViewModel = ViewModel.MaterialsViewModel;
         }
 
         /// <summary>
