@@ -3,6 +3,7 @@
 // system services, the views handed out for ids, and what its one camera sees. Not an Android API: tests and examples
 // read and set it.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -308,6 +309,7 @@ namespace Android.Content.Res
         private readonly Dictionary<(string, string), int> ids = new Dictionary<(string, string), int>();
         private readonly Dictionary<(string, string), string> values = new Dictionary<(string, string), string>();
         private Dictionary<string, string> idViewTypes;
+        private readonly ConcurrentDictionary<string, XElement> layouts = new ConcurrentDictionary<string, XElement>();
 
         public ResourceTable(Type resourceType, string resourcesFolder)
         {
@@ -410,13 +412,18 @@ namespace Android.Content.Res
             return idViewTypes.TryGetValue(e.Name, out var el) ? ViewType(el) : null;
         }
 
+        // A layout's root element, read from its file once (null when there is no such file).
+        public XElement Layout(string name) => layouts.GetOrAdd(name, n =>
+        {
+            var file = Path.Combine(folder ?? string.Empty, "layout", n + ".xml");
+            return File.Exists(file) ? XDocument.Load(file).Root : null;
+        });
+        private XElement Layout(int layoutId) => entries.TryGetValue(layoutId, out var e) && e.Type == "layout" ? Layout(e.Name) : null;
+
         // The root element's view type and id of a layout.
         public (Type, int) LayoutRoot(int layoutId)
         {
-            if (!entries.TryGetValue(layoutId, out var e) || e.Type != "layout") return (null, 0);
-            var file = Path.Combine(folder ?? string.Empty, "layout", e.Name + ".xml");
-            if (!File.Exists(file)) return (null, 0);
-            var root = XDocument.Load(file).Root;
+            var root = Layout(layoutId);
             if (root == null || root.Name.LocalName == "merge") return (null, 0);
             var idName = IdName(root);
             return (ViewType(root.Name.LocalName), idName != null && ids.TryGetValue(("id", idName), out var id) ? id : 0);
@@ -425,10 +432,7 @@ namespace Android.Content.Res
         // The fragments that the <fragment android:id="@+id/..." android:name|class="..."> elements of a layout name.
         public IEnumerable<(Type Type, int Id)> LayoutFragments(int layoutId)
         {
-            if (!entries.TryGetValue(layoutId, out var e) || e.Type != "layout") yield break;
-            var file = Path.Combine(folder ?? string.Empty, "layout", e.Name + ".xml");
-            if (!File.Exists(file)) yield break;
-            foreach (var el in XDocument.Load(file).Descendants().Where(x => x.Name.LocalName == "fragment"))
+            foreach (var el in Layout(layoutId)?.DescendantsAndSelf().Where(x => x.Name.LocalName == "fragment") ?? Enumerable.Empty<XElement>())
             {
                 var name = el.Attributes().FirstOrDefault(a => a.Name.LocalName == "name")?.Value ?? (string)el.Attribute("class");
                 var type = name == null ? null : AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)

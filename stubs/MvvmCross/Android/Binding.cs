@@ -5,10 +5,8 @@
 // bind or have an item template (MvxLayoutBinder), where FindViewById on the root finds them.
 using System;
 using System.Collections;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
@@ -77,23 +75,15 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
     /// </summary>
     static class MvxLayoutBinder
     {
-        static readonly ConcurrentDictionary<string, XElement> layouts = new ConcurrentDictionary<string, XElement>();
-
         public static void Bind(MvxAndroidBindingContext context, int layoutId, View root)
         {
-            var layout = layoutId == 0 ? null : Layout(AndroidHost.Table.EntryOf(layoutId).Name);
+            var layout = layoutId == 0 ? null : AndroidHost.Table.Layout(AndroidHost.Table.EntryOf(layoutId).Name);
             if (layout == null)
                 return;
             var views = new Dictionary<XElement, View> { [layout] = root };
             Apply(context, layout, root);
             foreach (var element in layout.Descendants().Where(e => Attribute(e, "MvxBind") != null || Attribute(e, "MvxItemTemplate") != null).ToList())
                 Apply(context, element, ViewOf(element, views));
-        }
-
-        static XElement Layout(string name)
-        {
-            var file = Path.Combine(AndroidHost.ResourcesFolder, "layout", name + ".xml");
-            return layouts.GetOrAdd(file, f => File.Exists(f) ? XDocument.Load(f).Root : null);
         }
 
         static View ViewOf(XElement element, Dictionary<XElement, View> views)
