@@ -148,7 +148,7 @@ namespace Android.Media
         internal void Deliver(byte[] data)
         {
             latest = new Image(data);
-            (handler ?? new Handler(Looper.MainLooper)).Post(() => listener?.OnImageAvailable(this));
+            Android.Hardware.Camera2.Callbacks.On(handler, () => listener?.OnImageAvailable(this));
         }
     }
 }
