@@ -104,11 +104,11 @@ namespace Belnenor.Core.Data
         }
 
         /// <summary>
-        /// Unlike the other kit lookups, this does not check for a kit list that was never saved.
+        /// Returns null when kits were never saved or no kit has that id.
         /// </summary>
         public Kit GetKitById(string kitId)
         {
-            return kits.FirstOrDefault(p => p.Id == kitId);
+            return kits?.FirstOrDefault(p => p.Id == kitId);
         }
 
         public void AddCourseData(CourseData courseData)

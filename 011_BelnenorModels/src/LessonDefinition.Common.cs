@@ -33,14 +33,14 @@ namespace Belnenor.Models
         public KitSuggestion KitSuggestion;
 
 	    /// <summary>
-	    /// True only if there are at least two resources and the second has an empty Url; a null
-	    /// list gives false.
+	    /// True only if there are at least two resources and the second has a Url; a null list
+	    /// gives false.
 	    /// </summary>
 	    public bool IsIntroExists
 	    {
 	        get
 	        {
-                return Resources != null && Resources.Count >= 2 && string.IsNullOrEmpty(Resources[1].Url);
+                return Resources != null && Resources.Count >= 2 && !string.IsNullOrEmpty(Resources[1].Url);
 	        }
 	    }
 

@@ -12,12 +12,13 @@ namespace Belnenor.Models
         }
 
         /// <summary>
-        /// Copies Url and ThumbUrl only; Type is left at its default value.
+        /// Copies Url, ThumbUrl and Type.
         /// </summary>
         public Resource(Resource resource)
         {
             this.Url = resource.Url;
             this.ThumbUrl = resource.ThumbUrl;
+            this.Type = resource.Type;
         }
     }
 }

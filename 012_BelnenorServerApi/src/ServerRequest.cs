@@ -92,8 +92,8 @@ namespace Belnenor.DataApi.Services
             {
                 using (MultipartFormDataContent content = new MultipartFormDataContent())
                 {
-                    // data must not be null; MemoryStream throws on a null buffer.
-                    var dataStream = new MemoryStream(data);
+                    // A null data goes as an empty part, so the parts keep their order.
+                    var dataStream = new MemoryStream(data ?? new byte[0]);
                     var requestStream = new MemoryStream(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(request)));
                     var dataContent = new StreamContent(dataStream);
                     var requestContent = new StreamContent(requestStream);

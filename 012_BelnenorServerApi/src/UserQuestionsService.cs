@@ -36,7 +36,7 @@ namespace Belnenor.ServerApi
                 // serialized twice into the upload.
                 request.ImageData = imageData;
 
-                // A null imageData makes the multipart call throw when it builds the data stream.
+                // A null imageData goes as an empty data part.
                 return await serverRequest .RequestMultipartPOST<RequestPostUserQuestion, ResponseBasic>(
                     baseHost + "UserQuestion/PostUserQuestion", imageData, null, request);
             }

@@ -269,7 +269,7 @@ namespace Belnenor.Tests
             return SwipeTo<LessonCameraStepFragment>(await LessonFromTheMenu("Paper Boat"));
         }
 
-        static string ConfiguredServerUrl()
+        public static string ConfiguredServerUrl()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "001_BelnenorAndroid/Resources/values/strings.xml"))) dir = dir.Parent;

@@ -52,6 +52,23 @@ namespace Belnenor.Tests
         }
 
         [Fact]
+        public async Task ABannerOrderPastTheTopItemsPutsTheBannerLast()
+        {
+            var shop = AppHarness.Server.Content.Configuration.ShopConfiguration;
+            shop.BannerOrder = 5;
+            try
+            {
+                await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
+                var list = (await AppHarness.OpenCourses()).View.FindViewById<ListView>(Resource.Id.listView);
+                Assert.Equal("Get a kit", AppHarness.Rows(list)[2].FindViewById<TextView>(Resource.Id.bannerText).Text);
+            }
+            finally
+            {
+                shop.BannerOrder = 1;
+            }
+        }
+
+        [Fact]
         public async Task OpeningACourseThatSuggestsAKitShowsTheKitOnceOnTheCourseMap()
         {
             await AppHarness.StartNewUser();
@@ -91,8 +108,12 @@ namespace Belnenor.Tests
         {
             await AppHarness.StartLoggedIn("dana@example.com", "dana1234");
 
-            await AppHarness.OpenMenuItem("All courses");
-            await AppHarness.Shown<MainCoursesFragment>();
+            await AppHarness.OpenMenuItem("Crafts");
+            var crafts = await AppHarness.Shown<MainCoursesFragment>();
+            Assert.Equal(new[] { "Paper Crafts", "Robot Workshop" }, AppHarness.Texts(crafts.View.FindViewById<ListView>(Resource.Id.listView), Resource.Id.courseTitle));
+            AndroidHost.Current.OnBackPressed();
+            var courses = await AppHarness.OpenCourses();
+            Assert.Equal("Crafts", AppHarness.Rows(courses.View.FindViewById<ListView>(Resource.Id.listView))[0].FindViewById<TextView>(Resource.Id.courseTitle).Text);
             AndroidHost.Current.OnBackPressed();
             await AppHarness.OpenMenuItem("Garden Lab");
             Assert.Equal("Garden Lab", (await AppHarness.Shown<DynamicCourseMapFragment>()).View.FindViewById<TextView>(Resource.Id.mapCourseTitle).Text);

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using System.Linq;
 using Belnenor.Common;
 using Belnenor.DataApi.Server;
 using Belnenor.DataApi.Services;
@@ -22,6 +23,27 @@ namespace Belnenor.Tests
             request.Verify(r => r.RequestMultipartPOST<RequestPublishUserProject, ResponsePublishUserProject>(
                 "http://127.0.0.1:1/UserProject/PublishUserProjectVideoMultipart", It.IsAny<byte[]>(), It.IsAny<byte[]>(),
                 It.Is<RequestPublishUserProject>(p => p.UserGroupId == "g1")));
+        }
+
+        /// <summary>No screen posts a question, so the app's question service is called as a lesson would, without a screenshot.</summary>
+        [Fact]
+        public async Task AQuestionIsPostedWithoutAScreenshot()
+        {
+            var store = AppHarness.Server;
+            ResponseToken token;
+            lock (store)
+            {
+                store.Register(new RequestRegister { Email = "asker@example.com", HashedPassword = "h" });
+                token = store.LoginWithEmail("asker@example.com", "h");
+            }
+            var request = new ServerRequest();
+            request.SetAccessToken(token.Token, token.Expire);
+            var config = Mock.Of<IConfigurationProvider>(c => c.BaseApiUrl == AppHarness.ConfiguredServerUrl());
+
+            var response = await new ServerUserQuestionsService(config, request).PostUserQuestion("g1", "ld1", "lv1", 1, "asker@example.com", "Which glue?", null);
+
+            Assert.Equal(0, response.Error);
+            lock (store) Assert.Null(store.Questions.Single(q => q.Text == "Which glue?").ImageUrl);
         }
     }
 }

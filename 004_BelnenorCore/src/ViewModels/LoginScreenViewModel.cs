@@ -127,7 +127,7 @@ namespace Belnenor.Core.ViewModels
         /// </summary>
         public async Task<ELoginError> LoginWithUserCredentials(string username, string password, string countryCode, EClientType clientType)
         {
-            username = username.ToLower();
+            username = username.ToLowerInvariant();
 
             var resultToken = await userService.LoginEmail(configProvider.ApplicationId, username, password);
 
@@ -156,7 +156,7 @@ namespace Belnenor.Core.ViewModels
         /// </summary>
         public async Task<ELoginError> Register(string name, string username, string password, string countryCode, EUserType userType, EClientType clientType)
         {
-            username = username.ToLower();
+            username = username.ToLowerInvariant();
             var resultRegister = await userService.Register(configProvider.ApplicationId, name, username, password, userType);
 
             if (resultRegister.Error == ELoginError.NoError)

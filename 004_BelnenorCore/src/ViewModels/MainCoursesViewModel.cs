@@ -69,10 +69,15 @@ namespace Belnenor.Core.ViewModels
         }
 
         /// <summary>
-        /// Only stores the top filter; Load applies it, and only when no filter is already set.
+        /// Stores the top filter; Load applies it when no filter is set. A top filter other than the
+        /// last one clears the filter an earlier instance left, so the list opens at the new top.
         /// </summary>
         public override void Prepare(MainCoursesViewModelParams parameter)
         {
+            if (TopNavigationFilter != parameter.TopNavigationFilter)
+            {
+                navigationFilter = string.Empty;
+            }
             TopNavigationFilter = parameter.TopNavigationFilter;
         }
         
@@ -123,7 +128,7 @@ namespace Belnenor.Core.ViewModels
                     }
                 }
 
-                // A filter left by an earlier instance wins over the requested top filter, because
+                // A filter left by an earlier instance with the same top filter is kept, because
                 // navigationFilter is static.
                 if (string.IsNullOrEmpty(NavigationFilter))
                 {
@@ -234,12 +239,12 @@ namespace Belnenor.Core.ViewModels
 
                 // The banner goes only into the root list and only when it holds more than one
                 // entry. BannerOrder is an index into that list: with 3 items and order 1, the
-                // banner becomes the second entry. An order above the count makes Insert throw.
+                // banner becomes the second entry. An order above the count puts it last.
                 if (string.IsNullOrEmpty(navigationFilter) && list != null && list.Count > 1 && IsShopBannerEnabled())
                 {
                     // The banner view model is created only in Load, and only when items exist;
                     // before that this inserts null.
-                    list.Insert(appConfigurationData.ApplicationConfiguration.ShopConfiguration.BannerOrder, shopBannerViewModel);
+                    list.Insert(Math.Min(appConfigurationData.ApplicationConfiguration.ShopConfiguration.BannerOrder, list.Count), shopBannerViewModel);
                 }
 
                 return list;

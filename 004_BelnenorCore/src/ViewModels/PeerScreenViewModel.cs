@@ -105,6 +105,10 @@ namespace Belnenor.Core.ViewModels {
 			}
             else
             {
+                if (peerCellModel != null)
+                {
+                    peerCellModel.IsLoading = false;
+                }
 				logger.Error($"Replace Peer error - peerid: {peerId}, replace number: {replaceNumber}, code: {result.Error}");
             }
 

@@ -327,33 +327,38 @@ namespace Belnenor.Core.ViewModels.LessonsV2
         public async Task<bool> LoadLesson()
         {
             this.IsLoading = true;
-            var loadSucceeded = await LoadCurrentLessonVersion();
-            if (loadSucceeded)
+            try
             {
-                statisticsService.InitLessonStatistics(userState.CurrentLessonDefinitionId);
-                var lessonDefinition = userState.GetCurrentLessonDefinition();
-                // The intro and materials are built for non-Default types, or for a lesson whose
-                // definition has exactly two images. Otherwise both stay null.
-                if (lessonDefinition.Type != ELessonType.Default || lessonDefinition.GetImages().Count == 2)
+                var loadSucceeded = await LoadCurrentLessonVersion();
+                if (loadSucceeded)
                 {
-                    InitIntroViewModel();
-                    InitMaterialsViewModel();
+                    statisticsService.InitLessonStatistics(userState.CurrentLessonDefinitionId);
+                    var lessonDefinition = userState.GetCurrentLessonDefinition();
+                    // The intro and materials are built for non-Default types, or for a lesson whose
+                    // definition has exactly two images. Otherwise both stay null.
+                    if (lessonDefinition.Type != ELessonType.Default || lessonDefinition.GetImages().Count == 2)
+                    {
+                        InitIntroViewModel();
+                        InitMaterialsViewModel();
+                    }
+
+                    InitCongratulationsListViewModel();
+
+
+                    InitStepsGroups();
+                    InitStepsViewModels();
+
+                    // The gallery list is built only when ShowGallery is set and the definition is of
+                    // Project type.
+                    if(userState.GetCurrentLesson().ShowGallery)
+                        InitProjectsListViewModel();
                 }
-
-                InitCongratulationsListViewModel();
-
-
-                InitStepsGroups();
-                InitStepsViewModels();
-
-                // The gallery list is built only when ShowGallery is set and the definition is of
-                // Project type.
-                if(userState.GetCurrentLesson().ShowGallery)
-                    InitProjectsListViewModel();
+                return loadSucceeded;
             }
-
-            this.IsLoading = false;
-            return loadSucceeded;
+            finally
+            {
+                this.IsLoading = false;
+            }
         }
 
         /// <summary>

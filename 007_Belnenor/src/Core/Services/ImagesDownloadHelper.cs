@@ -66,9 +66,10 @@ namespace Belnenor.Core.Services
             }
 
             this.cancellationTokenSource = new CancellationTokenSource();
+            var token = this.cancellationTokenSource.Token;
             // Fire-and-forget: the token only stops the task from starting; a running loop stops
-            // only at its own check.
-            Task.Run(() => this.DownloadImageBatches(imageUrls), this.cancellationTokenSource.Token);
+            // only at its own check of its own run's token.
+            Task.Run(() => this.DownloadImageBatches(imageUrls, token), token);
         }
 
         public async Task DownloadImagesAsync(IList<string> imageUrls)
@@ -80,7 +81,8 @@ namespace Belnenor.Core.Services
             }
 
             this.cancellationTokenSource = new CancellationTokenSource();
-            await Task.Run(() => this.DownloadImageBatches(imageUrls), this.cancellationTokenSource.Token);
+            var token = this.cancellationTokenSource.Token;
+            await Task.Run(() => this.DownloadImageBatches(imageUrls, token), token);
         }
 
         private IList<string> CleanImageUrls(IList<string> imageUrls)
@@ -101,7 +103,7 @@ namespace Belnenor.Core.Services
         /// The first batch is handled before the loop, so an empty list still raises one progress
         /// event with 0 of 0, which reports IsFinished.
         /// </summary>
-        async Task DownloadImageBatches(IList<string> imageUrls)
+        async Task DownloadImageBatches(IList<string> imageUrls, CancellationToken token)
         {
             try
             {
@@ -125,7 +127,7 @@ namespace Belnenor.Core.Services
 
                     // Cancellation is checked only after a batch completes and its progress is
                     // raised, so the image in flight always finishes.
-                    if (this.cancellationTokenSource.Token.IsCancellationRequested)
+                    if (token.IsCancellationRequested)
                     {
                         break;
                     }

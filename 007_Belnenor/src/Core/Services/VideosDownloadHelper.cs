@@ -64,7 +64,8 @@ namespace Belnenor.Core.Services
             }
 
             this.cancellationTokenSource = new CancellationTokenSource();
-            Task.Run(() => this.DownloadVideoFiles(videoUrls), this.cancellationTokenSource.Token);
+            var token = this.cancellationTokenSource.Token;
+            Task.Run(() => this.DownloadVideoFiles(videoUrls, token), token);
         }
 
         private IList<string> CleanVideoUrls(IList<string> imageUrls)
@@ -83,7 +84,7 @@ namespace Belnenor.Core.Services
             }
         }
 
-        async Task DownloadVideoFiles(IList<string> videoUrls)
+        async Task DownloadVideoFiles(IList<string> videoUrls, CancellationToken token)
         {
             try
             {
@@ -96,9 +97,9 @@ namespace Belnenor.Core.Services
                     await Task.Run(() =>
                     {
                         this.DownloadVideoFile(current, total, videoUrl);
-                    }, this.cancellationTokenSource.Token);
+                    }, token);
                     current += 1;
-                    if (this.cancellationTokenSource.Token.IsCancellationRequested)
+                    if (token.IsCancellationRequested)
                     {
                         break;
                     }
@@ -128,21 +129,23 @@ namespace Belnenor.Core.Services
 
                 try
                 {
-                    var stream = await FileDownloadHelper.DownloadAsync(videoUrl);
+                    using var stream = await FileDownloadHelper.DownloadAsync(videoUrl);
                     if (stream == null)
                     {
-                        this.logger.Warn("Video could not be downloaded: " + videoUrl);
+                        // Nothing is saved, so the progress below carries an empty path.
+                        throw new IOException("Video could not be downloaded: " + videoUrl);
                     }
                     // The local path mirrors the URL path under LocalFolder/videos.
-                    var cachedFilesNewPath = Path.Combine("videos", new Uri(videoUrl).LocalPath);
-                    newFilePath = this.environment.LocalFolder + cachedFilesNewPath;
-                    var f = new System.IO.FileInfo(newFilePath); // Needed for creating directories recursively
+                    var cachedFilesNewPath = Path.Combine("videos", new Uri(videoUrl).LocalPath.TrimStart('/'));
+                    var filePath = this.environment.LocalFolder + cachedFilesNewPath;
+                    var f = new System.IO.FileInfo(filePath); // Needed for creating directories recursively
                     f.Directory.Create();
-                    using (var fs = new FileStream(newFilePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
+                    using (var fs = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
                     {
                         stream.CopyTo(fs);
 
                     }
+                    newFilePath = filePath;
                 }
                 catch (Exception ex)
                 {

@@ -47,13 +47,12 @@ namespace Belnenor.Services.General
         /// </summary>
         public void LoadSettings(string userId)
         {
-            this.userId = userId;
-            // The cache is replaced outside the lock, so a reader running at the same moment may
-            // see the new, still-empty dictionary.
-            this.userDefaults = new Dictionary<EUserSetting, string>();
-
             lock (this.lockObject)
             {
+                // The user and the cache are replaced inside the lock, so a reader never sees the
+                // new, still-empty dictionary.
+                this.userId = userId;
+                this.userDefaults = new Dictionary<EUserSetting, string>();
                 foreach (EUserSetting setting in EnumUtil.GetValues<EUserSetting>())
                 {
                     string key = string.Format(UserDefaultsKeyFormat, userId, (int)setting);
