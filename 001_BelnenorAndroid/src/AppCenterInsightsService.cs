@@ -65,10 +65,9 @@ namespace Belnenor.Android
                     prms = new Dictionary<string, string>();
                 }
 
-                // Add throws if the caller already set these keys; the catch below then logs it
-                // and the error is not sent.
-                prms.Add("User Id", userId);
-                prms.Add("Application Id", applicationId);
+                // These keys are overwritten if the caller already set them.
+                prms["User Id"] = userId;
+                prms["Application Id"] = applicationId;
 
                 if (isInitialized)
                 {

@@ -49,7 +49,7 @@ namespace Belnenor.Android
             set
             {
                 srcResId = value;
-                // Setting Src clears the URL, and LoadImage returns early when the URL is empty.
+                // Setting Src clears the URL, so the resource is what LoadImage loads.
                 ImageUrl = null;
                 Load();
             }
@@ -233,9 +233,9 @@ namespace Belnenor.Android
         private void LoadImage()
         {
             imageTaskParameter = null;
-            if (string.IsNullOrEmpty(url))
+            if (string.IsNullOrEmpty(url) && srcResId == 0)
             {
-                // An empty URL clears the image shown.
+                // An empty URL with no source resource clears the image shown.
                 SetImageURI(Uri.Empty);
                 return;
             }
@@ -249,9 +249,8 @@ namespace Belnenor.Android
             }
             else if (url.StartsWith("res:", System.StringComparison.InvariantCultureIgnoreCase))
             {
-                // The prefix is matched ignoring case, but Replace is case sensitive, so only a
-                // lowercase prefix is removed.
-                var resourceStr = url.Replace("res:", string.Empty);
+                // The prefix is matched ignoring case, and removed whatever its case.
+                var resourceStr = url.Substring("res:".Length);
                 imageTaskParameter = ImageService.Instance
                .LoadCompiledResource(resourceStr);
             }

@@ -1,7 +1,7 @@
 // Stands in for Mono.Android's Android.Content (Context, Intent, dialogs' listener types), Android.Content.PM,
-// Android.Content.Res (Resources, TypedArray, AssetManager) and Android.Manifest. Resources reads the app's
-// Resources/values/*.xml by the name each id has in the app's Resource class (see ResourceTable). StartActivity posts
-// the start to the main looper (AndroidHost.StartActivity runs it).
+// Android.Content.Res (Resources, TypedArray, AssetManager), Android.Manifest and Android.Resource's default-style attr
+// ids. Resources reads the app's Resources/values/*.xml by the name each id has in the app's Resource class (see
+// ResourceTable). StartActivity posts the start to the main looper (AndroidHost.StartActivity runs it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +22,15 @@ namespace Android
             public const string RecordAudio = "android.permission.RECORD_AUDIO";
             public const string Internet = "android.permission.INTERNET";
             public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
+        }
+    }
+
+    public static class Resource
+    {
+        public static class Attribute
+        {
+            public const int ButtonStyle = 0x01010048;
+            public const int EditTextStyle = 0x0101006e;
         }
     }
 }

@@ -352,6 +352,7 @@ namespace Android.Views
         public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => globalLayout.Remove(listener);
         public void RemoveGlobalOnLayoutListener(IOnGlobalLayoutListener listener) => globalLayout.Remove(listener);
         public void AddOnScrollChangedListener(IOnScrollChangedListener listener) => scrollChanged.Add(listener);
+        public void RemoveOnScrollChangedListener(IOnScrollChangedListener listener) => scrollChanged.Remove(listener);
         public void DispatchOnGlobalLayout()
         {
             foreach (var l in globalLayout.ToList()) l.OnGlobalLayout();

@@ -178,6 +178,7 @@ namespace Belnenor.Tests
             (string, ViewStates)[] PlacesShown() => AppHarness.Children(places).Select(i => (i.FindViewById<TextView>(Resource.Id.mapLessonName).Text, i.FindViewById(Resource.Id.disabledIcon).Visibility)).ToArray();
 
             Assert.Equal(new[] { ("Plant Seeds", ViewStates.Gone), ("Watch It Sprout", ViewStates.Visible) }, PlacesShown());
+            Assert.Equal("res:map_fresh_sprout", items[1].FindViewById<AppImageView>(Resource.Id.mapItemImage).ImageUrl);
             var place = (CoordinateLayout.LayoutParams)items[0].LayoutParameters;
             Assert.Equal((120, 200), (place.X, place.Y));
             var started = AndroidHost.Started.Count;

@@ -3,10 +3,10 @@ using MvvmCross.Platform.Plugins;
 namespace Belnenor.Android.Bootstrap
 {
     /// <summary>
-    /// Loads the File plugin's loader, the same one FilePluginBootstrap loads; the body stays
-    /// empty.
+    /// Loads the DownloadCache plugin's loader, which registers image download caching; the body
+    /// stays empty.
     /// </summary>
-    public class DownloadCachePluginBootstrap : MvxPluginBootstrapAction<MvvmCross.Plugins.File.PluginLoader>
+    public class DownloadCachePluginBootstrap : MvxPluginBootstrapAction<MvvmCross.Plugins.DownloadCache.PluginLoader>
     {
     }
 }

@@ -89,13 +89,13 @@ namespace Belnenor.Android.General
                 {
                     var fontFactorString = context.Resources.GetString(mainFontSizeResourceId);
                     // For example, main_font_size "16" with a factor of "1.1" gives 17.6.
-                    float fontFactor = float.Parse(fontFactorString);
+                    float fontFactor = float.Parse(fontFactorString, NumberStyles.Any, CultureInfo.InvariantCulture);
                     Fonts.MainFontSize *= fontFactor;
                 }
                 if (secondFontSizeResourceId > 0)
                 {
                     var fontFactorString = context.Resources.GetString(secondFontSizeResourceId);
-                    float fontFactor = float.Parse(fontFactorString);
+                    float fontFactor = float.Parse(fontFactorString, NumberStyles.Any, CultureInfo.InvariantCulture);
                     Fonts.SecondaryFontSize *= fontFactor;
                 }
             }

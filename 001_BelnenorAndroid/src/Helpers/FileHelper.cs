@@ -27,9 +27,9 @@ namespace Belnenor.Android.Helpers
                 }
                 else
                 {
-                    // Replacements are case-sensitive and remove every occurrence, not only a
-                    // prefix or suffix. For example, "res:Cat.png" becomes "res:cat".
-                    name = name.Replace("res", string.Empty);
+                    // Only a leading "res:" is removed; the other replacements are case-sensitive
+                    // and remove every occurrence. For example, "res:Cat.png" becomes "res:cat".
+                    name = name.StartsWith("res:") ? name.Substring("res:".Length) : name;
                     name = name.Replace(":", string.Empty);
                     name = name.Replace(".jpg", string.Empty);
                     name = name.Replace(".jpeg", string.Empty);
@@ -59,7 +59,10 @@ namespace Belnenor.Android.Helpers
         /// </summary>
         public string ReadFileFromBundle(string file)
         {
-            return new StreamReader(context.Assets.Open(file)).ReadToEnd();
+            using (var reader = new StreamReader(context.Assets.Open(file)))
+            {
+                return reader.ReadToEnd();
+            }
         }
     }
 }

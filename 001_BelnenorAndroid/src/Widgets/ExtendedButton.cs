@@ -21,7 +21,7 @@ namespace Belnenor.Android.Widgets
         {
         }
 
-        public ExtendedButton(Context context, IAttributeSet attrs) : this(context, attrs, 0)
+        public ExtendedButton(Context context, IAttributeSet attrs) : this(context, attrs, global::Android.Resource.Attribute.ButtonStyle)
         {
         }
 

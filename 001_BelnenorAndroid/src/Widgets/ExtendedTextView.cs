@@ -25,7 +25,7 @@ namespace Belnenor.Android.Widgets
         {
         }
 
-        public ExtendedTextView(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs, 0, 0)
+        public ExtendedTextView(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs, defStyleAttr, 0)
         {
         }
 

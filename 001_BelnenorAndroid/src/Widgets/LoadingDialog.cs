@@ -23,11 +23,11 @@ namespace Belnenor.Android.Widgets
         }
 
         /// <summary>
-        /// The dialog is hidden, not dismissed, so Start can show it again.
+        /// The dialog is dismissed, so its window does not outlive the activity; Start can show it again.
         /// </summary>
         public void Stop()
         {
-            dialog.Hide();
+            dialog.Dismiss();
         }
     }
 }

@@ -10,10 +10,12 @@ namespace Belnenor.Android.Extensions.CustomBindings
     public class FontSizeFactorBinding : MvxAndroidTargetBinding
     {
         IAppConfigurationData appConfigurationData;
+        float baseTextSize;
 
         public FontSizeFactorBinding(TextView target) : base(target)
         {
             appConfigurationData = IoCWrapper.Resolve<IAppConfigurationData>();
+            baseTextSize = target.TextSize;
         }
 
         protected TextView TextView => (TextView)Target;
@@ -26,10 +28,9 @@ namespace Belnenor.Android.Extensions.CustomBindings
             // whatever it holds.
             if (value != null)
             {
-                // The new size is in pixels and builds on the current TextSize, so each call
-                // multiplies again: with 20 px and factor 1.5, one call gives 30 px, a second
-                // gives 45 px.
-                TextView.SetTextSize(ComplexUnitType.Px, TextView.TextSize * appConfigurationData.ApplicationConfiguration.FontSizeFactor);
+                // The new size is in pixels and builds on the size the view had when bound, so
+                // each call gives the same: with 20 px and factor 1.5, every call gives 30 px.
+                TextView.SetTextSize(ComplexUnitType.Px, baseTextSize * appConfigurationData.ApplicationConfiguration.FontSizeFactor);
             }
         }
     }

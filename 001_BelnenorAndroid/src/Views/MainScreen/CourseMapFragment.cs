@@ -50,6 +50,12 @@ namespace Belnenor.Android.Views.MainScreen
             ResolveDependencies();
         }
 
+        public override void OnDestroyView()
+        {
+            scrollView.ViewTreeObserver.RemoveOnScrollChangedListener(this);
+            base.OnDestroyView();
+        }
+
         private void ResolveDependencies()
         {
             logger = IoCWrapper.Resolve<ILogger>();

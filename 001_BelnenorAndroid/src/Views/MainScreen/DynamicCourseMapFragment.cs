@@ -86,7 +86,7 @@ namespace Belnenor.Android.Views.MainScreen
 						.ContinueWith(t =>
 						{
 
-							Activity!.RunOnUiThread(() =>
+							Activity?.RunOnUiThread(() =>
 							{
 								CongratsAnimation(ViewModel.CurrentLessonDefinitionId, ViewModel.IsIntroLesson);
 							});

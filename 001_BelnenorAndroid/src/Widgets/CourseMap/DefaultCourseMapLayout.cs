@@ -135,10 +135,10 @@ namespace Belnenor.Android.Widgets.CourseMap
                     } else {
                         centerYOffset = Math.Max(Math.Max(leftYOffset, rightYOffset), centerYOffset);
                     }
-                    // Offsets are first worked out relative to the midpoint, then moved by (l + r)
+                    // Offsets are first worked out relative to the midpoint, then moved by (r - l)
                     // / 2 at the end.
                     childLeft = -child.MeasuredWidth / 2;
-                    childRight = -childLeft;
+                    childRight = childLeft + child.MeasuredWidth;
                     childTop = Convert.ToInt32(centerYOffset);
                     centerYOffset = centerYOffset + child.MeasuredHeight + offsetBetweenItems;
                     leftYOffset = centerYOffset;
@@ -166,10 +166,9 @@ namespace Belnenor.Android.Widgets.CourseMap
                     }                  
                 }
                 childBottom = childTop + child.MeasuredHeight;
-                // l and r are in the parent's coordinates, yet the result is used as a local
-                // position; this only matches when l is 0.
-                childLeft += (l + r) / 2;
-                childRight += (l + r) / 2;
+                // l and r are in the parent's coordinates, so the local midpoint is (r - l) / 2.
+                childLeft += (r - l) / 2;
+                childRight += (r - l) / 2;
                 child.Layout(childLeft, childTop
                     , childRight, childBottom);
             }

@@ -43,9 +43,9 @@ namespace Belnenor.Android.Widgets.CourseMap
             {
                 return;
             }
-            // The bar is still Gone from a previous Hide, so the slide-down is not visible until
-            // the end handler makes it Visible.
+            // The bar may still be Gone from a previous Hide, so it is made Visible for the slide-down.
             isHidden = false;
+            Visibility = ViewStates.Visible;
             var animation = AnimationUtils.LoadAnimation(Context, Resource.Animation.slide_down);
             animation.AnimationEnd += AnimationOnAnimationEnd;
             StartAnimation(animation);

@@ -63,6 +63,14 @@ namespace Belnenor.Android.Widgets.Mvx
             return view == item.View;
         }
 
+        /// <summary>
+        /// Every page is rebuilt when the data changes, so a new ItemsSource is shown.
+        /// </summary>
+        public override int GetItemPosition(Object objectValue)
+        {
+            return PositionNone;
+        }
+
         private void DisposeItem(MvxViewItem viewItem)
         {
             viewItem.ClearAllBindings();

@@ -127,13 +127,13 @@ namespace Belnenor.Android.Widgets.ViewPagerIndicator
 
         protected override int SuggestedMinimumWidth
         {
-            get { return Convert.ToInt32(triangleHeight); }
+            get { return Convert.ToInt32(triangleBaseWidth); }
         }
 
         /// <summary>
         /// EXACTLY uses the given size. AT_MOST uses the smaller of the suggested minimum and the
         /// limit. UNSPECIFIED uses the suggested minimum, so wrap_content resolves to
-        /// triangleHeight.
+        /// triangleBaseWidth by triangleHeight.
         /// </summary>
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
