@@ -114,7 +114,10 @@ namespace Belnenor.Tests
         [Fact]
         public async Task TheCameraFilmsTheApproveScreenPlaysItARetakeGoesBackAndTheCongratulationsPublishTheVideo()
         {
+            var maxLength = AppHarness.Server.Content.Configuration.VideoMaxLength;
+            AppHarness.Server.Content.Configuration.VideoMaxLength = System.TimeSpan.FromSeconds(2); // a recording stops by itself after 2 s
             await AppHarness.StartNewUser();
+            AppHarness.Server.Content.Configuration.VideoMaxLength = maxLength;
             var camera = await AppHarness.CameraPage();
             void Shoot()
             {
@@ -131,7 +134,11 @@ namespace Belnenor.Tests
             Assert.Equal(ViewStates.Visible, approve.FindViewById(Resource.Id.play_imageview).Visibility);
             approve.FindViewById(Resource.Id.lesson_preview_try_again_layout).PerformClick();
             await AppHarness.Screen<LessonActivity>();
-            Shoot();
+            await Task.Delay(1000);
+            camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick(); // start, a second after the first
+            await Task.Delay(1500); // past the first recording's limit, within this one's: the stopped one's timer does not end it
+            Assert.IsType<LessonActivity>(AndroidHost.Current);
+            camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick(); // stop
             (await AppHarness.Screen<LessonCameraApproveActivity>()).FindViewById(Resource.Id.lesson_preview_approve_button).PerformClick();
 
             var resource = (await AppHarness.PublishedProject()).Resources.Single();

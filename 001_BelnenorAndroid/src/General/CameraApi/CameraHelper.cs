@@ -63,7 +63,8 @@ namespace Belnenor.Android.General.CameraApi
                 StopRecordingVideo();
                 return;
             }
-            //Stop recording after video max milliseconds
+            //Stop recording after video max milliseconds; the last recording's timer is dropped first
+            timer?.Dispose();
             timer = new Timer((obj) => { StopRecordingVideo(); }, null, cameraParameters.VideoMaxMilliseconds, -1);
             StartRecordingVideo();
         }
@@ -77,7 +78,9 @@ namespace Belnenor.Android.General.CameraApi
             }
             catch (System.Exception e)
             {
+                isRecordingVideo = false;
                 camera.ExceptionHandler?.Invoke(this, new ExceptionArgs(e));
+                return;
             }
 
             VideoEventHandler?.Invoke(this, new VideoArgs(VideoState.StartRecording));
