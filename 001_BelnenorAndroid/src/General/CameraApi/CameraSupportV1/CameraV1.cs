@@ -161,7 +161,9 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV1
                 return;
             }
 
-            SetCameraInstance();
+            // The camera OpenCamera opened and previews is kept; one is opened only when none is.
+            if (camera == null)
+                SetCameraInstance();
             MediaRecorder = new MediaRecorder();
             camera.Unlock();
 
@@ -174,6 +176,11 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV1
             VideoSize = ChooseVideoSize(sizes);
 
             MediaRecorder.SetVideoSource(VideoSource.Camera);
+            if (Parameters.IsSoundEnabled)
+            {
+                MediaRecorder.SetAudioSource(AudioSource.Mic);
+            }
+
             MediaRecorder.SetOutputFile(VideoFile.ToString());
             MediaRecorder.SetPreviewDisplay(surfaceView.Holder.Surface);
             MediaRecorder.SetOutputFormat(OutputFormat.Mpeg4);
@@ -182,7 +189,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV1
             MediaRecorder.SetAudioEncodingBitRate(80000);
             MediaRecorder.SetVideoFrameRate(15);
 
-            // The base adds audio, size, encoder and profile, then calls Prepare.
+            // The base adds size and encoders, then calls Prepare.
             base.SetUpMediaRecorder();
         }
 
@@ -239,7 +246,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV1
                 global::Android.Hardware.Camera.GetCameraInfo(cameraId, cameraInfo);
                 if (Parameters.CameraFacing == CameraFacing.Back)
                 {
-                    if (cameraInfo.Facing != global::Android.Hardware.CameraFacing.Front)
+                    if (cameraInfo.Facing != global::Android.Hardware.CameraFacing.Back)
                     {
                         continue;
                     }
@@ -250,7 +257,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV1
                 }
                 else
                 {
-                    if (cameraInfo.Facing == global::Android.Hardware.CameraFacing.Back)
+                    if (cameraInfo.Facing == global::Android.Hardware.CameraFacing.Front)
                     {
                         return cameraId;
                     }
@@ -267,7 +274,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV1
         {
             return new Rect(focusPoint.X - 1000,
                 focusPoint.Y - 1000,
-                1000, 0);
+                focusPoint.X - 900, focusPoint.Y - 900);
         }
 
         #endregion

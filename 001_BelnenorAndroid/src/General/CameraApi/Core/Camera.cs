@@ -130,23 +130,14 @@ namespace Belnenor.Android.General.CameraApi.Core
         }
 
         /// <summary>
-        /// Expects MediaRecorder to exist with its video source and output file already set, as
-        /// subclasses do before calling this. A Prepare failure goes to ExceptionHandler and is not
-        /// thrown.
+        /// Expects MediaRecorder to exist with its sources (audio only with sound enabled), output
+        /// file and output format already set, as subclasses do before calling this. A Prepare
+        /// failure goes to ExceptionHandler and is not thrown.
         /// </summary>
         protected virtual void SetUpMediaRecorder()
         {
-            if (Parameters.IsSoundEnabled)
-            {
-                MediaRecorder.SetAudioSource(AudioSource.Mic);
-            }
-
             MediaRecorder.SetVideoSize(VideoSize.Width, VideoSize.Height);
             MediaRecorder.SetVideoEncoder(VideoEncoder.H264);
-
-            MediaRecorder.SetProfile(CamcorderProfile.Get(CamcorderQuality.Low));
-
-            MediaRecorder.SetOutputFormat(OutputFormat.Mpeg4);
 
             if (Parameters.IsSoundEnabled)
             {

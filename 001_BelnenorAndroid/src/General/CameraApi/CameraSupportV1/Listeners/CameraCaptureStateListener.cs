@@ -29,8 +29,14 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV1.Listeners
             try
             {
                 var fot = new FileOutputStream(pictureFile);
-                fot.Write(data);
-                fot.Close();
+                try
+                {
+                    fot.Write(data);
+                }
+                finally
+                {
+                    fot.Close();
+                }
                 this.photoEventHandler?.Invoke(this, new PhotoArgs(PhotoState.Taked));
             }
             catch (System.Exception e)
