@@ -97,6 +97,7 @@ namespace Android.Media
     {
         public string DataSource { get; private set; }
         public void SetDataSource(string path) => DataSource = path;
+        public void Release() => DataSource = null;
         // The width and height of a file MediaRecorder wrote; nothing else is known.
         public string ExtractMetadata(MetadataKey keyCode) =>
             DataSource != null && MediaRecorder.Recorded.TryGetValue(System.IO.Path.GetFullPath(DataSource), out var size)
@@ -145,6 +146,7 @@ namespace Android.Media
         public static ImageReader NewInstance(int width, int height, ImageFormatType format, int maxImages) => new ImageReader(width, height);
         public void SetOnImageAvailableListener(IOnImageAvailableListener listener, Handler handler) { this.listener = listener; this.handler = handler; }
         public Image AcquireLatestImage() { var image = latest; latest = null; return image; }
+        public void Close() { }
         internal void Deliver(byte[] data)
         {
             latest = new Image(data);

@@ -107,11 +107,12 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
         
         public override void CloseCamera()
         {
+            // A close requested while the camera is closed or still opening is ignored, before the
+            // try whose finally gives back the permit.
+            if (!Parameters.IsOppen || Parameters.IsOppening)
+                return;
             try
             {
-                // A close requested while the camera is still opening is ignored.
-                if (!Parameters.IsOppen || Parameters.IsOppening)
-                    return;
                 Parameters.IsOppen = false;
                 // Waits for the permit so the device is not closed while an open is still in
                 // progress.
@@ -192,8 +193,6 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
             try
             {
                 SetUpCaptureRequestBuilder(previewBuilder);
-                HandlerThread thread = new HandlerThread("CameraPreview");
-                thread.Start();
                 PreviewSession.SetRepeatingRequest(previewBuilder.Build(), null, cameraHandler);
             }
             catch (CameraAccessException ex)
@@ -267,7 +266,8 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
             {
                 var sizeIndex = CameraSizeHelper.SelectSizeIndex(jpegSizes.Select(jpegSize => new CameraSize(jpegSize.Width, jpegSize.Height)).ToList());
                 // Only one image can be held at a time, so each image must be closed before the
-                // reader can deliver the next.
+                // reader can deliver the next. The last capture's reader is closed first.
+                reader?.Close();
                 reader = ImageReader.NewInstance(jpegSizes[sizeIndex].Width, jpegSizes[sizeIndex].Height, ImageFormatType.Jpeg, 1);
             }
             
@@ -295,6 +295,8 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
                     {
                         ExceptionHandler?.Invoke(this,
                             new ExceptionArgs(new InvalidOperationException("Can not acces camera device")));
+                        Parameters.IsOppening = false;
+                        return;
                     }
                 }
                 catch
@@ -341,9 +343,9 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
                 bufferRect.Offset((centerX - bufferRect.CenterX()), (centerY - bufferRect.CenterY()));
                 matrix.SetRectToRect(viewRect, bufferRect, Matrix.ScaleToFit.Fill);
                 // The larger factor is used so the preview fills the view and the overflow is
-                // cropped. For a 1920 px high view and a 1920x1080 preview: max(1920/1080,
-                // 1920/1920) ≈ 1.78.
-                float scale = Math.Max((float)viewHeight / previewSize.Height, (float)viewHeight / previewSize.Width);
+                // cropped. For a 1080x1920 view and a 1920x1080 preview: max(1920/1080,
+                // 1080/1920) ≈ 1.78.
+                float scale = Math.Max((float)viewHeight / previewSize.Height, (float)viewWidth / previewSize.Width);
                 matrix.PostScale(scale, scale, centerX, centerY);
                 matrix.PostRotate(90 * (Parameters.DefaultRotation - 2), centerX, centerY);
             }
@@ -394,8 +396,8 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
 
         protected override int GetCameraId()
         {
-            // With a single camera, that camera is used whatever CameraFacing says (its id:
-            // CameraIds holds facings). Otherwise FirstOrDefault gives 0 when nothing matches.
+            // With a single camera, that camera is used whatever CameraFacing says. Otherwise the id is
+            // the position of the facing in CameraIds (which holds facings), 0 when nothing matches.
             if (Parameters.CameraCount == 1)
             {
                 return int.Parse(((CameraManager)Context.GetSystemService(Context.CameraService)).GetCameraIdList()[0]);
@@ -403,8 +405,8 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
 
             return Parameters.CameraFacing switch
             {
-                CameraFacing.Back => CameraIds.FirstOrDefault(id => id == (int)LensFacing.Back),
-                _ => CameraIds.FirstOrDefault(id => id == (int)LensFacing.Front)
+                CameraFacing.Back => System.Math.Max(0, CameraIds.IndexOf((int)LensFacing.Back)),
+                _ => System.Math.Max(0, CameraIds.IndexOf((int)LensFacing.Front))
             };
         }
 
