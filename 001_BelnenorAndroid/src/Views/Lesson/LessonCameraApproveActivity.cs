@@ -220,6 +220,7 @@ namespace Belnenor.Android.Views.Lesson
             retriever.SetDataSource(path);
             var width = retriever.ExtractMetadata(MetadataKey.VideoWidth);
             var height = retriever.ExtractMetadata(MetadataKey.VideoHeight);
+            retriever.Release();
             // A file with no width or height metadata makes int.Parse throw here.
             return new Size(int.Parse(width), int.Parse(height));
         }

@@ -126,9 +126,9 @@ namespace Belnenor.Android.Views.Lesson
 
         public override void OnDestroyView()
         {
-            // Runs OnDestroy and skips base.OnDestroyView. Handlers are detached while Activity is
-            // still reachable, because DestroyEvents dereferences it.
-            this.OnDestroy();
+            // Handlers are detached while Activity is still reachable, because DestroyEvents
+            // dereferences it.
+            base.OnDestroyView();
             this.DestroyEvents();
         }
 

@@ -41,7 +41,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2.Listeners
                 camera.StopBackgroundThread();
                 camera = null;
             }
-            catch (FileNotFoundException ex)
+            catch (IOException ex)
             {
                 exceptionHander?.Invoke(this, new ExceptionArgs(ex));
             }
