@@ -115,7 +115,7 @@ namespace Belnenor.Tests
         public async Task TheCameraFilmsTheApproveScreenPlaysItARetakeGoesBackAndTheCongratulationsPublishTheVideo()
         {
             var maxLength = AppHarness.Server.Content.Configuration.VideoMaxLength;
-            AppHarness.Server.Content.Configuration.VideoMaxLength = System.TimeSpan.FromSeconds(2); // a recording stops by itself after 2 s
+            AppHarness.Server.Content.Configuration.VideoMaxLength = System.TimeSpan.FromSeconds(5); // a recording stops by itself after 5 s
             await AppHarness.StartNewUser();
             AppHarness.Server.Content.Configuration.VideoMaxLength = maxLength;
             var camera = await AppHarness.CameraPage();
@@ -134,9 +134,9 @@ namespace Belnenor.Tests
             Assert.Equal(ViewStates.Visible, approve.FindViewById(Resource.Id.play_imageview).Visibility);
             approve.FindViewById(Resource.Id.lesson_preview_try_again_layout).PerformClick();
             await AppHarness.Screen<LessonActivity>();
-            await Task.Delay(1000);
-            camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick(); // start, a second after the first
-            await Task.Delay(1500); // past the first recording's limit, within this one's: the stopped one's timer does not end it
+            await Task.Delay(3000);
+            camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick(); // start, 3 s after the first
+            await Task.Delay(2500); // past the first recording's limit, within this one's: the stopped one's timer does not end it
             Assert.IsType<LessonActivity>(AndroidHost.Current);
             camera.View.FindViewById(Resource.Id.AvatarSectionUseCameraButton).PerformClick(); // stop
             (await AppHarness.Screen<LessonCameraApproveActivity>()).FindViewById(Resource.Id.lesson_preview_approve_button).PerformClick();
