@@ -123,11 +123,13 @@ namespace Belnenor.Android
         }
 
         /// <summary>
-        /// Only video tips attached these handlers, so only they detach them.
+        /// Only video tips attached these handlers, so only they detach them. The layout listener
+        /// of an image tip goes with its view.
         /// </summary>
         public override void OnDestroyView()
         {
             base.OnDestroyView();
+            View.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
 
             if (resourceType == EResourceType.Video || resourceType == EResourceType.VimeoVideo)
             {
@@ -220,8 +222,8 @@ namespace Belnenor.Android
         }
 
         /// <summary>
-        /// The layout listener is never removed and fires on every layout pass. The flag makes the
-        /// zoom detector get built only once.
+        /// The layout listener stays until the view is destroyed and fires on every layout pass. The
+        /// flag makes the zoom detector get built only once.
         /// </summary>
         public void OnGlobalLayout()
         {
@@ -614,11 +616,13 @@ namespace Belnenor.Android
 
         protected override void OnAttachedToWindow()
         {
+            base.OnAttachedToWindow();
             AllowTouch = true;
         }
 
         protected override void OnDetachedFromWindow()
         {
+            base.OnDetachedFromWindow();
             AllowTouch = true;
         }
 

@@ -52,8 +52,8 @@ namespace Belnenor.Android
 
             resourceType = ViewModel.Type;
 
-            // OnResume can run many times for the same view, and each video pass adds its handlers
-            // again; OnDestroyView removes them only once.
+            // OnResume can run many times for the same view, so each pass first takes off what an
+            // earlier one added; OnDestroyView removes it.
             if (resourceType == EResourceType.Video)
             {
                 videoPlayer.SetVideoURI(Uri.Parse(ViewModel.Url));
@@ -62,6 +62,8 @@ namespace Belnenor.Android
 
                 videoPlayer.Visibility = ViewStates.Gone;
 
+                videoPlayer.Touch -= VideoPlayer_Touch;
+                playImage.Click -= PlayImage_Click;
                 videoPlayer.Touch += VideoPlayer_Touch;
                 playImage.Click += PlayImage_Click;
             }
@@ -69,6 +71,7 @@ namespace Belnenor.Android
             {
                 // The zoom detector needs the view's measured size, so setup waits for the first
                 // layout pass.
+                View.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
                 View.ViewTreeObserver.AddOnGlobalLayoutListener(this);
 
                 playImage.Visibility = ViewStates.Gone;
@@ -102,6 +105,7 @@ namespace Belnenor.Android
         public override void OnDestroyView()
         {
             base.OnDestroyView();
+            View.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
 
             if (resourceType == EResourceType.Video)
             {

@@ -323,6 +323,9 @@ namespace Belnenor.Android.Views
             }
 
             ((MvxViewPagerFragmentAdapter)resourcesViewPager.Adapter).RemoveFragment(position);
+            // With a single picture left the indicator is removed, as in InitViews.
+            if (ViewModel.Resources.Count == 1)
+                resourcesIndicator.Visibility = ViewStates.Gone;
 
             if (position > 0)
             {

@@ -265,7 +265,9 @@ namespace Belnenor.Android.Views.Lesson
             SetPosition(this.skipButton, optButtonGroupPoint);
 
             //place kit button
-            float buttonGroupOffsetX = this.skipButton.Width / 2 + Resources.GetDimension(Resource.Dimension.space_5dp);
+            // The measured width and the dimension are in pixels, so they are divided by ScaleRatio
+            // to add them to design units.
+            float buttonGroupOffsetX = (this.skipButton.Width / 2 + Resources.GetDimension(Resource.Dimension.space_5dp)) / this.coordinateLayout.ScaleRatio;
             SetPosition(this.orderKitButton, this.ViewModel.KitGroupPos
                                              ?? new Point(optButtonGroupPoint.X + buttonGroupOffsetX,
                                                  optButtonGroupPoint.Y));
@@ -298,19 +300,19 @@ namespace Belnenor.Android.Views.Lesson
             if(this.ViewModel.DescriptionGroupWidth > 0)
                 SetWidth(this.lessonDescription, this.ViewModel.DescriptionGroupWidth);
 
-            // do not go over the device's limits
-            var maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - this.ViewModel.DescriptionGroupPos.X);
+            // do not go over the device's limits; a missing position counts as PlaceViews' default X of 70
+            var maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - (this.ViewModel.DescriptionGroupPos?.X ?? 70));
             // The measured width is in pixels, so it is divided by ScaleRatio to compare it with
             // design units.
             if (this.lessonDescription.Width / this.coordinateLayout.ScaleRatio > maxWidth || this.ViewModel.DescriptionGroupWidth > maxWidth)
                 SetWidth(this.lessonDescription, maxWidth);
 
-            maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - this.ViewModel.DefinitionGroupPos.X);
-            if (this.lessonName.Width > maxWidth)
+            maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - (this.ViewModel.DefinitionGroupPos?.X ?? 70));
+            if (this.lessonName.Width / this.coordinateLayout.ScaleRatio > maxWidth)
                 SetWidth(this.lessonName, maxWidth);
 
-            maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - this.ViewModel.DefinitionGroupPos.X);
-            if (this.lessonSubTitle.Width > maxWidth)
+            maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - (this.ViewModel.DefinitionGroupPos?.X ?? 70));
+            if (this.lessonSubTitle.Width / this.coordinateLayout.ScaleRatio > maxWidth)
                 SetWidth(this.lessonSubTitle, maxWidth);
 
             if (this.ViewModel.ColorMode == EColorMode.Black)

@@ -33,9 +33,10 @@ namespace Belnenor.Android.Views.Lesson
             base.OnViewCreated(view, savedInstanceState);
             
             // Hands the child list fragment its view model from this one's, so the child does not
-            // get its own.
+            // get its own. A list rebuilt with its view model has set up its markers already.
             var fragment = (LessonMaterialsListFragment)this.ChildFragmentManager.FindFragmentById(Resource.Id.fragment);
-            fragment.ViewModel = this.ViewModel.MaterialsListViewModel;
+            if (fragment.ViewModel == null)
+                fragment.ViewModel = this.ViewModel.MaterialsListViewModel;
 
             isInitialized = false;
             // The zoom detector needs the measured view, so it is created on the first layout
@@ -58,6 +59,7 @@ namespace Belnenor.Android.Views.Lesson
         {
             base.OnDestroyView();
             zoomScaleDetector?.Dispose();
+            View.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
         }
 
         /// <summary>

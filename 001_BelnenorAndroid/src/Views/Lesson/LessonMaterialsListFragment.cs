@@ -72,11 +72,14 @@ namespace Belnenor.Android.Views.Lesson
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            // InitViews is called from here or from OnViewModelSet, whichever runs once both the
-            // view and the view model exist.
+            // The views and markers are set up from here or from OnViewModelSet, whichever runs
+            // once both the view and the view model exist.
             if (ViewModel is null) return;
 
             InitViews();
+            InitCoordinateLayout();
+
+            View.SetOnTouchListener(this);
         }
 
         /// <summary>

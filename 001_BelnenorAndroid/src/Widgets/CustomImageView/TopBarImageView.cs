@@ -25,11 +25,15 @@ namespace Belnenor.Android.Widgets.CustomImageView
         public override void SetImageDrawable(Drawable drawable)
         {
             base.SetImageDrawable(drawable);
-            // Throws if drawable is null. Drawables with no intrinsic size report -1 and so also
-            // hide the view. Once hidden, a later wider image does not show it again.
-            if (drawable.IntrinsicWidth < 20)
+            // No drawable also hides the view, and so do drawables with no intrinsic size, which
+            // report -1. A later wider image shows it again.
+            if (drawable == null || drawable.IntrinsicWidth < 20)
             {
                 Visibility = ViewStates.Gone;
+            }
+            else
+            {
+                Visibility = ViewStates.Visible;
             }
         }
     }

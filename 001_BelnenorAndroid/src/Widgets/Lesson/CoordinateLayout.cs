@@ -113,8 +113,10 @@ namespace Belnenor.Android.Widgets.Lesson
             get => systemWidth; 
             set { 
                 systemWidth = value; 
-                // Changing the reference size recomputes the ratio and redraws.
+                // Changing the reference size recomputes the ratio, lays the children out again
+                // and redraws.
                 InvalidateScaleRatio();
+                this.RequestLayout();
                 this.Invalidate();
             } 
         }
@@ -123,6 +125,7 @@ namespace Belnenor.Android.Widgets.Lesson
             set { 
                 systemHeight = value; 
                 InvalidateScaleRatio();
+                this.RequestLayout();
                 this.Invalidate();
             } 
         }

@@ -29,8 +29,8 @@ namespace Belnenor.Android.Widgets.CustomImageView.Transform
                 source.Recycle();
             }
 
-            // The source's config is read after it may have been recycled.
-            Bitmap bitmap = Bitmap.CreateBitmap(size, size, source.GetConfig());
+            // The config is read from the square copy, as the source may have been recycled.
+            Bitmap bitmap = Bitmap.CreateBitmap(size, size, squaredBitmap.GetConfig());
 
             Canvas canvas = new Canvas(bitmap);
             Paint paint = new Paint();
