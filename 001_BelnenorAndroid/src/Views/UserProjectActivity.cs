@@ -333,7 +333,8 @@ namespace Belnenor.Android.Views
             }
             else
             {
-                resourcesViewPager.SetCurrentItem(position + 1, false);
+                // The next item now sits at position 0.
+                resourcesViewPager.SetCurrentItem(position, false);
             }
         }
 
