@@ -21,7 +21,6 @@ namespace Belnenor.Android.Views.Lesson
     public class LessonStepFragment : BaseFragment<LessonStepViewModel>, IViewPagerSelectedFragment, IViewPagerUnselectedFragment
     {
         private TextureVideoPlayer videoPlayer;
-        private LessonMaterialsListFragment materialsFragment;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
@@ -45,23 +44,12 @@ namespace Belnenor.Android.Views.Lesson
                 tipsLayout.AddView(tipButton, new CoordinateLayout.LayoutParams(UIHelper.ConvertToInt(tip.Width), UIHelper.ConvertToInt(tip.Height), UIHelper.ConvertToInt(tip.X), UIHelper.ConvertToInt(tip.Y)));
             }
 
-            // A step with materials lists them; the list's view is made only after this method.
+            // A step with materials lists them; the list adds its markers once it has its view.
             if (ViewModel.MaterialsViewModel != null)
             {
-                materialsFragment = new LessonMaterialsListFragment();
+                var materialsFragment = new LessonMaterialsListFragment { ViewModel = ViewModel.MaterialsViewModel };
                 ChildFragmentManager.BeginTransaction().Add(Resource.Id.stepMaterials, materialsFragment).CommitNow();
             }
-        }
-
-        /// <summary>
-        /// The materials list has its view once this page starts, so it takes its view model here,
-        /// once, and adds its markers to the picture.
-        /// </summary>
-        public override void OnStart()
-        {
-            base.OnStart();
-            if (materialsFragment != null && materialsFragment.ViewModel == null)
-                materialsFragment.ViewModel = ViewModel.MaterialsViewModel;
         }
 
         /// <summary>
