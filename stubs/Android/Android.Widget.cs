@@ -1,4 +1,4 @@
-// Stands in for Mono.Android's Android.Widget: the widgets 001 uses and the list/adapter bases MvvmCross's Android
+// Stands in for Mono.Android's Android.Widget: the widgets Belnenor.Android uses and the list/adapter bases MvvmCross's Android
 // part builds on. Widgets keep what is set (a text view's error until its text changes); video and media play
 // nothing; a popup menu shown is kept by AndroidHost.Shown, and picking an item (PerformItemClick) raises
 // MenuItemClick as main-thread work.

@@ -1,4 +1,4 @@
-// Stands in for the AndroidX bindings 001 uses: AppCompat (AppCompatActivity, AlertDialog), Core (ContextCompat,
+// Stands in for the AndroidX bindings Belnenor.Android uses: AppCompat (AppCompatActivity, AlertDialog), Core (ContextCompat,
 // FileProvider), Fragment (Fragment, DialogFragment, FragmentActivity, FragmentManager, FragmentTransaction)
 // and ViewPager (ViewPager, PagerAdapter). As on Android, a committed transaction is posted to the main looper and
 // runs after the main-thread work now running, or earlier when its host starts or resumes; CommitNow runs it at once.

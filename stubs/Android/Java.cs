@@ -1,5 +1,5 @@
 // Stands in for Mono.Android's Java.* bindings (Java.Lang, Java.IO, Java.Util, Java.Nio) and the Android.Runtime
-// plumbing that 001 names. No Java VM: objects are plain .NET objects, handles are kept as given.
+// plumbing that Belnenor.Android names. No Java VM: objects are plain .NET objects, handles are kept as given.
 using System;
 using System.Collections;
 using System.Linq;

@@ -1,5 +1,5 @@
 // Stands in for MvvmCross value converters and data binding (MvvmCross is not served here): written from
-// Belnenor's callers (001 Setup, Extensions/CustomConverters, Extensions/CustomBindings, Widgets/Mvx, the layouts'
+// Belnenor's callers (Belnenor.Android Setup, Extensions/CustomConverters, Extensions/CustomBindings, Widgets/Mvx, the layouts'
 // MvxBind). The registries keep what the setup registers; a binding (MvxBinding) keeps a target in step with a source
 // path of its binding context's DataContext, through a converter and a target binding of the registries.
 // The Android part (Android/Binding.cs) makes the bindings that a layout's MvxBind attributes describe.

@@ -1,5 +1,5 @@
 // Stands in for MvvmCross's platform-neutral setup (MvvmCross is not served here): the sequence that
-// Belnenor's Setup (001 Setup.cs) overrides, written from it. The platform part adds its own members.
+// Belnenor's Setup (Belnenor.Android Setup.cs) overrides, written from it. The platform part adds its own members.
 using Microsoft.Extensions.Logging;
 using MvvmCross.Binding.Bindings.Target.Construction;
 using MvvmCross.Converters;

@@ -1,4 +1,4 @@
-// Stands in for the Belnenor server API: the host and its endpoints, with the JSON conventions of 012's ServerRequest
+// Stands in for the Belnenor server API: the host and its endpoints, with the JSON conventions of Belnenor.ServerApi's ServerRequest
 // (Newtonsoft default settings, enums as numbers, multipart parts in send order, bearer token; 401 without a valid one).
 using System;
 using System.Collections.Generic;
@@ -78,7 +78,7 @@ namespace Belnenor.ServerStub
             return app;
         }
 
-        /// <summary>Account/LoginWithEmail body: 009 sends Username, 012's older copy sends email.</summary>
+        /// <summary>Account/LoginWithEmail body: Belnenor.DataApi.Server sends Username, Belnenor.ServerApi's older copy sends email.</summary>
         class LoginRequest
         {
             public string Username { get; set; }

@@ -32,7 +32,7 @@ namespace Belnenor.Tests
 {
     /// <summary>
     /// Starts the server replacement once on the address the app is configured with (config_base_api_url_2), and the
-    /// app as the launcher does: SplashScreen, whose setup runs 001's Setup and App, and the app start. Then acts on
+    /// app as the launcher does: SplashScreen, whose setup runs Belnenor.Android's Setup and App, and the app start. Then acts on
     /// the screens as a user does.
     /// </summary>
     static class AppHarness
@@ -272,8 +272,8 @@ namespace Belnenor.Tests
         public static string ConfiguredServerUrl()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "001_BelnenorAndroid/Resources/values/strings.xml"))) dir = dir.Parent;
-            return XDocument.Load(Path.Combine(dir.FullName, "001_BelnenorAndroid/Resources/values/strings.xml")).Root
+            while (!File.Exists(Path.Combine(dir.FullName, "Belnenor.Android/Resources/values/strings.xml"))) dir = dir.Parent;
+            return XDocument.Load(Path.Combine(dir.FullName, "Belnenor.Android/Resources/values/strings.xml")).Root
                 .Elements("string").Single(e => (string)e.Attribute("name") == "config_base_api_url_2").Value;
         }
     }

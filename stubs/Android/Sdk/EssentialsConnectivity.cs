@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Essentials' Connectivity (the served build throws off a device): the connectivity-changed
-// event that 001's screens listen to. The host's network does not change, so the event is not raised.
+// event that Belnenor.Android's screens listen to. The host's network does not change, so the event is not raised.
 using System;
 
 namespace Xamarin.Essentials

@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Firebase.Analytics (Firebase.Analytics) and Plugin.FirebasePushNotification, not served: they
-// accept the calls 001 makes and send nothing.
+// accept the calls Belnenor.Android makes and send nothing.
 using Android.Content;
 using Android.OS;
 
