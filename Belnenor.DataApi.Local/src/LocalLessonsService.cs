@@ -47,7 +47,7 @@ namespace Belnenor.DataApi.Local
                     else
                     {
                         response.LessonVersion = null;
-                        response.Error = -1;
+                        response.Error = (int)EGeneralError.UnknownError;
                     }
 
                     return response;
@@ -79,7 +79,7 @@ namespace Belnenor.DataApi.Local
                     else
                     {
                         response.LessonDefinition = null;
-                        response.Error = -1;
+                        response.Error = (int)EGeneralError.UnknownError;
                     }
 
                     return response;
@@ -114,7 +114,7 @@ namespace Belnenor.DataApi.Local
                     else
                     {
                         // On a miss CourseId is the empty string, not null.
-                        var response = new ResponseSkipLesson() { CourseId = String.Empty, Error = -1, NewCurrentLessonDefinitions = null };
+                        var response = new ResponseSkipLesson() { CourseId = String.Empty, Error = (int)EGeneralError.UnknownError, NewCurrentLessonDefinitions = null };
                         return response;
                     }
                 }
@@ -157,7 +157,7 @@ namespace Belnenor.DataApi.Local
                         var response = new ResponseCompleteLesson() 
                         { 
                             CourseId = String.Empty,
-                            Error = -1,
+                            Error = (int)EGeneralError.UnknownError,
                             UpdatedXpGroupsPoints = new Dictionary<string, UserXpScore>(),
                             NewCurrentLessonDefinitions = new List<string>(),
                             NewCompletedLessonDefinitions = new List<string>()
