@@ -11,7 +11,7 @@ namespace Belnenor.DataApi.Local
     public class LocalUserProjectsService : Belnenor.DataApi.Local.ILocalUserProjectsService, Belnenor.DataApi.Services.IUserProjectsService
 
     {
-        public Task<ResponsePublishUserProject> PublishUserProject(String userGroupId, String lessonDefinitionId, String lessonVersionId, byte[] ImageData, string description)
+        public Task<ResponsePublishUserProject> PublishUserProject(String userGroupId, String lessonDefinitionId, String lessonVersionId, byte[] imageData, string description)
         {
             // Publishing needs the server: offline the answer is an error response.
             return Task.FromResult(new ResponsePublishUserProject() { Error = (int)EGeneralError.UnknownError });
