@@ -31,17 +31,17 @@ namespace Belnenor.DataApi.Server
                     Dictionary<int, List<LessonStepActivity>> stepsActivities,
                     int? quitStep)
         {
-            RequestReportLessonStatistics reportLessonStatics = new RequestReportLessonStatistics();
+            RequestReportLessonStatistics requestReportLessonStatistics = new RequestReportLessonStatistics();
 
-            reportLessonStatics.LessonDefinitionId = lessonDefinitionId;
-            reportLessonStatics.VideoStepsStatistics = videoStepsStatistics;
-            reportLessonStatics.StepsActivities = stepsActivities;
-            reportLessonStatics.StepsLength = stepsLength;
+            requestReportLessonStatistics.LessonDefinitionId = lessonDefinitionId;
+            requestReportLessonStatistics.VideoStepsStatistics = videoStepsStatistics;
+            requestReportLessonStatistics.StepsActivities = stepsActivities;
+            requestReportLessonStatistics.StepsLength = stepsLength;
             // A null quitStep is sent as null, separate from any step number.
-            reportLessonStatics.QuitStep = quitStep;
+            requestReportLessonStatistics.QuitStep = quitStep;
 
             // If RequestPOST yields null, reading Error throws here.
-            return (await serverRequest.RequestPOST<RequestReportLessonStatistics, ResponseBasic>(baseHost + "Statistics/ReportLessonStatistics", reportLessonStatics)).Error;
+            return (await serverRequest.RequestPOST<RequestReportLessonStatistics, ResponseBasic>(baseHost + "Statistics/ReportLessonStatistics", requestReportLessonStatistics)).Error;
         }
     }
 }
