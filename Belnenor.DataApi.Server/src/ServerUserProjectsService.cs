@@ -26,7 +26,7 @@ namespace Belnenor.DataApi.Server
                     string userGroupId,
                     string lessonDefinitionId,
                     string lessonVersionId,
-                    byte[] ImageData,
+                    byte[] imageData,
                     string description)
         {
             RequestPublishUserProject request = new RequestPublishUserProject();
@@ -39,7 +39,7 @@ namespace Belnenor.DataApi.Server
 
                 // The image goes as the multipart data part and is never set on the request
                 // object, so it is not serialized twice.
-                return await serverRequest.RequestMultipartPOST<RequestPublishUserProject, ResponsePublishUserProject>(baseHost + "UserProject/PublishUserProjectImageMultipart", ImageData, null, request);
+                return await serverRequest.RequestMultipartPOST<RequestPublishUserProject, ResponsePublishUserProject>(baseHost + "UserProject/PublishUserProjectImageMultipart", imageData, null, request);
             }
             finally
             {
@@ -96,8 +96,8 @@ namespace Belnenor.DataApi.Server
                     string projectId)
         {
             // The project ID goes into the query unescaped.
-            ResponseGetUserProject responseProjectBySlug = await serverRequest.RequestGET<ResponseGetUserProject>(baseHost + "UserProject/GetUserProject?UserProjectId=" + projectId);
-            return responseProjectBySlug;
+            ResponseGetUserProject responseGetUserProject = await serverRequest.RequestGET<ResponseGetUserProject>(baseHost + "UserProject/GetUserProject?UserProjectId=" + projectId);
+            return responseGetUserProject;
         }
 
         public async Task<ResponseGetUserProjects> GetUserProjects()
