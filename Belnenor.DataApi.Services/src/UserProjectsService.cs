@@ -23,9 +23,9 @@ namespace Belnenor.DataApi.Services
         /// Image bytes are passed through without any size or format check in this layer.
         /// </summary>
         public async Task<ResponsePublishUserProject> PublishUserProject(string userGroupId, 
-            string lessonDefinitionId, string lessonVersionId, byte[] ImageData, string description)
+            string lessonDefinitionId, string lessonVersionId, byte[] imageData, string description)
         {
-            return await proxy.PublishUserProject(userGroupId, lessonDefinitionId, lessonVersionId, ImageData, description);
+            return await proxy.PublishUserProject(userGroupId, lessonDefinitionId, lessonVersionId, imageData, description);
         }
 
         /// <summary>
