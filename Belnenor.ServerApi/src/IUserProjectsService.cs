@@ -11,7 +11,7 @@ namespace Belnenor.DataApi.Services
     {
         Task<ResponseRemoveUserProject> RemoveUserProjectResource(string projectId, string resourceId);
         Task<ResponsePublishUserProject> PublishUserProject(string userGroupId, string lessonDefinitionId,
-                                                            string lessonVersionId, byte[] ImageData, string description);
+                                                            string lessonVersionId, byte[] imageData, string description);
         /// <summary>
         /// thumbData is optional; videoData is the main part.
         /// </summary>

@@ -25,7 +25,7 @@ namespace Belnenor.ServerApi
         /// left unset.
         /// </summary>
         public async Task<ResponsePublishUserProject> PublishUserProject(string userGroupId, string lessonDefinitionId,
-                                                string lessonVersionId, byte[] ImageData, string description)
+                                                string lessonVersionId, byte[] imageData, string description)
         {
             var request = new RequestPublishUserProject();
             try
@@ -36,7 +36,7 @@ namespace Belnenor.ServerApi
                 request.LessonVersionId = lessonVersionId;
                 request.Description = description;
                 return await serverRequest .RequestMultipartPOST<RequestPublishUserProject, ResponsePublishUserProject>(
-                    baseHost + "UserProject/PublishUserProjectImageMultipart", ImageData, null, request);
+                    baseHost + "UserProject/PublishUserProjectImageMultipart", imageData, null, request);
             }
             finally
             {
