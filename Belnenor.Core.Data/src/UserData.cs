@@ -44,13 +44,13 @@ namespace Belnenor.Core.Data
         /// </summary>
         public void ReplacePeer(string peerId, UserBasicData peer)
         {
-            var index1 = peers.FindIndex(p => p.Id == peerId);
-            if (index1 >= 0)
+            var index = peers.FindIndex(p => p.Id == peerId);
+            if (index >= 0)
             {
-                peers[index1].Id = peer.Id;
-                peers[index1].Name = peer.Name;
-                peers[index1].Image = peer.Image;
-                peers[index1].UserType = peer.UserType;
+                peers[index].Id = peer.Id;
+                peers[index].Name = peer.Name;
+                peers[index].Image = peer.Image;
+                peers[index].UserType = peer.UserType;
             }
         }
 
