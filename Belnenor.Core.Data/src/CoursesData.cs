@@ -86,7 +86,7 @@ namespace Belnenor.Core.Data
             if (course != null && course.CourseKits != null && kits != null)
             {
                 // Keeps the order of the kit list, not the course's kit id order.
-                return kits.Where(b => course.CourseKits.Any(a => a == b.Id)).ToList();
+                return kits.Where(kit => course.CourseKits.Any(kitId => kitId == kit.Id)).ToList();
             }
             return new List<Kit>();
         }
