@@ -70,7 +70,7 @@ namespace Belnenor.Core.Data
         public Dictionary<string, UserXpScore> GetXpPoints()
         {
             if(userStats != null) 
-                return userStats?.XpGroupPoints;
+                return userStats.XpGroupPoints;
 
             return null;
         }
