@@ -16,17 +16,17 @@ namespace Belnenor.Models.DTO
         /// </summary>
         public static UserDto Create(User user)
         {
-            var u = new UserDto();
+            var userDto = new UserDto();
             // Runs before the fields are copied so the copied values win over the defaults.
-            u.InitDefault();
-            u.Id = user.Id;
-            u.UserType = user.UserType;
-            u.Image = user.Image;
-            u.Name = user.Name;
-            u.Email = user.Email;
-            u.UserStats = new UserStatsDto();
-            u.PurchasedCourses = null;
-            return u;
+            userDto.InitDefault();
+            userDto.Id = user.Id;
+            userDto.UserType = user.UserType;
+            userDto.Image = user.Image;
+            userDto.Name = user.Name;
+            userDto.Email = user.Email;
+            userDto.UserStats = new UserStatsDto();
+            userDto.PurchasedCourses = null;
+            return userDto;
         }
     }
 }
