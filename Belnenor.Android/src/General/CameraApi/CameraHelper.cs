@@ -29,11 +29,11 @@ namespace Belnenor.Android.General.CameraApi
         public ICameraEvents CameraEvents => camera;
         public bool NoPermissionGranted { get; set; }
 
-        public CameraHelper(Context context, Parameter parameterses)
+        public CameraHelper(Context context, Parameter parameters)
         {
             this.context = context;
-            camera = GetCamera(context, parameterses);
-            cameraParameters = parameterses;
+            camera = GetCamera(context, parameters);
+            cameraParameters = parameters;
             NoPermissionGranted = false;
         }
 
@@ -149,14 +149,14 @@ namespace Belnenor.Android.General.CameraApi
             camera.CameraViewContainer = view;
         }
 
-        private static Core.Camera GetCamera(Context context, Parameter parameterses)
+        private static Core.Camera GetCamera(Context context, Parameter parameters)
         {
             // Lollipop (API 21) and later use the Camera2-based CameraV2. Older devices fall back
             // to CameraV1.
             if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
-                return new CameraV2(context, parameterses);
+                return new CameraV2(context, parameters);
 
-            return new CameraV1(context, parameterses);
+            return new CameraV1(context, parameters);
         }
 
         public bool FocusCamera(MotionEvent e)

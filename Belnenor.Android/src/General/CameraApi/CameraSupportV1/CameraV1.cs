@@ -27,7 +27,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV1
 
         #region Initialize
 
-        public CameraV1(Context context, Parameters parameterses) : base(context, parameterses)
+        public CameraV1(Context context, Parameters parameters) : base(context, parameters)
         {
         }
 

@@ -30,7 +30,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
     /// </summary>
     public class CameraV2 : Core.Camera
     {
-        public CameraV2(Context context, Parameters parameterses) : base(context, parameterses)
+        public CameraV2(Context context, Parameters parameters) : base(context, parameters)
         {
             // Single-permit lock. SetCameraInstance takes it before opening the device, the device
             // callbacks release it, and CloseCamera holds it while closing.
