@@ -169,9 +169,9 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
                 surfaces.Add(previewSurface);
                 previewBuilder.AddTarget(previewSurface);
 
-                Surface sreaderSurface = MediaRecorder.Surface;
-                surfaces.Add(sreaderSurface);
-                previewBuilder.AddTarget(sreaderSurface);
+                Surface recorderSurface = MediaRecorder.Surface;
+                surfaces.Add(recorderSurface);
+                previewBuilder.AddTarget(recorderSurface);
 
                 // The session is configured asynchronously; CameraCaptureListener stores it and
                 // starts the repeating request.
@@ -420,9 +420,9 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
 
             foreach (string id in cameraManager.GetCameraIdList())
             {
-                var cameraId = ((Java.Lang.Number)(cameraManager.GetCameraCharacteristics(id).Get(CameraCharacteristics.LensFacing)
-                    as Integer)).IntValue();
-                ids.Add(cameraId);
+                var lensFacing = (cameraManager.GetCameraCharacteristics(id).Get(CameraCharacteristics.LensFacing)
+                    as Integer).IntValue();
+                ids.Add(lensFacing);
             }
             
             return ids;
