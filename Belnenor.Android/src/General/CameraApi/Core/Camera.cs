@@ -41,7 +41,7 @@ namespace Belnenor.Android.General.CameraApi.Core
             {
                 try
                 {
-                    var test = videoFile.AbsolutePath;
+                    _ = videoFile.AbsolutePath;
                 }
                 catch
                 {
@@ -62,7 +62,7 @@ namespace Belnenor.Android.General.CameraApi.Core
             {
                 try
                 {
-                    var test = photoFile.AbsolutePath;
+                    _ = photoFile.AbsolutePath;
                 }
                 catch
                 {
@@ -82,7 +82,7 @@ namespace Belnenor.Android.General.CameraApi.Core
 
         #region Initialize
 
-        private readonly string[] cameraPermissions = { "android.permission.CAMERA", "android.permission.RECORD_AUDIO" };
+        private readonly string[] cameraPermissions = { Manifest.Permission.Camera, Manifest.Permission.RecordAudio };
 
         protected Camera(Context context, Parameters parameters)
         {
