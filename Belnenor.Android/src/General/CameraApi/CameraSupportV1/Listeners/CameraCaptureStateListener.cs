@@ -28,14 +28,14 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV1.Listeners
         {
             try
             {
-                var fot = new FileOutputStream(pictureFile);
+                var outputStream = new FileOutputStream(pictureFile);
                 try
                 {
-                    fot.Write(data);
+                    outputStream.Write(data);
                 }
                 finally
                 {
-                    fot.Close();
+                    outputStream.Close();
                 }
                 this.photoEventHandler?.Invoke(this, new PhotoArgs(PhotoState.Taked));
             }

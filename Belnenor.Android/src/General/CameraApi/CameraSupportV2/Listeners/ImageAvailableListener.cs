@@ -15,13 +15,13 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2.Listeners
     {
         private CameraV2 camera;
         private readonly File file;
-        private readonly EventHandler<ExceptionArgs> exceptionHander;
+        private readonly EventHandler<ExceptionArgs> exceptionHandler;
         private readonly EventHandler<PhotoArgs> photoEventHandler;
-        public ImageAvailableListener(File file, EventHandler<PhotoArgs> photoEventHandler, CameraV2 camera, EventHandler<ExceptionArgs> exceptionHander)
+        public ImageAvailableListener(File file, EventHandler<PhotoArgs> photoEventHandler, CameraV2 camera, EventHandler<ExceptionArgs> exceptionHandler)
         {
             this.file = file;
             this.camera = camera;
-            this.exceptionHander = exceptionHander;
+            this.exceptionHandler = exceptionHandler;
             this.photoEventHandler = photoEventHandler;
         }
 
@@ -43,7 +43,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2.Listeners
             }
             catch (IOException ex)
             {
-                exceptionHander?.Invoke(this, new ExceptionArgs(ex));
+                exceptionHandler?.Invoke(this, new ExceptionArgs(ex));
             }
             finally
             {
