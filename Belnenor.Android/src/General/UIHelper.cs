@@ -15,11 +15,11 @@ namespace Belnenor.Android.General
             // Uses the fit scale, meaning the smaller of the two ratios. For example, original
             // 1000x500 in a 500x500 container gives a scale of 0.5. The point (200,100) becomes
             // (100,50), then heightDiff is -250, so y becomes 175.
-            float scaleByte = GetScaleRatio(originalWidth, originalHeight, containerWidth, containerHeight);
-            x = ConvertToInt(x * scaleByte);
-            y = ConvertToInt(y * scaleByte);
-            double heightDiff = Math.Floor(originalHeight * scaleByte) - containerHeight;
-            double widthDiff = Math.Floor(originalWidth * scaleByte) - containerWidth;
+            float scale = GetScaleRatio(originalWidth, originalHeight, containerWidth, containerHeight);
+            x = ConvertToInt(x * scale);
+            y = ConvertToInt(y * scale);
+            double heightDiff = Math.Floor(originalHeight * scale) - containerHeight;
+            double widthDiff = Math.Floor(originalWidth * scale) - containerWidth;
             x = ConvertToInt(x - (widthDiff / 2));
             y = ConvertToInt(y - (heightDiff / 2));
             return new Point(x, y);
@@ -41,15 +41,15 @@ namespace Belnenor.Android.General
 
         public static int ToPixels(Resources resources, int dp)
         {
-            return ConvertToInt(TypedValue.ApplyDimension(ComplexUnitType.Dip, (float)dp, resources.DisplayMetrics));
+            return ConvertToInt(TypedValue.ApplyDimension(ComplexUnitType.Dip, dp, resources.DisplayMetrics));
         }
 
         public static int ToDp(Resources resources, int px)
         {
             // Density is physical horizontal dpi divided by 160. For example, Xdpi 320 gives 2, so
             // 300 px becomes 150 dp. This is not exactly the inverse of ToPixels.
-            float densityDpi = (resources.DisplayMetrics.Xdpi / (int)DisplayMetricsDensity.Default);
-            return ConvertToInt(Math.Round((double)(px / densityDpi)));
+            float density = (resources.DisplayMetrics.Xdpi / (int)DisplayMetricsDensity.Default);
+            return ConvertToInt(Math.Round(px / density));
         }
 
         /// <summary>
