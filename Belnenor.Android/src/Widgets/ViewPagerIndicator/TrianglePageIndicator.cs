@@ -85,7 +85,7 @@ namespace Belnenor.Android.Widgets.ViewPagerIndicator
             // The stroke is centred on the path, so raising the line by half its width keeps it
             // inside the view. For example, with height 30 and borderWidth 10 the line sits at y =
             // 25.
-            var border1 = borderWidth / 2;
+            var halfBorderWidth = borderWidth / 2;
             // This is integer division. For example, width 1000 with 3 pages gives slices of 333,
             // and page 1 gets its centre at 2*333 - 166.5 = 499.5.
             float sliceWidth = width / total;
@@ -93,7 +93,7 @@ namespace Belnenor.Android.Widgets.ViewPagerIndicator
             var triangleStart = triangleCenter - (triangleBaseWidth / 2);
             var triangleEnd = triangleCenter + (triangleBaseWidth / 2);
 
-            float line = height - border1;
+            float line = height - halfBorderWidth;
 
             // line y-position
             linePath.MoveTo(0, line);
@@ -151,7 +151,7 @@ namespace Belnenor.Android.Widgets.ViewPagerIndicator
             }
             else if (widthMode == MeasureSpecMode.AtMost)
             {
-                measuredWidth = (int)Math.Min(SuggestedMinimumWidth, widthSize);
+                measuredWidth = Math.Min(SuggestedMinimumWidth, widthSize);
             }
             else
             {
@@ -164,7 +164,7 @@ namespace Belnenor.Android.Widgets.ViewPagerIndicator
             }
             else if (heightMode == MeasureSpecMode.AtMost)
             {
-                measuredHeight = (int)Math.Min(SuggestedMinimumHeight, heightSize);
+                measuredHeight = Math.Min(SuggestedMinimumHeight, heightSize);
             }
             else
             {
