@@ -57,7 +57,7 @@ namespace Belnenor.Android.Widgets.CourseMap
             var leftX = 0f;
             var maxCenterX = 0f;
             var rightX = 0f;
-            var maxChildHeight = 0;
+            var childState = 0;
 
             for (var i = 0; i < count; i++)
             {
@@ -96,7 +96,7 @@ namespace Belnenor.Android.Widgets.CourseMap
                     rightX = Math.Max(rightX, child.MeasuredWidth);
                 }
 
-                maxChildHeight = CombineMeasuredStates(maxChildHeight, child.MeasuredState);
+                childState = CombineMeasuredStates(childState, child.MeasuredState);
             }
 
             var resolvedHeight = Convert.ToInt32(Math.Max(Math.Max(leftYOffset, rightYOffset), centerYOffset));
@@ -104,8 +104,8 @@ namespace Belnenor.Android.Widgets.CourseMap
             // side column plus its margin. Example: a 100 px side column with a 16 px margin needs
             // 232, unless a centre item is wider.
             var resolvedWidth = Convert.ToInt32(Math.Max((Math.Max(leftX, rightX) + horizontalmargin) * 2, maxCenterX));
-            SetMeasuredDimension(ResolveSizeAndState(resolvedWidth, widthMeasureSpec, maxChildHeight),
-                ResolveSizeAndState(resolvedHeight, heightMeasureSpec, maxChildHeight << 16));
+            SetMeasuredDimension(ResolveSizeAndState(resolvedWidth, widthMeasureSpec, childState),
+                ResolveSizeAndState(resolvedHeight, heightMeasureSpec, childState << 16));
         }
 
         protected override void OnLayout(bool changed, int l, int t, int r, int b)
