@@ -47,10 +47,10 @@ namespace Belnenor.Android.Widgets.Mvx
 
         public override Object InstantiateItem(ViewGroup container, int position)
         {
-            var view = Get(position);
+            var item = Get(position);
             // The container serves only as the layout-params parent; the view is added explicitly
             // on the next line.
-            var newItem = new MvxViewItem(container.Context, layoutInflaterHolder, view, dataSource.ItemTemplateId, container);
+            var newItem = new MvxViewItem(container.Context, layoutInflaterHolder, item, dataSource.ItemTemplateId, container);
             container.AddView(newItem.View);
             // The wrapper is returned as the page key, which IsViewFromObject later matches by its
             // view.
