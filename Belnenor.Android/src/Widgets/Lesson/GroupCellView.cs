@@ -215,10 +215,10 @@ namespace Belnenor.Android.Widgets.Lesson
             }
             // Active cells use the background colour on the white fill; inactive ones use white on
             // the background.
-            var colorId = isActive
+            var color = isActive
                   ? backgroundColor
                   : Color.White.ToArgb();
-            number.SetTextColor(new Color(colorId));
+            number.SetTextColor(new Color(color));
         }
 
         private void InitGroupCell()
