@@ -10,10 +10,10 @@ namespace Belnenor.Android.Widgets.ViewPagerActiveFragment
     /// </summary>
     public class ViewPagerActiveFragmentController
     {
+        private MvxViewPagerFragmentAdapter adapter;
         /// <summary>
         /// Holds the last selected index. The value -1 means no page has been selected yet.
         /// </summary>
-        private MvxViewPagerFragmentAdapter adapter;
         private int currentPosition;
 
         /// <summary>
