@@ -37,7 +37,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
             CameraOpenCloseLock = new Semaphore(1);
             stateListener = new CameraStateListener(this);
             surfaceTextureListener = new CameraSurfaceTextureListener(this);
-            TextureView = new AutoFitTextureView(context);
+            textureView = new AutoFitTextureView(context);
             availableSizes = new List<Size>();
             
         }
@@ -50,7 +50,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
         private ImageReader reader;
         private CaptureRequest.Builder captureBuilder;
         private IReadOnlyList<Size> availableSizes;
-        private AutoFitTextureView TextureView;
+        private AutoFitTextureView textureView;
         private Handler cameraHandler;
         private CaptureRequest.Builder previewBuilder;
         private CameraCharacteristics cameraCharacteristics;
@@ -81,11 +81,11 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
 
             // A new view is created on every open because CloseCamera removes all views from the
             // container.
-            TextureView = new AutoFitTextureView(Context);
+            textureView = new AutoFitTextureView(Context);
 
-            if (TextureView.Parent == null)
+            if (textureView.Parent == null)
             {
-                CameraViewContainer.AddView(TextureView);
+                CameraViewContainer.AddView(textureView);
             }
             
             // The handler thread must exist before setup, since the session and image reader
@@ -94,14 +94,14 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
 
             // If the surface already exists, no availability callback will come, so setup runs
             // here. Otherwise the listener runs it when the texture appears.
-            if (TextureView.IsAvailable)
+            if (textureView.IsAvailable)
             {
-                SetupCamera(TextureView.Width, TextureView.Height);
+                SetupCamera(textureView.Width, textureView.Height);
                 SetCameraInstance();
             }
             else
             {
-                TextureView.SurfaceTextureListener = surfaceTextureListener;
+                textureView.SurfaceTextureListener = surfaceTextureListener;
             }
         }
         
@@ -248,9 +248,9 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
                 availableSizes = scalerStreamConfigurationMap.GetOutputSizes(Class.FromType(typeof(global::Android.Graphics.SurfaceTexture)));
                 previewSize = GetOptimalSize(availableSizes, width, height);
 
-                TextureView.SetAspectRatio(previewSize.Width, previewSize.Height);
+                textureView.SetAspectRatio(previewSize.Width, previewSize.Height);
                 ConfigureTransform(width, height);
-                texture = TextureView.SurfaceTexture;
+                texture = textureView.SurfaceTexture;
             }
             catch (System.Exception ex)
             {
@@ -325,7 +325,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
 
         public void ConfigureTransform(int viewWidth, int viewHeight)
         {
-            if (previewSize == null || TextureView == null)
+            if (previewSize == null || textureView == null)
             {
                 return;
             }
@@ -350,7 +350,7 @@ namespace Belnenor.Android.General.CameraApi.CameraSupportV2
                 matrix.PostRotate(90 * (Parameters.DefaultRotation - 2), centerX, centerY);
             }
 
-            TextureView.SetTransform(matrix);
+            textureView.SetTransform(matrix);
         }
 
         /// <summary>
