@@ -125,7 +125,7 @@ namespace Belnenor.Android.General.CameraApi.Core
         {
         }
 
-        public virtual void FocusCamera(Point focusRect)
+        public virtual void FocusCamera(Point focusPoint)
         {
         }
 
