@@ -27,7 +27,7 @@ namespace Belnenor.Android.Extensions.CustomBindings
       // Starts the animation only on a visible view with no animation already set, so repeated
       // updates don't restart it.
       if (this.View.Visibility == ViewStates.Visible && this.View.Animation == null)
-        this.View.StartAnimation(AnimationUtils.LoadAnimation(this.View.Context, 2130772010));
+        this.View.StartAnimation(AnimationUtils.LoadAnimation(this.View.Context, Resource.Animation.course_button_animation));
     }
   }
 }

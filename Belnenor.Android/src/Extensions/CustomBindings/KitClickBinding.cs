@@ -37,7 +37,7 @@ namespace Belnenor.Android.Extensions.CustomBindings
     protected override void Dispose(bool isDisposing)
     {
       // Detaches the command before base disposal so the list stops calling into this binding.
-      this.target.ItemClick = (ICommand)null;
+      this.target.ItemClick = null;
       base.Dispose(isDisposing);
     }
 
@@ -51,7 +51,7 @@ namespace Belnenor.Android.Extensions.CustomBindings
       IUserState userState = IoCWrapper.Resolve<IUserState>();
       ShopKitViewModel slideViewModel = new ShopKitViewModel(coursesData, userState);
       slideViewModel.SetKitData(viewModel.Id, viewModel.CourseName, "");
-      new KitMvxSlidingPopUp(((View)target).Context, 2131493111, slideViewModel).Show();
+      new KitMvxSlidingPopUp(target.Context, Resource.Layout.layout_kit_sliding_pop_up_view, slideViewModel).Show();
     }
   }
 }
