@@ -1,20 +1,14 @@
 # Makes the class Belnenor.Android.Resource (Resource.Designer.cs) from Resources/ with aapt, as Xamarin.Android would.
 # aapt takes lower-case file names only, so the files are copied lower-cased and the class keeps their original case.
-# Debian's aapt (v1) always gives attr the first type id, so it can't take values/public.xml's anim id 0x7f01....:
-# the ids fixed there are set here instead, in the generated class.
 # usage: resource_designer.py RESOURCES_DIR MANIFEST OUT_CS WORK_DIR FRAMEWORK_RES
 import glob, os, re, shutil, subprocess, sys
-import xml.etree.ElementTree as ET
 
 res, manifest, out, work, framework = sys.argv[1:6]
 shutil.rmtree(work, ignore_errors=True)
-names, fixed = {}, {}
+names = {}
 for folder in sorted(os.listdir(res)):
     os.makedirs(os.path.join(work, 'res', folder))
     for f in sorted(os.listdir(os.path.join(res, folder))):
-        if folder == 'values' and f == 'public.xml':
-            fixed = {(p.get('type'), p.get('name')): int(p.get('id'), 0) for p in ET.parse(os.path.join(res, folder, f)).getroot()}
-            continue
         names[(folder.split('-')[0], f.split('.')[0].lower())] = f.split('.')[0]
         shutil.copy(os.path.join(res, folder, f), os.path.join(work, 'res', folder, f.lower()))
 subprocess.run(['aapt', 'package', '-f', '-m', '-J', work, '-M', manifest, '-S', os.path.join(work, 'res'),
@@ -34,7 +28,7 @@ for kind, body in re.findall(r'public static final class (\w+) \{(.*?)\n    \}',
             items = ', '.join(str(int(v, 0)) for v in re.findall(r'0x[0-9a-fA-F]+|\d+', value))
             cs.append('            public static int[] @%s = new int[] { %s };' % (name, items))
         else:
-            value = fixed.get((kind, name), int(value.strip(), 0))
+            value = int(value.strip(), 0)
             if value in used and kind != 'styleable':
                 sys.exit('resource id %#x given twice' % value)
             used.add(value)
