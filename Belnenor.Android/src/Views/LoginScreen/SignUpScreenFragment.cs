@@ -31,8 +31,7 @@ namespace Belnenor.Android.Views.LoginScreen
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            var view = this.BindingInflate(Resource.Layout.fragment_sign_up_screen, container, false);
-            return view;
+            return this.BindingInflate(Resource.Layout.fragment_sign_up_screen, container, false);
         }
 
 
@@ -75,10 +74,10 @@ namespace Belnenor.Android.Views.LoginScreen
             passwordEditText = View.FindViewById<ExtendedEditText>(Resource.Id.edit_txt_password);
             View.FindViewById(Resource.Id.btn_signup).Click += OnSignUpButtonClick;
             View.FindViewById(Resource.Id.tv_under_13).Click += OnChildButtonClick;
-            View.FindViewById(Resource.Id.btn_member_login).Click += OnAlreadyMemeberButtonClick;
+            View.FindViewById(Resource.Id.btn_member_login).Click += OnAlreadyMemberButtonClick;
         }
 
-        private void OnAlreadyMemeberButtonClick(object sender, EventArgs eventArgs)
+        private void OnAlreadyMemberButtonClick(object sender, EventArgs eventArgs)
         {
             AlreadyMemberEvent?.Invoke(null, null);
         }
@@ -95,19 +94,18 @@ namespace Belnenor.Android.Views.LoginScreen
         private void OnSignUpButtonClick(object sender, EventArgs eventArgs)
         {
             bool isValidEmail = emailEditText.Text.IsEmail();
-            // The variable names are inverted: these are true when the field has text.
-            bool passwordEmpty = !string.IsNullOrEmpty(passwordEditText.Text);
-            bool nameEmpty = !string.IsNullOrEmpty(fullNameEditText.Text);
+            bool hasPassword = !string.IsNullOrEmpty(passwordEditText.Text);
+            bool hasName = !string.IsNullOrEmpty(fullNameEditText.Text);
             if (!isValidEmail)
                 this.emailEditText.Error = ViewModel.GetText("enterValidEmailText");
-            if (!passwordEmpty)
+            if (!hasPassword)
                 this.passwordEditText.Error = ViewModel.GetText("passwordEmptyText");
-            if (!nameEmpty)
+            if (!hasName)
                 this.fullNameEditText.Error = ViewModel.GetText("nameEmptyText");
 
             // The password leaves this fragment only after ToCrypto, so subscribers never receive
             // the typed text.
-            if (nameEmpty && isValidEmail && passwordEmpty)
+            if (hasName && isValidEmail && hasPassword)
                 SignUpEvent?.Invoke(this, new SignUpEventArgs(this.emailEditText.Text, this.passwordEditText.Text.ToCrypto(), this.fullNameEditText.Text));
 
         }
