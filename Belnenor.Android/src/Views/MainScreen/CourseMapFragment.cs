@@ -133,8 +133,8 @@ namespace Belnenor.Android.Views.MainScreen
                 return;
             }
 
-            var view2 = this.View.FindChildWithTag(lessonDefinitionId);
-            CongratsAnimation(congratsScreenShot, view2, Context.Resources.GetInteger(Resource.Integer.lvl_up_animation_duration));
+            var targetView = this.View.FindChildWithTag(lessonDefinitionId);
+            CongratsAnimation(congratsScreenShot, targetView, Context.Resources.GetInteger(Resource.Integer.lvl_up_animation_duration));
 
             if (Activity != null && (Activity is MainViewActivity))
                 (Activity as MainViewActivity).OnProjectPhoto();
@@ -153,11 +153,11 @@ namespace Belnenor.Android.Views.MainScreen
         /// The screenshot shrinks onto the lesson item and moves there together. It then fades out
         /// over 600 ms and is made invisible. FillAfter holds each end state between the steps.
         /// </summary>
-        private void CongratsAnimation(View view1, View view2, int duration)
+        private void CongratsAnimation(View animatedView, View targetView, int duration)
         {
             var animation = new AnimationSet(true);
-            animation.AddAnimation(ScaleAnimation(view1, view2));
-            animation.AddAnimation(TranslateAnimation(view1, view2));
+            animation.AddAnimation(ScaleAnimation(animatedView, targetView));
+            animation.AddAnimation(TranslateAnimation(animatedView, targetView));
 
             animation.Duration = duration;
             animation.FillAfter = true;
@@ -172,18 +172,18 @@ namespace Belnenor.Android.Views.MainScreen
                     {
                         try
                         {
-                            view1.StartAnimation(AlphaAnimation(view1));
+                            animatedView.StartAnimation(AlphaAnimation(animatedView));
                         }
                         catch { /* ignored */}
                     });
                 }
                 else
                 {
-                    view1.Alpha = 0;
-                    view1.Visibility = ViewStates.Invisible;
+                    animatedView.Alpha = 0;
+                    animatedView.Visibility = ViewStates.Invisible;
                 }
             };
-            StartAnimation(view1, animation);
+            StartAnimation(animatedView, animation);
         }
 
         private void StartAnimation(View animatedView, AnimationSet animation)
@@ -191,58 +191,57 @@ namespace Belnenor.Android.Views.MainScreen
             Activity.RunOnUiThread(() => { animatedView.StartAnimation(animation); });
         }
 
-        private Animation TranslateAnimation(View view1, View view2)
+        private Animation TranslateAnimation(View animatedView, View targetView)
         {
-            var locationsView2 = GetViewLocations(view2);
-            var locationsView1 = GetViewLocations(view1);
+            var targetViewLocation = GetViewLocations(targetView);
+            var animatedViewLocation = GetViewLocations(animatedView);
 
 
             float xDelta, yDelta;
 
             if(isDefaultCourseMap)
-                GetTranslationDeltaForDefaultMap(view1, view2, locationsView2, locationsView1, out xDelta, out yDelta);
+                GetTranslationDeltaForDefaultMap(animatedView, targetView, targetViewLocation, animatedViewLocation, out xDelta, out yDelta);
             else
-                GetTranslationDelta(view1, view2, locationsView2, locationsView1, out xDelta, out yDelta);
+                GetTranslationDelta(animatedView, targetView, targetViewLocation, animatedViewLocation, out xDelta, out yDelta);
 
-            Animation translateAnimation = new TranslateAnimation(0f, xDelta, 0f, yDelta);
-            return translateAnimation;
+            return new TranslateAnimation(0f, xDelta, 0f, yDelta);
         }
 
-        private void GetTranslationDelta(View view1, View view2, IReadOnlyList<int> locationsView2, IReadOnlyList<int> locationsView1, out float xDelta, out float yDelta)
+        private void GetTranslationDelta(View animatedView, View targetView, IReadOnlyList<int> targetViewLocation, IReadOnlyList<int> animatedViewLocation, out float xDelta, out float yDelta)
         {
-            // Moves center to center. With view2 at x 300 and width 100, and view1 at x 0 and
+            // Moves center to center. With targetView at x 300 and width 100, and animatedView at x 0 and
             // width 1080: 300 + 50 - (0 + 540) = -190.
-            xDelta = locationsView2[0] + view2.Width / 2 - (locationsView1[0] + view1.Width / 2);
-            yDelta = locationsView2[1] + view2.Height / 2 - (locationsView1[1] + view1.Height / 2);
+            xDelta = targetViewLocation[0] + targetView.Width / 2 - (animatedViewLocation[0] + animatedView.Width / 2);
+            yDelta = targetViewLocation[1] + targetView.Height / 2 - (animatedViewLocation[1] + animatedView.Height / 2);
         }
 
-        private void GetTranslationDeltaForDefaultMap(View view1, View view2, IReadOnlyList<int> locationsView2, IReadOnlyList<int> locationsView1, out float xDelta, out float yDelta)
+        private void GetTranslationDeltaForDefaultMap(View animatedView, View targetView, IReadOnlyList<int> targetViewLocation, IReadOnlyList<int> animatedViewLocation, out float xDelta, out float yDelta)
         {
 
-            // On the default map the item is defaultMapItemWidth wide rather than view2's width. A
+            // On the default map the item is defaultMapItemWidth wide rather than targetView's width. A
             // bonus item's center is x + w/2; any other item's center is x + W - w/2. With W 200
             // and w 120 that gives x + 60 and x + 140.
             if(mapItemType == EMapItemType.MapBonus)
-                xDelta = locationsView2[0] + defaultMapItemWidth / 2 - (locationsView1[0] + view1.Width / 2);
+                xDelta = targetViewLocation[0] + defaultMapItemWidth / 2 - (animatedViewLocation[0] + animatedView.Width / 2);
             else
-                xDelta = locationsView2[0] + (view2.Width + (view2.Width - defaultMapItemWidth))/2 - (locationsView1[0] + view1.Width / 2);
-            yDelta = locationsView2[1] + view2.Height / 2 - (locationsView1[1] + view1.Height / 2);
+                xDelta = targetViewLocation[0] + (targetView.Width + (targetView.Width - defaultMapItemWidth))/2 - (animatedViewLocation[0] + animatedView.Width / 2);
+            yDelta = targetViewLocation[1] + targetView.Height / 2 - (animatedViewLocation[1] + animatedView.Height / 2);
         }
 
-        private Animation ScaleAnimation(View view1, View view2)
+        private Animation ScaleAnimation(View animatedView, View targetView)
         {
             float kx, ky;
-            GetScaleCoefficients(view1, view2, out kx, out ky);
+            GetScaleCoefficients(animatedView, targetView, out kx, out ky);
             // Scaling about the view's own center keeps the translation's center-to-center delta
             // valid.
             return new ScaleAnimation(1f, kx, 1f, ky, Dimension.RelativeToSelf, 0.5f, Dimension.RelativeToSelf, 0.5f);
         }
 
-        private void GetScaleCoefficients(View view1, View view2, out float kx, out float ky)
+        private void GetScaleCoefficients(View animatedView, View targetView, out float kx, out float ky)
         {
             // Example: a target 100 wide and a screenshot 1080 wide give kx ≈ 0.093.
-            kx = isDefaultCourseMap ? defaultMapItemWidth / view1.Width : (float)view2.Width / view1.Width;
-            ky = (float)view2.Height / view1.Height;
+            kx = isDefaultCourseMap ? defaultMapItemWidth / animatedView.Width : (float)targetView.Width / animatedView.Width;
+            ky = (float)targetView.Height / animatedView.Height;
         }
 
         private Animation AlphaAnimation(View view)
