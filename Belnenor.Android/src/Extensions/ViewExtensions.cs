@@ -68,22 +68,22 @@ namespace Belnenor.Android.Extensions
 
             while (queue.Count > 0)
             {
-                var v = queue.Dequeue();
+                var current = queue.Dequeue();
                 // Only string-like tags (ICharSequence) can match, compared by text, so tag must
                 // be a string. The starting view itself is checked first.
-                if (v.Tag  is ICharSequence tags && tags.ToString()?.Equals(tag) == true)
+                if (current.Tag  is ICharSequence tagText && tagText.ToString()?.Equals(tag) == true)
                 {
                     queue.Clear();
-                    return v;
+                    return current;
                 }
 
-                if (v is ViewGroup)
+                if (current is ViewGroup)
                 {
-                    var vp = (v as ViewGroup);
-                    var cc = vp.ChildCount;
-                    for (var i = 0; i < cc; i++)
+                    var viewGroup = current as ViewGroup;
+                    var childCount = viewGroup.ChildCount;
+                    for (var i = 0; i < childCount; i++)
                     {
-                        queue.Enqueue(vp.GetChildAt(i));
+                        queue.Enqueue(viewGroup.GetChildAt(i));
                     }
                 }
             }
@@ -109,7 +109,7 @@ namespace Belnenor.Android.Extensions
             throw new RuntimeException("Child not found in ViewGroup");
         }
 
-        public static void RemoveGLobalListener(this View view, ViewTreeObserver.IOnGlobalLayoutListener globalLayoutListener)
+        public static void RemoveGlobalListener(this View view, ViewTreeObserver.IOnGlobalLayoutListener globalLayoutListener)
         {
             // RemoveOnGlobalLayoutListener exists from API 16; older versions only have the
             // earlier name.

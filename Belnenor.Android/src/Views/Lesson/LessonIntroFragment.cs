@@ -133,7 +133,7 @@ namespace Belnenor.Android.Views.Lesson
 
             // Removed here because the listener was added in InitViews and would otherwise keep
             // calling into this fragment.
-            coordinateLayout.RemoveGLobalListener(this);
+            coordinateLayout.RemoveGlobalListener(this);
 
             if (skipButton != null)
             {
