@@ -15,19 +15,19 @@ namespace Belnenor.Android.Extensions
             int green = color.G;
             int alpha = color.A;
 
-            var abstPercentage = percentage / 100f;
-            if (abstPercentage < 0)
+            var fraction = percentage / 100f;
+            if (fraction < 0)
             {
-                abstPercentage = 1 + abstPercentage;
-                red = (int)(red * abstPercentage);
-                blue = (int)(blue * abstPercentage);
-                green = (int)(green * abstPercentage);
+                fraction = 1 + fraction;
+                red = (int)(red * fraction);
+                blue = (int)(blue * fraction);
+                green = (int)(green * fraction);
             }
             else
             {
-                red = (int)((255 - red) * abstPercentage) + red;
-                blue = (int)((255 - blue) * abstPercentage) + blue;
-                green = (int)((255 - green) * abstPercentage) + green;
+                red = (int)((255 - red) * fraction) + red;
+                blue = (int)((255 - blue) * fraction) + blue;
+                green = (int)((255 - green) * fraction) + green;
 
             }
 
