@@ -60,7 +60,7 @@ namespace Belnenor.Android.Views.Lesson
                 var groupCellView = animationQueue.Dequeue();
                 // Each cell's end event drives the next step, so cells play strictly one after
                 // another; the handler is removed again when it fires.
-                groupCellView.AnimationEventHandler = (EventHandler)Delegate.Combine(groupCellView.AnimationEventHandler, new EventHandler(OnCellAnimationEnd));
+                groupCellView.AnimationEventHandler += OnCellAnimationEnd;
 
                 switch (animatorType)
                 {
@@ -80,7 +80,7 @@ namespace Belnenor.Android.Views.Lesson
 
         private void OnCellAnimationEnd(object sender, EventArgs eventArgs)
         {
-            (sender as GroupCellView).AnimationEventHandler = (EventHandler)Delegate.Remove((sender as GroupCellView).AnimationEventHandler, new EventHandler(OnCellAnimationEnd));
+            (sender as GroupCellView).AnimationEventHandler -= OnCellAnimationEnd;
             RunNextAnimation();
         }
     }
