@@ -47,8 +47,8 @@ namespace Belnenor.Android.Views
 
         private TextView userProjectDescription;
         private TextView userProjectName;
-        private CancellationTokenSource cancellationToken;
-        private CancellationTokenSource cancellationTokenDelete;
+        private CancellationTokenSource cancellationTokenSource;
+        private CancellationTokenSource deleteCancellationTokenSource;
 
         /// <summary>
         /// The layout stays hidden until the project loads. On fail or error the view model is
@@ -67,7 +67,7 @@ namespace Belnenor.Android.Views
 
             // LoadUserProject is called with an empty string. The checker treats a false result as
             // failure, and the views are set up only after a successful load, on the UI thread.
-            cancellationToken = TaskBuilder<bool>.From(this, () => ViewModel.LoadUserProject(""))
+            cancellationTokenSource = TaskBuilder<bool>.From(this, () => ViewModel.LoadUserProject(""))
                .SetChecker(result => result)
                .OnSuccess(() => { RunOnUiThread(InitViews); })
                .OnFail(ViewModel.Close, true)
@@ -152,9 +152,9 @@ namespace Belnenor.Android.Views
             parameters["Project Id"] = ViewModel.UserProjectId;
             parameters["Project Name"] = ViewModel.UserProjectName;
             if (ViewModel.IsProjectFromUser())
-                parameters["Project Type"] = ("User");
+                parameters["Project Type"] = "User";
             else
-                parameters["Project Type"] = ("Peer");
+                parameters["Project Type"] = "Peer";
 
 
             analyticsService.TrackEvent("Open User Project", parameters);
@@ -173,9 +173,9 @@ namespace Belnenor.Android.Views
             parameters["Project Id"] = ViewModel.UserProjectId;
             parameters["Project Name"] = ViewModel.UserProjectName;
             if (ViewModel.IsProjectFromUser())
-                parameters["Project Type"] = ("My Project");
+                parameters["Project Type"] = "My Project";
             else
-                parameters["Project Type"] = ("Peer Project");
+                parameters["Project Type"] = "Peer Project";
 
             analyticsService.TrackEvent("User Project Share", parameters);
             #endregion
@@ -272,10 +272,10 @@ namespace Belnenor.Android.Views
             if(shareButton!=null)
                 shareButton.Click -= ShareButton_Click;
 
-            cancellationToken?.Cancel();
-            cancellationToken = null;
-            cancellationTokenDelete?.Cancel();
-            cancellationTokenDelete = null;
+            cancellationTokenSource?.Cancel();
+            cancellationTokenSource = null;
+            deleteCancellationTokenSource?.Cancel();
+            deleteCancellationTokenSource = null;
         }
 
         private void OpenComments(object? sender, System.EventArgs e)
@@ -290,10 +290,10 @@ namespace Belnenor.Android.Views
         /// </summary>
         private void DeleteResource()
         {
-            var resourse = ViewModel.Resources[resourcesViewPager.CurrentItem];
+            var resource = ViewModel.Resources[resourcesViewPager.CurrentItem];
             var position = resourcesViewPager.CurrentItem;
 
-            cancellationTokenDelete = TaskBuilder<bool>.From(this, ()=>ViewModel.RemoveUserProjectResource(resourse.Id, ViewModel.UserProjectId))
+            deleteCancellationTokenSource = TaskBuilder<bool>.From(this, ()=>ViewModel.RemoveUserProjectResource(resource.Id, ViewModel.UserProjectId))
                 .SetChecker(result => {
                     if (result)
                     {
