@@ -21,7 +21,7 @@ namespace Belnenor.Android.Views.LoginScreen
     {
         private EditText groupCodeEditText;
         private Button groupEnterButton;
-        private CancellationTokenSource cancellationToken;
+        private CancellationTokenSource cancellationTokenSource;
         private IUserSettingsProvider userSettingsProvider;
         private LoadingDialog loadingDialog;
         
@@ -46,7 +46,7 @@ namespace Belnenor.Android.Views.LoginScreen
             // being joined.
             var code = groupCodeEditText.Text;
             loadingDialog.Start();
-            cancellationToken = Belnenor.Android.General.TaskExecutor.TaskBuilder<UserGroupData>.From(this, () => ViewModel.JoinGroup(code))
+            cancellationTokenSource = Belnenor.Android.General.TaskExecutor.TaskBuilder<UserGroupData>.From(this, () => ViewModel.JoinGroup(code))
                 .SetChecker(groupData =>
                 {
                     // A null result or one with no group id counts as a failure and routes to
@@ -90,8 +90,8 @@ namespace Belnenor.Android.Views.LoginScreen
             base.OnDestroy();
             // Cancels a join still in flight so its callbacks do not touch this destroyed
             // activity.
-            cancellationToken?.Cancel();
-            cancellationToken = null;
+            cancellationTokenSource?.Cancel();
+            cancellationTokenSource = null;
             groupEnterButton.Click -= GroupEnterButtonOnClick;
             groupCodeEditText = null;
             groupEnterButton = null;
