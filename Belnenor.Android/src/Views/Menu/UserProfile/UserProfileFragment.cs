@@ -89,7 +89,7 @@ namespace Belnenor.Android.Views.Menu.UserProfile
         private void SettingsButtonOnClick(object sender, EventArgs eventArgs)
         {
             // The popup is themed with PopupMenuStyle by wrapping the application context.
-            var wrapperContext = new ContextThemeWrapper(global::Android.App.Application.Context, Resource.Style.PopupMenuStyle) as global::Android.Content.Context;
+            var wrapperContext = new ContextThemeWrapper(global::Android.App.Application.Context, Resource.Style.PopupMenuStyle);
             var popup = new PopupMenu(wrapperContext, settingsButton);
             popup.MenuInflater.Inflate(Resource.Menu.userProfilePopupMenu, popup.Menu);
 
@@ -204,8 +204,7 @@ namespace Belnenor.Android.Views.Menu.UserProfile
 
         private void RestartApp(string languageKey)
         {
-            var _languageManager = IoCWrapper.Resolve<ILanguageManager>();
-            _languageManager.ChangeLanguage(languageKey);
+            IoCWrapper.Resolve<ILanguageManager>().ChangeLanguage(languageKey);
             // Finishing the activity only after ChangeLanguage closes the screen once the new
             // language has been applied.
             this.Activity.Finish();
@@ -263,7 +262,7 @@ namespace Belnenor.Android.Views.Menu.UserProfile
             else
             {
                 // On failure the user stays signed in and only sees a generic error.
-                var result = new AlertDialog.Builder(this.Context)
+                new AlertDialog.Builder(this.Context)
                     .SetMessage(ViewModel.GetText("unexpectedError"))
                     .SetPositiveButton(ViewModel.GetText("ok"), (b, e) =>
                     {
