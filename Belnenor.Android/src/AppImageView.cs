@@ -136,10 +136,10 @@ namespace Belnenor.Android
                     if (RoundedCornersBorderColor.HasValue)
                     {
                         Paint strokePaint = new Paint();
-                        RectF strokeRect = new RectF((float)(strokeWidth / 2), (float)(strokeWidth / 2), (float)(Width - strokeWidth / 2), (float)(Height - strokeWidth / 2));
+                        RectF strokeRect = new RectF(strokeWidth / 2, strokeWidth / 2, Width - strokeWidth / 2, Height - strokeWidth / 2);
                         strokePaint.Color = RoundedCornersBorderColor.Value;
                         strokePaint.SetStyle(Paint.Style.Stroke);
-                        strokePaint.StrokeWidth = (float)strokeWidth;
+                        strokePaint.StrokeWidth = strokeWidth;
                         canvas.DrawRoundRect(strokeRect, RoundedCorners, RoundedCorners, strokePaint);
                         canvas.RestoreToCount(clipRestoreCount);
                         return;
