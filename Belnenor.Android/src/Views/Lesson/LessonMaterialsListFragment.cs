@@ -60,8 +60,7 @@ namespace Belnenor.Android.Views.Lesson
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            var view = this.BindingInflate(Resource.Layout.LessonMaterialsListFragment, null);
-            return view;
+            return this.BindingInflate(Resource.Layout.LessonMaterialsListFragment, null);
         }
 
         /// <summary>
@@ -252,7 +251,7 @@ namespace Belnenor.Android.Views.Lesson
             // ignored until a touch or marker click closes the state.
             if (x <= 0 || y <= 0) return;
 
-            var layoutParams = new CoordinateLayout.LayoutParams(-2, -2);
+            var layoutParams = new CoordinateLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             TooltipHelper.TooltipOrientation tooltype;
 
             // Width and height are in pixels. Dividing by ScaleRatio converts them into the
@@ -366,8 +365,8 @@ namespace Belnenor.Android.Views.Lesson
         {
             // The anchor drawable marks the selected list entry, and anchor_white is the resting
             // state.
-            var imgViewEnabled = enabled ? Resource.Drawable.anchor : Resource.Drawable.anchor_white;
-            view.FindViewById(Resource.Id.icon).SetBackgroundResource(imgViewEnabled);
+            var iconBackground = enabled ? Resource.Drawable.anchor : Resource.Drawable.anchor_white;
+            view.FindViewById(Resource.Id.icon).SetBackgroundResource(iconBackground);
         }
 
         /// <summary>
@@ -379,8 +378,8 @@ namespace Belnenor.Android.Views.Lesson
         {
             // The highlight drawable marks the marker on the picture that belongs to the open
             // tooltip.
-            var imgViewEnabled = enabled ? Resource.Drawable.lesson_modal_indicator_highlight : Resource.Drawable.lesson_modal_indicator;
-            view.FindViewById(Resource.Id.icon).SetBackgroundResource(imgViewEnabled);
+            var iconBackground = enabled ? Resource.Drawable.lesson_modal_indicator_highlight : Resource.Drawable.lesson_modal_indicator;
+            view.FindViewById(Resource.Id.icon).SetBackgroundResource(iconBackground);
         }
 
         /// <summary>
