@@ -57,10 +57,10 @@ namespace Belnenor.Android
 
             // A pending deep link pre-fills the comment box and is then marked consumed, so
             // returning to this screen does not fill it again.
-            var deepLinkComsumer = DeepLinkService.GetConsumer<UserProjectDeepLinkConsumer>();
-            if (deepLinkComsumer != null)
+            var deepLinkConsumer = DeepLinkService.GetConsumer<UserProjectDeepLinkConsumer>();
+            if (deepLinkConsumer != null)
             {
-                commentEditText.Text = deepLinkComsumer.UserProjectDefaultComment;
+                commentEditText.Text = deepLinkConsumer.UserProjectDefaultComment;
                 DeepLinkService.SetConsumed();
             }
         }

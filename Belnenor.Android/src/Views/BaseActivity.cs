@@ -256,7 +256,7 @@ namespace Belnenor.Android.Views
         {
             // Runs the save off the UI thread without waiting; any exception is lost in the
             // unobserved task.
-            var task = Task.Run(() =>
+            Task.Run(() =>
             {
                 userSettingsProvider.SaveSettings();
             });

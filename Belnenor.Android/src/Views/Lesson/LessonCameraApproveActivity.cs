@@ -200,7 +200,7 @@ namespace Belnenor.Android.Views.Lesson
             if ((int)Build.VERSION.SdkInt < 29)
                 bitmap = ThumbnailUtils.CreateVideoThumbnail(ViewModel.VideoPath, ThumbnailKind.FullScreenKind);
             else
-                bitmap = ThumbnailUtils.CreateVideoThumbnail(new Java.IO.File(ViewModel.VideoPath), getThumbSize(ViewModel.VideoPath), new global::Android.OS.CancellationSignal());
+                bitmap = ThumbnailUtils.CreateVideoThumbnail(new Java.IO.File(ViewModel.VideoPath), GetThumbSize(ViewModel.VideoPath), new global::Android.OS.CancellationSignal());
             byte[] data;
             using (var memory = new MemoryStream())
             {
@@ -214,7 +214,7 @@ namespace Belnenor.Android.Views.Lesson
                 System.IO.File.WriteAllBytes(ViewModel.PhotoPath, data);
         }
 
-        private Size getThumbSize(String path)
+        private Size GetThumbSize(String path)
         {
             MediaMetadataRetriever retriever = new MediaMetadataRetriever();
             retriever.SetDataSource(path);

@@ -317,7 +317,7 @@ namespace Belnenor.Android.Views.Lesson
 
             if (this.ViewModel.ColorMode == EColorMode.Black)
             {
-                var backgroundColor = Color.ParseColor($"#64000000");
+                var backgroundColor = Color.ParseColor("#64000000");
                 this.timeLayout.SetBackgroundColor(backgroundColor);
                 this.timeLayout.SetPadding(20, 20, 20, 20);
                 this.lessonName.SetBackgroundColor(backgroundColor);

@@ -15,8 +15,7 @@ public class ProjectsListFragment : BaseFragment<ProjectsListViewModel>
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
         base.OnCreateView(inflater, container, savedInstanceState);
-        var view = this.BindingInflate(Resource.Layout.fragment_project_list, null);
-        return view;
+        return this.BindingInflate(Resource.Layout.fragment_project_list, null);
     }
 
     public override void OnViewCreated(View view, Bundle savedInstanceState)

@@ -340,7 +340,7 @@ namespace Belnenor.Android.Views.MainScreen
 			userInput.RequestFocus();
 
             // Returns silently when the fragment is detached or the service is missing.
-            if (Activity?.GetSystemService("input_method") is not InputMethodManager inputMethodManager)
+            if (Activity?.GetSystemService(global::Android.Content.Context.InputMethodService) is not InputMethodManager inputMethodManager)
 				return;
 
 			inputMethodManager.ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.None);
@@ -348,7 +348,7 @@ namespace Belnenor.Android.Views.MainScreen
 
 		private void HideKeyboard(EditText userInput)
 		{
-            if (Activity?.GetSystemService("input_method") is not InputMethodManager inputMethodManager)
+            if (Activity?.GetSystemService(global::Android.Content.Context.InputMethodService) is not InputMethodManager inputMethodManager)
 				return;
 
 			inputMethodManager.HideSoftInputFromWindow(userInput.WindowToken, HideSoftInputFlags.None);
