@@ -269,11 +269,11 @@ namespace Belnenor.Android.Views.MainScreen
             return animation;
         }
 
-        protected void SetAnimationView(bool isUseScreenshot)
+        protected void SetAnimationView(bool isIntroLesson)
         {
-            // Returns early when isUseScreenshot is true, leaving congratsScreenShot as set by an
+            // Returns early when isIntroLesson is true, leaving congratsScreenShot as set by an
             // earlier call.
-            if (isUseScreenshot)
+            if (isIntroLesson)
             {
                 return;
             }
