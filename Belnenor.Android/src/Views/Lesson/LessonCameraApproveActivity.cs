@@ -197,7 +197,7 @@ namespace Belnenor.Android.Views.Lesson
             Bitmap bitmap;
             // Below API 29 the path-based overload is used; from 29 on, the File overload with an
             // explicit size.
-            if ((int)Build.VERSION.SdkInt < 29)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Q)
                 bitmap = ThumbnailUtils.CreateVideoThumbnail(ViewModel.VideoPath, ThumbnailKind.FullScreenKind);
             else
                 bitmap = ThumbnailUtils.CreateVideoThumbnail(new Java.IO.File(ViewModel.VideoPath), GetThumbSize(ViewModel.VideoPath), new global::Android.OS.CancellationSignal());
