@@ -1,4 +1,3 @@
-using Android.Views;
 using Belnenor.Android.General;
 using Belnenor.Android.Widgets.SlidingPopup;
 using Belnenor.Core;
