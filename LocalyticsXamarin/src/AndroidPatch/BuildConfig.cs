@@ -53,24 +53,24 @@ namespace LocalyticsXamarin.AndroidPatch
 		[global::Android.Runtime.RegisterAttribute(".ctor", "()V", "")]
 		public unsafe BuildConfig ()
 			: base (
-				(global::System.IntPtr) 0,
+				global::System.IntPtr.Zero,
 				global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
 		{
 			const string __id = "()V";
 			
 			// A nonzero Handle means a Java peer is already bound, so construction stops here
 			// rather than create a second one.
-			if (((global::Java.Lang.Object) this).Handle != (global::System.IntPtr) 0)
+			if (Handle != global::System.IntPtr.Zero)
 				return;
 			
 			try {
 				// A managed subclass has its own Java type, so the instance is created from the
 				// runtime type instead of this class's cached constructor ID.
-				if (((object) this).GetType () != typeof (BuildConfig)) {
+				if (GetType () != typeof (BuildConfig)) {
 					SetHandle (
-							global::Android.Runtime.JNIEnv.StartCreateInstance (((object) this).GetType (), __id),
+							global::Android.Runtime.JNIEnv.StartCreateInstance (GetType (), __id),
 							global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
-					global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, __id);
+					global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, __id);
 					return;
 				}
 
@@ -80,7 +80,7 @@ namespace LocalyticsXamarin.AndroidPatch
 				SetHandle (
 						global::Android.Runtime.JNIEnv.StartCreateInstance (class_ref, id_ctor),
 						global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
-				global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, class_ref, id_ctor);
+				global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor);
 			} finally {
 			}
 		}
