@@ -311,7 +311,7 @@ namespace LocalyticsXamarin.AndroidPatch
 			global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/com/localytics/androidpatch/IAnalyticsProxyListenerImplementor", "()V"),
 			global::Android.Runtime.JniHandleOwnership.TransferLocalRef)
 		{
-			global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");
+			global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, "()V");
 			this.sender = sender;
 		}
 
@@ -526,7 +526,7 @@ namespace LocalyticsXamarin.AndroidPatch
 			global::Android.Runtime.JniHandleOwnership.TransferLocalRef)
 		{
 			// Sender is stored after the Java peer is finished, as in the analytics implementor.
-			global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");
+			global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, "()V");
 			this.sender = sender;
 		}
 
