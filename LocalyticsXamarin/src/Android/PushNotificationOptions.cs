@@ -771,8 +771,7 @@ namespace LocalyticsXamarin.Android
 				// The incoming string reference belongs to the Java caller, so it is read without
 				// taking ownership.
 				string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetCategory (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetCategory (p0));
 			}
 #pragma warning restore 0169
 
@@ -820,8 +819,7 @@ namespace LocalyticsXamarin.Android
 				// Wraps the incoming Bitmap without taking ownership of its reference, which stays
 				// with the Java caller.
 				global::Android.Graphics.Bitmap p0 = global::Java.Lang.Object.GetObject<global::Android.Graphics.Bitmap> (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetLargeIcon (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetLargeIcon (p0));
 			}
 #pragma warning restore 0169
 
@@ -862,8 +860,7 @@ namespace LocalyticsXamarin.Android
 				global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __this = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				// The incoming Intent is wrapped without taking over its reference.
 				global::Android.Content.Intent p0 = global::Java.Lang.Object.GetObject<global::Android.Content.Intent> (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetLaunchIntent (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetLaunchIntent (p0));
 			}
 #pragma warning restore 0169
 
@@ -1054,8 +1051,7 @@ namespace LocalyticsXamarin.Android
 				global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __this = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				// The incoming Uri is wrapped without taking over its reference.
 				global::Android.Net.Uri p0 = global::Java.Lang.Object.GetObject<global::Android.Net.Uri> (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetSound (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetSound (p0));
 			}
 #pragma warning restore 0169
 
@@ -1097,8 +1093,7 @@ namespace LocalyticsXamarin.Android
 				// The incoming CharSequence is wrapped without taking over its reference, so the
 				// wrapper may be an interface view of any Java CharSequence.
 				global::Java.Lang.ICharSequence p0 = global::Java.Lang.Object.GetObject<global::Java.Lang.ICharSequence> (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetTitle (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetTitle (p0));
 			}
 #pragma warning restore 0169
 
