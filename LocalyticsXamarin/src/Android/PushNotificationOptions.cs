@@ -835,12 +835,10 @@ namespace LocalyticsXamarin.Android
 					// JValue carries the Bitmap's own handle, so no temporary reference is created
 					// and the finally has nothing to delete.
 					__args [0] = new JValue (p0);
-					global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __ret;
 					if (GetType () == ThresholdType)
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setLargeIcon_Landroid_graphics_Bitmap_, __args), JniHandleOwnership.TransferLocalRef);
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setLargeIcon_Landroid_graphics_Bitmap_, __args), JniHandleOwnership.TransferLocalRef);
 					else
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLargeIcon", "(Landroid/graphics/Bitmap;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
-					return __ret;
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLargeIcon", "(Landroid/graphics/Bitmap;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
 				} finally {
 				}
 			}
@@ -876,12 +874,10 @@ namespace LocalyticsXamarin.Android
 					// The Intent's own handle is passed, as with SetLargeIcon, so nothing needs
 					// releasing afterwards.
 					__args [0] = new JValue (p0);
-					global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __ret;
 					if (GetType () == ThresholdType)
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setLaunchIntent_Landroid_content_Intent_, __args), JniHandleOwnership.TransferLocalRef);
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setLaunchIntent_Landroid_content_Intent_, __args), JniHandleOwnership.TransferLocalRef);
 					else
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLaunchIntent", "(Landroid/content/Intent;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
-					return __ret;
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLaunchIntent", "(Landroid/content/Intent;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
 				} finally {
 				}
 			}
@@ -1067,12 +1063,10 @@ namespace LocalyticsXamarin.Android
 					// The Uri's own handle is passed. Unlike the string and array setters, no
 					// temporary reference is made.
 					__args [0] = new JValue (p0);
-					global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __ret;
 					if (GetType () == ThresholdType)
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setSound_Landroid_net_Uri_, __args), JniHandleOwnership.TransferLocalRef);
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setSound_Landroid_net_Uri_, __args), JniHandleOwnership.TransferLocalRef);
 					else
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSound", "(Landroid/net/Uri;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
-					return __ret;
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSound", "(Landroid/net/Uri;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
 				} finally {
 				}
 			}
