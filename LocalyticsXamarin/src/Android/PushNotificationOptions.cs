@@ -771,8 +771,7 @@ namespace LocalyticsXamarin.Android
 				// The incoming string reference belongs to the Java caller, so it is read without
 				// taking ownership.
 				string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetCategory (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetCategory (p0));
 			}
 #pragma warning restore 0169
 
@@ -820,8 +819,7 @@ namespace LocalyticsXamarin.Android
 				// Wraps the incoming Bitmap without taking ownership of its reference, which stays
 				// with the Java caller.
 				global::Android.Graphics.Bitmap p0 = global::Java.Lang.Object.GetObject<global::Android.Graphics.Bitmap> (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetLargeIcon (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetLargeIcon (p0));
 			}
 #pragma warning restore 0169
 
@@ -837,12 +835,10 @@ namespace LocalyticsXamarin.Android
 					// JValue carries the Bitmap's own handle, so no temporary reference is created
 					// and the finally has nothing to delete.
 					__args [0] = new JValue (p0);
-					global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __ret;
 					if (GetType () == ThresholdType)
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setLargeIcon_Landroid_graphics_Bitmap_, __args), JniHandleOwnership.TransferLocalRef);
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setLargeIcon_Landroid_graphics_Bitmap_, __args), JniHandleOwnership.TransferLocalRef);
 					else
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLargeIcon", "(Landroid/graphics/Bitmap;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
-					return __ret;
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLargeIcon", "(Landroid/graphics/Bitmap;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
 				} finally {
 				}
 			}
@@ -862,8 +858,7 @@ namespace LocalyticsXamarin.Android
 				global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __this = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				// The incoming Intent is wrapped without taking over its reference.
 				global::Android.Content.Intent p0 = global::Java.Lang.Object.GetObject<global::Android.Content.Intent> (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetLaunchIntent (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetLaunchIntent (p0));
 			}
 #pragma warning restore 0169
 
@@ -879,12 +874,10 @@ namespace LocalyticsXamarin.Android
 					// The Intent's own handle is passed, as with SetLargeIcon, so nothing needs
 					// releasing afterwards.
 					__args [0] = new JValue (p0);
-					global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __ret;
 					if (GetType () == ThresholdType)
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setLaunchIntent_Landroid_content_Intent_, __args), JniHandleOwnership.TransferLocalRef);
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setLaunchIntent_Landroid_content_Intent_, __args), JniHandleOwnership.TransferLocalRef);
 					else
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLaunchIntent", "(Landroid/content/Intent;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
-					return __ret;
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLaunchIntent", "(Landroid/content/Intent;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
 				} finally {
 				}
 			}
@@ -1054,8 +1047,7 @@ namespace LocalyticsXamarin.Android
 				global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __this = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 				// The incoming Uri is wrapped without taking over its reference.
 				global::Android.Net.Uri p0 = global::Java.Lang.Object.GetObject<global::Android.Net.Uri> (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetSound (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetSound (p0));
 			}
 #pragma warning restore 0169
 
@@ -1071,12 +1063,10 @@ namespace LocalyticsXamarin.Android
 					// The Uri's own handle is passed. Unlike the string and array setters, no
 					// temporary reference is made.
 					__args [0] = new JValue (p0);
-					global::LocalyticsXamarin.Android.PushNotificationOptions.Builder __ret;
 					if (GetType () == ThresholdType)
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setSound_Landroid_net_Uri_, __args), JniHandleOwnership.TransferLocalRef);
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallObjectMethod  (Handle, id_setSound_Landroid_net_Uri_, __args), JniHandleOwnership.TransferLocalRef);
 					else
-						__ret = global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSound", "(Landroid/net/Uri;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
-					return __ret;
+						return global::Java.Lang.Object.GetObject<global::LocalyticsXamarin.Android.PushNotificationOptions.Builder> (JNIEnv.CallNonvirtualObjectMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSound", "(Landroid/net/Uri;)Lcom/localytics/android/PushNotificationOptions$Builder;"), __args), JniHandleOwnership.TransferLocalRef);
 				} finally {
 				}
 			}
@@ -1097,8 +1087,7 @@ namespace LocalyticsXamarin.Android
 				// The incoming CharSequence is wrapped without taking over its reference, so the
 				// wrapper may be an interface view of any Java CharSequence.
 				global::Java.Lang.ICharSequence p0 = global::Java.Lang.Object.GetObject<global::Java.Lang.ICharSequence> (native_p0, JniHandleOwnership.DoNotTransfer);
-				IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetTitle (p0));
-				return __ret;
+				return JNIEnv.ToLocalJniHandle (__this.SetTitle (p0));
 			}
 #pragma warning restore 0169
 
