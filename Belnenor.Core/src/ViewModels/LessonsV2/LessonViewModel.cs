@@ -40,7 +40,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
         private readonly ICoursesData coursesData;
         private readonly IUserProjectsService userProjectService;
         private readonly IThemesManager themeManager;
-        private readonly IStatisticsManager statisticsService;
+        private readonly IStatisticsManager statisticsManager;
         private readonly IUserProjectsData userProjectsData;
         private readonly IUserProgressData userProgressData;
         private readonly IDataModeManager dataModeManager;
@@ -67,7 +67,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                                IFileHelper fileHelper,
                                IUserProgressData progressData,
                                IAppConfigurationData appConfigurationData,
-                               IStatisticsManager statisticsService,
+                               IStatisticsManager statisticsManager,
                                IUserProjectsData userProjectsData,
                                IUserProgressData userProgressData,
                                IUserQuestionsService userQuestionsService,
@@ -88,7 +88,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
             this.userData = userData;
             this.coursesData = coursesData;
             this.appConfigurationData = appConfigurationData;
-            this.statisticsService = statisticsService;
+            this.statisticsManager = statisticsManager;
             this.userProjectsData = userProjectsData;
             this.userProgressData = userProgressData;
             this.userQuestionsService = userQuestionsService;
@@ -311,7 +311,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
         private void InitCongratulationsListViewModel()
         {
             if (userState.GetCurrentLessonDefinition().Type == ELessonType.Default || IsOfflineMode)
-                this.CongratulationsViewModel = new CongratulationScreenViewModel(navigationService, logger, userState, userProjectService, userData, lessonService, statisticsService, userProjectsData, appConfigurationData, userProgressData, dataModeManager);
+                this.CongratulationsViewModel = new CongratulationScreenViewModel(navigationService, logger, userState, userProjectService, userData, lessonService, statisticsManager, userProjectsData, appConfigurationData, userProgressData, dataModeManager);
         }
 
         private void InitStepsGroups()
@@ -332,7 +332,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 var loadSucceeded = await LoadCurrentLessonVersion();
                 if (loadSucceeded)
                 {
-                    statisticsService.InitLessonStatistics(userState.CurrentLessonDefinitionId);
+                    statisticsManager.InitLessonStatistics(userState.CurrentLessonDefinitionId);
                     var lessonDefinition = userState.GetCurrentLessonDefinition();
                     // The intro and materials are built for non-Default types, or for a lesson whose
                     // definition has exactly two images. Otherwise both stay null.
@@ -380,9 +380,9 @@ namespace Belnenor.Core.ViewModels.LessonsV2
             }
 
             var lessonVersionId = lessonDefinition.MainLessonVersionId;
-            var currentCourse2 = userState.GetCurrentCourseData();
+            var currentCourse = userState.GetCurrentCourseData();
             // On a cache hit the cached version is used without any server call or reprocessing.
-            if (currentCourse2 != null && currentCourse2.GetLessonVersion(lessonVersionId) != null)
+            if (currentCourse != null && currentCourse.GetLessonVersion(lessonVersionId) != null)
             {
                 userState.CurrentLessonId = lessonVersionId;
                 return true;
@@ -407,8 +407,8 @@ namespace Belnenor.Core.ViewModels.LessonsV2
 
                 // Without current course data the lesson is not saved, but CurrentLessonId is
                 // still set below.
-                if (currentCourse2 != null)
-                    currentCourse2.SaveLesson(lessonVersion);
+                if (currentCourse != null)
+                    currentCourse.SaveLesson(lessonVersion);
 
                 userState.CurrentLessonId = lessonVersionId;
                 return true;
