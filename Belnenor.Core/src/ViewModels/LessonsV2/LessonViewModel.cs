@@ -262,7 +262,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                         // give group 7.
                         foreach (var key in lessonStepsGroups.Keys)
                         {
-                            if (Convert.ToInt32(groupId) < Convert.ToInt32(key))
+                            if (groupId < key)
                             {
                                 groupId = key;
                             }
@@ -398,8 +398,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 // Steps without resources are dropped. Then exactly one empty step is appended,
                 // and InitStepsViewModels later treats it as the camera step or skips it.
                 lessonVersion.LessonSteps = lessonVersion.LessonSteps.Where(p => p.Resources != null && p.Resources.Count > 0).ToList();
-                var lessonStep = new LessonStep();
-                lessonVersion.LessonSteps.Add(lessonStep);
+                lessonVersion.LessonSteps.Add(new LessonStep());
 
                 // PrepareResources runs on the final list, including the appended step, before the
                 // lesson is saved and selected.
