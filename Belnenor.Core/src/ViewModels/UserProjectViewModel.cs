@@ -329,9 +329,9 @@ namespace Belnenor.Core.ViewModels
 
                 // A fresh collection is set first, then filled item by item.
                 this.Resources = new ObservableCollection<UserProjectResourceViewModel> ();
-                foreach (var object3d in currentUserProject.Resources)
+                foreach (var resource in currentUserProject.Resources)
                 {
-                    this.resources.Add(new UserProjectResourceViewModel(object3d));
+                    this.resources.Add(new UserProjectResourceViewModel(resource));
                 }
 
                 return true;
@@ -369,8 +369,8 @@ namespace Belnenor.Core.ViewModels
                 // Updates the cache, then the visible list. An id missing from Resources leaves
                 // the visible list unchanged.
                 userProjectsData.RemoveUserProjectResource(projectId, resourceId);
-                var object3dToDelete = this.Resources.FirstOrDefault(p => p.Id == resourceId);
-                this.Resources.Remove(object3dToDelete);
+                var resourceToDelete = this.Resources.FirstOrDefault(p => p.Id == resourceId);
+                this.Resources.Remove(resourceToDelete);
                 return true;
             }
 
