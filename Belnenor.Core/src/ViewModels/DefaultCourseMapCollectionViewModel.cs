@@ -118,7 +118,7 @@ namespace Belnenor.Core.ViewModels
             prevItemsTypesCount[EMapItemType.Kit] = 0;
             prevItemsTypesCount[EMapItemType.Video] = 0;
             
-            var MapItemIndex = -1;
+            var mapItemIndex = -1;
 
             // The first item is treated as if it followed an Intro item.
             EMapItemType prevItemType = EMapItemType.Intro;
@@ -129,7 +129,7 @@ namespace Belnenor.Core.ViewModels
                 // not advance the index or the type counts.
                 if (currentCourse.LessonDefinitions.ContainsKey(item.LessonDefinitionId))
                 {
-                    MapItemIndex++;
+                    mapItemIndex++;
                     var lessonDefinition = currentCourse.LessonDefinitions[item.LessonDefinitionId];
 
                     var lessonsMapItemViewModel = new DefaultCourseMapItemViewModel
@@ -143,7 +143,7 @@ namespace Belnenor.Core.ViewModels
                         PrevItemType = prevItemType,
                         LessonImageUrl = fileHelper.PathResolverByName(item.ImageUrl),
                         PrevItemsTypesCount = new Dictionary<EMapItemType, int>(prevItemsTypesCount), 
-                        MapItemIndex = MapItemIndex,
+                        MapItemIndex = mapItemIndex,
                         TimeToMake = lessonDefinition.TimeToMake.TransformTimeToHumanString(GetText("hour"), GetText("hours"), GetText("min"), GetText("sec")),
                         IsEmptyTimeToMake = TimeSpan.Parse(lessonDefinition.TimeToMake, System.Globalization.CultureInfo.InvariantCulture).TotalSeconds == 0,
                         IsOpened = IsItemOpened(currentCourse, lessonDefinition),
