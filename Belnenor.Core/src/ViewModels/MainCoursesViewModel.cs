@@ -308,12 +308,12 @@ namespace Belnenor.Core.ViewModels
                 return;
             }
 
-            var p = new Dictionary<object, object>
+            var itemPars = new Dictionary<object, object>
             {
                 { "Name", CurrentNavigationItem.TopTitle },
                 { "Id", CurrentNavigationItem.Id },
             };
-            analyticsServices.TrackEvent("Courses - Navigation", p);
+            analyticsServices.TrackEvent("Courses - Navigation", itemPars);
         }
 
         /// <summary>
@@ -328,13 +328,13 @@ namespace Belnenor.Core.ViewModels
                 return true;
             }
 
-            var p = navigationViewModels.FirstOrDefault(n => n.Id == navigationFilter);
-            if (p == null)
+            var currentItem = navigationViewModels.FirstOrDefault(n => n.Id == navigationFilter);
+            if (currentItem == null)
             {
                 return true;
             }
 
-            Filter(p.ParentId);
+            Filter(currentItem.ParentId);
 
             return string.IsNullOrEmpty(navigationFilter);
         }
