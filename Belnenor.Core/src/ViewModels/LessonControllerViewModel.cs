@@ -136,8 +136,6 @@ namespace Belnenor.Core.ViewModels
 
         public async Task<bool> LoadCurrentLessonVersion()
         {
-            string lessonId = userState.CurrentLessonDefinitionId;
-
             LessonDefinition lessonDefinition = userState.GetCurrentLessonDefinition();
             // Always loads the definition's main version, not an alternative one.
             string lessonVersionId = lessonDefinition.MainLessonVersionId;
