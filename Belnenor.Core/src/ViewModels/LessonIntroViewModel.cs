@@ -107,10 +107,10 @@ namespace Belnenor.Core.ViewModels
         {
             get
             {
-                var lesson = userState.GetCurrentLessonDefinition();
+                var lessonDefinition = userState.GetCurrentLessonDefinition();
                 // Only video and document lessons count as creative; a null definition gives
                 // false.
-                if (lesson != null && (lesson.Type == ELessonType.Video || lesson.Type == ELessonType.Document))
+                if (lessonDefinition != null && (lessonDefinition.Type == ELessonType.Video || lessonDefinition.Type == ELessonType.Document))
                 {
                     return true;
                 }
@@ -191,12 +191,12 @@ namespace Belnenor.Core.ViewModels
         private void LoadLessonXP()
         {
             var xps = new List<LessonXPViewModel>();
-            var lesson = userState.GetCurrentLessonDefinition();
+            var lessonDefinition = userState.GetCurrentLessonDefinition();
             var xpGroups = appConfigurationData.XpGroups;
             // Each entry maps an XP group id to an amount, shown with an "X" prefix, e.g. 5
             // becomes "X5". Entries whose id has no matching group in the configuration are
             // dropped without notice.
-            foreach (var xpPoint in lesson.XpPoints)
+            foreach (var xpPoint in lessonDefinition.XpPoints)
             {
                 var xpData = new XpData()
                 {

@@ -192,9 +192,9 @@ namespace Belnenor.Core.ViewModels
         {
             get
             {
-                var lesson = userState.GetCurrentLessonDefinition();
+                var lessonDefinition = userState.GetCurrentLessonDefinition();
                 // Throws when there is no current lesson definition.
-                return lesson.Type;
+                return lessonDefinition.Type;
             }
         }
 
