@@ -43,10 +43,10 @@ namespace Belnenor.Core.ViewModels
             this.coursesData = coursesData;
             // The course taken from the user state is only a default; a non-empty courseName
             // passed to SetKitData replaces it.
-            CourseData current = userState.GetCurrentCourseData();
-            if (current != null)
+            CourseData currentCourse = userState.GetCurrentCourseData();
+            if (currentCourse != null)
             {
-                this.CourseName = current.CourseName;
+                this.CourseName = currentCourse.CourseName;
             }
         }
 
