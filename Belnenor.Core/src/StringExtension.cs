@@ -19,20 +19,20 @@ namespace Belnenor.Core
             // hours downward, so "5:30" reads as 5 hours 30 min.
             for (int li = 0, ui = 0; li < split.Length && ui < units.Length; li++, ui++)
             {
-                int tmp = 0;
+                int amount = 0;
                 // A part that fails to parse counts as zero and is skipped.
-                Int32.TryParse(split[li], out tmp);
+                Int32.TryParse(split[li], out amount);
 
                 // Only the first part can switch to the singular keyword, when its value is
                 // exactly 1.
-                if (ui == 0 && tmp == 1)
+                if (ui == 0 && amount == 1)
                 {
                     units[ui] = hourKeyWord;                                        
                 }
 
-                if (tmp > 0)
+                if (amount > 0)
                 {
-                    time += tmp + " " + units[ui] + " ";
+                    time += amount + " " + units[ui] + " ";
                 }
             }
 
