@@ -14,11 +14,11 @@ namespace Belnenor.Core.ViewModels
     public class LessonMaterialsListViewModel : TranslatableViewModel
     {
         private readonly IAppConfigurationData configurationData;
-        private EMaterialType selectedSectionIndex;
+        private EMaterialType selectedMaterialType;
         private IEnumerable<LessonMaterial> materials;
         private IEnumerable<LessonMaterial> tools;
         private string materialsImageUrl;
-        private int selectedRowIndex;
+        private int selectedMaterialIndex;
 
         public LessonMaterialsListViewModel(IUserState userState, IAppConfigurationData configurationData)
         {
@@ -83,20 +83,20 @@ namespace Belnenor.Core.ViewModels
 
         public int SelectedMaterialIndex
         {
-            get => selectedRowIndex;
+            get => selectedMaterialIndex;
             set
             {
-                selectedRowIndex =  value;
+                selectedMaterialIndex =  value;
                 RaisePropertyChanged(() => SelectedMaterialIndex);
             }
         }
 
         public EMaterialType SelectedMaterialType
         {
-            get => selectedSectionIndex;
+            get => selectedMaterialType;
             set
             {
-                selectedSectionIndex = value;
+                selectedMaterialType = value;
                 RaisePropertyChanged(() => SelectedMaterialType);
             }
         }
