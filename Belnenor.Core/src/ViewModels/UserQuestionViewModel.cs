@@ -62,14 +62,14 @@ namespace Belnenor.Core.ViewModels
         {
             get
             {
-                var currentLessondefinition = this.userState.GetCurrentLessonDefinition();
+                var currentLessonDefinition = this.userState.GetCurrentLessonDefinition();
                 // The name is empty when no lesson definition is current.
-                if (currentLessondefinition == null)
+                if (currentLessonDefinition == null)
                 {
                     return string.Empty;
                 }
 
-                return currentLessondefinition.Name;
+                return currentLessonDefinition.Name;
             }
         }
 
