@@ -77,8 +77,7 @@ namespace Belnenor.Core
                         // TopTitle is read here before the course fallbacks below run, so kit
                         // cards use only the item's own titles. A title filled in later from the
                         // course is not used.
-                        var courseName = TopTitle;
-                        Kits.Add(new CourseKitViewModel(kit, courseName));
+                        Kits.Add(new CourseKitViewModel(kit, TopTitle));
                     }
                 }
             }
