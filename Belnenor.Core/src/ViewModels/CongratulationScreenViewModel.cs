@@ -26,7 +26,7 @@ namespace Belnenor.Core.ViewModels
     {
         readonly IMvxNavigationService navigationService;
         List<XpData> earnXp;
-        List<CongratulationsXPViewModel> congratulationsXPViewModel;
+        List<CongratulationsXPViewModel> congratulationsXPViewModels;
         private readonly ILogger logger;
         private readonly IUserData userData;
         private readonly IUserState userState;
@@ -209,11 +209,11 @@ namespace Belnenor.Core.ViewModels
         {
             get
             {
-                return congratulationsXPViewModel;
+                return congratulationsXPViewModels;
             }
             set
             {
-                congratulationsXPViewModel = value;
+                congratulationsXPViewModels = value;
                 RaisePropertyChanged(() => CongratulationsXPViewModelList);
             }
         }
