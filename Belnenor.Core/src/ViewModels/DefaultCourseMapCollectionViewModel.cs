@@ -132,7 +132,7 @@ namespace Belnenor.Core.ViewModels
                     mapItemIndex++;
                     var lessonDefinition = currentCourse.LessonDefinitions[item.LessonDefinitionId];
 
-                    var lessonsMapItemViewModel = new DefaultCourseMapItemViewModel
+                    var mapItemViewModel = new DefaultCourseMapItemViewModel
                     { 
                         navigationService = navigationService,
                         userState = userState,
@@ -153,7 +153,7 @@ namespace Belnenor.Core.ViewModels
                         IsOnlineMode = !dataModeManager.IsOfflineMode
                     };
                     
-                    lessonMapItems.Add(lessonsMapItemViewModel);
+                    lessonMapItems.Add(mapItemViewModel);
 
                     // Counts and previous type are updated after the item is added, so each item
                     // sees only the items before it.

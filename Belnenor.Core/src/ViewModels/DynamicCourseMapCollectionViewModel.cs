@@ -80,7 +80,7 @@ namespace Belnenor.Core.ViewModels
                 {
                     var lessonDefinition = currentCourseData.LessonDefinitions[item.GetLessonDefinitionId()];
 
-                    var lessonsMapItemViewModel = new DynamicCourseMapItemViewModel
+                    var mapItemViewModel = new DynamicCourseMapItemViewModel
                     { 
                         navigationService = navigationService,
                         userState = userState,
@@ -100,7 +100,7 @@ namespace Belnenor.Core.ViewModels
                         IsOnlinedMode = !dataModeManager.IsOfflineMode
                     };
                     
-                    lessonMapItems.Add(lessonsMapItemViewModel);
+                    lessonMapItems.Add(mapItemViewModel);
                 }
             }
 
