@@ -308,7 +308,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 this.ProjectsListViewModel = new ProjectsListViewModel(navigationService, logger, userProjectService, userState);
         }
 
-        private void InitCongratulationsListViewModel()
+        private void InitCongratulationsViewModel()
         {
             if (userState.GetCurrentLessonDefinition().Type == ELessonType.Default || IsOfflineMode)
                 this.CongratulationsViewModel = new CongratulationScreenViewModel(navigationService, logger, userState, userProjectService, userData, lessonService, statisticsManager, userProjectsData, appConfigurationData, userProgressData, dataModeManager);
@@ -342,7 +342,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                         InitMaterialsViewModel();
                     }
 
-                    InitCongratulationsListViewModel();
+                    InitCongratulationsViewModel();
 
 
                     InitStepsGroups();
