@@ -40,7 +40,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
         private readonly ICoursesData coursesData;
         private readonly IUserProjectsService userProjectService;
         private readonly IThemesManager themeManager;
-        private readonly IStatisticsManager statisticsService;
+        private readonly IStatisticsManager statisticsManager;
         private readonly IUserProjectsData userProjectsData;
         private readonly IUserProgressData userProgressData;
         private readonly IDataModeManager dataModeManager;
@@ -67,7 +67,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                                IFileHelper fileHelper,
                                IUserProgressData progressData,
                                IAppConfigurationData appConfigurationData,
-                               IStatisticsManager statisticsService,
+                               IStatisticsManager statisticsManager,
                                IUserProjectsData userProjectsData,
                                IUserProgressData userProgressData,
                                IUserQuestionsService userQuestionsService,
@@ -88,7 +88,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
             this.userData = userData;
             this.coursesData = coursesData;
             this.appConfigurationData = appConfigurationData;
-            this.statisticsService = statisticsService;
+            this.statisticsManager = statisticsManager;
             this.userProjectsData = userProjectsData;
             this.userProgressData = userProgressData;
             this.userQuestionsService = userQuestionsService;
@@ -262,7 +262,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                         // give group 7.
                         foreach (var key in lessonStepsGroups.Keys)
                         {
-                            if (Convert.ToInt32(groupId) < Convert.ToInt32(key))
+                            if (groupId < key)
                             {
                                 groupId = key;
                             }
@@ -308,10 +308,10 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 this.ProjectsListViewModel = new ProjectsListViewModel(navigationService, logger, userProjectService, userState);
         }
 
-        private void InitCongratulationsListViewModel()
+        private void InitCongratulationsViewModel()
         {
             if (userState.GetCurrentLessonDefinition().Type == ELessonType.Default || IsOfflineMode)
-                this.CongratulationsViewModel = new CongratulationScreenViewModel(navigationService, logger, userState, userProjectService, userData, lessonService, statisticsService, userProjectsData, appConfigurationData, userProgressData, dataModeManager);
+                this.CongratulationsViewModel = new CongratulationScreenViewModel(navigationService, logger, userState, userProjectService, userData, lessonService, statisticsManager, userProjectsData, appConfigurationData, userProgressData, dataModeManager);
         }
 
         private void InitStepsGroups()
@@ -332,7 +332,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 var loadSucceeded = await LoadCurrentLessonVersion();
                 if (loadSucceeded)
                 {
-                    statisticsService.InitLessonStatistics(userState.CurrentLessonDefinitionId);
+                    statisticsManager.InitLessonStatistics(userState.CurrentLessonDefinitionId);
                     var lessonDefinition = userState.GetCurrentLessonDefinition();
                     // The intro and materials are built for non-Default types, or for a lesson whose
                     // definition has exactly two images. Otherwise both stay null.
@@ -342,7 +342,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                         InitMaterialsViewModel();
                     }
 
-                    InitCongratulationsListViewModel();
+                    InitCongratulationsViewModel();
 
 
                     InitStepsGroups();
@@ -380,9 +380,9 @@ namespace Belnenor.Core.ViewModels.LessonsV2
             }
 
             var lessonVersionId = lessonDefinition.MainLessonVersionId;
-            var currentCourse2 = userState.GetCurrentCourseData();
+            var currentCourse = userState.GetCurrentCourseData();
             // On a cache hit the cached version is used without any server call or reprocessing.
-            if (currentCourse2 != null && currentCourse2.GetLessonVersion(lessonVersionId) != null)
+            if (currentCourse != null && currentCourse.GetLessonVersion(lessonVersionId) != null)
             {
                 userState.CurrentLessonId = lessonVersionId;
                 return true;
@@ -398,8 +398,7 @@ namespace Belnenor.Core.ViewModels.LessonsV2
                 // Steps without resources are dropped. Then exactly one empty step is appended,
                 // and InitStepsViewModels later treats it as the camera step or skips it.
                 lessonVersion.LessonSteps = lessonVersion.LessonSteps.Where(p => p.Resources != null && p.Resources.Count > 0).ToList();
-                var lessonStep = new LessonStep();
-                lessonVersion.LessonSteps.Add(lessonStep);
+                lessonVersion.LessonSteps.Add(new LessonStep());
 
                 // PrepareResources runs on the final list, including the appended step, before the
                 // lesson is saved and selected.
@@ -407,8 +406,8 @@ namespace Belnenor.Core.ViewModels.LessonsV2
 
                 // Without current course data the lesson is not saved, but CurrentLessonId is
                 // still set below.
-                if (currentCourse2 != null)
-                    currentCourse2.SaveLesson(lessonVersion);
+                if (currentCourse != null)
+                    currentCourse.SaveLesson(lessonVersion);
 
                 userState.CurrentLessonId = lessonVersionId;
                 return true;
