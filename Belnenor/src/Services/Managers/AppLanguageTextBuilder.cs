@@ -10,14 +10,14 @@ namespace Belnenor.Services.Managers
     public class AppLanguageTextBuilder : MvxTextProviderBuilder
     {
         public AppLanguageTextBuilder()
-            : base(string.Empty, "ResourcesTexts")
+            : base(string.Empty, Constants.RootFolderForResources)
         {
         }
 
         protected override IDictionary<string, string> ResourceFiles =>
             new Dictionary<string, string>
             {
-                {"Shared", "Shared"},
+                {Constants.SharedResources, Constants.SharedResources},
             };
     }
 }
