@@ -68,12 +68,11 @@ namespace Belnenor.Core.Services
             Task.Run(() => this.DownloadVideoFiles(videoUrls, token), token);
         }
 
-        private IList<string> CleanVideoUrls(IList<string> imageUrls)
+        private IList<string> CleanVideoUrls(IList<string> videoUrls)
         {
             // Only http URLs ending in "mp4" are kept.
-            var res = imageUrls.Where(p => !string.IsNullOrEmpty(p) && p.StartsWith("http", StringComparison.CurrentCultureIgnoreCase)
+            return videoUrls.Where(p => !string.IsNullOrEmpty(p) && p.StartsWith("http", StringComparison.CurrentCultureIgnoreCase)
             && p.EndsWith("mp4", StringComparison.CurrentCultureIgnoreCase)).ToList();
-            return res;
         }
 
         public void CancelDownload()
