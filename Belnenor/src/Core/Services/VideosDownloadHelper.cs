@@ -137,8 +137,8 @@ namespace Belnenor.Core.Services
                     // The local path mirrors the URL path under LocalFolder/videos.
                     var cachedFilesNewPath = Path.Combine("videos", new Uri(videoUrl).LocalPath.TrimStart('/'));
                     var filePath = this.environment.LocalFolder + cachedFilesNewPath;
-                    var f = new System.IO.FileInfo(filePath); // Needed for creating directories recursively
-                    f.Directory.Create();
+                    var fileInfo = new FileInfo(filePath); // Needed for creating directories recursively
+                    fileInfo.Directory.Create();
                     using (var fs = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
                     {
                         stream.CopyTo(fs);
