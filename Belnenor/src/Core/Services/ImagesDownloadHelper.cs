@@ -87,8 +87,7 @@ namespace Belnenor.Core.Services
 
         private IList<string> CleanImageUrls(IList<string> imageUrls)
         {
-            var res = imageUrls.Where(p => !string.IsNullOrEmpty(p) && p.StartsWith("http", StringComparison.CurrentCultureIgnoreCase)).ToList();
-            return res;
+            return imageUrls.Where(p => !string.IsNullOrEmpty(p) && p.StartsWith("http", StringComparison.CurrentCultureIgnoreCase)).ToList();
         }
 
         public void CancelDownload()
