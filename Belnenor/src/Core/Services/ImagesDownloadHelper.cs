@@ -161,7 +161,7 @@ namespace Belnenor.Core.Services
                          .DownSample(this.environment.ScreenWidth)
                           .WithCache(FFImageLoading.Cache.CacheType.Memory)
                           .Retry(2, 100)
-                          .Error(obj => { Console.WriteLine(obj.Message); })
+                          .Error(ex => { Console.WriteLine(ex.Message); })
                           .PreloadAsync();
                         tasks.Add(task);
                     }
@@ -170,7 +170,7 @@ namespace Belnenor.Core.Services
                         var task = ImageService.Instance.LoadUrl(url)
                           .Retry(2, 100)
                           .WithPriority(FFImageLoading.Work.LoadingPriority.Highest)
-                        .Error(obj => { Console.WriteLine(obj.Message); })
+                        .Error(ex => { Console.WriteLine(ex.Message); })
                          .PreloadAsync();
                         tasks.Add(task);
                     }
