@@ -65,7 +65,7 @@ namespace Belnenor.Services.Managers
                 {
                     // Times for repeated visits to the same step add up. For example, 12 s and
                     // then 8 s give 20 s.
-                    this.stepsLength[stepId] = new TimeSpan(0, 0, 0);
+                    this.stepsLength[stepId] = TimeSpan.Zero;
                 }
 
                 this.stepsLength[stepId] = this.stepsLength[stepId].Add(ts);
