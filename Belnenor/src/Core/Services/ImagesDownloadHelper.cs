@@ -132,7 +132,7 @@ namespace Belnenor.Core.Services
                     }
                 }
             }
-            catch (System.Threading.Tasks.TaskCanceledException ex)
+            catch (TaskCanceledException)
             {
                 // This is not an error, it cancels when downloading images for next lesson
             }
@@ -174,7 +174,7 @@ namespace Belnenor.Core.Services
                          .PreloadAsync();
                         tasks.Add(task);
                     }
-                }catch(TaskCanceledException eTask)
+                }catch(TaskCanceledException)
                 {
                     
                 }catch(Exception e)

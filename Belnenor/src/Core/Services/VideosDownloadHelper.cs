@@ -104,7 +104,7 @@ namespace Belnenor.Core.Services
                     }
                 }
             }
-            catch (System.Threading.Tasks.TaskCanceledException ex)
+            catch (TaskCanceledException)
             {
                 // This is not an error, it cancels when downloading next lesson
             }
