@@ -87,8 +87,7 @@ namespace Belnenor.Core.Services
 
         private IList<string> CleanImageUrls(IList<string> imageUrls)
         {
-            var res = imageUrls.Where(p => !string.IsNullOrEmpty(p) && p.StartsWith("http", StringComparison.CurrentCultureIgnoreCase)).ToList();
-            return res;
+            return imageUrls.Where(p => !string.IsNullOrEmpty(p) && p.StartsWith("http", StringComparison.CurrentCultureIgnoreCase)).ToList();
         }
 
         public void CancelDownload()
@@ -133,7 +132,7 @@ namespace Belnenor.Core.Services
                     }
                 }
             }
-            catch (System.Threading.Tasks.TaskCanceledException ex)
+            catch (TaskCanceledException)
             {
                 // This is not an error, it cancels when downloading images for next lesson
             }
@@ -162,7 +161,7 @@ namespace Belnenor.Core.Services
                          .DownSample(this.environment.ScreenWidth)
                           .WithCache(FFImageLoading.Cache.CacheType.Memory)
                           .Retry(2, 100)
-                          .Error(obj => { Console.WriteLine(obj.Message); })
+                          .Error(ex => { Console.WriteLine(ex.Message); })
                           .PreloadAsync();
                         tasks.Add(task);
                     }
@@ -171,11 +170,11 @@ namespace Belnenor.Core.Services
                         var task = ImageService.Instance.LoadUrl(url)
                           .Retry(2, 100)
                           .WithPriority(FFImageLoading.Work.LoadingPriority.Highest)
-                        .Error(obj => { Console.WriteLine(obj.Message); })
+                        .Error(ex => { Console.WriteLine(ex.Message); })
                          .PreloadAsync();
                         tasks.Add(task);
                     }
-                }catch(TaskCanceledException eTask)
+                }catch(TaskCanceledException)
                 {
                     
                 }catch(Exception e)

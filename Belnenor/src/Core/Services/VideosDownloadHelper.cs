@@ -68,12 +68,11 @@ namespace Belnenor.Core.Services
             Task.Run(() => this.DownloadVideoFiles(videoUrls, token), token);
         }
 
-        private IList<string> CleanVideoUrls(IList<string> imageUrls)
+        private IList<string> CleanVideoUrls(IList<string> videoUrls)
         {
             // Only http URLs ending in "mp4" are kept.
-            var res = imageUrls.Where(p => !string.IsNullOrEmpty(p) && p.StartsWith("http", StringComparison.CurrentCultureIgnoreCase)
+            return videoUrls.Where(p => !string.IsNullOrEmpty(p) && p.StartsWith("http", StringComparison.CurrentCultureIgnoreCase)
             && p.EndsWith("mp4", StringComparison.CurrentCultureIgnoreCase)).ToList();
-            return res;
         }
 
         public void CancelDownload()
@@ -105,7 +104,7 @@ namespace Belnenor.Core.Services
                     }
                 }
             }
-            catch (System.Threading.Tasks.TaskCanceledException ex)
+            catch (TaskCanceledException)
             {
                 // This is not an error, it cancels when downloading next lesson
             }
@@ -138,8 +137,8 @@ namespace Belnenor.Core.Services
                     // The local path mirrors the URL path under LocalFolder/videos.
                     var cachedFilesNewPath = Path.Combine("videos", new Uri(videoUrl).LocalPath.TrimStart('/'));
                     var filePath = this.environment.LocalFolder + cachedFilesNewPath;
-                    var f = new System.IO.FileInfo(filePath); // Needed for creating directories recursively
-                    f.Directory.Create();
+                    var fileInfo = new FileInfo(filePath); // Needed for creating directories recursively
+                    fileInfo.Directory.Create();
                     using (var fs = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
                     {
                         stream.CopyTo(fs);
