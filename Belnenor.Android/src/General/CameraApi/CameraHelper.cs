@@ -65,7 +65,7 @@ namespace Belnenor.Android.General.CameraApi
             }
             //Stop recording after video max milliseconds; the last recording's timer is dropped first
             timer?.Dispose();
-            timer = new Timer((state) => { StopRecordingVideo(); }, null, cameraParameters.VideoMaxMilliseconds, -1);
+            timer = new Timer((state) => { StopRecordingVideo(); }, null, cameraParameters.VideoMaxMilliseconds, Timeout.Infinite);
             StartRecordingVideo();
         }
 
