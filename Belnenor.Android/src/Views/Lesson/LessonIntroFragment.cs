@@ -34,6 +34,10 @@ namespace Belnenor.Android.Views.Lesson
         /// when the box is shown.
         /// </summary>
         private readonly int creativeBoxWidth = 330;
+        /// <summary>
+        /// Design-unit X of the definition, description and button groups when the view model gives no position.
+        /// </summary>
+        private readonly int defaultGroupX = 70;
         private ILogger logger;
         private IInternetHandler internetHandler;
         private IUserSettingsProvider userSettingsProvider;
@@ -247,17 +251,17 @@ namespace Belnenor.Android.Views.Lesson
             if (optDefinitionGroupPoint == null)
             {
                 // Default design-unit positions for when the view model supplies none.
-                optDefinitionGroupPoint = new Point(70, 85);
+                optDefinitionGroupPoint = new Point(defaultGroupX, 85);
             }
             var optDescriptionGroupPoint = this.ViewModel.DescriptionGroupPos;
             if (optDescriptionGroupPoint == null)
             {
-                optDescriptionGroupPoint = new Point(70, 350);
+                optDescriptionGroupPoint = new Point(defaultGroupX, 350);
             }
             var optButtonGroupPoint = this.ViewModel.ButtonsGroupPos;
             if (optButtonGroupPoint == null)
             {
-                optButtonGroupPoint = new Point(70, 600);
+                optButtonGroupPoint = new Point(defaultGroupX, 600);
             }
 
             SetPosition(this.definitionGroupLayout, optDefinitionGroupPoint);
@@ -300,18 +304,18 @@ namespace Belnenor.Android.Views.Lesson
             if(this.ViewModel.DescriptionGroupWidth > 0)
                 SetWidth(this.lessonDescription, this.ViewModel.DescriptionGroupWidth);
 
-            // do not go over the device's limits; a missing position counts as PlaceViews' default X of 70
-            var maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - (this.ViewModel.DescriptionGroupPos?.X ?? 70));
+            // do not go over the device's limits; a missing position counts as PlaceViews' default X
+            var maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - (this.ViewModel.DescriptionGroupPos?.X ?? defaultGroupX));
             // The measured width is in pixels, so it is divided by ScaleRatio to compare it with
             // design units.
             if (this.lessonDescription.Width / this.coordinateLayout.ScaleRatio > maxWidth || this.ViewModel.DescriptionGroupWidth > maxWidth)
                 SetWidth(this.lessonDescription, maxWidth);
 
-            maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - (this.ViewModel.DefinitionGroupPos?.X ?? 70));
+            maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - (this.ViewModel.DefinitionGroupPos?.X ?? defaultGroupX));
             if (this.lessonName.Width / this.coordinateLayout.ScaleRatio > maxWidth)
                 SetWidth(this.lessonName, maxWidth);
 
-            maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - (this.ViewModel.DefinitionGroupPos?.X ?? 70));
+            maxWidth = (int)(this.coordinateLayout.SystemWidth - this.textsRightSideMargin - (this.ViewModel.DefinitionGroupPos?.X ?? defaultGroupX));
             if (this.lessonSubTitle.Width / this.coordinateLayout.ScaleRatio > maxWidth)
                 SetWidth(this.lessonSubTitle, maxWidth);
 
