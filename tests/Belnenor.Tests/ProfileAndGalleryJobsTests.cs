@@ -24,7 +24,7 @@ namespace Belnenor.Tests
     public class ProfileAndGalleryJobsTests
     {
         /// <summary>The full address at which the server serves a seeded picture.</summary>
-        static string Served(string picture) => "http://127.0.0.1:5080/Files/" + picture;
+        static string Served(string picture) => AppHarness.ConfiguredServerUrl() + "Files/" + picture;
 
         /// <summary>The lesson's page of featured projects, once loaded.</summary>
         static async Task<ListView> FeaturedProjects()
