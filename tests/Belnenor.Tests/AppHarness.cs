@@ -247,7 +247,7 @@ namespace Belnenor.Tests
                 File.Copy(file, copy);
             }
             var strings = Path.Combine(folder, "values", "strings.xml");
-            File.WriteAllText(strings, File.ReadAllText(strings).Replace(">http://127.0.0.1:5080/<", ">" + url + "<"));
+            File.WriteAllText(strings, File.ReadAllText(strings).Replace(">" + ConfiguredServerUrl() + "<", ">" + url + "<"));
             return folder;
         }
 
